@@ -1,0 +1,420 @@
+using System;
+using Android.Runtime;
+
+namespace App.Parsing
+{
+	internal sealed partial class ArchiveEntryReader : PatternMatcher
+	{
+		/// <summary>
+		/// Writes one node as a tag. Element nodes (Width is one of the three element kinds) are
+		/// closed inside this method. Record nodes also get a separate closing tag. The method may
+		/// write cache index files and queue downloads as side effects, so calling it twice for one
+		/// node repeats those side effects.
+		/// </summary>
+		private void AppendNode(ArchiveEntryReader.NodeInfo node, PatternMatcher.ParsedToken[] tokens, int width, bool includeFilter, global::System.Text.StringBuilder builder)
+            {
+                ArchiveEntryReader.ElementNode element = null;
+                ArchiveEntryReader.FlaggedRecordHeader record = null;
+                // The node is cast with "as", so it becomes null if the Width test and the node's
+                // real type disagree. Later field reads on element or record assume the test and
+                // the type always match.
+                if (node.Width == ElementKind1 || node.Width == ElementKind2 || node.Width == ElementKind3)
+                {
+                    element = node as ArchiveEntryReader.ElementNode;
+                    builder.Append(AppConstants.CharConstant48);
+                    // CountSpecial swaps the tag name for both element and record nodes. For
+                    // element nodes it also skips all hashing, caching and downloads further down.
+                    if (node.Count == CountSpecial)
+                    {
+                        builder.Append(SpecialTagText);
+                    }
+                    else
+                    {
+                        builder.Append(ElementTagText);
+                    }
+                    
+                    if (node.Count == CountInline)
+                    {
+                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(InlineAttributeText);
+                    }
+                    
+                }
+                else
+                {
+                    record = node as ArchiveEntryReader.FlaggedRecordHeader;
+                    builder.Append(AppConstants.CharConstant48);
+                    if (node.Count == CountSpecial)
+                    {
+                        builder.Append(SpecialTagText);
+                    }
+                    else
+                    {
+                        builder.Append(RecordTagText);
+                    }
+                    
+                }
+                
+                // Tokens may be null, and then no entries are written. The Width test repeats the
+                // branch above so that the list comes from whichever of element or record was
+                // cast.
+                if (tokens != null)
+                {
+                    WriteEntries(tokens, EntryStart, EmbeddedResourceReader.ReadInt32(28044), PatternMatcher.ShortTable05, node.Width == ElementKind1 || node.Width == ElementKind2 || node.Width == ElementKind3 ? element.Entries : record.Entries, builder);
+                }
+                
+                if (node.Width == ElementKind1 || node.Width == ElementKind2 || node.Width == ElementKind3)
+                {
+                    // Hashing and cache work only runs for non-special nodes when width is not
+                    // KindFifth. Otherwise the raw Title is written as the attribute value without
+                    // decoding.
+                    if (node.Count != CountSpecial && width != KindFifth)
+                    {
+                        var title = DecodeString(element.Title);
+                        var titleHash = ContentReader.CityHash.ComputeHash(title);
+                        ContentReader.CityHash.uint128 descriptionHash = default(ContentReader.CityHash.uint128);
+                        var titleHashText = titleHash.ToString();
+                        // Starts as StringHolder.Value and stays that way when the element has no
+                        // Description. The description-hash attributes below are only written when
+                        // Description is non-null, so this default value never reaches them.
+                        var descriptionHashText = StringHolder.Value;
+                        bool titlePending;
+                        // The cache file name is the category name, then PrimaryLabel, then the
+                        // hash text. The markup path attributes below repeat the same three parts,
+                        // so any change to one must be matched in the other. The out flag reports
+                        // a file that is pending rather than present.
+                        bool titleCached = FileOperations.CheckFileExists(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, titleHashText), out titlePending, EmbeddedResourceReader.ReadInt32(28048) != 0);
+                        // This initial value comes from embedded data and holds unless the
+                        // description branch below checks the file again. It still affects the
+                        // cached attribute and the choice of path.
+                        var descriptionCached = EmbeddedResourceReader.ReadInt32(28052) != 0;
+                        // An index entry is written for a present or pending file only when
+                        // ContentHash is set. A default (all-zero) ContentHash means there is no
+                        // content to link to, so nothing is written.
+                        if (titleCached || titlePending)
+                        {
+                            if (!ContentHash.Equals(default(ContentReader.CityHash.uint128)))
+                            {
+                                // The buffer holds a relation-type byte, the file's hash and the
+                                // ContentHash, each at an offset read from embedded data. The
+                                // buffer size and offsets must stay consistent with each other.
+                                var buffer = ByteArrayFactory.CreateArray(EmbeddedResourceReader.ReadInt32(28056));
+                                buffer[EmbeddedResourceReader.ReadInt32(28060)] = (byte)ContentReader.DataFile.CacheRefreshExecuter.RELATONTYPE_NORMAL;
+                                titleHash.CopyBinary(buffer, EmbeddedResourceReader.ReadInt32(28064));
+                                ContentHash.CopyBinary(buffer, EmbeddedResourceReader.ReadInt32(28068));
+                                var localeCode = CategoryConfig.CurrentLocaleCode;
+                                var emptyText = CategoryConfig.EmptyStateText;
+                                var uniqueId = Codec.UniqueRandomLong();
+                                // Each index entry gets a file name made unique by a random long,
+                                // formatted invariantly so it never depends on the device culture.
+                                // The write result is not checked, so a failed write goes
+                                // unnoticed here.
+                                var written = FileOperations.TryWriteFile(StringConcat3.Concatenate(localeCode, emptyText, uniqueId.ToString((System.IFormatProvider)System.Globalization.CultureInfo.InvariantCulture)), buffer, EmbeddedResourceReader.ReadInt32(28072) != 0);
+                            }
+                            
+                        }
+                        
+                        if (element.Description != null)
+                        {
+                            var description = DecodeString(element.Description);
+                            descriptionHash = ContentReader.CityHash.ComputeHash(description);
+                            descriptionHashText = descriptionHash.ToString();
+                            // The description is hashed every time it exists. A file check and
+                            // download for it only happen when the title file is not already
+                            // cached.
+                            if (!titleCached)
+                            {
+                                // A pending title sends the description through its own check and,
+                                // if needed, a single download. Without the pending flag, one
+                                // combined request covers both title and description.
+                                if (titlePending)
+                                {
+                                    // This call reuses titlePending as its out parameter, so after
+                                    // it the flag reflects the description file, not the title
+                                    // file. The later tests depend on that overwrite.
+                                    descriptionCached = FileOperations.CheckFileExists(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, descriptionHashText), out titlePending, EmbeddedResourceReader.ReadInt32(28076) != 0);
+                                    if (descriptionCached || titlePending)
+                                    {
+                                        if (!ContentHash.Equals(default(ContentReader.CityHash.uint128)))
+                                        {
+                                            byte[] descriptionBuffer = ByteArrayFactory.CreateArray(EmbeddedResourceReader.ReadInt32(28080));
+                                            descriptionBuffer[EmbeddedResourceReader.ReadInt32(28084)] = (byte)ContentReader.DataFile.CacheRefreshExecuter.RELATONTYPE_NORMAL;
+                                            descriptionHash.CopyBinary(descriptionBuffer, EmbeddedResourceReader.ReadInt32(28088));
+                                            ContentHash.CopyBinary(descriptionBuffer, EmbeddedResourceReader.ReadInt32(28092));
+                                            var descriptionLocaleCode = CategoryConfig.CurrentLocaleCode;
+                                            var descriptionEmptyText = CategoryConfig.EmptyStateText;
+                                            var descriptionUniqueId = Codec.UniqueRandomLong();
+                                            var descriptionWritten = FileOperations.TryWriteFile(StringConcat3.Concatenate(descriptionLocaleCode, descriptionEmptyText, descriptionUniqueId.ToString((System.IFormatProvider)System.Globalization.CultureInfo.InvariantCulture)), descriptionBuffer, EmbeddedResourceReader.ReadInt32(28096) != 0);
+                                        }
+                                        
+                                    }
+                                    
+                                    // A download is queued only when the description file is
+                                    // neither present nor pending, which keeps an in-flight file
+                                    // from being requested twice.
+                                    if (!descriptionCached && !titlePending)
+                                    {
+                                        var descriptionQueued = DownloadProcess.QueueDownload(ContentHash, descriptionHash, description, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                                    }
+                                    
+                                }
+                                else
+                                {
+                                    var bothQueued = DownloadProcess.QueueDownloadWithRegion(ContentHash, titleHash, title, descriptionHash, description, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                                }
+                                
+                            }
+                            
+                        }
+                        else if (!titleCached && !titlePending)
+                        {
+                            var titleQueued = DownloadProcess.QueueDownload(ContentHash, titleHash, title, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                        }
+                        
+                        // Inline nodes already received their attribute when the tag was opened,
+                        // so the download marker and cached marker are left out for them.
+                        if (node.Count != CountInline)
+                        {
+                            builder.Append(AppConstants.CharConstant40);
+                            builder.Append(DownloadAttributeText);
+                            if (titleCached || descriptionCached)
+                            {
+                                builder.Append(AppConstants.CharConstant40);
+                                builder.Append(CachedAttributeText);
+                            }
+                            
+                        }
+                        
+                        // A cached title takes precedence as the path, then a cached description.
+                        // If neither is cached, the markup instead carries the hashes and expected
+                        // paths so the files can be matched once they download.
+                        if (titleCached)
+                        {
+                            builder.Append(AppConstants.CharConstant40);
+                            builder.Append(TitleAttributeName);
+                            builder.Append(AppConstants.CharConstant57);
+                            builder.Append(AppConstants.CharConstant43);
+                            builder.Append(AppConstants.StringConstant22);
+                            builder.Append(CategoryConfig.CurrentCategoryName);
+                            builder.Append(CategoryConfig.PrimaryLabel);
+                            builder.Append(titleHashText);
+                            builder.Append(AppConstants.CharConstant43);
+                        }
+                        else if (descriptionCached)
+                        {
+                            builder.Append(AppConstants.CharConstant40);
+                            builder.Append(TitleAttributeName);
+                            builder.Append(AppConstants.CharConstant57);
+                            builder.Append(AppConstants.CharConstant43);
+                            builder.Append(AppConstants.StringConstant22);
+                            builder.Append(CategoryConfig.CurrentCategoryName);
+                            builder.Append(CategoryConfig.PrimaryLabel);
+                            builder.Append(descriptionHashText);
+                            builder.Append(AppConstants.CharConstant43);
+                        }
+                        else
+                        {
+                            // TitleAttributeName holds the filter value here only when the caller
+                            // asks for it, whereas in the cached branches it holds a path.
+                            if (includeFilter)
+                            {
+                                builder.Append(AppConstants.CharConstant40);
+                                builder.Append(TitleAttributeName);
+                                builder.Append(AppConstants.CharConstant57);
+                                builder.Append(AppConstants.CharConstant43);
+                                builder.Append(CategoryConfig.IsFilterEnabled ? FilterOnValue : FilterOffValue);
+                                builder.Append(AppConstants.CharConstant43);
+                            }
+                            
+                            builder.Append(AppConstants.CharConstant40);
+                            builder.Append(HashAttributeName);
+                            builder.Append(AppConstants.CharConstant57);
+                            builder.Append(AppConstants.CharConstant43);
+                            builder.Append(titleHashText);
+                            builder.Append(AppConstants.CharConstant43);
+                            builder.Append(AppConstants.CharConstant40);
+                            builder.Append(PathAttributeName);
+                            builder.Append(AppConstants.CharConstant57);
+                            builder.Append(AppConstants.CharConstant43);
+                            builder.Append(AppConstants.StringConstant22);
+                            builder.Append(CategoryConfig.CurrentCategoryName);
+                            builder.Append(CategoryConfig.PrimaryLabel);
+                            builder.Append(titleHashText);
+                            builder.Append(AppConstants.CharConstant43);
+                            if (element.Description != null)
+                            {
+                                builder.Append(AppConstants.CharConstant40);
+                                builder.Append(DescriptionHashAttributeName);
+                                builder.Append(AppConstants.CharConstant57);
+                                builder.Append(AppConstants.CharConstant43);
+                                builder.Append(descriptionHashText);
+                                builder.Append(AppConstants.CharConstant43);
+                                builder.Append(AppConstants.CharConstant40);
+                                builder.Append(DescriptionPathAttributeName);
+                                builder.Append(AppConstants.CharConstant57);
+                                builder.Append(AppConstants.CharConstant43);
+                                builder.Append(AppConstants.StringConstant22);
+                                builder.Append(CategoryConfig.CurrentCategoryName);
+                                builder.Append(CategoryConfig.PrimaryLabel);
+                                builder.Append(descriptionHashText);
+                                builder.Append(AppConstants.CharConstant43);
+                            }
+                            
+                        }
+                        
+                    }
+                    else
+                    {
+                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(TitleAttributeName);
+                        builder.Append(AppConstants.CharConstant57);
+                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(element.Title);
+                        builder.Append(AppConstants.CharConstant43);
+                    }
+                    
+                    // Special element nodes get a close attribute plus a matching closing tag for
+                    // the special tag name, written before the final character.
+                    if (node.Count == CountSpecial)
+                    {
+                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(CloseAttributeText);
+                        builder.Append(AppConstants.CharConstant47);
+                        builder.Append(AppConstants.CharConstant48);
+                        builder.Append(AppConstants.CharConstant54);
+                        builder.Append(SpecialTagText);
+                    }
+                    
+                    builder.Append(AppConstants.CharConstant47);
+                    return;
+                }
+                
+                // Records with CountUntitled carry no title attribute. Record titles are written
+                // raw, without DecodeString.
+                if (node.Count != CountUntitled)
+                {
+                    builder.Append(AppConstants.CharConstant40);
+                    builder.Append(TitleAttributeName);
+                    builder.Append(AppConstants.CharConstant57);
+                    builder.Append(AppConstants.CharConstant43);
+                    builder.Append(record.Title);
+                    builder.Append(AppConstants.CharConstant43);
+                }
+                
+                // Records are cached by their description alone. A record with no description gets
+                // neither a download marker nor path attributes.
+                if (record.Description != null)
+                {
+                    var recordDescription = DecodeString(record.Description);
+                    var recordHash = ContentReader.CityHash.ComputeHash(recordDescription);
+                    var recordHashText = recordHash.ToString();
+                    bool recordCached;
+                    bool recordPending;
+                    // Unlike the element path, recordPending is never reused for another file, so
+                    // both flags refer to this record's file throughout.
+                    recordCached = FileOperations.CheckFileExists(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, recordHashText), out recordPending, EmbeddedResourceReader.ReadInt32(28100) != 0);
+                    if (recordCached || recordPending)
+                    {
+                        if (!ContentHash.Equals(default(ContentReader.CityHash.uint128)))
+                        {
+                            var recordBuffer = ByteArrayFactory.CreateArray(EmbeddedResourceReader.ReadInt32(28104));
+                            recordBuffer[EmbeddedResourceReader.ReadInt32(28108)] = (byte)ContentReader.DataFile.CacheRefreshExecuter.RELATONTYPE_NORMAL;
+                            recordHash.CopyBinary(recordBuffer, EmbeddedResourceReader.ReadInt32(28112));
+                            ContentHash.CopyBinary(recordBuffer, EmbeddedResourceReader.ReadInt32(28116));
+                            var recordLocaleCode = CategoryConfig.CurrentLocaleCode;
+                            var recordEmptyText = CategoryConfig.EmptyStateText;
+                            var recordUniqueId = Codec.UniqueRandomLong();
+                            var recordWritten = FileOperations.TryWriteFile(StringConcat3.Concatenate(recordLocaleCode, recordEmptyText, recordUniqueId.ToString((System.IFormatProvider)System.Globalization.CultureInfo.InvariantCulture)), recordBuffer, EmbeddedResourceReader.ReadInt32(28120) != 0);
+                        }
+                        
+                    }
+                    
+                    if (!recordCached && !recordPending)
+                    {
+                        var recordQueued = DownloadProcess.QueueDownload(ContentHash, recordHash, recordDescription, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                    }
+                    
+                    builder.Append(AppConstants.CharConstant40);
+                    builder.Append(DownloadAttributeText);
+                    // The record path attribute holds the cache path when the file is present.
+                    // Otherwise it holds the filter value, followed by the hash and the expected
+                    // path. A pending file therefore takes the uncached form.
+                    if (recordCached)
+                    {
+                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(CachedAttributeText);
+                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(RecordPathAttributeName);
+                        builder.Append(AppConstants.CharConstant57);
+                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(AppConstants.StringConstant22);
+                        builder.Append(CategoryConfig.CurrentCategoryName);
+                        builder.Append(CategoryConfig.PrimaryLabel);
+                        builder.Append(recordHashText);
+                        builder.Append(AppConstants.CharConstant43);
+                    }
+                    else
+                    {
+                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(RecordPathAttributeName);
+                        builder.Append(AppConstants.CharConstant57);
+                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(CategoryConfig.IsFilterEnabled ? FilterOnValue : FilterOffValue);
+                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(HashAttributeName);
+                        builder.Append(AppConstants.CharConstant57);
+                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(recordHashText);
+                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(PathAttributeName);
+                        builder.Append(AppConstants.CharConstant57);
+                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(AppConstants.StringConstant22);
+                        builder.Append(CategoryConfig.CurrentCategoryName);
+                        builder.Append(CategoryConfig.PrimaryLabel);
+                        builder.Append(recordHashText);
+                        builder.Append(AppConstants.CharConstant43);
+                    }
+                    
+                }
+                
+                if (node.Count == CountExtra)
+                {
+                    builder.Append(AppConstants.CharConstant40);
+                    builder.Append(ExtraAttributeText);
+                }
+                
+                // This separator is always written. Special records then get the close attribute
+                // and SpecialCloseText, and all other records get RecordCloseText.
+                builder.Append(AppConstants.CharConstant40);
+                if (node.Count == CountSpecial)
+                {
+                    builder.Append(CloseAttributeText);
+                    builder.Append(AppConstants.CharConstant40);
+                    builder.Append(SpecialCloseText);
+                }
+                else
+                {
+                    builder.Append(RecordCloseText);
+                }
+                
+                // The record's closing tag must name the same tag that was opened, so it uses the
+                // same CountSpecial test as the opening.
+                builder.Append(AppConstants.CharConstant47);
+                builder.Append(AppConstants.CharConstant48);
+                builder.Append(AppConstants.CharConstant54);
+                if (node.Count == CountSpecial)
+                {
+                    builder.Append(SpecialTagText);
+                }
+                else
+                {
+                    builder.Append(RecordTagText);
+                }
+                
+                builder.Append(AppConstants.CharConstant47);
+            }
+	}
+}

@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using Android.Views;
+using Android.Graphics;
+using Extensions;
+using ContentReader;
+using ContentReader.UI;
+using ContentReader.DataFile;
+
+namespace App.Parsing
+{
+    internal sealed class CategoryProcess : ContentReader.ContentProcess
+    {
+        /// <summary>
+        /// Batch of job ids folded into one load; element 0 is the job that performs it. Null means
+        /// no load is running.
+        /// </summary>
+        private static long[] _categoryuniqueids;
+        private static Dictionary<long, PendingRequest> _categorycacheitems = new Dictionary<long, PendingRequest>();
+        /// <summary>
+        /// Maps a page view id to its queued job id, so a page has at most one pending job.
+        /// </summary>
+        private static Dictionary<long,long> _categorycacheactivityuniques = new Dictionary<long,long>();
+
+        private sealed class PendingRequest
+        {
+            public long ActivityUniqueId;
+            public long PageViewUniqueId;
+        }
+
+        public override bool equalsThreadProcessId(int threadprocessid)
+        {
+            return threadprocessid == THREADPROCESSID_CATEGORY;
+        }
+
+        /// <summary>
+        /// A job arriving at state 0 while another job's load is running is appended to the batch
+        /// and stops with stateindex -1; the running job reports for it.
+        /// </summary>
+        protected internal override void processChild(long uniqueid,int threadprocessid,ref int stateindex,int priority)
+        {
+            bool isreturn = false;
+            long[] categoryuniqueids = null;
+            bool isloop = _lock.acquireWriterLock();
+            // Read before the job's entry is removed below; throws if the id was never queued.
+            var item = _categorycacheitems[uniqueid];
+            if (_categoryuniqueids == null)
+            {
+                if (stateindex == 0)
+                {
+                    var array = new long[1];
+                    array[0] = uniqueid;
+                    categoryuniqueids = array;
+                    _categoryuniqueids = categoryuniqueids;
+                }
+            }
+            else
+            {
+                categoryuniqueids = _categoryuniqueids;
+                if (stateindex == 0 && categoryuniqueids[0] != uniqueid)
+                {
+                    isreturn = true;
+                    stateindex = -1;
+                    Array.Resize(ref categoryuniqueids, categoryuniqueids.Length + 1);
+                    categoryuniqueids[categoryuniqueids.Length - 1] = uniqueid;
+                    _categoryuniqueids = categoryuniqueids;
+                }
+            }
+            _lock.releaseWriterLock(isloop);
+
+            // Folded jobs stop here and never load on their own.
+            if (isreturn) return;
+
+            // Loads outside the lock so new requests can queue and fold in meanwhile.
+            var result = new ContentReader.DataFile.CategoryReader().getCategorySettingItems();
+            
+            isloop = _lock.acquireWriterLock();
+            bool result1 = _stateuniques.Remove(uniqueid);
+            _categorycacheitems.Remove(uniqueid);
+            bool result3 = _categorycacheactivityuniques.Remove(item.PageViewUniqueId);
+            // Only the leading job takes the batch, rereading the shared array so ids appended
+            // during the load are included.
+            if (categoryuniqueids != null && categoryuniqueids[0] == uniqueid)
+            {
+                categoryuniqueids = _categoryuniqueids;
+                _categoryuniqueids = null;
+            }
+            _lock.releaseWriterLock(isloop);
+
+            if (categoryuniqueids != null && categoryuniqueids[0] == uniqueid)
+            {
+                // Removes every job in the batch, the leader included.
+                for (int index1 = 0, count = categoryuniqueids.Length; index1 < count; index1 += 1)
+                {
+                    removeActivity(categoryuniqueids[index1]);
+                }
+            }
+
+            var value = new ContentReader.App.DisplayResultItem()
+            {
+                displayresulttype = DisplayResultType.CategorySetted,
+                activityuniqueid = item.ActivityUniqueId,
+                pageviewuniqueid=item.PageViewUniqueId,
+                value = result
+            };
+            // Only the leader's own page gets this result; folded jobs receive none from this
+            // call.
+            ContentReader.App.displayResult(value);
+        }
+
+        public static void QueueCategoryLoad(long activityuniqueid,long pageviewuniqueid)
+        {
+            long result = 0;
+            bool isloop = _lock.acquireWriterLock();
+            // A repeat request for a page already pending is dropped, leaving result at 0.
+            if (_categorycacheactivityuniques.ContainsKey(pageviewuniqueid) == false)
+            {
+                var stateitem = new StateItem();
+                var cacheitem = new PendingRequest();
+                result = getUniqueId();
+                stateitem.threadprocessid = THREADPROCESSID_CATEGORY;
+                stateitem.priority = CONTENTPROCESSPRIORITY_DATAFILE;
+                _stateuniques.Add(result, stateitem);
+                cacheitem.ActivityUniqueId = activityuniqueid;
+                cacheitem.PageViewUniqueId = pageviewuniqueid;
+                _categorycacheitems.Add(result, cacheitem);
+                _categorycacheactivityuniques.Add(pageviewuniqueid, result);
+            }
+            _lock.releaseWriterLock(isloop);
+
+            // The id from getUniqueId is assumed never to be 0, since 0 marks the skipped case.
+            if(result != 0)
+            {
+                addAction(THREADPROCESSID_CATEGORY, CONTENTPROCESSPRIORITY_DATAFILE, result, 10 * 1000);
+            }
+        }
+    }
+}

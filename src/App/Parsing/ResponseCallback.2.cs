@@ -1,0 +1,311 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Net;
+using Android.Gms.Security;
+using ContentReader.CityHash;
+using Javax.Net.Ssl;
+using Square.OkHttp3;
+
+namespace App.Parsing
+{
+    internal sealed partial class ResponseCallback : Java.Lang.Object, ICallback
+    {
+        /// <summary>
+        /// Serializes every entry through the shared bodyText builder and resets its length
+        /// afterwards, so the next call starts with an empty buffer. Returns null, not an empty
+        /// string, when there are no entries.
+        /// </summary>
+        public string CookieHeader
+        {
+            get
+            {
+                if (Entries.Count == 0)
+                {
+                    return null;
+                }
+                string result;
+                for (int index = EmbeddedResourceReader.ReadInt32(33916), count = Entries.Count; index < count; index += EmbeddedResourceReader.ReadInt32(33924))
+                {
+                    CookieEntry entry = Entries[index];
+                    // Puts the separator between entries only, never before the first one.
+                    if (index > EmbeddedResourceReader.ReadInt32(33920))
+                    {
+                        bodyText.Append(AppConstants.CharConstant49);
+                    }
+                    bodyText.Append(CookiePrefix);
+                    bodyText.Append(AppConstants.CharConstant57);
+                    bodyText.Append(entry.scheme);
+                    bodyText.Append(AppConstants.CharConstant50);
+                    bodyText.Append(DateHeaderText);
+                    bodyText.Append(AppConstants.CharConstant57);
+                    bodyText.Append(entry.host);
+                    bodyText.Append(AppConstants.CharConstant50);
+                    bodyText.Append(entry.path);
+                    bodyText.Append(AppConstants.CharConstant57);
+                    bodyText.Append(entry.query);
+                    bodyText.Append(AppConstants.CharConstant50);
+                    // The extra attribute is written only for entries flagged isCompleted.
+                    if (entry.isCompleted)
+                    {
+                        bodyText.Append(ExpiresHeaderText);
+                        bodyText.Append(AppConstants.CharConstant50);
+                    }
+                    bodyText.Append(ExpiryMarker);
+                    bodyText.Append(AppConstants.CharConstant57);
+                    // Uses the invariant culture so the number does not depend on the device
+                    // locale.
+                    bodyText.Append(entry.lastAccessTime.ToString(CultureInfo.InvariantCulture));
+                }
+                result = bodyText.ToString();
+                bodyText.Length = EmbeddedResourceReader.ReadInt32(33928);
+                return result;
+            }
+            set
+            {
+                ApplyCookieHeader(value, EmbeddedResourceReader.ReadInt32(33932) != 0, StringHolder.Value);
+            }
+        }
+
+        public string DomainName
+        {
+            get
+            {
+                return CachedQuery;
+            }
+            set
+            {
+                CachedQuery = value;
+            }
+        }
+
+        public string ResolvedHost
+        {
+            get
+            {
+                return Alias;
+            }
+        }
+
+        public byte[] Payload
+        {
+            set
+            {
+                requestBody = value;
+            }
+        }
+
+        /// <summary>
+        /// Read-and-clear: each pending hash is handed out once, and later calls get the default
+        /// value until a new one is set.
+        /// </summary>
+        public uint128 TakePendingHash()
+        {
+            uint128 hash = pendingHash;
+            pendingHash = default(uint128);
+            return hash;
+        }
+
+        /// <summary>
+        /// Builds the shared client with caching turned off, the custom DNS cache and a fixed
+        /// connection pool. Call it before any use of httpClient, cacheControl or dnsResolver.
+        /// </summary>
+        public static void InitializeClients()
+        {
+            CacheControl.Builder cacheBuilder = new CacheControl.Builder();
+            OkHttpClient.Builder clientBuilder = new OkHttpClient().NewBuilder();
+            connectionState = new MonitorLock();
+            ServerZone = TimeZoneInfo.FindSystemTimeZoneById(FallbackHostText);
+            NativeCookies = new List<CookieEntry>();
+            cacheVersions = new Dictionary<uint128, int>();
+            dnsResolver = new DnsCache();
+            // cacheControl is built before the builder is disposed, so it does not depend on the
+            // builder afterwards.
+            cacheControl = cacheBuilder.NoCache().Build();
+            cacheBuilder.Dispose();
+            // Older platform versions get a Play Services security provider and an explicit TLS
+            // socket factory.
+            if ((int)Android.OS.Build.VERSION.SdkInt < EmbeddedResourceReader.ReadInt32(33936))
+            {
+                // If the provider install fails, the exception is ignored and the client is still
+                // built with the platform's own provider.
+                try
+                {
+                    ProviderInstaller.InstallIfNeeded(ContentReader.App.Context);
+                }
+                catch
+                {
+                }
+                OkHttpClient.Builder configured = clientBuilder.FollowRedirects(EmbeddedResourceReader.ReadInt32(33940) != 0).FollowSslRedirects(EmbeddedResourceReader.ReadInt32(33944) != 0).RetryOnConnectionFailure(EmbeddedResourceReader.ReadInt32(33948) != 0).Proxy(ProxyHolder.Value).ConnectionPool(new ConnectionPool(EmbeddedResourceReader.ReadInt32(33952), (long)EmbeddedResourceReader.ReadInt32(33956), Java.Util.Concurrent.TimeUnit.Seconds)).Dns(dnsResolver);
+                TlsContextFactory socketFactory = TlsContextFactory.TryCreate();
+                // The array holds the default trust manager, and that same slot is passed to
+                // SslSocketFactory as the X509 trust manager.
+                ITrustManager[] trustManagers = TrustManagerArrayFactory.CreateArray(EmbeddedResourceReader.ReadInt32(33960));
+                trustManagers[EmbeddedResourceReader.ReadInt32(33964)] = CreateDefaultTrustManager();
+                httpClient = configured.SslSocketFactory(socketFactory, X509TrustManagerCaster.ToX509TrustManager(trustManagers[EmbeddedResourceReader.ReadInt32(33968)])).Build();
+            }
+            else
+            {
+                httpClient = clientBuilder.FollowRedirects(EmbeddedResourceReader.ReadInt32(33972) != 0).FollowSslRedirects(EmbeddedResourceReader.ReadInt32(33976) != 0).RetryOnConnectionFailure(EmbeddedResourceReader.ReadInt32(33980) != 0).Proxy(ProxyHolder.Value).ConnectionPool(new ConnectionPool(EmbeddedResourceReader.ReadInt32(33984), EmbeddedResourceReader.ReadInt32(33988), Java.Util.Concurrent.TimeUnit.Seconds)).Dns(dnsResolver).Build();
+            }
+            // Disposed only after Build, because both branches still call methods on clientBuilder
+            // before that point.
+            clientBuilder.Dispose();
+        }
+
+        /// <summary>
+        /// Passing a null KeyStore makes the factory use the system's default trusted certificates.
+        /// Only the first trust manager it returns is used.
+        /// </summary>
+        private static ITrustManager CreateDefaultTrustManager()
+        {
+            TrustManagerFactory factory = TrustManagerFactory.GetInstance(TrustManagerFactory.DefaultAlgorithm);
+            factory.Init((Java.Security.KeyStore)null);
+            return factory.GetTrustManagers()[0];
+        }
+
+        /// <summary>
+        /// When the name is missing, this returns null normally but an empty string when keepWhole
+        /// is set.
+        /// </summary>
+        public static string ExtractCookieValue(string header, bool keepWhole = false)
+        {
+            int start = header.IndexOf(AppConstants.StringConstant17, (StringComparison)EmbeddedResourceReader.ReadInt32(33992));
+            if (start < EmbeddedResourceReader.ReadInt32(33996))
+            {
+                if (!keepWhole)
+                {
+                    return null;
+                }
+                return string.Empty;
+            }
+            start += AppConstants.StringConstant17.Length;
+            int end = header.IndexOf(AppConstants.CharConstant58, start);
+            int separator = header.IndexOf(AppConstants.CharConstant54, start);
+            // With no terminator, the value runs to the end of the header.
+            if (end < EmbeddedResourceReader.ReadInt32(34000))
+            {
+                end = header.Length;
+            }
+            // The value ends at whichever of the two terminators comes first.
+            if (separator >= EmbeddedResourceReader.ReadInt32(34004) && separator < end)
+            {
+                end = separator;
+            }
+            // Unless keepWhole is set, the value is also cut at the first inner delimiter inside
+            // that range.
+            if (!keepWhole)
+            {
+                int delimiter = header.IndexOf(AppConstants.CharConstant51, start);
+                if (delimiter < EmbeddedResourceReader.ReadInt32(34008) || delimiter >= end)
+                {
+                    return header.Substring(start, end - start);
+                }
+                return header.Substring(start, delimiter - start);
+            }
+            return header.Substring(start, end - start);
+        }
+
+        /// <summary>
+        /// Returns the attribute text after the value, or only the constant suffix if there is
+        /// none. The out parameter is cleared first so it is null when the name is absent.
+        /// </summary>
+        public static string ParseSetCookie(string header, out string scheme)
+        {
+            int start = header.IndexOf(AppConstants.StringConstant17, (StringComparison)EmbeddedResourceReader.ReadInt32(34012));
+            scheme = null;
+            if (start < EmbeddedResourceReader.ReadInt32(34016))
+            {
+                return null;
+            }
+            start += AppConstants.StringConstant17.Length;
+            int end = header.IndexOf(AppConstants.CharConstant58, start);
+            int separator = header.IndexOf(AppConstants.CharConstant54, start);
+            int delimiter = header.IndexOf(AppConstants.CharConstant51, start);
+            if (end < EmbeddedResourceReader.ReadInt32(34020))
+            {
+                end = header.Length;
+            }
+            if (separator < EmbeddedResourceReader.ReadInt32(34024) || end < separator)
+            {
+                separator = end;
+            }
+            // The delimiter is clamped so the scheme substring never goes past the value's
+            // separator.
+            if (delimiter < EmbeddedResourceReader.ReadInt32(34028) || separator < delimiter)
+            {
+                delimiter = separator;
+            }
+            // Searches backwards from just before end, so a separator exactly at end is not
+            // counted.
+            int lastSeparator = header.LastIndexOf(AppConstants.CharConstant54, end - EmbeddedResourceReader.ReadInt32(34032));
+            if (lastSeparator > start)
+            {
+                end = lastSeparator;
+            }
+            // The prefix is added only when the text does not already start with the marker
+            // character.
+            scheme = header[start] != AppConstants.CharConstant52 ? StringConcatenator.Concat(AppConstants.StringConstant08, header.Substring(start, delimiter - start)) : header.Substring(start, delimiter - start);
+            if (end <= separator)
+            {
+                return AppConstants.StringConstant07;
+            }
+            return StringConcatenator.Concat(header.Substring(separator, end - separator), AppConstants.StringConstant07);
+        }
+
+        /// <summary>
+        /// Adds the host to the DNS cache that the shared client resolves through, or updates its
+        /// address if it is already there.
+        /// </summary>
+        public static void AddResolvedHost(string hostName, IPAddress address)
+        {
+            dnsResolver.AddOrUpdate(hostName, address);
+        }
+
+        /// <summary>
+        /// Drops cookies whose expiry is already past and saves the rest; the hosts file is written
+        /// only when that save is skipped or fails.
+        /// </summary>
+        public static bool PurgeExpiredCookies()
+        {
+            if (NativeCookies.Count > EmbeddedResourceReader.ReadInt32(34036))
+            {
+                int now = Codec.UnixTimeNow();
+                List<ContentReader.DataFile.CookieExecuter.CookieItem> items = new List<ContentReader.DataFile.CookieExecuter.CookieItem>();
+                // The lock is only tried, not waited for; Exit gets lockTaken so it releases only
+                // a lock that was actually acquired.
+                bool lockTaken = connectionState.TryEnter();
+                // Walks the list backwards so RemoveAt does not shift entries that are still to be
+                // visited.
+                for (int index = NativeCookies.Count - EmbeddedResourceReader.ReadInt32(34040); index >= EmbeddedResourceReader.ReadInt32(34048); index -= EmbeddedResourceReader.ReadInt32(34044))
+                {
+                    CookieEntry entry = NativeCookies[index];
+                    // maxAge is compared with Unix time in seconds, so it holds an absolute expiry
+                    // time, not a duration.
+                    if (entry.maxAge < now)
+                    {
+                        NativeCookies.RemoveAt(index);
+                    }
+                    else
+                    {
+                        ContentReader.DataFile.CookieExecuter.CookieItem item = new ContentReader.DataFile.CookieExecuter.CookieItem() { domain = entry.scheme, path = entry.host, key = entry.path, value = entry.query, secureflg = entry.isCompleted, updatedate = entry.lastAccessTime, validdate = entry.maxAge };
+                        items.Add(item);
+                    }
+                }
+                connectionState.Exit(lockTaken);
+                if (items.Count > EmbeddedResourceReader.ReadInt32(34052))
+                {
+                    // Copies the items to an array before clearing the list, so output receives a
+                    // fixed set.
+                    ContentReader.DataFile.CookieExecuter.CookieItem[] snapshot = items.ToArray();
+                    items.Clear();
+                    if (new ContentReader.DataFile.CookieExecuter().output(snapshot))
+                    {
+                        return EmbeddedResourceReader.ReadInt32(34056) != 0;
+                    }
+                }
+            }
+            return dnsResolver.WriteHostsFile();
+        }
+    }
+}

@@ -1,0 +1,185 @@
+using System;
+using System.Linq;
+using Android;
+using Android.Content;
+using Android.Content.PM;
+using Android.Graphics;
+using Android.OS;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+using Android.Views.InputMethods;
+using Android.Webkit;
+using Android.Widget;
+using Android.Net;
+using ContentReader;
+using App.Parsing;
+
+namespace DorleZa
+{
+	public sealed class AdPageView : PagerPageView
+	{
+		public AdPageView(Android.Content.Context context, IAttributeSet attrs) : base(context, attrs)
+		{
+		}
+		public AdPageView(Android.Content.Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
+		{
+		}
+		/// <summary>
+		/// The shared big ad is reloaded on every initialize; a null AdViewBig is skipped rather
+		/// than treated as an error.
+		/// </summary>
+		public override void initialize(AppParamReader paramreader, string valuetext)
+		{
+			base.initialize(paramreader, valuetext);
+			AdView adView = (Context as Activity).AdViewBig;
+			if (adView != null)
+			{
+				adView.reload();
+			}
+		}
+		public override void OnSelectChange(bool selected)
+		{
+			base.OnSelectChange(selected);
+			if (selected == true)
+			{
+				AdView adView = (Context as Activity).AdViewBig;
+				if (adView != null)
+				{
+					// Assumes the second child of this page is the ad container ViewGroup; a
+					// different layout makes this null and Equals throws.
+					ViewGroup viewGroup = this.GetChildAt(1) as ViewGroup;
+					// The ad view is a single instance shared between pages, so it must be
+					// detached from its current parent before being added here; adding a view that
+					// already has a parent throws.
+					if (viewGroup.Equals(adView.Parent) == false)
+					{
+						if (adView.Parent != null)
+						{
+							(adView.Parent as ViewGroup).RemoveView(adView);
+						}
+						adView.reload();
+						viewGroup.AddView(adView);
+					}
+					else
+					{
+						adView.reload();
+					}
+				}
+			}
+		}
+		public override void beforeShowMenu(IMenu menu)
+		{
+			base.beforeShowMenu(menu);
+			IMenuItem menuItemStyle = menu.FindItem(R.Id.ssetting);
+			if (!CategoryConfig.IsFilterEnabled)
+			{
+				menu.FindItem(R.Id.stylelightbackground).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.TIME_SWITCH_BACKGROUND, false).Equals("true"));
+			}
+			else
+			{
+				menu.FindItem(R.Id.styledarkbackground).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.TIME_SWITCH_BACKGROUND_DARK, false).Equals("true"));
+			}
+			menu.FindItem(R.Id.auto).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_AUTO_THEME).Equals("true"));
+			menu.FindItem(R.Id.discover).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_DISCOVER_FEED).Equals("true"));
+			menuItemStyle = menu.FindItem(R.Id.style);
+			(menuItemStyle.SubMenu).GetItem(CategoryConfig.MarginLeft).SetChecked(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_SET_ORIENTATION).Equals("true"));
+			menuItemStyle.SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_SET_ORIENTATION).Equals("true"));
+			menu.FindItem(R.Id.moreapps).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SHOW_SETTING_MORE_APPS).Equals("true"));
+		}
+		public override void Destroy(bool recycled)
+		{
+			AdView adView = (Context as Activity).AdViewBig;
+			if (adView != null)
+			{
+				if (adView.Parent != null)
+				{
+					// Only detach and pause the ad when it sits inside this page, so destroying
+					// one page does not take the ad away from another page that now holds it.
+					if (Activity.isParentView(adView.Parent as View, this))
+					{
+						(adView.Parent as ViewGroup).RemoveView(adView);
+						adView.pause(null);
+					}
+				}
+			}
+			base.Destroy(recycled);
+		}
+		public override bool OnMenuItemSelected(IMenuItem item)
+		{
+			if (item.ItemId == R.Id.darkbackground || item.ItemId == R.Id.lightbackground)
+			{
+				Activity activity = Context as Activity;
+				// Dark is stored as true and light as false; the setting is saved before the menu
+				// is rebuilt so the refreshed menu reads the new value.
+				CategoryConfig.IsFilterEnabled = (item.ItemId == R.Id.darkbackground);
+				activity.refreshStyle();
+				new ContentReader.DataFile.SettingExecuter().output();
+				activity.refreshMenu(LayoutId);
+				return true;
+			}
+			else if (item.ItemId == R.Id.refreshcategory)
+			{
+				ViewPager viewPager = Activity.FindViewParentById<ViewPager>(this, R.Id.toppager);
+				if (viewPager != null)
+				{
+					(viewPager.Adapter as TopPageView.TopPagerAdapter).refresh(viewPager);
+					return true;
+				}
+			}
+			else if (item.ItemId == R.Id.refreshallcontents)
+			{
+				ViewPager viewPager = Activity.FindViewParentById<ViewPager>(this, R.Id.toppager);
+				(viewPager.Adapter as TopPageView.TopPagerAdapter).requestCategory(viewPager);
+				return true;
+			}
+			else if (item.ItemId == R.Id.stylelightbackground || item.ItemId == R.Id.styledarkbackground || item.ItemId == R.Id.auto)
+			{
+				// The chosen theme style id is kept in MarginLeft and later read back as a submenu
+				// index in beforeShowMenu.
+				int orientation = 0;
+				if (item.ItemId == R.Id.stylelightbackground)
+				{
+					orientation = R.Style.plugin_style_light_theme;
+					(Context as Activity).RequestedOrientation = ScreenOrientation.Portrait;
+				}
+				else if (item.ItemId == R.Id.styledarkbackground)
+				{
+					orientation = R.Style.plugin_style_dark_theme;
+					(Context as Activity).RequestedOrientation = ScreenOrientation.Portrait;
+				}
+				else if (item.ItemId == R.Id.auto)
+				{
+					orientation = R.Style.plugin_style_auto_theme;
+					(Context as Activity).RequestedOrientation = ScreenOrientation.Sensor;
+				}
+				CategoryConfig.MarginLeft = orientation;
+				new ContentReader.DataFile.SettingExecuter().output();
+				return true;
+			}
+			else if (item.ItemId == R.Id.moreapps)
+			{
+				Intent intentExternal = null;
+				try
+				{
+					// The store link is FilterLabel followed by this package name; if no app can
+					// open it the exception is swallowed and nothing opens.
+					intentExternal = new Intent(Intent.ActionView, Android.Net.Uri.Parse(string.Concat(CategoryConfig.FilterLabel, Context.PackageName)));
+					Context.StartActivity(intentExternal);
+				}
+				catch (ActivityNotFoundException)
+				{
+				}
+				finally
+				{
+					if (intentExternal != null)
+					{
+						intentExternal.Dispose();
+					}
+				}
+			}
+			// moreapps and a refreshcategory without a pager fall through to the base handler.
+			return base.OnMenuItemSelected(item);
+		}
+	}
+}
