@@ -22,10 +22,11 @@ namespace ContentReader
 	{
 		/// <summary>
 		/// Text array has eight entries against seven type indexes; entries are not positionally
-		/// paired by this class.
+		/// paired by this class. Not readonly, because the ApplicationExecuter constructor replaces
+		/// both tables with its own.
 		/// </summary>
-		protected internal readonly string[] PARAMITEMTYPES_TEXT = new string[] { "", "&&", ")>", "@", "@", "@@", "@@", ".." };
-		protected internal readonly int[] PARAMITEMTYPES_INDEX = new int[] { PARAMITEMTYPE_BREAK, PARAMITEMTYPE_COUNT, PARAMITEMTYPE_LAYOUT, PARAMITEMTYPE_PARAM, PARAMITEMTYPE_POSITION, PARAMITEMTYPE_UPDATEDATE, PARAMITEMTYPE_VERSION };
+		protected internal string[] PARAMITEMTYPES_TEXT = new string[] { "", "&&", ")>", "@", "@", "@@", "@@", ".." };
+		protected internal int[] PARAMITEMTYPES_INDEX = new int[] { PARAMITEMTYPE_BREAK, PARAMITEMTYPE_COUNT, PARAMITEMTYPE_LAYOUT, PARAMITEMTYPE_PARAM, PARAMITEMTYPE_POSITION, PARAMITEMTYPE_UPDATEDATE, PARAMITEMTYPE_VERSION };
 		protected System.Text.StringBuilder _text;
 		public AppParamReader()
 		{
@@ -38,6 +39,36 @@ namespace ContentReader
 		protected internal static readonly int PARAMITEMTYPE_POSITION = 4;
 		protected internal static readonly int PARAMITEMTYPE_UPDATEDATE = 5;
 		protected internal static readonly int PARAMITEMTYPE_VERSION = 6;
+
+		/// <summary>
+		/// Names of the system values the ad page asks ReadSystemValue for. Hidden like the other
+		/// keys; no value is known.
+		/// </summary>
+		public sealed class SystemValueKeys
+		{
+			public readonly string TIME_SWITCH_BACKGROUND;
+			public readonly string TIME_SWITCH_BACKGROUND_DARK;
+			public readonly string SUPPORT_AUTO_THEME;
+			public readonly string SUPPORT_DISCOVER_FEED;
+			public readonly string SUPPORT_SET_ORIENTATION;
+			public readonly string SHOW_SETTING_MORE_APPS;
+		}
+
+		public static readonly SystemValueKeys INSTANCE = new SystemValueKeys();
+
+		/// <summary>
+		/// Returns the value the system environment holds under key, or "true"/"false" for
+		/// defaultValue when it holds none. Callers compare the result with "true".
+		/// </summary>
+		public static string ReadSystemValue(string key, bool defaultValue = true)
+		{
+			string value = System.Environment.GetEnvironmentVariable(key);
+			if (value == null)
+			{
+				return defaultValue ? "true" : "false";
+			}
+			return value;
+		}
 
 		public string getParam(int position)
 		{

@@ -68,7 +68,7 @@ namespace ContentReader
 				else {
 					// A freshly inflated row always needs its style checked.
 					refreshStyle = true;
-					row = ((LayoutInflater)parent.Context.GetSystemService(App.LAYOUT_INFLATER_SERVICE)).Inflate(getItemLayoutId(position), null) as RowView;
+					row = ((LayoutInflater)parent.Context.GetSystemService(Android.Content.Context.LayoutInflaterService)).Inflate(getItemLayoutId(position), null) as RowView;
 				}
 			}
 

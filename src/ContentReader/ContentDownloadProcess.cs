@@ -15,12 +15,11 @@ using Android.Widget;
 using Java.Interop;
 using Java.IO;
 using App.Parsing;
-using Long = System.Int64;
 using Path = System.IO.Path;
 using Stream = System.IO.Stream;
 using String = System.String;
 using PatternMatcher = App.Parsing.PatternMatcher;
-using UInt128 = CityHash.uint128;
+using UInt128 = ContentReader.CityHash.uint128;
 using Exception = System.Exception;
 
 namespace ContentReader
@@ -68,12 +67,12 @@ namespace ContentReader
 			/// <summary>Hash値(URL)</summary>
 			public UInt128 urlhash;
 			/// <summary>親プロセスUniqueId</summary>
-			public Long activityuniqueid;
-			public Long pageviewuniqueid;
+			public long activityuniqueid;
+			public long pageviewuniqueid;
 		}
 
-		static Dictionary<Long,PendingDownload> _ContentStates = new Dictionary<Long,PendingDownload>();
-		static Dictionary<UInt128,Long> _urlhashuniques = new Dictionary<UInt128,Long>();
+		static Dictionary<long,PendingDownload> _ContentStates = new Dictionary<long,PendingDownload>();
+		static Dictionary<UInt128,long> _urlhashuniques = new Dictionary<UInt128,long>();
 
 		/// <summary>
 		/// 判別
@@ -92,20 +91,20 @@ namespace ContentReader
 		/// <param name="threadprocessid">THREADPROCESSID_</param>
 		/// <param name="stateindex">状態インデックス</param>
 		/// <param name="priority">優先度</param>
-		protected internal override void processChild(Long uniqueid, int threadprocessid,ref int stateindex,int priority)
+		protected internal override void processChild(long uniqueid, int threadprocessid,ref int stateindex,int priority)
 		{
 			bool unit = false;
 
 			bool alc = _lock.acquireWriterLock();
 			PendingDownload cs = _ContentStates[uniqueid];
-			Long[] suqueues;
+			long[] suqueues;
 			// The queue is keyed by urlhash (hash of the URL alone), while job merging in
 			// requestContent uses hash (URL plus page view id), so different page views of the
 			// same URL share one queue. The first id in the array is the job that actually
 			// downloads.
 			if (!_downloadhashqueues.TryGetValue(cs.urlhash,out suqueues)){
 				if (stateindex == 0){
-					suqueues = new Long[] {uniqueid};
+					suqueues = new long[] {uniqueid};
 					_downloadhashqueues.Add(cs.urlhash,suqueues);
 				}
 			}else if (stateindex == 0 && suqueues[0] != uniqueid){
@@ -139,7 +138,7 @@ namespace ContentReader
 				// Thread calls are suspended around file writes and resumed with the flag returned
 				// here.
 				bool suspended = ThreadCallRegistry.Suspend();
-				FileOperations.TryWriteFile(StringConcat3.Concatenate(CategoryConfig.CurrentLocaleCode,CategoryConfig.EmptyStateText,Codec.UniqueRandomLong().ToString(CultureInfo.InvariantCulture)),a,EmbeddedResourceReader.ReadInt32(33532) != 0);
+				FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(CategoryConfig.CurrentLocaleCode,CategoryConfig.EmptyStateText,Codec.UniqueRandomLong().ToString(CultureInfo.InvariantCulture)),a,EmbeddedResourceReader.ReadInt32(33532) != 0);
 				ThreadCallRegistry.Resume(suspended);
 			}
 
@@ -188,7 +187,7 @@ namespace ContentReader
 		/// <param name="pageviewuniqueid"></param>
 		/// <param name="downloadtype"></param>
 		/// <returns></returns>
-		public static Long requestContent(String url,String referer,String cookie,int localid,int pageno,UInt128 firsthash,UInt128 domainhash,Long activityuniqueid,Long pageviewuniqueid,int downloadtype)
+		public static long requestContent(String url,String referer,String cookie,int localid,int pageno,UInt128 firsthash,UInt128 domainhash,long activityuniqueid,long pageviewuniqueid,int downloadtype)
 		{
 			bool unit = false;
 
@@ -197,7 +196,7 @@ namespace ContentReader
 			UInt128 urlhash = CityHash.ComputeHash(StringConcat3.Concatenate(url,AppConstants.StringConstant05,pageviewuniqueid.ToString(CultureInfo.InvariantCulture)));
 
 			bool alc = _lock.acquireWriterLock();
-			Long uniqueid;
+			long uniqueid;
 			if (!_urlhashuniques.TryGetValue(urlhash,out uniqueid)){
 				StateItem si = new StateItem();
 				PendingDownload cs = new PendingDownload();

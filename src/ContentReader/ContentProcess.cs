@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using App.Parsing;
-using ContentReader.DataFile;
+using static ContentReader.DataFile;
 
 namespace ContentReader
 {
@@ -103,6 +103,23 @@ namespace ContentReader
 		}
 
 		protected internal virtual void processChild(long uniqueid, int threadprocessid, ref int stateindex, int priority) { }
+
+		/// <summary>
+		/// Queues a relation record for the cache job in a file of its own under
+		/// CurrentLocaleCode: the type byte, then hash, then firsthash.
+		/// </summary>
+		protected internal static void queueRelation(int relationtype, CityHash.uint128 hash, CityHash.uint128 firsthash)
+		{
+			byte[] a = new byte[1 + 16 * 2];
+			a[0] = (byte)relationtype;
+			hash.CopyBinary(a, 1);
+			firsthash.CopyBinary(a, 1 + 16);
+
+			// Thread calls are suspended around file writes, as ContentDownloadProcess does.
+			bool suspended = ThreadCallRegistry.Suspend();
+			FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(CategoryConfig.CurrentLocaleCode, CategoryConfig.EmptyStateText, Codec.UniqueRandomLong().ToString(System.Globalization.CultureInfo.InvariantCulture)), a, true);
+			ThreadCallRegistry.Resume(suspended);
+		}
 
 		/// <summary>
 		/// Registers the factory, timeout and cancel handlers with the timer queue. The result for

@@ -67,7 +67,7 @@ namespace ContentReader
                     int itemtype;
                     if (itemtypeindex >= EmbeddedResourceReader.ReadInt32(46216))
                     {
-                        itemtype = TitleContentParamReader.SETTINGOUTPUTITEMTYPES_INDEX[itemtypeindex];
+                        itemtype = SETTINGOUTPUTITEMTYPES_INDEX[itemtypeindex];
                     }
                     else
                     {
@@ -103,7 +103,7 @@ namespace ContentReader
                             do
                             {
                                 int paramendindex = indexofParam(valuetext, AppConstants.CharConstant57, settingstartindex);
-                                int paramitemtype = TitleContentParamReader.PARAMITEMTYPES_INDEX[Codec.BinarySearchRange(TitleContentParamReader.PARAMITEMTYPES_TEXT, valuetext, settingstartindex, paramendindex - settingstartindex)];
+                                int paramitemtype = PARAMITEMTYPES_INDEX[Codec.BinarySearchRange(PARAMITEMTYPES_TEXT, valuetext, settingstartindex, paramendindex - settingstartindex)];
                                 settingstartindex = paramendindex + EmbeddedResourceReader.ReadInt32(46236);
                                 paramendindex = indexofParam(valuetext, AppConstants.CharConstant51, settingstartindex, newsettingstartindex);
                                 if (paramitemtype == TitleContentParamReader.PARAMITEMTYPE_HASH)
@@ -143,7 +143,7 @@ namespace ContentReader
                             do
                             {
                                 int paramendindex = indexofParam(valuetext, AppConstants.CharConstant57, settingstartindex);
-                                int paramitemtype = TitleContentParamReader.PARAMITEMTYPES_INDEX[Codec.BinarySearchRange(TitleContentParamReader.PARAMITEMTYPES_TEXT, valuetext, settingstartindex, paramendindex - settingstartindex)];
+                                int paramitemtype = PARAMITEMTYPES_INDEX[Codec.BinarySearchRange(PARAMITEMTYPES_TEXT, valuetext, settingstartindex, paramendindex - settingstartindex)];
                                 settingstartindex = paramendindex + EmbeddedResourceReader.ReadInt32(46248);
                                 paramendindex = indexofParam(valuetext, AppConstants.CharConstant51, settingstartindex, newsettingstartindex);
                                 if (paramitemtype == TitleContentParamReader.PARAMITEMTYPE_DOMAINPARAM)
@@ -174,7 +174,7 @@ namespace ContentReader
                             do
                             {
                                 int paramendindex = indexofParam(valuetext, AppConstants.CharConstant57, settingstartindex);
-                                int paramitemtype = TitleContentParamReader.PARAMITEMTYPES_INDEX[Codec.BinarySearchRange(TitleContentParamReader.PARAMITEMTYPES_TEXT, valuetext, settingstartindex, paramendindex - settingstartindex)];
+                                int paramitemtype = PARAMITEMTYPES_INDEX[Codec.BinarySearchRange(PARAMITEMTYPES_TEXT, valuetext, settingstartindex, paramendindex - settingstartindex)];
                                 settingstartindex = paramendindex + EmbeddedResourceReader.ReadInt32(46260);
                                 paramendindex = indexofParam(valuetext, AppConstants.CharConstant51, settingstartindex, newsettingstartindex);
                                 if (paramitemtype == TitleContentParamReader.PARAMITEMTYPE_USERAGENTS)

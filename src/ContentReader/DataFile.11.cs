@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using CityHash;
+using static ContentReader.CityHash;
 using App.Parsing;
 
 namespace ContentReader

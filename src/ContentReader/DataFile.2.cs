@@ -68,6 +68,11 @@ namespace ContentReader
 			public static readonly int PARAMITEMTYPE_VIDEOFLG			= EmbeddedResourceReader.ReadInt32( 43480 );
 			public static readonly int PARAMITEMTYPE_VIEWTYPE			= EmbeddedResourceReader.ReadInt32( 43484 );
 			public static readonly int PARAMITEMTYPE_VISIBLEFLG			= EmbeddedResourceReader.ReadInt32( 43488 );
+			/// <summary>
+			/// Pager position the top page returns to after the category list was changed. Hidden
+			/// like the codes above; no value is known.
+			/// </summary>
+			public static readonly int INIT_POSITION_CATEGORY;
 
 			//--- public
 

@@ -196,6 +196,24 @@ namespace ContentReader {
                 public int Kind;
             }
             /// <summary>
+            /// Cache file name prefixes, searched with FindExactRange, and the kind code at the
+            /// same position in PrefixKinds; the four kind codes below tell the cache files apart.
+            /// Hidden like the other constants; no value is known.
+            /// </summary>
+            private static readonly string[] PrefixKeys;
+            private static readonly int[] PrefixKinds;
+            private static readonly int KindFile;
+            private static readonly int KindMarker;
+            private static readonly int FlagCode;
+            private static readonly int CountCode;
+            /// <summary>
+            /// Persists the CategoryConfig settings after resize has stamped MarginRight, through
+            /// the settings file writer.
+            /// </summary>
+            private static bool SaveCache() {
+                return new SettingExecuter().output();
+            }
+            /// <summary>
             /// Lists the cache directory. Names starting with WarningText are accepted or rejected
             /// by their last-write age against PaddingRight, and every other name gets a fixed
             /// answer from the resource table.

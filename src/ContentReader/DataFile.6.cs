@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using App.Parsing;
-using CityHash;
+using static ContentReader.CityHash;
 
 namespace ContentReader
 {

@@ -8,10 +8,9 @@ namespace ContentReader
 	using Android.Graphics;
 	using Android.Content;
 	using Android.Content.PM;
-	using DorleZa.Resources;
 	using Android.Runtime;
 	using Android.Content.Res;
-	using App.Parsing;
+	using global::App.Parsing;
 
 
 	public static partial class DataFile

@@ -9,7 +9,7 @@ namespace ContentReader
 {
     public static partial class DataFile
     {
-        public sealed partial class BookmarkExecuter : DataFile.ParamReader
+        public sealed partial class BookmarkExecuter : ParamReader
         {
             public sealed class BookmarkItem
             {
@@ -317,7 +317,7 @@ namespace ContentReader
                     }
                     // A random long goes into the file name so that each batch gets its own file
                     // instead of overwriting an earlier one.
-                    FileOperations.TryWriteFile(StringConcat3.Concatenate(CategoryConfig.CurrentLocaleCode, CategoryConfig.EmptyStateText, Codec.UniqueRandomLong().ToString((IFormatProvider)CultureInfo.InvariantCulture)), numArray, true);
+                    FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(CategoryConfig.CurrentLocaleCode, CategoryConfig.EmptyStateText, Codec.UniqueRandomLong().ToString((IFormatProvider)CultureInfo.InvariantCulture)), numArray, true);
                 }
                 // Copies the list to an array before clearing it, so the caller gets a snapshot
                 // that no longer shares this list.

@@ -100,7 +100,7 @@ namespace ContentReader
                 AppConstants.StringArraySetting01 = refreshServerItem.domains;
                 CategoryConfig.CacheHitCount = refreshServerItem.refreshdate;
             }
-            new CacheResizeExecuter().Load();
+            new CacheResizeExecuter().resize();
 
             DomainInitializeParam domainInitializeParam = new DomainInitializeParam();
             boolResult = domainInitializeParam.readDefaultDomain();
@@ -108,15 +108,6 @@ namespace ContentReader
             // by the static constructor.
             domainHeaderItems = domainInitializeParam.getDomainHeaderItems();
             return EmbeddedResourceReader.ReadInt32(8628) != 0;
-        }
-
-        public sealed partial class ApplicationExecuter : AppParamReader
-        {
-            /// <summary>
-            /// These arrays are null on every instance because nothing shown assigns them.
-            /// </summary>
-            public readonly string[] PARAMITEMTYPES_TEXT = null;
-            public readonly int[] PARAMITEMTYPES_INDEX = null;
         }
     }
 }

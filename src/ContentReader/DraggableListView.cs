@@ -156,7 +156,7 @@ namespace ContentReader
             int t = item.Top;
             int l = item.Left;
 
-            Bitmap bm = Bitmap.CreateBitmap(item.Width, item.Height, Bitmap.Config.Argb8888);
+            Android.Graphics.Bitmap bm = Android.Graphics.Bitmap.CreateBitmap(item.Width, item.Height, Android.Graphics.Bitmap.Config.Argb8888);
             Canvas canvas = new Canvas(bm);
 
             // The upper limit for the finger depends on whether the header row is on screen; when
@@ -345,7 +345,7 @@ namespace ContentReader
                     if (mDragging)
                     {
                         View item = GetViewForId(mitemid);
-                        Bitmap tempbm = mDragView.Bitmap;
+                        Android.Graphics.Bitmap tempbm = mDragView.Bitmap;
                         ((DragAdapter)Adapter).IsSnap = false;
                         // The snapshot rectangle is aligned to the row's final top before it is
                         // freed.
@@ -403,7 +403,7 @@ namespace ContentReader
             if (mDragging)
             {
                 View item = GetViewForId(mitemid);
-                Bitmap tempbm = mDragView.Bitmap;
+                Android.Graphics.Bitmap tempbm = mDragView.Bitmap;
 
                 mswapitemid = -1;
                 mitemid = -1;

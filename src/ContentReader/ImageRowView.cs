@@ -14,6 +14,7 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Graphics.Drawables.Shapes;
 using App.Parsing;
+using Resource = DorleZa.Resource;
 
 namespace ContentReader
 {

@@ -8,6 +8,7 @@ using Android.Content;
 using Java.Lang;
 
 using App.Parsing;
+using Resource = DorleZa.Resource;
 
 namespace ContentReader
 {
@@ -284,9 +285,9 @@ namespace ContentReader
 
     public void OnCheckChange(object? sender, CompoundButton.CheckedChangeEventArgs? e)
     {
-      // Only changes marked Changed on the TwoCheckBox are forwarded, so a check state set by code
+      // Only changes marked Changed on the CheckRowView are forwarded, so a check state set by code
       // while binding a row does not count as a user change.
-      if (!((TwoCheckBox)sender!).Changed)
+      if (!((CheckRowView)sender!).Changed)
       {
         return;
       }
@@ -441,11 +442,11 @@ namespace ContentReader
         adapter.Dispose();
       }
 
-      // A recycled list keeps its entry in the App registry under uniqueId; only a final destroy
+      // A recycled list keeps its entry in the activity's row registry under uniqueId; only a final destroy
       // removes it.
       if (!recycled)
       {
-        App.Instance.removeRowView(uniqueId);
+        App.Instance.Activity.removeRowView(uniqueId);
       }
     }
 

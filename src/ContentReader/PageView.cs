@@ -4,7 +4,7 @@ namespace ContentReader
 	/// Base page that passes lifecycle calls down to any contained views that implement the
 	/// matching interfaces, and goes back one step when tapped while shown as a popup.
 	/// </summary>
-	public class PageView : Android.Widget.RelativeLayout, App.Parsing.IDestroyable, App.Parsing.IPausable, App.Parsing.ICacheSaver, App.Parsing.IBackHandler
+	public class PageView : Android.Widget.RelativeLayout, global::App.Parsing.IDestroyable, global::App.Parsing.IPausable, global::App.Parsing.ICacheSaver, global::App.Parsing.IBackHandler
 	{
 		public PageView(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs)
 		{
@@ -108,10 +108,10 @@ namespace ContentReader
 			for (; i < icount; i += 1)
 			{
 				var v = vg.GetChildAt(i);
-				App.Parsing.IInitializable isv;
+				global::App.Parsing.IInitializable isv;
 				// Only the nearest initializable views are reached; their own children are left to
 				// them, and plain view groups are searched through.
-				if ((isv = v as App.Parsing.IInitializable) != null)
+				if ((isv = v as global::App.Parsing.IInitializable) != null)
 				{
 					isv.initialize();
 				}
@@ -180,10 +180,10 @@ namespace ContentReader
 			for (; 0 <= i; i -= 1)
 			{
 				var v = vg.GetChildAt(i);
-				App.Parsing.IDestroyable pc;
+				global::App.Parsing.IDestroyable pc;
 				// A child that handles destroy itself is not descended into; it owns teardown of
 				// its own subtree, which is why the recursion stops here.
-				if ((pc = v as App.Parsing.IDestroyable) != null)
+				if ((pc = v as global::App.Parsing.IDestroyable) != null)
 				{
 					pc.Destroy(recycled);
 				}
@@ -220,8 +220,8 @@ namespace ContentReader
 			for (; i < icount; i += 1)
 			{
 				var v = vg.GetChildAt(i);
-				App.Parsing.IPausable pr;
-				if ((pr = v as App.Parsing.IPausable) != null)
+				global::App.Parsing.IPausable pr;
+				if ((pr = v as global::App.Parsing.IPausable) != null)
 				{
 					pr.resume();
 				}
@@ -261,8 +261,8 @@ namespace ContentReader
 			for (; i < icount; i += 1)
 			{
 				var v = vg.GetChildAt(i);
-				App.Parsing.IPausable pr;
-				if ((pr = v as App.Parsing.IPausable) != null)
+				global::App.Parsing.IPausable pr;
+				if ((pr = v as global::App.Parsing.IPausable) != null)
 				{
 					pr.pause(paramreader);
 				}
@@ -290,8 +290,8 @@ namespace ContentReader
 			for (; i < icount; i += 1)
 			{
 				var v = vg.GetChildAt(i);
-				App.Parsing.ICacheSaver pc;
-				if ((pc = v as App.Parsing.ICacheSaver) != null)
+				global::App.Parsing.ICacheSaver pc;
+				if ((pc = v as global::App.Parsing.ICacheSaver) != null)
 				{
 					pc.saveCache(paramreader, pauseflg);
 				}

@@ -17,25 +17,25 @@ namespace ContentReader
         /// </summary>
         protected internal int indexofParam(string valuetext, char value, int index)
         {
-            int escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35732);
-            for (int I = index, N = valuetext.Length; I < N; I += App.Parsing.EmbeddedResourceReader.ReadInt32(35760))
+            int escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35732);
+            for (int I = index, N = valuetext.Length; I < N; I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35760))
             {
                 var Read = valuetext[I];
-                if (Read == App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.CharConstant55)
                 {
-                    escapeNum += App.Parsing.EmbeddedResourceReader.ReadInt32(35736);
+                    escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35736);
                     continue;
                 }
-                else if (escapeNum > App.Parsing.EmbeddedResourceReader.ReadInt32(35740))
+                else if (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35740))
                 {
-                    if (escapeNum % App.Parsing.EmbeddedResourceReader.ReadInt32(35744) == App.Parsing.EmbeddedResourceReader.ReadInt32(35748))
+                    if (escapeNum % global::App.Parsing.EmbeddedResourceReader.ReadInt32(35744) == global::App.Parsing.EmbeddedResourceReader.ReadInt32(35748))
                     {
-                        escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35752);
+                        escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35752);
                         continue;
                     }
                     else
                     {
-                        escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35756);
+                        escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35756);
                     }
                 }
                 if (Read == value)
@@ -44,40 +44,40 @@ namespace ContentReader
                 }
             }
             // Returned when no unescaped match is found before the end of the string.
-            return App.Parsing.EmbeddedResourceReader.ReadInt32(35764);
+            return global::App.Parsing.EmbeddedResourceReader.ReadInt32(35764);
         }
         /// <summary>
         /// Same scan as above, but matches any character in values.
         /// </summary>
         protected internal int indexofParam(string valuetext, char[] values, int index)
         {
-            int escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35768);
-            for (int I = index, N = valuetext.Length; I < N; I += App.Parsing.EmbeddedResourceReader.ReadInt32(35800))
+            int escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35768);
+            for (int I = index, N = valuetext.Length; I < N; I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35800))
             {
                 var Read = valuetext[I];
-                if (Read == App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.CharConstant55)
                 {
-                    escapeNum += App.Parsing.EmbeddedResourceReader.ReadInt32(35772);
+                    escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35772);
                     continue;
                 }
-                else if (escapeNum > App.Parsing.EmbeddedResourceReader.ReadInt32(35776))
+                else if (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35776))
                 {
-                    if (escapeNum % App.Parsing.EmbeddedResourceReader.ReadInt32(35780) == App.Parsing.EmbeddedResourceReader.ReadInt32(35784))
+                    if (escapeNum % global::App.Parsing.EmbeddedResourceReader.ReadInt32(35780) == global::App.Parsing.EmbeddedResourceReader.ReadInt32(35784))
                     {
-                        escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35788);
+                        escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35788);
                         continue;
                     }
                     else
                     {
-                        escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35792);
+                        escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35792);
                     }
                 }
-                if (System.Array.IndexOf(values, Read) >= App.Parsing.EmbeddedResourceReader.ReadInt32(35796))
+                if (System.Array.IndexOf(values, Read) >= global::App.Parsing.EmbeddedResourceReader.ReadInt32(35796))
                 {
                     return I;
                 }
             }
-            return App.Parsing.EmbeddedResourceReader.ReadInt32(35804);
+            return global::App.Parsing.EmbeddedResourceReader.ReadInt32(35804);
         }
 
         /// <summary>
@@ -86,25 +86,25 @@ namespace ContentReader
         /// </summary>
         protected internal int indexofParam(string valuetext, char value, int index, int endindex)
         {
-            int escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35808);
-            for (int I = index; I < endindex; I += App.Parsing.EmbeddedResourceReader.ReadInt32(35836))
+            int escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35808);
+            for (int I = index; I < endindex; I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35836))
             {
                 var Read = valuetext[I];
-                if (Read == App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.CharConstant55)
                 {
-                    escapeNum += App.Parsing.EmbeddedResourceReader.ReadInt32(35812);
+                    escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35812);
                     continue;
                 }
-                else if (escapeNum > App.Parsing.EmbeddedResourceReader.ReadInt32(35816))
+                else if (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35816))
                 {
-                    if (escapeNum % App.Parsing.EmbeddedResourceReader.ReadInt32(35820) == App.Parsing.EmbeddedResourceReader.ReadInt32(35824))
+                    if (escapeNum % global::App.Parsing.EmbeddedResourceReader.ReadInt32(35820) == global::App.Parsing.EmbeddedResourceReader.ReadInt32(35824))
                     {
-                        escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35828);
+                        escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35828);
                         continue;
                     }
                     else
                     {
-                        escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35832);
+                        escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35832);
                     }
                 }
                 if (Read == value)
@@ -120,28 +120,28 @@ namespace ContentReader
         /// </summary>
         protected internal int indexofParam(string valuetext, char[] values, int index, int endindex)
         {
-            int escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35840);
-            for (int I = index; I < endindex; I += App.Parsing.EmbeddedResourceReader.ReadInt32(35872))
+            int escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35840);
+            for (int I = index; I < endindex; I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35872))
             {
                 var Read = valuetext[I];
-                if (Read == App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.CharConstant55)
                 {
-                    escapeNum += App.Parsing.EmbeddedResourceReader.ReadInt32(35844);
+                    escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35844);
                     continue;
                 }
-                else if (escapeNum > App.Parsing.EmbeddedResourceReader.ReadInt32(35848))
+                else if (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35848))
                 {
-                    if (escapeNum % App.Parsing.EmbeddedResourceReader.ReadInt32(35852) == App.Parsing.EmbeddedResourceReader.ReadInt32(35856))
+                    if (escapeNum % global::App.Parsing.EmbeddedResourceReader.ReadInt32(35852) == global::App.Parsing.EmbeddedResourceReader.ReadInt32(35856))
                     {
-                        escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35860);
+                        escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35860);
                         continue;
                     }
                     else
                     {
-                        escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35864);
+                        escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35864);
                     }
                 }
-                if (System.Array.IndexOf(values, Read) >= App.Parsing.EmbeddedResourceReader.ReadInt32(35868))
+                if (System.Array.IndexOf(values, Read) >= global::App.Parsing.EmbeddedResourceReader.ReadInt32(35868))
                 {
                     return I;
                 }
@@ -155,31 +155,31 @@ namespace ContentReader
         /// </summary>
         protected internal string substringParam(string valuetext, int index, int endindex)
         {
-            int escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35876);
-            for (int I = index; I < endindex; I += App.Parsing.EmbeddedResourceReader.ReadInt32(35928))
+            int escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35876);
+            for (int I = index; I < endindex; I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35928))
             {
                 var Read = valuetext[I];
-                if (Read == App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.CharConstant55)
                 {
-                    escapeNum += App.Parsing.EmbeddedResourceReader.ReadInt32(35900);
+                    escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35900);
                     continue;
                 }
                 else {
                     // The number of escape characters written back depends on the run length, so
                     // doubled escapes shrink in the output.
-                    for (int J = App.Parsing.EmbeddedResourceReader.ReadInt32(35904), M = (escapeNum > App.Parsing.EmbeddedResourceReader.ReadInt32(35908) ? escapeNum - App.Parsing.EmbeddedResourceReader.ReadInt32(35916) : escapeNum - App.Parsing.EmbeddedResourceReader.ReadInt32(35912)); J < M; J += App.Parsing.EmbeddedResourceReader.ReadInt32(35920))
+                    for (int J = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35904), M = (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35908) ? escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35916) : escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35912)); J < M; J += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35920))
                     {
-                        textBuilder.Append(App.Parsing.AppConstants.CharConstant55);
+                        textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
                     }
-                    escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35924);
+                    escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35924);
                     textBuilder.Append(Read);
                 }
             }
             // Flushes a run of escape characters left at the end of the range; without this they
             // would be lost.
-            for (int J = App.Parsing.EmbeddedResourceReader.ReadInt32(35880), M = (escapeNum > App.Parsing.EmbeddedResourceReader.ReadInt32(35884) ? escapeNum - App.Parsing.EmbeddedResourceReader.ReadInt32(35892) : escapeNum - App.Parsing.EmbeddedResourceReader.ReadInt32(35888)); J < M; J += App.Parsing.EmbeddedResourceReader.ReadInt32(35896))
+            for (int J = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35880), M = (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35884) ? escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35892) : escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35888)); J < M; J += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35896))
             {
-                textBuilder.Append(App.Parsing.AppConstants.CharConstant55);
+                textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
             }
             // An empty range, or one that reduces to nothing, gives null rather than an empty
             // string, so callers must handle null.
@@ -191,7 +191,7 @@ namespace ContentReader
             {
                 string value = textBuilder.ToString();
                 // Resets the shared builder so the next call starts empty.
-                textBuilder.Length = App.Parsing.EmbeddedResourceReader.ReadInt32(35932);
+                textBuilder.Length = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35932);
                 return value;
             }
         }
@@ -202,33 +202,33 @@ namespace ContentReader
         /// </summary>
         protected internal string substringParam(string valuetext, char value, int index, int endindex, out int index2)
         {
-            int escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35936);
+            int escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35936);
             int I = index;
             while (true)
             {
                 if (I >= endindex)
                 {
-                    for (int J = App.Parsing.EmbeddedResourceReader.ReadInt32(35940), M = (escapeNum > App.Parsing.EmbeddedResourceReader.ReadInt32(35944) ? escapeNum - App.Parsing.EmbeddedResourceReader.ReadInt32(35952) : escapeNum - App.Parsing.EmbeddedResourceReader.ReadInt32(35948)); J < M; J += App.Parsing.EmbeddedResourceReader.ReadInt32(35956))
+                    for (int J = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35940), M = (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35944) ? escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35952) : escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35948)); J < M; J += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35956))
                     {
-                        textBuilder.Append(App.Parsing.AppConstants.CharConstant55);
+                        textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
                     }
                     index2 = endindex;
                     break;
                 }
                 var Read = valuetext[I];
-                if (Read == App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.CharConstant55)
                 {
-                    escapeNum += App.Parsing.EmbeddedResourceReader.ReadInt32(35960);
+                    escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35960);
                 }
                 else
                 {
                     // A character that follows a run of escape characters is written as literal
                     // text, so it can never end the read.
-                    if (escapeNum > App.Parsing.EmbeddedResourceReader.ReadInt32(35964))
+                    if (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35964))
                     {
-                        for (int J = App.Parsing.EmbeddedResourceReader.ReadInt32(35968), M = (escapeNum > App.Parsing.EmbeddedResourceReader.ReadInt32(35972) ? escapeNum - App.Parsing.EmbeddedResourceReader.ReadInt32(35980) : escapeNum - App.Parsing.EmbeddedResourceReader.ReadInt32(35976)); J < M; J += App.Parsing.EmbeddedResourceReader.ReadInt32(35984))
+                        for (int J = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35968), M = (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35972) ? escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35980) : escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35976)); J < M; J += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35984))
                         {
-                            textBuilder.Append(App.Parsing.AppConstants.CharConstant55);
+                            textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
                         }
                     }
                     else if (Read == value && escapeNum == 0)
@@ -236,10 +236,10 @@ namespace ContentReader
                         index2 = I;
                         break;
                     }
-                    escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(35988);
+                    escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35988);
                     textBuilder.Append(Read);
                 }
-                I += App.Parsing.EmbeddedResourceReader.ReadInt32(35992);
+                I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35992);
             }
             if (textBuilder.Length == 0)
             {
@@ -248,7 +248,7 @@ namespace ContentReader
             else
             {
                 string text = textBuilder.ToString();
-                textBuilder.Length = App.Parsing.EmbeddedResourceReader.ReadInt32(35996);
+                textBuilder.Length = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35996);
                 return text;
             }
         }
@@ -258,45 +258,45 @@ namespace ContentReader
         /// </summary>
         protected internal string substringParam(string valuetext, char[] values, int index, int endindex, out int index2)
         {
-            int escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(36000);
+            int escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36000);
             int I = index;
             while (true)
             {
                 if (I >= endindex)
                 {
-                    for (int J = App.Parsing.EmbeddedResourceReader.ReadInt32(36004), M = (escapeNum > App.Parsing.EmbeddedResourceReader.ReadInt32(36008) ? escapeNum - App.Parsing.EmbeddedResourceReader.ReadInt32(36016) : escapeNum - App.Parsing.EmbeddedResourceReader.ReadInt32(36012)); J < M; J += App.Parsing.EmbeddedResourceReader.ReadInt32(36020))
+                    for (int J = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36004), M = (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(36008) ? escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(36016) : escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(36012)); J < M; J += global::App.Parsing.EmbeddedResourceReader.ReadInt32(36020))
                     {
-                        textBuilder.Append(App.Parsing.AppConstants.CharConstant55);
+                        textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
                     }
                     index2 = endindex;
                     break;
                 }
                 var Read = valuetext[I];
-                if (Read == App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.CharConstant55)
                 {
-                    escapeNum += App.Parsing.EmbeddedResourceReader.ReadInt32(36024);
+                    escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(36024);
                 }
                 else
                 {
-                    if (escapeNum > App.Parsing.EmbeddedResourceReader.ReadInt32(36028))
+                    if (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(36028))
                     {
-                        for (int J = App.Parsing.EmbeddedResourceReader.ReadInt32(36032), M = (escapeNum > App.Parsing.EmbeddedResourceReader.ReadInt32(36036) ? escapeNum - App.Parsing.EmbeddedResourceReader.ReadInt32(36044) : escapeNum - App.Parsing.EmbeddedResourceReader.ReadInt32(36040)); J < M; J += App.Parsing.EmbeddedResourceReader.ReadInt32(36048))
+                        for (int J = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36032), M = (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(36036) ? escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(36044) : escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(36040)); J < M; J += global::App.Parsing.EmbeddedResourceReader.ReadInt32(36048))
                         {
-                            textBuilder.Append(App.Parsing.AppConstants.CharConstant55);
+                            textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
                         }
                     }
                     else if (escapeNum == 0)
                     {
-                        if (System.Array.IndexOf(values, Read) >= App.Parsing.EmbeddedResourceReader.ReadInt32(36052))
+                        if (System.Array.IndexOf(values, Read) >= global::App.Parsing.EmbeddedResourceReader.ReadInt32(36052))
                         {
                             index2 = I;
                             break;
                         }
                     }
-                    escapeNum = App.Parsing.EmbeddedResourceReader.ReadInt32(36056);
+                    escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36056);
                     textBuilder.Append(Read);
                 }
-                I += App.Parsing.EmbeddedResourceReader.ReadInt32(36060);
+                I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(36060);
             }
             if (textBuilder.Length == 0)
             {
@@ -305,7 +305,7 @@ namespace ContentReader
             else
             {
                 string value = textBuilder.ToString();
-                textBuilder.Length = App.Parsing.EmbeddedResourceReader.ReadInt32(36064);
+                textBuilder.Length = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36064);
                 return value;
             }
         }
@@ -318,35 +318,35 @@ namespace ContentReader
         public string convertParam(string valuetext)
         {
             if (valuetext == null) return null;
-            bool scape = App.Parsing.EmbeddedResourceReader.ReadInt32(36068) != 0;
-            for (int I = App.Parsing.EmbeddedResourceReader.ReadInt32(36072), N = valuetext.Length; I < N; I += App.Parsing.EmbeddedResourceReader.ReadInt32(36084))
+            bool scape = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36068) != 0;
+            for (int I = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36072), N = valuetext.Length; I < N; I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(36084))
             {
                 var Read = valuetext[I];
-                if (Read == App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.CharConstant55)
                 {
                     // The scape flag tracks whether an escape run is in progress, so its handling
                     // changes for the character that follows.
                     if (scape == false)
                     {
-                        scape = App.Parsing.EmbeddedResourceReader.ReadInt32(36076) != 0;
-                        textBuilder.Append(App.Parsing.AppConstants.CharConstant55);
-                        textBuilder.Append(App.Parsing.AppConstants.CharConstant55);
+                        scape = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36076) != 0;
+                        textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
+                        textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
                     }
                 }
                 else if(scape == true)
                 {
-                    scape = App.Parsing.EmbeddedResourceReader.ReadInt32(36080) != 0;
+                    scape = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36080) != 0;
                 }
-                else if (Read == App.Parsing.AppConstants.CharConstant49 || Read == App.Parsing.AppConstants.CharConstant51 ||
-                    Read == App.Parsing.AppConstants.CharConstant50 || Read == App.Parsing.AppConstants.CharConstant54 ||
-                    Read == App.Parsing.AppConstants.CharConstant53 || Read == App.Parsing.AppConstants.CharConstant61)
+                else if (Read == global::App.Parsing.AppConstants.CharConstant49 || Read == global::App.Parsing.AppConstants.CharConstant51 ||
+                    Read == global::App.Parsing.AppConstants.CharConstant50 || Read == global::App.Parsing.AppConstants.CharConstant54 ||
+                    Read == global::App.Parsing.AppConstants.CharConstant53 || Read == global::App.Parsing.AppConstants.CharConstant61)
                 {
-                    textBuilder.Append(App.Parsing.AppConstants.CharConstant55);
+                    textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
                 }
                 textBuilder.Append(Read);
             }
             var value= textBuilder.ToString();
-            textBuilder.Length = App.Parsing.EmbeddedResourceReader.ReadInt32(36088);
+            textBuilder.Length = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36088);
             return value;
         }
 
@@ -356,15 +356,15 @@ namespace ContentReader
         /// </summary>
         public string[] splitParam(string valuetext, int startindex, int endindex)
         {
-            int index = App.Parsing.EmbeddedResourceReader.ReadInt32(36092);
+            int index = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36092);
             System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
             do
             {
-                index = indexofParam(valuetext, App.Parsing.AppConstants.CharConstant54, startindex, endindex);
+                index = indexofParam(valuetext, global::App.Parsing.AppConstants.CharConstant54, startindex, endindex);
                 list.Add(substringParam(valuetext, startindex, index));
                 // Steps past the delimiter. Because the loop keeps going while startindex is not
                 // past endindex, a delimiter at the very end adds one more trailing entry.
-                startindex = index + App.Parsing.EmbeddedResourceReader.ReadInt32(36096);
+                startindex = index + global::App.Parsing.EmbeddedResourceReader.ReadInt32(36096);
             } while (endindex >= startindex);
             string[] result = list.ToArray();
             list.Clear();

@@ -4,6 +4,7 @@ using Android.Views;
 using Android.Util;
 using Android.Widget;
 using App.Parsing;
+using Resource = DorleZa.Resource;
 
 namespace ContentReader {
 	/// <summary>

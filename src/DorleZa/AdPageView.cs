@@ -71,21 +71,21 @@ namespace DorleZa
 		public override void beforeShowMenu(IMenu menu)
 		{
 			base.beforeShowMenu(menu);
-			IMenuItem menuItemStyle = menu.FindItem(R.Id.ssetting);
+			IMenuItem menuItemStyle = menu.FindItem(Resource.Id.ssetting);
 			if (!CategoryConfig.IsFilterEnabled)
 			{
-				menu.FindItem(R.Id.stylelightbackground).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.TIME_SWITCH_BACKGROUND, false).Equals("true"));
+				menu.FindItem(Resource.Id.stylelightbackground).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.TIME_SWITCH_BACKGROUND, false).Equals("true"));
 			}
 			else
 			{
-				menu.FindItem(R.Id.styledarkbackground).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.TIME_SWITCH_BACKGROUND_DARK, false).Equals("true"));
+				menu.FindItem(Resource.Id.styledarkbackground).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.TIME_SWITCH_BACKGROUND_DARK, false).Equals("true"));
 			}
-			menu.FindItem(R.Id.auto).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_AUTO_THEME).Equals("true"));
-			menu.FindItem(R.Id.discover).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_DISCOVER_FEED).Equals("true"));
-			menuItemStyle = menu.FindItem(R.Id.style);
+			menu.FindItem(Resource.Id.auto).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_AUTO_THEME).Equals("true"));
+			menu.FindItem(Resource.Id.discover).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_DISCOVER_FEED).Equals("true"));
+			menuItemStyle = menu.FindItem(Resource.Id.style);
 			(menuItemStyle.SubMenu).GetItem(CategoryConfig.MarginLeft).SetChecked(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_SET_ORIENTATION).Equals("true"));
 			menuItemStyle.SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_SET_ORIENTATION).Equals("true"));
-			menu.FindItem(R.Id.moreapps).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SHOW_SETTING_MORE_APPS).Equals("true"));
+			menu.FindItem(Resource.Id.moreapps).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SHOW_SETTING_MORE_APPS).Equals("true"));
 		}
 		public override void Destroy(bool recycled)
 		{
@@ -107,57 +107,57 @@ namespace DorleZa
 		}
 		public override bool OnMenuItemSelected(IMenuItem item)
 		{
-			if (item.ItemId == R.Id.darkbackground || item.ItemId == R.Id.lightbackground)
+			if (item.ItemId == Resource.Id.darkbackground || item.ItemId == Resource.Id.lightbackground)
 			{
 				Activity activity = Context as Activity;
 				// Dark is stored as true and light as false; the setting is saved before the menu
 				// is rebuilt so the refreshed menu reads the new value.
-				CategoryConfig.IsFilterEnabled = (item.ItemId == R.Id.darkbackground);
+				CategoryConfig.IsFilterEnabled = (item.ItemId == Resource.Id.darkbackground);
 				activity.refreshStyle();
 				new ContentReader.DataFile.SettingExecuter().output();
 				activity.refreshMenu(LayoutId);
 				return true;
 			}
-			else if (item.ItemId == R.Id.refreshcategory)
+			else if (item.ItemId == Resource.Id.refreshcategory)
 			{
-				ViewPager viewPager = Activity.FindViewParentById<ViewPager>(this, R.Id.toppager);
+				ViewPager viewPager = Activity.FindViewParentById<ViewPager>(this, Resource.Id.toppager);
 				if (viewPager != null)
 				{
 					(viewPager.Adapter as TopPageView.TopPagerAdapter).refresh(viewPager);
 					return true;
 				}
 			}
-			else if (item.ItemId == R.Id.refreshallcontents)
+			else if (item.ItemId == Resource.Id.refreshallcontents)
 			{
-				ViewPager viewPager = Activity.FindViewParentById<ViewPager>(this, R.Id.toppager);
+				ViewPager viewPager = Activity.FindViewParentById<ViewPager>(this, Resource.Id.toppager);
 				(viewPager.Adapter as TopPageView.TopPagerAdapter).requestCategory(viewPager);
 				return true;
 			}
-			else if (item.ItemId == R.Id.stylelightbackground || item.ItemId == R.Id.styledarkbackground || item.ItemId == R.Id.auto)
+			else if (item.ItemId == Resource.Id.stylelightbackground || item.ItemId == Resource.Id.styledarkbackground || item.ItemId == Resource.Id.auto)
 			{
 				// The chosen theme style id is kept in MarginLeft and later read back as a submenu
 				// index in beforeShowMenu.
 				int orientation = 0;
-				if (item.ItemId == R.Id.stylelightbackground)
+				if (item.ItemId == Resource.Id.stylelightbackground)
 				{
-					orientation = R.Style.plugin_style_light_theme;
+					orientation = Resource.Style.plugin_style_light_theme;
 					(Context as Activity).RequestedOrientation = ScreenOrientation.Portrait;
 				}
-				else if (item.ItemId == R.Id.styledarkbackground)
+				else if (item.ItemId == Resource.Id.styledarkbackground)
 				{
-					orientation = R.Style.plugin_style_dark_theme;
+					orientation = Resource.Style.plugin_style_dark_theme;
 					(Context as Activity).RequestedOrientation = ScreenOrientation.Portrait;
 				}
-				else if (item.ItemId == R.Id.auto)
+				else if (item.ItemId == Resource.Id.auto)
 				{
-					orientation = R.Style.plugin_style_auto_theme;
+					orientation = Resource.Style.plugin_style_auto_theme;
 					(Context as Activity).RequestedOrientation = ScreenOrientation.Sensor;
 				}
 				CategoryConfig.MarginLeft = orientation;
 				new ContentReader.DataFile.SettingExecuter().output();
 				return true;
 			}
-			else if (item.ItemId == R.Id.moreapps)
+			else if (item.ItemId == Resource.Id.moreapps)
 			{
 				Intent intentExternal = null;
 				try

@@ -5,8 +5,8 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Views;
 using ContentReader;
-using ContentReader.DataFile;
-using TopPageView;
+using static ContentReader.DataFile;
+using static DorleZa.TopPageView;
 using App.Parsing;
 
 namespace DorleZa
@@ -119,7 +119,7 @@ namespace DorleZa
             return false;
         }
 
-        private sealed class BookmarkAdapter : BaseAdapter
+        internal sealed class BookmarkAdapter : BaseAdapter
         {
             private bool loadingflg = EmbeddedResourceReader.ReadInt32(41088) != 0;
 

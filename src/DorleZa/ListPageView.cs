@@ -7,8 +7,8 @@ using Android.Util;
 using Android.Views;
 using App.Parsing;
 using ContentReader;
-using ContentReader.CityHash;
-using ContentReader.DataFile;
+using static ContentReader.CityHash;
+using static ContentReader.DataFile;
 
 namespace DorleZa
 {

@@ -8,7 +8,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Graphics;
-using ContentReader.DataFile;
+using static ContentReader.DataFile;
 using App.Parsing;
 using AdView = ContentReader.AdView;
 using AppParamReader = ContentReader.AppParamReader;

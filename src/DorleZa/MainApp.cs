@@ -12,12 +12,11 @@ using Android.Webkit;
 using ContentReader;
 using Java.IO;
 using Uri = Android.Net.Uri;
-using static ContentReader.ScriptExplorer;
 
 namespace DorleZa
 {
     [Application(AllowBackup = false, LargeHeap = true, HardwareAccelerated = true)]
-	public sealed class MainApp : App
+	public sealed class MainApp : ContentReader.App
 	{
         public MainApp(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
         {
@@ -25,7 +24,7 @@ namespace DorleZa
 
         public override bool displayResult(int displayresulttype, long uniqueid, object value)
         {
-			if (displayresulttype == DisplayResultTypes.DOWNLOADIMAGE)
+			if (displayresulttype == App.Parsing.CategoryConfig.FadeDelay)
 			{
 				// value is expected to be a string array holding the saved file path at index 0
 				// and its MIME type at index 1.
@@ -53,9 +52,9 @@ namespace DorleZa
 		public override void OnReceive(Context context, Intent intent)
 		{
 			// Only acts when no screen is showing; otherwise the broadcast is ignored.
-			if (App.Instance.Activity == null)
+			if (ContentReader.App.Instance.Activity == null)
 			{
-				var activity = App.Instance.PauseActivity;
+				var activity = ContentReader.App.Instance.PauseActivity;
 				if (activity != null)
 				{
 					activity.Finish();

@@ -7,7 +7,7 @@ using Android.Webkit;
 using Android.Widget;
 using Android.OS;
 using Android.Net;
-using ContentReader.DataFile;
+using static ContentReader.DataFile;
 using Java.Util.Concurrent.Atomic;
 using Android.Views;
 using App.Parsing;

@@ -5,7 +5,7 @@ using Android.Util;
 using Android.Views;
 
 using ContentReader;
-using ContentReader.DataFile;
+using static ContentReader.DataFile;
 
 using App.Parsing;
 

@@ -10,7 +10,7 @@ using Android.Views;
 using Android.Widget;
 using App.Parsing;
 using ContentReader;
-using ContentReader.DataFile;
+using static ContentReader.DataFile;
 
 namespace DorleZa {
 	public sealed partial class WebPageView: ContentReader.PagerPageView, IWebViewListener, IListRowListener {

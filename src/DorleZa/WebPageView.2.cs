@@ -3,7 +3,7 @@ using Android.Views;
 using Android.Widget;
 using App.Parsing;
 using ContentReader;
-using ContentReader.DataFile;
+using static ContentReader.DataFile;
 using static ContentReader.DataFile.TitleContentParamReader;
 using static ContentReader.ContentDownloadProcess;
 using WebView = ContentReader.WebView;

@@ -15,7 +15,7 @@ using Android.Views;
 using Android.Widget;
 using App.Parsing;
 using ContentReader;
-using ContentReader.DataFile;
+using static ContentReader.DataFile;
 using static ContentReader.ContentDownloadProcess;
 
 namespace DorleZa

@@ -5,8 +5,8 @@ using System.Linq;
 using Android.Views;
 
 using ContentReader;
-using ContentReader.CityHash;
-using ContentReader.DataFile;
+using static ContentReader.CityHash;
+using static ContentReader.DataFile;
 
 using App.Parsing;
 
@@ -67,7 +67,7 @@ namespace DorleZa
 			openmenu.SetVisible(EmbeddedResourceReader.ReadInt32(3136) != 0);
 		}
 
-		private sealed class
+		internal sealed class
 		PageEntry
 		{
 			public bool ShowNext;

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using Android.Views;
 using ContentReader;
-using ContentReader.DataFile;
+using static ContentReader.DataFile;
 using App.Parsing;
 namespace DorleZa
 {

@@ -245,6 +245,21 @@ namespace App.Parsing
         public static readonly global::Android.Graphics.Color ColorConstant06;
         public static readonly global::Android.Graphics.Color ColorConstant07;
         public static readonly global::Android.Graphics.Color ColorConstant08;
+        public static readonly int LogCategory;
+        public static readonly int FilePathKey;
+        public static readonly int MaxRetryCount;
+        public static readonly int RetryDelayBase;
+        public static readonly int RetryDelayStep;
+        public static readonly int IoErrorSource;
+        public static readonly string TempFilePrefix;
+        public static readonly string TempFileSuffix;
+        public static readonly int DeleteDeniedSource;
+        public static readonly int SecurityErrorSource;
+        public static readonly int DeleteNotFoundSource;
+        /// <summary>
+        /// Passed as the fifth FileStream argument, which is the int buffer size.
+        /// </summary>
+        public static readonly int AsyncFileOptions;
         /// <summary>
         /// Backing fields for the adjustable settings below. Until something assigns them, the ints
         /// read as 0 and the arrays as null.

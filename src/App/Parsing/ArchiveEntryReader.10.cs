@@ -1,5 +1,5 @@
 using System;
-using ContentReader.DataFile;
+using static ContentReader.DataFile;
 
 namespace App.Parsing
 {
@@ -14,7 +14,7 @@ namespace App.Parsing
             public int Order;
         }
 
-        private struct ChunkInfo
+        internal struct ChunkInfo
         {
             public int Kind;
             public int Order;

@@ -8,7 +8,7 @@ namespace App.Parsing {
         /// an unknown or zero code still yields a message rather than throwing. Only two branches
         /// substitute the domain.
         /// </summary>
-        private static string GetErrorMessage(int value, bool be, string domain = null)
+        internal static string GetErrorMessage(int value, bool be, string domain = null)
         {
             int index;
             var usesDomain = false;
@@ -335,7 +335,7 @@ namespace App.Parsing {
             public bool IsMatch;
         }
 
-        private class IndexedText
+        internal class IndexedText
         {
             public int Index;
             public string Text;
@@ -365,7 +365,7 @@ namespace App.Parsing {
         /// <summary>
         /// Base for the Literal record; holds size data only.
         /// </summary>
-        private class BlockInfo
+        internal class BlockInfo
         {
             public int Size;
             public int Count;
@@ -403,7 +403,7 @@ namespace App.Parsing {
             public ArchiveEntryReader.ObjectEntry[] Entries;
         }
 
-        private sealed class QueryParameter
+        internal sealed class QueryParameter
         {
             public short Code;
             public string Name;
@@ -420,7 +420,7 @@ namespace App.Parsing {
             public bool IsEnabled;
         }
 
-        private sealed class ParameterPart
+        internal sealed class ParameterPart
         {
             public string Description;
             public int Number;
@@ -428,13 +428,13 @@ namespace App.Parsing {
             public bool IsEnabled;
         }
 
-        private sealed class Block
+        private sealed class ValueBlock
         {
             public int Number;
             public object Value;
         }
 
-        private sealed class FlagTextEntry
+        internal sealed class FlagTextEntry
         {
             public string Text;
             public bool IsEnabled;
@@ -447,7 +447,7 @@ namespace App.Parsing {
             public ArchiveEntryReader.FlagSet[] Items;
         }
 
-        private sealed class FlagSet
+        internal sealed class FlagSet
         {
             public string Text;
             public bool IsEnabled;
@@ -496,7 +496,7 @@ namespace App.Parsing {
             private System.Collections.Generic.List<ArchiveEntryReader.QueryParameter> RecordEntries;
             private System.Collections.Generic.List<ArchiveEntryReader.ObjectEntry> ObjectEntries;
             private System.Collections.Generic.List<ArchiveEntryReader.ParameterPart> TextEntries;
-            private System.Collections.Generic.List<ArchiveEntryReader.Block> ValueEntries;
+            private System.Collections.Generic.List<ArchiveEntryReader.ValueBlock> ValueEntries;
             private System.Collections.Generic.List<ArchiveEntryReader.FlagTextEntry> FlagTextEntries;
             private System.Collections.Generic.List<ArchiveEntryReader.FlaggedTextGroup> FlaggedTextGroups;
             private System.Collections.Generic.List<ArchiveEntryReader.FlagSet> FlagSets;

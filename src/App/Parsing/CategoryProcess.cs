@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using Android.Views;
 using Android.Graphics;
-using Extensions;
 using ContentReader;
-using ContentReader.UI;
-using ContentReader.DataFile;
+using static ContentReader.DataFile;
 
 namespace App.Parsing
 {
@@ -35,7 +33,8 @@ namespace App.Parsing
 
         /// <summary>
         /// A job arriving at state 0 while another job's load is running is appended to the batch
-        /// and stops with stateindex -1; the running job reports for it.
+        /// and stops with stateindex -1; the running job wakes it when its load is done, and it
+        /// then loads for its own page.
         /// </summary>
         protected internal override void processChild(long uniqueid,int threadprocessid,ref int stateindex,int priority)
         {
@@ -68,7 +67,7 @@ namespace App.Parsing
             }
             _lock.releaseWriterLock(isloop);
 
-            // Folded jobs stop here and never load on their own.
+            // Folded jobs stop here until the leader wakes them.
             if (isreturn) return;
 
             // Loads outside the lock so new requests can queue and fold in meanwhile.
@@ -89,16 +88,18 @@ namespace App.Parsing
 
             if (categoryuniqueids != null && categoryuniqueids[0] == uniqueid)
             {
-                // Removes every job in the batch, the leader included.
+                // Cancels the expiry of every job in the batch, the leader included, as
+                // BookmarkProcess does; a folded job still has its state, so it is parked again
+                // and runs once more.
                 for (int index1 = 0, count = categoryuniqueids.Length; index1 < count; index1 += 1)
                 {
-                    removeActivity(categoryuniqueids[index1]);
+                    TimerQueue.CancelExpiry(categoryuniqueids[index1]);
                 }
             }
 
             var value = new ContentReader.App.DisplayResultItem()
             {
-                displayresulttype = DisplayResultType.CategorySetted,
+                displayresulttype = DorleZa.TopPageView.TopPagerAdapter.DISPLAYRESULTTYPE_PAGER_WRITE,
                 activityuniqueid = item.ActivityUniqueId,
                 pageviewuniqueid=item.PageViewUniqueId,
                 value = result
@@ -117,9 +118,9 @@ namespace App.Parsing
             {
                 var stateitem = new StateItem();
                 var cacheitem = new PendingRequest();
-                result = getUniqueId();
+                result = Codec.UniqueRandomLong();
                 stateitem.threadprocessid = THREADPROCESSID_CATEGORY;
-                stateitem.priority = CONTENTPROCESSPRIORITY_DATAFILE;
+                stateitem.priority = TimerQueue.NormalPriority;
                 _stateuniques.Add(result, stateitem);
                 cacheitem.ActivityUniqueId = activityuniqueid;
                 cacheitem.PageViewUniqueId = pageviewuniqueid;
@@ -128,10 +129,11 @@ namespace App.Parsing
             }
             _lock.releaseWriterLock(isloop);
 
-            // The id from getUniqueId is assumed never to be 0, since 0 marks the skipped case.
+            // The id from UniqueRandomLong is assumed never to be 0, since 0 marks the skipped case.
+            // EnqueueAfter counts in ticks (100 ns), so 10 * 1000 is one millisecond.
             if(result != 0)
             {
-                addAction(THREADPROCESSID_CATEGORY, CONTENTPROCESSPRIORITY_DATAFILE, result, 10 * 1000);
+                TimerQueue.EnqueueAfter(THREADPROCESSID_CATEGORY, TimerQueue.NormalPriority, result, 10 * 1000);
             }
         }
     }

@@ -3,7 +3,7 @@ using System.IO;
 
 namespace App.Parsing
 {
-	internal static class FileOperations
+	internal static partial class FileOperations
 	{
 		/// <summary>
 		/// Returns true when the file is gone, including when it was never there. Returns false,

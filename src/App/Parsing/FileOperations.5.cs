@@ -237,8 +237,8 @@ namespace App.Parsing
                 sourceStream.Close();
                 resultItem.displayresulttype = CategoryConfig.FadeDelay;
                 resultItem.value = new string[2] { null, null };
-                resultItem.value[0] = destinationPath;
-                resultItem.value[1] = mimeType;
+                ((string[])resultItem.value)[0] = destinationPath;
+                ((string[])resultItem.value)[1] = mimeType;
                 ContentReader.App.displayResult(resultItem);
             }
             catch

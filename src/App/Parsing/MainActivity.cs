@@ -27,7 +27,7 @@ using Uri = Android.Net.Uri;
 namespace App.Parsing
 {
     using ContentReader;
-    using ContentReader.DataFile;
+    using static ContentReader.DataFile;
 
     internal sealed class AdsInitProcess : ContentProcess
     {

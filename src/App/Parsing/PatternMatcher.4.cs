@@ -707,9 +707,9 @@ namespace App.Parsing
 				int captureIndex = EmbeddedResourceReader.ReadInt32(15000);
 				int lastCapture = EmbeddedResourceReader.ReadInt32(15004);
 				int lastRepeat = EmbeddedResourceReader.ReadInt32(15008);
-				// options is expected to be a Document when Base has one of these two values. Any
+				// options is expected to be a GroupTable when Base has one of these two values. Any
 				// other type would make the cast yield null and the next line throw.
-				Document document = options as Document;
+				GroupTable document = options as GroupTable;
 				BaseRecord[] records = document.Records;
 				ParsedLabel[] labels = document.SizedRecords;
 				int recordIndex = EmbeddedResourceReader.ReadInt32(15012);

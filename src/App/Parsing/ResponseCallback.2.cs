@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Net;
 using Android.Gms.Security;
-using ContentReader.CityHash;
+using static ContentReader.CityHash;
 using Javax.Net.Ssl;
 using Square.OkHttp3;
 

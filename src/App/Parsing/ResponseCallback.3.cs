@@ -1,5 +1,5 @@
 using System;
-using ContentReader.DataFile;
+using static ContentReader.DataFile;
 using CookieItem = ContentReader.DataFile.CookieExecuter.CookieItem;
 namespace App.Parsing {
 internal sealed partial class ResponseCallback : Java.Lang.Object, Square.OkHttp3.ICallback, Android.Runtime.IJavaObject , System.IDisposable {

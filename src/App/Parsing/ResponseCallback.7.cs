@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using ContentReader;
-using ContentReader.DataFile;
+using static ContentReader.DataFile;
 using Java.Net;
 using Square.OkHttp3;
 using uint128 = ContentReader.CityHash.uint128;

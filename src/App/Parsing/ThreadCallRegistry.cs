@@ -276,7 +276,7 @@ namespace App.Parsing
             _lock.releaseWriterLock(locked);                
         }
 
-        sealed class Subscriber
+        internal sealed class Subscriber
         {
             public int Id;
             public object Payload = (object)EmbeddedResourceReader.ReadInt32(42840);

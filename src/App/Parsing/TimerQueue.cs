@@ -673,7 +673,7 @@ namespace App.Parsing
         }
 
         /// <summary>Dedicated thread for processing queued tasks.</summary>
-        private sealed class Worker
+        internal sealed class Worker
         {
             private bool _isIdle;
             private bool _woken;
