@@ -327,7 +327,7 @@ namespace ContentReader
 
 		void View_Click(object v, System.EventArgs e)
 		{
-			var g = AppGlobal.factory(Context);
+			var g = global::App.Parsing.ActivityCast.AsActivity(Context);
 			// Goes back one step, the same as a back request.
 			var dismisscountkey = g.goBack(-1);
 		}

@@ -1685,7 +1685,7 @@ namespace DorleZa
         /// Position and pixel offset for SetSelectionFromTop. Both start at 0, which means the top
         /// of the list.
         /// </summary>
-        private struct ScrollPosition
+        internal struct ScrollPosition
         {
             public int FirstPosition;
 

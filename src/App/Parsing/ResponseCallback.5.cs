@@ -32,7 +32,7 @@ namespace App.Parsing {
 						HasFooter = EmbeddedResourceReader.ReadInt32 (34852) != 0;
 						Offset2 += 1;
 						// CachedQuery keeps the host before the redirect, so
-						// updateUriAndContentDescription can see both the old and new host.
+						// ApplyCookieHeader can see both the old and new host.
 						CachedQuery = CachedHost;
 						CachedHost = ModifiedUtf7.ExtractFolderName (CachedHost, cacheEntryRef.response.Headers ().Get (SchemeHttp));
 						// The header values are joined with CharConstant49. bodyText is a shared
@@ -48,7 +48,7 @@ namespace App.Parsing {
 							disp = bodyText.ToString ();
 							bodyText.Length = 0;
 						}
-						updateUriAndContentDescription (disp,
+						ApplyCookieHeader (disp,
 							(Flags & FlagSecure) == FlagSecure,
 							CachedQuery);
 						// Everything tied to this exchange is released before Execute starts a new
@@ -312,7 +312,7 @@ namespace App.Parsing {
 							receivedDisp = bodyText.ToString ();
 							bodyText.Length = 0;
 						}
-						updateUriAndContentDescription (receivedDisp,
+						ApplyCookieHeader (receivedDisp,
 							(Flags & FlagSecure) == FlagSecure,
 							CachedHost);
 					}
@@ -408,7 +408,7 @@ namespace App.Parsing {
 					ContentReader.CityHash.uint128 hash = ContentReader.CityHash.ComputeHash (Codec.NormalizeLetters (url));
 					// cacheVersions is shared, so its removal happens under connectionState. The
 					// lockTaken result is passed back to Exit.
-					bool lockTaken = connectionState.Enter ();
+					bool lockTaken = connectionState.TryEnter ();
 					cacheVersions.Remove (hash);
 					connectionState.Exit (lockTaken);
 					try {

@@ -311,11 +311,11 @@ namespace App.Parsing
 					// The cache key is the hash of the normalized host, so it has to match how
 					// entries in cacheVersions were keyed.
 					ContentReader.CityHash.uint128 item = ContentReader.CityHash.ComputeHash(Codec.NormalizeLetters(hostKey));
-					// The removal is done under connectionState. Release takes lockTaken so that
-					// it only releases what Acquire actually took.
-					bool lockTaken = connectionState.Acquire();
+					// The removal is done under connectionState. Exit takes lockTaken so that
+					// it only releases what TryEnter actually took.
+					bool lockTaken = connectionState.TryEnter();
 					cacheVersions.Remove(item);
-					connectionState.Release(lockTaken);
+					connectionState.Exit(lockTaken);
 					try
 					{
 						// Pool eviction errors are swallowed so they cannot stop the retry

@@ -1,5 +1,20 @@
 namespace App.Parsing {
   internal sealed partial class ResponseCallback : global::Java.Lang.Object, global::Square.OkHttp3.ICallback {
+    // Request flags (the ones other classes combine into the flags of a request are internal) and
+    // the remaining hidden values; all of them are assigned in the static constructor below.
+    internal static readonly int FlagNoCache, FlagForceNetwork, FlagMask, FlagFreshnessOverride, ProtocolVersion;
+    private static readonly int StatusCodeServerError, TimeoutMillis, MaxRetries, DefaultPort, BufferSizeBytes, CacheMaxAge,
+      FlagSecure, FlagConditional, ConnectRetryDelay, LogLevelDefault, LogLevelVerbose, HeaderLimit, CookieLimit,
+      LongConnectTimeout, IdleTimeoutSeconds, KeepAliveSeconds, QueueCapacity, HeaderNameCount, ErrorCodeBase;
+    private static readonly string AcceptLanguageHeader, IfModifiedSinceHeader, AcceptHeaderText, CacheControlText,
+      AuthorizationPrefix, ETagHeaderText, ConnectionHeader, HostSuffix, SchemeHttp, KeepAliveHeader, ContentEncodingGzip,
+      TransferEncodingChunked, CharsetUtf8, MethodGet, MethodPost, MethodPut, AcceptEncodingHeader, CachePrefix,
+      NoCacheValue, MaxAgeZeroValue, ProxyUserText, KeepAliveValue, CloseValue, OriginText, CookiePrefix, DateHeaderText,
+      ExpiresHeaderText, ExpiryMarker, ConnectionHeaderText, HostHeaderText, ChunkedValue, PragmaNoCacheValue,
+      FallbackHostText, DefaultPathText;
+    private static readonly string[] AcceptLanguages, RetryStatusCodes, CachedHeaderNames, MonthNames, PathSegments,
+      QueryKeys, HeaderKeys, CookieNames;
+    private static readonly char[] UrlSeparators, QuerySeparators;
     /// <summary>
     /// Every constant below comes from an embedded resource, so the whole set is fixed once per
     /// process, the first time the type is touched. If a read throws here, the type fails to
