@@ -40,6 +40,15 @@ namespace ContentReader
 
 		private List<ObjectTempItem> tempobjectlist = new List<ObjectTempItem>();
 
+		/// <summary>
+		/// Dot animation of LoadingWebView, the same as its twin LoadingView draws: 10 dots of 20
+		/// dip, the lift starting from 0, one cycle per 1000 ms.
+		/// </summary>
+		public static readonly int cfgReaderLoadingDotCnt = 10;
+		public static readonly float cfgReaderLoadingDotSize = 20.0f;
+		public static readonly float cfgReaderLoadingPosMin = 0.0f;
+		public static readonly long cfgReaderLoadingDuration = 1000;
+
 		public App(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 		}

@@ -24,6 +24,11 @@ namespace ContentReader
 			_bitmap = bitmap;
 		}
 
+		public Android.Graphics.Bitmap getBitmap()
+		{
+			return _bitmap;
+		}
+
 		public void Destroy(bool viewed)
 		{
 			if (_bitmap != null)

@@ -144,7 +144,7 @@ namespace ContentReader
 
 			if (downloadresult == ArchiveEntryReader.ResultSuccess){
 				bool suspended = ThreadCallRegistry.Suspend();
-				FileOperations.TouchFile(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName,CategoryConfig.PrimaryLabel,cs.urlhash.ToString()),EmbeddedResourceReader.ReadInt32(33536) != 0,EmbeddedResourceReader.ReadInt32(33540) != 0,EmbeddedResourceReader.ReadInt32(33544) != 0,EmbeddedResourceReader.ReadInt32(33548) != 0);
+				FileOperations.TouchFile(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName,CategoryConfig.PrimaryLabel,cs.urlhash.ToString()),out _,EmbeddedResourceReader.ReadInt32(33536) != 0,EmbeddedResourceReader.ReadInt32(33540) != 0);
 				ThreadCallRegistry.Resume(suspended);
 			}
 

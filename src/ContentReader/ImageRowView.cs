@@ -55,7 +55,7 @@ namespace ContentReader
 			if (this.Id == Resource.Id.AppBarIconView)
 			{
 				_disabled = false;
-				this.setBitmapResource(CategoryConfig.IsFilterEnabled ? Resource.Drawable.app_icon_black : Resource.Drawable.app_icon);
+				this.setBitmapResource(CategoryConfig.IsFilterEnabled ? Resource.Drawable.app_icon_black : Resource.Drawable.icon);
 			}
 			else if (this.Id == Resource.Id.DialogCloseView)
 			{
@@ -65,7 +65,7 @@ namespace ContentReader
 			else if (this.Id == Resource.Id.DialogBackView)
 			{
 				_disabled = false;
-				this.setBitmapResource(CategoryConfig.IsFilterEnabled ? Resource.Drawable.button_back_black : Resource.Drawable.button_back);
+				this.setBitmapResource(CategoryConfig.IsFilterEnabled ? Resource.Drawable.button_back_black : Resource.Drawable.back);
 			}
 		}
 

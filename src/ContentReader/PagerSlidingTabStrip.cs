@@ -7,7 +7,7 @@ using App.Parsing;
 
 namespace ContentReader
 {
-	public sealed class PagerSlidingTabStrip : Com.Refractored.PagerSlidingTabStrip, IDestroyable
+	public sealed class PagerSlidingTabStrip : Com.Refractored.PagerSlidingTabStrip, IDestroyable, IBackHandler
 	{
 		public PagerSlidingTabStrip(Context context, IAttributeSet attrs) : base(context, attrs)
 		{

@@ -71,7 +71,7 @@ namespace DorleZa
 		public override void beforeShowMenu(IMenu menu)
 		{
 			base.beforeShowMenu(menu);
-			IMenuItem menuItemStyle = menu.FindItem(Resource.Id.ssetting);
+			IMenuItem menuItemStyle = menu.FindItem(Resource.Id.mnuSetting);
 			if (!CategoryConfig.IsFilterEnabled)
 			{
 				menu.FindItem(Resource.Id.stylelightbackground).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.TIME_SWITCH_BACKGROUND, false).Equals("true"));
@@ -82,7 +82,7 @@ namespace DorleZa
 			}
 			menu.FindItem(Resource.Id.auto).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_AUTO_THEME).Equals("true"));
 			menu.FindItem(Resource.Id.discover).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_DISCOVER_FEED).Equals("true"));
-			menuItemStyle = menu.FindItem(Resource.Id.style);
+			menuItemStyle = menu.FindItem(Resource.Id.mnuOrientation);
 			(menuItemStyle.SubMenu).GetItem(CategoryConfig.MarginLeft).SetChecked(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_SET_ORIENTATION).Equals("true"));
 			menuItemStyle.SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_SET_ORIENTATION).Equals("true"));
 			menu.FindItem(Resource.Id.moreapps).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SHOW_SETTING_MORE_APPS).Equals("true"));
@@ -118,18 +118,18 @@ namespace DorleZa
 				activity.refreshMenu(LayoutId);
 				return true;
 			}
-			else if (item.ItemId == Resource.Id.refreshcategory)
+			else if (item.ItemId == Resource.Id.mnuRefresh)
 			{
-				ViewPager viewPager = Activity.FindViewParentById<ViewPager>(this, Resource.Id.toppager);
+				ViewPager viewPager = Activity.FindViewParentById<ViewPager>(this, Resource.Id.vpgView);
 				if (viewPager != null)
 				{
 					(viewPager.Adapter as TopPageView.TopPagerAdapter).refresh(viewPager);
 					return true;
 				}
 			}
-			else if (item.ItemId == Resource.Id.refreshallcontents)
+			else if (item.ItemId == Resource.Id.mnuSelectCategory)
 			{
-				ViewPager viewPager = Activity.FindViewParentById<ViewPager>(this, Resource.Id.toppager);
+				ViewPager viewPager = Activity.FindViewParentById<ViewPager>(this, Resource.Id.vpgView);
 				(viewPager.Adapter as TopPageView.TopPagerAdapter).requestCategory(viewPager);
 				return true;
 			}

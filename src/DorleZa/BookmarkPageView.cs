@@ -30,11 +30,11 @@ namespace DorleZa
         {
             base.initialize(paramreader, valuetext);
 
-            var listview = FindViewById<ListView>(Resource.Id.bookmarkListView);
+            var listview = FindViewById<ListView>(Resource.Id.lstView);
 
             BookmarkPageView.ScrollPosition scrollposition;
 
-            listview.Adapter = new BookmarkPageView.BookmarkAdapter(listview.UniqueId, ((Activity)Context).UniqueId, ((TopPagerAdapter)Activity.FindViewParentById<ViewPager>(this, Resource.Id.pagerView).Adapter).getSystemId(Position), paramreader, valuetext, out scrollposition);
+            listview.Adapter = new BookmarkPageView.BookmarkAdapter(listview.UniqueId, ((Activity)Context).UniqueId, ((TopPagerAdapter)Activity.FindViewParentById<ViewPager>(this, Resource.Id.vpgView).Adapter).getSystemId(Position), paramreader, valuetext, out scrollposition);
             listview.refreshStyle();
             listview.Invalidate();
 
@@ -51,7 +51,7 @@ namespace DorleZa
         {
             base.OnSelectChange(selected);
 
-            var listview = FindViewById<ListView>(Resource.Id.bookmarkListView);
+            var listview = FindViewById<ListView>(Resource.Id.lstView);
 
             ((BookmarkPageView.BookmarkAdapter)listview.Adapter).SetThumbnailLoading(listview, selected);
         }
@@ -69,7 +69,7 @@ namespace DorleZa
 
         public override void saveCache(AppParamReader paramreader, bool pauseflg)
         {
-            var listview = FindViewById<ListView>(Resource.Id.bookmarkListView);
+            var listview = FindViewById<ListView>(Resource.Id.lstView);
 
             ((BookmarkPageView.BookmarkAdapter)listview.Adapter).WriteState(paramreader, listview, pauseflg);
         }
@@ -78,7 +78,7 @@ namespace DorleZa
         {
             base.resume();
 
-            var listview = FindViewById<ListView>(Resource.Id.bookmarkListView);
+            var listview = FindViewById<ListView>(Resource.Id.lstView);
 
             ((BookmarkPageView.BookmarkAdapter)listview.Adapter).LoadVisibleThumbnails(listview);
         }
@@ -91,9 +91,9 @@ namespace DorleZa
         {
             if (displayresulttype == CategoryConfig.CornerRadius || displayresulttype == CategoryConfig.ShadowOffset)
             {
-                var listview = FindViewById<ListView>(Resource.Id.bookmarkListView);
+                var listview = FindViewById<ListView>(Resource.Id.lstView);
 
-                var pagerview = Activity.FindViewParentById<ViewPager>(this, Resource.Id.pagerView);
+                var pagerview = Activity.FindViewParentById<ViewPager>(this, Resource.Id.vpgView);
 
                 ((BookmarkPageView.BookmarkAdapter)listview.Adapter).ReplaceItems(listview, value as BookmarkExecuter.BookmarkItem[], displayresulttype == CategoryConfig.ShadowOffset);
 
@@ -103,7 +103,7 @@ namespace DorleZa
                 {
                     if (pagerview.CurrentItem == Position)
                     {
-                        Activity.FindViewParentChildById<LoadingView>(pagerview, Resource.Id.loadingview).hide();
+                        Activity.FindViewParentChildById<LoadingView>(pagerview, Resource.Id.viwLoading).hide();
                     }
                 }
 
@@ -111,7 +111,7 @@ namespace DorleZa
             }
             else if (displayresulttype == CategoryConfig.IconPadding)
             {
-                var listview = FindViewById<ListView>(Resource.Id.bookmarkListView);
+                var listview = FindViewById<ListView>(Resource.Id.lstView);
 
                 return ((BookmarkPageView.BookmarkAdapter)listview.Adapter).ApplyThumbnail(listview, value as ImageDownloadProcess.DownloadResult);
             }
@@ -1415,7 +1415,7 @@ namespace DorleZa
                     }
                     else
                     {
-                        child.FindViewById<ImageUrlRowView>(Resource.Id.thumbnailimageview).setBitmap(result.Image);
+                        child.FindViewById<ImageUrlRowView>(Resource.Id.imgTitle).setBitmap(result.Image);
                     }
                 }
 
@@ -1504,15 +1504,15 @@ namespace DorleZa
             {
                 if (0 == position)
                 {
-                    return Resource.Layout.headerlistviewitem;
+                    return Resource.Layout.HeaderRowView;
                 }
 
                 if ((CategoryConfig.DefaultRowCount <= screenwidth) && (screenwidth <= CategoryConfig.GridSpacing) && (position == CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(40940)))
                 {
-                    return Resource.Layout.listviewitem_banner;
+                    return Resource.Layout.AdRowView;
                 }
 
-                return Resource.Layout.bookmarkitem;
+                return Resource.Layout.TitleRowView;
             }
 
             /// <summary>
@@ -1576,7 +1576,7 @@ namespace DorleZa
                         // skip FindViewById.
                         if (null == rowholder)
                         {
-                            rowholder = new RowHolder { titleText = rowview.FindViewById<TextView>(Resource.Id.titledisplay), memberBadge = rowview.FindViewById<ImageRowView>(Resource.Id.memberimageview), columnBadge = rowview.FindViewById<ImageRowView>(Resource.Id.columnimageview), videoBadge = rowview.FindViewById<ImageRowView>(Resource.Id.videoimageview), contentCountText = rowview.FindViewById<TextView>(Resource.Id.firendlydisplay), domainText = rowview.FindViewById<TextView>(Resource.Id.domaindisplay), thumbnailView = rowview.FindViewById<ImageUrlRowView>(Resource.Id.thumbnailimageview), dateText = rowview.FindViewById<TextView>(Resource.Id.updatedatedisplay) };
+                            rowholder = new RowHolder { titleText = rowview.FindViewById<TextView>(Resource.Id.txtTitleNews), memberBadge = rowview.FindViewById<ImageRowView>(Resource.Id.imgMember), columnBadge = rowview.FindViewById<ImageRowView>(Resource.Id.imgColumn), videoBadge = rowview.FindViewById<ImageRowView>(Resource.Id.imgVideo), contentCountText = rowview.FindViewById<TextView>(Resource.Id.txtCount), domainText = rowview.FindViewById<TextView>(Resource.Id.txtDomain), thumbnailView = rowview.FindViewById<ImageUrlRowView>(Resource.Id.imgTitle), dateText = rowview.FindViewById<TextView>(Resource.Id.txtUpdatedate) };
 
                             rowview.Tag = rowholder;
                         }
@@ -1697,11 +1697,11 @@ namespace DorleZa
         {
             get
             {
-                return ((BookmarkPageView.BookmarkAdapter)((FindViewById<ListView>(Resource.Id.bookmarkListView)).Adapter)).IsLoading2;
+                return ((BookmarkPageView.BookmarkAdapter)((FindViewById<ListView>(Resource.Id.lstView)).Adapter)).IsLoading2;
             }
             set
             {
-                ((BookmarkPageView.BookmarkAdapter)((FindViewById<ListView>(Resource.Id.bookmarkListView)).Adapter)).IsLoading2 = value;
+                ((BookmarkPageView.BookmarkAdapter)((FindViewById<ListView>(Resource.Id.lstView)).Adapter)).IsLoading2 = value;
             }
         }
         #endregion
@@ -1716,7 +1716,7 @@ namespace DorleZa
         {
             var mldataitems = ((BookmarkPageView.BookmarkAdapter)view.Adapter).GetBookmarkItem(position);
 
-            var pagerview = Activity.FindViewParentById<ViewPager>(this, Resource.Id.pagerView);
+            var pagerview = Activity.FindViewParentById<ViewPager>(this, Resource.Id.vpgView);
 
             TopPagerAdapter adapter = (TopPagerAdapter)pagerview.Adapter;
 
@@ -1754,7 +1754,7 @@ namespace DorleZa
         {
             // The row position is sent as invariant-culture text. OnActive parses it back to find
             // the bookmark to remove.
-            var menuitem = new MessagePageView.ParamItem { resourceid = Resource.Layout.bookmarkmenu, value = position.ToString(CultureInfo.InvariantCulture) };
+            var menuitem = new MessagePageView.ParamItem { resourceid = Resource.String.bookmarkdelete, value = position.ToString(CultureInfo.InvariantCulture) };
 
             ((Activity)Context).addPage(EmbeddedResourceReader.ReadInt32(104), menuitem);
         }
@@ -1772,7 +1772,7 @@ namespace DorleZa
             {
                 if (resulttype == AppConstants.IntConstant14)
                 {
-                    BookmarkProcess.ScheduleBookmarkRemove(((BookmarkPageView.BookmarkAdapter)((FindViewById<ListView>(Resource.Id.bookmarkListView)).Adapter)).GetBookmarkItem(Codec.ParseInt(paramitem.value)).url, ((Activity)Context).UniqueId, ((TopPagerAdapter)Activity.FindViewParentById<ViewPager>(this, Resource.Id.pagerView).Adapter).getSystemId(Position));
+                    BookmarkProcess.ScheduleBookmarkRemove(((BookmarkPageView.BookmarkAdapter)((FindViewById<ListView>(Resource.Id.lstView)).Adapter)).GetBookmarkItem(Codec.ParseInt(paramitem.value)).url, ((Activity)Context).UniqueId, ((TopPagerAdapter)Activity.FindViewParentById<ViewPager>(this, Resource.Id.vpgView).Adapter).getSystemId(Position));
                 }
             }
         }
@@ -1782,7 +1782,7 @@ namespace DorleZa
         {
             base.beforeShowMenu(menu);
 
-            var viewitem = menu.FindItem(Resource.Id.updateitem);
+            var viewitem = menu.FindItem(Resource.Id.mnuRefresh);
 
             // Only one of the two back items is adjusted, chosen by IsFilterEnabled.
             if (false == CategoryConfig.IsFilterEnabled)
@@ -1798,7 +1798,7 @@ namespace DorleZa
 
             menu.FindItem(Resource.Id.markitem).SetVisible(false);
 
-            viewitem = menu.FindItem(Resource.Id.optionitem);
+            viewitem = menu.FindItem(Resource.Id.mnuOrientation);
 
             viewitem.SubMenu.GetItem(CategoryConfig.MarginLeft).SetChecked(EmbeddedResourceReader.ReadInt32(168) != 0);
 
@@ -1815,7 +1815,7 @@ namespace DorleZa
 
                 // After the new value is stored, styles are refreshed and settings are written so
                 // that the choice persists.
-                CategoryConfig.IsFilterEnabled = ((item.ItemId == Resource.Id.landscapeitem) ? EmbeddedResourceReader.ReadInt32(200) : EmbeddedResourceReader.ReadInt32(196)) != 0;
+                CategoryConfig.IsFilterEnabled = ((item.ItemId == Resource.Id.mnuLandscape) ? EmbeddedResourceReader.ReadInt32(200) : EmbeddedResourceReader.ReadInt32(196)) != 0;
 
                 activityinterface.refreshStyle();
 
@@ -1827,9 +1827,9 @@ namespace DorleZa
 
                 return true;
             }
-            else if (item.ItemId == Resource.Id.updateitem)
+            else if (item.ItemId == Resource.Id.mnuRefresh)
             {
-                var pagerview = Activity.FindViewParentById<ViewPager>(this, Resource.Id.pagerView);
+                var pagerview = Activity.FindViewParentById<ViewPager>(this, Resource.Id.vpgView);
 
                 if (null != pagerview)
                 {
@@ -1838,34 +1838,34 @@ namespace DorleZa
                     return true;
                 }
             }
-            else if (item.ItemId == Resource.Id.requestcategoryitem)
+            else if (item.ItemId == Resource.Id.mnuSelectCategory)
             {
-                var pagerview = Activity.FindViewParentById<ViewPager>(this, Resource.Id.pagerView);
+                var pagerview = Activity.FindViewParentById<ViewPager>(this, Resource.Id.vpgView);
 
                 ((TopPagerAdapter)pagerview.Adapter).requestCategory(pagerview);
 
                 return true;
             }
-            else if ((item.ItemId == Resource.Id.orientroitem) || (item.ItemId == Resource.Id.orientportitem) || (item.ItemId == Resource.Id.orientlandscapeitem))
+            else if ((item.ItemId == Resource.Id.mnuUnspecified) || (item.ItemId == Resource.Id.mnuPortrait) || (item.ItemId == Resource.Id.mnuLandscape))
             {
                 // Each orientation item sets both the requested orientation and a stored type. The
                 // type is saved in MarginLeft, and beforeShowMenu uses it to pick the checked
                 // submenu item.
                 var orientationtype = EmbeddedResourceReader.ReadInt32(244);
 
-                if (item.ItemId == Resource.Id.orientroitem)
+                if (item.ItemId == Resource.Id.mnuUnspecified)
                 {
                     orientationtype = EmbeddedResourceReader.ReadInt32(252);
 
                     ((Activity)Context).RequestedOrientation = ScreenOrientation.Landscape;
                 }
-                else if (item.ItemId == Resource.Id.orientportitem)
+                else if (item.ItemId == Resource.Id.mnuPortrait)
                 {
                     orientationtype = EmbeddedResourceReader.ReadInt32(264);
 
                     ((Activity)Context).RequestedOrientation = ScreenOrientation.Portrait;
                 }
-                else if (item.ItemId == Resource.Id.orientlandscapeitem)
+                else if (item.ItemId == Resource.Id.mnuLandscape)
                 {
                     orientationtype = EmbeddedResourceReader.ReadInt32(276);
 

@@ -35,7 +35,7 @@ namespace DorleZa
         /// Adapter over the category setting array. Progress holds the row being dragged, and
         /// SetBounds moves it one swap at a time.
         /// </summary>
-        private sealed class CategoryAdapter : BaseAdapter, IRangeControl
+        private sealed class CategoryAdapter : BaseAdapter, IRangeControl, DragAdapter
         {
             public override bool Recycled
             {
@@ -316,6 +316,26 @@ namespace DorleZa
                 NotifyDataSetChanged();
             }
 
+            public void swap(int pos1, int pos2)
+            {
+                SetBounds(pos1, pos2);
+            }
+
+            /// <summary>
+            /// Cleared when the drag ends: no row counts as dragged any more, so the row is shown
+            /// again when it is next bound.
+            /// </summary>
+            public bool IsSnap
+            {
+                set
+                {
+                    if (!value)
+                    {
+                        selectedno = EmbeddedResourceReader.ReadInt32(40580);
+                    }
+                }
+            }
+
             /// <summary>
             /// Row view holder. Run swaps each field for a holder value so the holder stops
             /// pointing at the row's child views.
@@ -370,8 +390,8 @@ namespace DorleZa
         {
             if (displayresulttype == TopPageView.TopPagerAdapter.DISPLAYRESULTTYPE_PAGER_WRITE)
             {
-                var listview = FindViewById<ListView>(Resource.Id.listview);
-                var viewpager = Activity.FindViewParentById<ViewPager>(this, Resource.Id.viewpager);
+                var listview = FindViewById<ListView>(Resource.Id.lstView);
+                var viewpager = Activity.FindViewParentById<ViewPager>(this, Resource.Id.vpgView);
                 var adapter = listview.Adapter as CategoryAdapter;
                 // The value is assumed to be a CategorySettingItem array.
                 adapter.SetSettingItems(listview, (CategorySettingItem[])value);
@@ -379,7 +399,7 @@ namespace DorleZa
                 {
                     if (viewpager.CurrentItem == this.Position)
                     {
-                        Activity.FindViewParentChildById<LoadingView>(viewpager, Resource.Id.loadingview).hide();
+                        Activity.FindViewParentChildById<LoadingView>(viewpager, Resource.Id.viwLoading).hide();
                     }
                 }
                 return true;

@@ -364,6 +364,15 @@ namespace DorleZa
                 set { this.loadingflg = value; }
             }
 
+            /// <summary>
+            /// True while the list holds no headlines to open: nothing has arrived yet, the result
+            /// was only a message, or it had no items.
+            /// </summary>
+            public bool IsPending
+            {
+                get { return resultvalue == null || resultvalue.Items == null || resultvalue.Items.Length == 0; }
+            }
+
             public int SystemId
             {
                 get { return this.type; }

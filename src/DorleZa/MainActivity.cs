@@ -24,10 +24,10 @@ namespace DorleZa
         {
         }
 
-        protected override int ViewRootId => Resource.Id.frameParentView;
-        protected override int ActivityLayoutId => Resource.Layout.TopActivity;
-        protected override int TopPageLayoutId => Resource.Layout.TopPage;
-        protected override int MenuId => Resource.Id.main_menu;
+        protected override int ViewRootId => Resource.Id.viwRoot;
+        protected override int ActivityLayoutId => Resource.Layout.MainActivity;
+        protected override int TopPageLayoutId => Resource.Layout.TopPageView;
+        protected override int MenuId => Resource.Menu.main;
         protected override int ApplicationVersion => CategoryConfig.DefaultColumnCount;
         /// <summary>
         /// Each read of this property creates a new ApplicationExecuter.
@@ -78,9 +78,9 @@ namespace DorleZa
 
             // Both banners must exist before refreshAd() and base.initialize(). The base reads
             // them through AdViewSmall and AdViewBig, which return null until this point.
-            adViewSampleSmall = inflater.Inflate(Resource.Layout.ad_view_small, null).JavaCast<AdView>();
+            adViewSampleSmall = inflater.Inflate(Resource.Layout.AdView, null).JavaCast<AdView>();
             adViewSampleSmall.initialize(CategoryConfig.StartLabel, AdView.TYPE_SMALL);
-            adViewSampleBig = inflater.Inflate(Resource.Layout.ad_view_big, null).JavaCast<AdView>();
+            adViewSampleBig = inflater.Inflate(Resource.Layout.AdViewFill, null).JavaCast<AdView>();
             adViewSampleBig.initialize(CategoryConfig.StopLabel, AdView.TYPE_FILL);
             refreshAd();
 
@@ -110,9 +110,9 @@ namespace DorleZa
             var f = canPause();
             base.OnPause(f);
             if (adViewSampleSmall != null)
-                adViewSampleSmall.pause(true);
+                adViewSampleSmall.pause(null);
             if (adViewSampleBig != null)
-                adViewSampleBig.pause(true);
+                adViewSampleBig.pause(null);
             if(f)
             {
                 // The return value is not used. The call runs only for its side effect when the
@@ -214,7 +214,7 @@ namespace DorleZa
             // Layout ids 0 and 1 and the Web layout turn the back button on, and every other
             // layout turns it off. When the base refuses, nothing is changed and false is passed
             // on.
-            if (layoutid == 0 || layoutid == 1 || layoutid == Resource.Layout.Web)
+            if (layoutid == 0 || layoutid == 1 || layoutid == Resource.Layout.WebPageView)
             {
                 setBackEnable(true);
             }

@@ -24,7 +24,7 @@ namespace DorleZa
         //ページ実装
         // >メッセージページ
         //--------------------------------------------
-        public sealed class ParamItem : global::ContentReader.PageView.ParamItem
+        public new sealed class ParamItem : global::ContentReader.PageView.ParamItem
         {
             public      int resourceid;
         }

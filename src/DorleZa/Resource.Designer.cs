@@ -359,6 +359,8 @@ namespace DorleZa
 		public class Drawable
 		{
 			
+			public const int app_icon_black = 2130837573;
+			
 			public const int back = 2130837504;
 			
 			public const int BorderDraw = 2130837505;
@@ -366,6 +368,12 @@ namespace DorleZa
 			public const int BorderHighlightDraw = 2130837506;
 			
 			public const int browser = 2130837507;
+			
+			public const int button_back_black = 2130837574;
+			
+			public const int button_close = 2130837575;
+			
+			public const int button_close_black = 2130837576;
 			
 			public const int ButtonCheckDraw = 2130837508;
 			
@@ -403,6 +411,10 @@ namespace DorleZa
 			
 			public const int facebook = 2130837525;
 			
+			public const int feed_divider = 2130837577;
+			
+			public const int feed_divider_dark = 2130837578;
+			
 			public const int fontsize = 2130837526;
 			
 			public const int icon = 2130837527;
@@ -414,6 +426,8 @@ namespace DorleZa
 			public const int LabelDraw = 2130837530;
 			
 			public const int LabelHighlightDraw = 2130837531;
+			
+			public const int layer = 2130837579;
 			
 			public const int line = 2130837532;
 			
@@ -462,6 +476,12 @@ namespace DorleZa
 			public const int psts_background_tab = 2130837552;
 			
 			public const int refresh = 2130837553;
+			
+			public const int row_select_dark = 2130837580;
+			
+			public const int row_select_light = 2130837581;
+			
+			public const int rowback = 2130837582;
 			
 			public const int RowBorderDraw = 2130837554;
 			
@@ -524,6 +544,14 @@ namespace DorleZa
 			
 			public const int @async = 2131361798;
 			
+			public const int AppBarIconView = 2131361886;
+			
+			public const int auto = 2131361889;
+			
+			public const int backitem = 2131361890;
+			
+			public const int blankbackitem = 2131361891;
+			
 			public const int blocking = 2131361799;
 			
 			public const int bold = 2131361803;
@@ -541,6 +569,16 @@ namespace DorleZa
 			public const int chkView = 2131361805;
 			
 			public const int chronometer = 2131361831;
+			
+			public const int columnitem = 2131361892;
+			
+			public const int darkbackground = 2131361893;
+			
+			public const int DialogBackView = 2131361887;
+			
+			public const int DialogCloseView = 2131361888;
+			
+			public const int discover = 2131361894;
 			
 			public const int end_padder = 2131361838;
 			
@@ -576,11 +614,15 @@ namespace DorleZa
 			
 			public const int layView = 2131361852;
 			
+			public const int lightbackground = 2131361895;
+			
 			public const int line1 = 2131361792;
 			
 			public const int line3 = 2131361793;
 			
 			public const int lstView = 2131361804;
+			
+			public const int markitem = 2131361896;
 			
 			public const int media_actions = 2131361825;
 			
@@ -648,6 +690,8 @@ namespace DorleZa
 			
 			public const int mnuUnspecified = 2131361877;
 			
+			public const int moreapps = 2131361897;
+			
 			public const int normal = 2131361802;
 			
 			public const int notification_background = 2131361835;
@@ -655,6 +699,10 @@ namespace DorleZa
 			public const int notification_main_column = 2131361828;
 			
 			public const int notification_main_column_container = 2131361827;
+			
+			public const int pager_page_view_ad_webview_root = 2131361902;
+			
+			public const int pager_page_view_webview_root = 2131361903;
 			
 			public const int pstView = 2131361850;
 			
@@ -667,6 +715,10 @@ namespace DorleZa
 			public const int scrView = 2131361851;
 			
 			public const int status_bar_latest_event_content = 2131361824;
+			
+			public const int styledarkbackground = 2131361898;
+			
+			public const int stylelightbackground = 2131361899;
 			
 			public const int tag_transition_group = 2131361794;
 			
@@ -691,6 +743,10 @@ namespace DorleZa
 			public const int txtTitleNewsFix = 2131361840;
 			
 			public const int txtUpdatedate = 2131361847;
+			
+			public const int updateversionitem = 2131361900;
+			
+			public const int versionitem = 2131361901;
 			
 			public const int viwLoading = 2131361811;
 			
@@ -926,6 +982,8 @@ namespace DorleZa
 
 			public const int imagefit = 2131034204;
 
+			public const int imagesavedas = 2131034260;
+
 			public const int international = 2131034127;
 
 			public const int ioerror = 2131034143;
@@ -1078,6 +1136,10 @@ namespace DorleZa
 
 			public const int status_bar_notification_info_overflow = 2131034113;
 
+			public const int str_permission_granted = 2131034261;
+
+			public const int str_permission_not_granted = 2131034262;
+
 			public const int sundayshort = 2131034115;
 
 			public const int swipeban = 2131034191;
@@ -1097,6 +1159,8 @@ namespace DorleZa
 			public const int test6 = 2131034210;
 
 			public const int thursdayshort = 2131034119;
+
+			public const int top_ad = 2131034263;
 
 			public const int topnews = 2131034125;
 
@@ -1144,6 +1208,12 @@ namespace DorleZa
 			public const int MessageButton = 2131099673;
 			
 			public const int OverFlow = 2131099664;
+			
+			public const int plugin_style_auto_theme = 2131099674;
+			
+			public const int plugin_style_dark_theme = 2131099675;
+			
+			public const int plugin_style_light_theme = 2131099676;
 			
 			public const int PopupMenu = 2131099663;
 			

@@ -27,8 +27,8 @@ namespace DorleZa
         {
             base.initialize(paramreader, valuetext);
 
-            ViewPager view = FindViewById<ViewPager>(Resource.Id.viewpager);
-            PagerSlidingTabStrip tab = FindViewById<PagerSlidingTabStrip>(Resource.Id.tab);
+            ViewPager view = FindViewById<ViewPager>(Resource.Id.vpgView);
+            PagerSlidingTabStrip tab = FindViewById<PagerSlidingTabStrip>(Resource.Id.pstView);
 
             int position;
             TopPagerAdapter adapter = new TopPagerAdapter(view, paramreader, valuetext, out position);
@@ -38,7 +38,7 @@ namespace DorleZa
         }
         public override PageView getPageView(long uniqueid)
         {
-            ViewPager view = FindViewById<ViewPager>(Resource.Id.viewpager);
+            ViewPager view = FindViewById<ViewPager>(Resource.Id.vpgView);
 
             for (int i = 0, count = view.ChildCount; i < count; i += 1)
             {
@@ -49,7 +49,7 @@ namespace DorleZa
         }
         public override PageView getPageView(int systemid)
         {
-            ViewPager view = FindViewById<ViewPager>(Resource.Id.viewpager);
+            ViewPager view = FindViewById<ViewPager>(Resource.Id.vpgView);
             TopPagerAdapter adapter = view.Adapter as TopPagerAdapter;
 
             for (int i = 0, count = view.ChildCount; i < count; i += 1)
@@ -65,7 +65,7 @@ namespace DorleZa
         }
         public override PageView getCurrentPageView()
         {
-            ViewPager view = FindViewById<ViewPager>(Resource.Id.viewpager);
+            ViewPager view = FindViewById<ViewPager>(Resource.Id.vpgView);
             int position = view.CurrentItem;
 
             for (int i = 0, count = view.ChildCount; i < count; i += 1)
@@ -81,21 +81,21 @@ namespace DorleZa
         }
         public override bool canBack()
         {
-            ViewPager view = FindViewById<ViewPager>(Resource.Id.viewpager);
+            ViewPager view = FindViewById<ViewPager>(Resource.Id.vpgView);
             return (view.Adapter as TopPagerAdapter).canBack(view);
         }
         public override void resume()
         {
             base.resume();
 
-            PagerSlidingTabStrip strip = FindViewById<PagerSlidingTabStrip>(Resource.Id.tab);
+            PagerSlidingTabStrip strip = FindViewById<PagerSlidingTabStrip>(Resource.Id.pstView);
             strip.OnResume();
         }
         public override void pause(AppParamReader paramreader)
         {
             base.pause(paramreader);
 
-            PagerSlidingTabStrip strip = FindViewById<PagerSlidingTabStrip>(Resource.Id.tab);
+            PagerSlidingTabStrip strip = FindViewById<PagerSlidingTabStrip>(Resource.Id.pstView);
             strip.OnPause();
         }
         public sealed class TopPagerAdapter : PagerAdapter
@@ -107,6 +107,15 @@ namespace DorleZa
             public static readonly int POSITION_AD = 0;
             public static readonly int REFRESHLISTTYPE_LIST = 0;
             public static readonly int REFRESHLISTTYPE_BOOKMARK = 1;
+            /// <summary>
+            /// No position: the mode's anchor tab and the last page before any is recorded.
+            /// </summary>
+            public static readonly int INVALID_POSITION = -1;
+            /// <summary>
+            /// Display result code of the category list that CategoryProcess reads for the editor
+            /// page. A hidden code like the other display result codes; no value is known.
+            /// </summary>
+            public static readonly int DISPLAYRESULTTYPE_PAGER_WRITE;
 
             private int currentViewType;
             private CategoryReader.CategoryItem[] categoryItems;
@@ -256,16 +265,16 @@ namespace DorleZa
                 // page after them takes the web or category layout.
                 if (currentViewType == VIEWTYPE_LIST || categoryPosition + 1 > position)
                 {
-                    if (position == POSITION_AD) return Resource.Layout.view_list_ad;
+                    if (position == POSITION_AD) return Resource.Layout.AdPageView;
                     // Site ids at or above BOOKMARK_SITECONTENTID get the headline list layout,
                     // and lower ids get the bookmark layout.
-                    return categoryItems[position < POSITION_AD ? position : position - 1].sitecontentid >= Message.BOOKMARK_SITECONTENTID ? Resource.Layout.view_list : Resource.Layout.view_list_bookmark;
+                    return categoryItems[position < POSITION_AD ? position : position - 1].sitecontentid >= Message.BOOKMARK_SITECONTENTID ? Resource.Layout.ListPageView : Resource.Layout.BookmarkPageView;
                 }
                 else if (currentViewType == VIEWTYPE_WEB)
                 {
-                    return Resource.Layout.view_web;
+                    return Resource.Layout.WebPageView;
                 }
-                return Resource.Layout.view_category;
+                return Resource.Layout.CategoryPageView;
             }
             public override int getSystemId(int position)
             {
@@ -289,7 +298,7 @@ namespace DorleZa
             protected override bool isRecycle(int layoutid)
             {
                 // The ad layout is the only one left out, so the ad page is never recycled.
-                return layoutid == Resource.Layout.view_list || layoutid == Resource.Layout.view_list_bookmark || layoutid == Resource.Layout.view_web || layoutid == Resource.Layout.view_category;
+                return layoutid == Resource.Layout.ListPageView || layoutid == Resource.Layout.BookmarkPageView || layoutid == Resource.Layout.WebPageView || layoutid == Resource.Layout.CategoryPageView;
             }
             public int ViewType { get { return currentViewType; } }
             public CategoryReader.CategoryItem[] CategoryItems { get { return categoryItems; } }
@@ -309,7 +318,7 @@ namespace DorleZa
             {
                 if (currentViewType == VIEWTYPE_WEB)
                 {
-                    PagerSlidingTabStrip tab = Activity.FindViewParentChildById<PagerSlidingTabStrip>(view, Resource.Id.tab);
+                    PagerSlidingTabStrip tab = Activity.FindViewParentChildById<PagerSlidingTabStrip>(view, Resource.Id.pstView);
 
                     if (tab.canBack())
                     {
@@ -331,7 +340,7 @@ namespace DorleZa
             {
                 base.initializeView(view, position, paramreader, valuetext);
 
-                ViewPager pager = Activity.FindViewParentById<ViewPager>(view, Resource.Id.viewpager);
+                ViewPager pager = Activity.FindViewParentById<ViewPager>(view, Resource.Id.vpgView);
                 // Only the page currently in view shows the spinner, changes tab visibility and
                 // updates the menu; pages built off screen just start their loads.
                 bool loadingflg = pager.CurrentItem == position;
@@ -354,7 +363,7 @@ namespace DorleZa
 
                     if (initflg)
                     {
-                        if (loadingflg) Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.loading).show((int)(64 * ContentReader.App.Instance.DipUnit));
+                        if (loadingflg) Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.viwLoading).show((int)(64 * ContentReader.App.Instance.DipUnit));
 
                         if (siteid < Message.BOOKMARK_SITECONTENTID)
                         {
@@ -371,25 +380,25 @@ namespace DorleZa
                     }
                     else
                     {
-                        if (loadingflg) Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.loading).hide();
+                        if (loadingflg) Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.viwLoading).hide();
                     }
                 }
                 else if (currentViewType == VIEWTYPE_CATEGORY)
                 {
                     if ((view as CategoryPageView).IsLoading)
                     {
-                        if (loadingflg) Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.loading).show((int)(64 * ContentReader.App.Instance.DipUnit));
+                        if (loadingflg) Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.viwLoading).show((int)(64 * ContentReader.App.Instance.DipUnit));
 
                         CategoryProcess.QueueCategoryLoad(activity.UniqueId, view.UniqueId);
                     }
                     else
                     {
-                        if (loadingflg) Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.loading).hide();
+                        if (loadingflg) Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.viwLoading).hide();
                     }
                 }
                 if (loadingflg)
                 {
-                    ContentReader.PagerSlidingTabStrip tab = Activity.FindViewParentChildById<ContentReader.PagerSlidingTabStrip>(view, Resource.Id.tab);
+                    ContentReader.PagerSlidingTabStrip tab = Activity.FindViewParentChildById<ContentReader.PagerSlidingTabStrip>(view, Resource.Id.pstView);
 
                     if (currentViewType == VIEWTYPE_LIST) tab.Visibility = ViewStates.Visible;
                     else tab.Visibility = ViewStates.Gone;
@@ -493,7 +502,7 @@ namespace DorleZa
 
                     if (initflg)
                     {
-                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.loading).show((int)(64 * ContentReader.App.Instance.DipUnit));
+                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.viwLoading).show((int)(64 * ContentReader.App.Instance.DipUnit));
 
                         if (siteid < Message.BOOKMARK_SITECONTENTID)
                         {
@@ -511,20 +520,20 @@ namespace DorleZa
                     }
                     else
                     {
-                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.loading).hide();
+                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.viwLoading).hide();
                     }
                 }
                 else if (currentViewType == VIEWTYPE_CATEGORY)
                 {
                     if ((view as CategoryPageView).IsLoading)
                     {
-                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.loading).show((int)(64 * ContentReader.App.Instance.DipUnit));
+                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.viwLoading).show((int)(64 * ContentReader.App.Instance.DipUnit));
 
                         CategoryProcess.QueueCategoryLoad((container.Context as Activity).UniqueId, view.UniqueId);
                     }
                     else
                     {
-                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.loading).hide();
+                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.viwLoading).hide();
                     }
                 }
 
@@ -584,7 +593,7 @@ namespace DorleZa
                         Activity activity = view.Context as Activity;
                         TitleContentProcess.UpdateSites(activity.UniqueId, categoryItems, 0, TitleContentProcess.ContiguousFlag);
 
-                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.loading).show((int)(64 * ContentReader.App.Instance.DipUnit));
+                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.viwLoading).show((int)(64 * ContentReader.App.Instance.DipUnit));
 
                         if (siteid < Message.BOOKMARK_SITECONTENTID)
                         {
@@ -596,7 +605,7 @@ namespace DorleZa
                             TitleContentProcess.QueueSites(activity.UniqueId, siteid, new int[] { siteid }, index, TitleContentProcess.ContiguousFlag);
                         }
 
-                        (view.FindViewById<ContentReader.ListView>(Resource.Id.list)).SetSelectionFromTop(0, 0);
+                        (view.FindViewById<ContentReader.ListView>(Resource.Id.lstView)).SetSelectionFromTop(0, 0);
                     }
                 }
             }
@@ -653,7 +662,7 @@ namespace DorleZa
                 {
                     bool categoryflg = false;
                     int viewtype = this.currentViewType;
-                    PagerSlidingTabStrip tab = Activity.FindViewParentChildById<ContentReader.PagerSlidingTabStrip>(pager, Resource.Id.tab);
+                    PagerSlidingTabStrip tab = Activity.FindViewParentChildById<ContentReader.PagerSlidingTabStrip>(pager, Resource.Id.pstView);
                     Activity activity = pager.Context as Activity;
 
 
@@ -718,7 +727,7 @@ namespace DorleZa
                             // The site list is reset only when the categories actually changed.
                             TitleContentProcess.UpdateSites(activity.UniqueId, categoryItems, 0, TitleContentProcess.ResetFlag);
                         }
-                        Activity.FindViewParentChildById<LoadingView>(pager, Resource.Id.loading).show((int)(64 * ContentReader.App.Instance.DipUnit));
+                        Activity.FindViewParentChildById<LoadingView>(pager, Resource.Id.viwLoading).show((int)(64 * ContentReader.App.Instance.DipUnit));
 
                         if (siteid < Message.BOOKMARK_SITECONTENTID)
                         {
@@ -732,7 +741,7 @@ namespace DorleZa
                     }
                     else
                     {
-                        Activity.FindViewParentChildById<LoadingView>(pager, Resource.Id.loading).hide();
+                        Activity.FindViewParentChildById<LoadingView>(pager, Resource.Id.viwLoading).hide();
                     }
 
                     activity.refreshMenu(getLayoutId(pager.CurrentItem));
@@ -742,7 +751,7 @@ namespace DorleZa
                 if (newviewtype == VIEWTYPE_WEB || newviewtype == VIEWTYPE_CATEGORY)
                 {
                     int viewtype = this.currentViewType;
-                    PagerSlidingTabStrip tab = Activity.FindViewParentChildById<ContentReader.PagerSlidingTabStrip>(pager, Resource.Id.tab);
+                    PagerSlidingTabStrip tab = Activity.FindViewParentChildById<ContentReader.PagerSlidingTabStrip>(pager, Resource.Id.pstView);
                     Activity activity = pager.Context as Activity;
 
                     currentViewType = newviewtype;
@@ -765,13 +774,13 @@ namespace DorleZa
                         CategoryPageView view = getPagerPageView<CategoryPageView>(pager, pager.CurrentItem);
                         if (view.IsLoading)
                         {
-                            Activity.FindViewParentChildById<LoadingView>(pager, Resource.Id.loading).show((int)(64 * ContentReader.App.Instance.DipUnit));
+                            Activity.FindViewParentChildById<LoadingView>(pager, Resource.Id.viwLoading).show((int)(64 * ContentReader.App.Instance.DipUnit));
 
                             CategoryProcess.QueueCategoryLoad(activity.UniqueId, view.UniqueId);
                         }
                         else
                         {
-                            Activity.FindViewParentChildById<LoadingView>(pager, Resource.Id.loading).hide();
+                            Activity.FindViewParentChildById<LoadingView>(pager, Resource.Id.viwLoading).hide();
                         }
                     }
 
@@ -803,7 +812,7 @@ namespace DorleZa
                     }
                     if (initflg)
                     {
-                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.loading).show((int)(64 * ContentReader.App.Instance.DipUnit));
+                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.viwLoading).show((int)(64 * ContentReader.App.Instance.DipUnit));
 
                         if (siteid < Message.BOOKMARK_SITECONTENTID)
                         {
@@ -822,7 +831,7 @@ namespace DorleZa
                     }
                     else
                     {
-                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.loading).hide();
+                        Activity.FindViewParentChildById<LoadingView>(view, Resource.Id.viwLoading).hide();
                     }
                     Activity.saveCacheAsync();
                 }

@@ -37,7 +37,7 @@ namespace DorleZa
 						secondaryWebView.LayoutParameters =
 							new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent,
 							ViewGroup.LayoutParams.WrapContent);
-						FindViewById<LinearLayout>(Resource.Id.pager_page_view_ad).AddView(
+						FindViewById<LinearLayout>(Resource.Id.layView).AddView(
 							secondaryWebView);
 					}
 				}
@@ -65,7 +65,7 @@ namespace DorleZa
 
 			// Adding the view before making the container visible avoids showing an empty overlay.
 			// The window flag and action bar hiding apply to the whole activity.
-			LinearLayout pager_page_view = FindViewById<LinearLayout>(Resource.Id.pager_page_view_full_screen);
+			LinearLayout pager_page_view = FindViewById<LinearLayout>(Resource.Id.layFullScreenView);
 			ContentReader.Activity activity = ActivityCast.AsActivity(Context);
 			pager_page_view.AddView(view);
 			pager_page_view.Visibility = ViewStates.Visible;
@@ -247,10 +247,10 @@ namespace DorleZa
 		public override void resume()
 		{
 			base.resume();
-			ScrollView scroll = FindViewById<ScrollView>(Resource.Id.pager_page_view_scroll);
+			ScrollView scroll = FindViewById<ScrollView>(Resource.Id.scrView);
 			// While the page is shown, scroll touch is turned off. Pager swiping is also turned
 			// off when sorting is enabled, so drags go to the page instead.
-			ViewPager pager = ContentReader.Activity.FindViewParentById<ViewPager>(this, Resource.Id.pager);
+			ViewPager pager = ContentReader.Activity.FindViewParentById<ViewPager>(this, Resource.Id.vpgView);
 			scroll.TouchEnabled = false;
 			if(CategoryConfig.IsSortEnabled)
 			{
