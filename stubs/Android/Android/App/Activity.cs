@@ -1,0 +1,116 @@
+// Stands in for Android.App.Activity of Mono.Android. The lifecycle is driven by a launcher or test through the
+// Perform* methods (in Android's order: Create, Resume, Pause, Destroy); Finish pauses and destroys the activity on the
+// main looper as Android does. The content view is inflated through the Android.Views stand-in and searched by id.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+
+namespace Android.App
+{
+    public class Activity : ContextWrapper
+    {
+        readonly ActionBar actionBar = new ActionBar();
+        readonly Handler handler = new Handler(Looper.MainLooper);
+        View contentView;
+        Window window;
+        MenuInflater menuInflater;
+        IMenu optionsMenu;
+
+        public Activity() : base((Context)null) { }
+
+        public bool IsCreated { get; private set; }
+        public bool IsResumed { get; private set; }
+        public bool IsFinishing { get; private set; }
+        public bool IsDestroyed { get; private set; }
+
+        public virtual ActionBar ActionBar => actionBar;
+        public virtual MenuInflater MenuInflater => menuInflater ??= new MenuInflater(this);
+        public virtual ScreenOrientation RequestedOrientation { get; set; } = ScreenOrientation.Unspecified;
+        public virtual Window Window => window ??= new Window(this);
+
+        public virtual void SetContentView(int layoutResID) => SetContentView(((LayoutInflater)GetSystemService(LayoutInflaterService)).Inflate(layoutResID, null));
+        public virtual void SetContentView(View view) => contentView = view;
+        public T FindViewById<T>(int id) where T : View => contentView?.FindViewById<T>(id);
+
+        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnResume() { }
+        protected virtual void OnPause() { }
+        protected virtual void OnDestroy() { }
+        public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
+        public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
+        public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
+
+        // Back finishes the activity, as Android's default key handling does; other keys are not handled.
+        public virtual bool OnKeyDown([GeneratedEnum] Keycode keyCode, KeyEvent e)
+        {
+            if (keyCode != Keycode.Back) return false;
+            OnBackPressed();
+            return true;
+        }
+        public virtual void OnBackPressed() => Finish();
+        // The task goes behind others (recorded; this host has no task stack); true as on Android.
+        public virtual bool MoveTaskToBack(bool nonRoot) { IsTaskInBackground = true; return true; }
+        public bool IsTaskInBackground { get; private set; }
+
+        public virtual void Finish()
+        {
+            if (IsFinishing) return;
+            IsFinishing = true;
+            handler.Post(() => { if (IsResumed) PerformPause(); if (IsCreated && !IsDestroyed) PerformDestroy(); });
+        }
+
+        // The menu is built again on the main looper, as on Android.
+        public virtual void InvalidateOptionsMenu()
+        {
+            if (optionsMenu != null) handler.Post(() => { if (optionsMenu != null && !IsDestroyed) PerformPrepareOptionsMenu(); });
+        }
+
+        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
+
+        // Asks the host's user (HostPermissions.Prompt) for each permission; the answer arrives on the main looper.
+        public void RequestPermissions(string[] permissions, int requestCode)
+        {
+            var results = new Permission[permissions.Length];
+            for (int i = 0; i < permissions.Length; i++) results[i] = HostPermissions.Request(permissions[i]);
+            handler.Post(() => OnRequestPermissionsResult(requestCode, permissions, results));
+        }
+
+        public void PerformCreate(Bundle savedInstanceState) { IsCreated = true; OnCreate(savedInstanceState); }
+        public void PerformResume() { IsResumed = true; OnResume(); }
+        public void PerformPause() { IsResumed = false; OnPause(); }
+        public void PerformDestroy() { IsDestroyed = true; OnDestroy(); }
+        // The host hands the activity its options menu once; the activity fills it and prepares it.
+        public bool PerformCreateOptionsMenu(IMenu menu)
+        {
+            optionsMenu = menu;
+            return OnCreateOptionsMenu(menu) && OnPrepareOptionsMenu(menu);
+        }
+        public bool PerformPrepareOptionsMenu() => optionsMenu != null && OnPrepareOptionsMenu(optionsMenu);
+    }
+
+    // The runtime permissions of this host: what is granted, and what the user answers when asked.
+    public static class HostPermissions
+    {
+        static readonly object sync = new object();
+        static readonly HashSet<string> granted = new HashSet<string>();
+        static readonly HashSet<string> denied = new HashSet<string>();
+        // The user's answer to a request; null means the user allows.
+        public static Func<string, bool> Prompt { get; set; }
+
+        public static Permission Check(string permission) { lock (sync) return granted.Contains(permission) ? Permission.Granted : Permission.Denied; }
+        public static bool WasDenied(string permission) { lock (sync) return denied.Contains(permission); }
+        public static void Grant(string permission) { lock (sync) { granted.Add(permission); denied.Remove(permission); } }
+
+        internal static Permission Request(string permission)
+        {
+            if (Check(permission) == Permission.Granted) return Permission.Granted;
+            bool allow = Prompt == null || Prompt(permission);
+            lock (sync) { if (allow) { granted.Add(permission); denied.Remove(permission); } else denied.Add(permission); }
+            return allow ? Permission.Granted : Permission.Denied;
+        }
+    }
+}

@@ -1,0 +1,222 @@
+// Stands in for Android.Content of Mono.Android: Context (with HostContext, the machine-backed context every wrapper falls
+// back to), ContextWrapper, Intent, BroadcastReceiver, the clipboard types and ActivityNotFoundException.
+// Side effects are recorded: StartActivity adds to HostContext.StartedActivities, the clipboard keeps its clip.
+using System;
+using System.Collections.Generic;
+using Android.Content.Res;
+using Android.Runtime;
+
+namespace Android.Content
+{
+    public abstract class Context : Java.Lang.Object
+    {
+        public const string AlarmService = "alarm";
+        public const string ClipboardService = "clipboard";
+        public const string LayoutInflaterService = "layout_inflater";
+        public const string PowerService = "power";
+
+        protected Context() { }
+        protected Context(IntPtr handle, JniHandleOwnership transfer) { }
+
+        public abstract Context ApplicationContext { get; }
+        public abstract Java.IO.File CacheDir { get; }
+        public abstract Java.IO.File FilesDir { get; }
+        public abstract string PackageName { get; }
+        public abstract Resources Resources { get; }
+        public abstract Java.Lang.Object GetSystemService(string name);
+        public abstract void StartActivity(Intent intent);
+
+        public string GetString(int resId) => Resources.GetString(resId);
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => Resources.GetDrawable(id);
+    }
+
+    // The context of this machine: folders under DataRoot, one Resources table, the system services, and a record of started activities.
+    public sealed class HostContext : Context
+    {
+        static readonly object sync = new object();
+        static readonly List<Intent> started = new List<Intent>();
+        static string packageName, dataRoot;
+
+        public static HostContext Default { get; } = new HostContext();
+        HostContext() { }
+
+        // The application's package; defaults to the name of the entry assembly.
+        public static string HostPackageName
+        {
+            get => packageName ??= (System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name ?? "app").ToLowerInvariant();
+            set => packageName = value;
+        }
+        // The folder that holds this package's data on this machine.
+        public static string DataRoot
+        {
+            get => dataRoot ??= System.IO.Path.Combine(System.IO.Path.GetTempPath(), "android-host", HostPackageName);
+            set => dataRoot = value;
+        }
+        // Decides whether an intent finds an activity; null means every intent does.
+        public static Func<Intent, bool> ActivityResolver { get; set; }
+        public static IReadOnlyList<Intent> StartedActivities { get { lock (sync) return started.ToArray(); } }
+
+        readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object>();
+
+        public override Context ApplicationContext => (Context)Android.App.Application.Current ?? this;
+        public override Java.IO.File CacheDir => Folder("cache");
+        public override Java.IO.File FilesDir => Folder("files");
+        public override string PackageName => HostPackageName;
+        public override Resources Resources => Resources.Host;
+
+        static Java.IO.File Folder(string name)
+        {
+            string path = System.IO.Path.Combine(DataRoot, name);
+            System.IO.Directory.CreateDirectory(path);
+            return new Java.IO.File(path);
+        }
+
+        public override Java.Lang.Object GetSystemService(string name)
+        {
+            lock (services)
+            {
+                if (name != null && services.TryGetValue(name, out Java.Lang.Object service)) return service;
+                service = name switch
+                {
+                    AlarmService => new Android.App.AlarmManager(),
+                    ClipboardService => new ClipboardManager(),
+                    PowerService => new Android.OS.PowerManager(),
+                    LayoutInflaterService => new Android.Views.LayoutInflater(this),
+                    _ => null,
+                };
+                if (service != null) services[name] = service;
+                return service;
+            }
+        }
+
+        public override void StartActivity(Intent intent)
+        {
+            if (intent == null) throw new ArgumentNullException(nameof(intent));
+            if (ActivityResolver != null && !ActivityResolver(intent)) throw new ActivityNotFoundException("No Activity found to handle " + intent);
+            lock (sync) started.Add(intent);
+        }
+    }
+
+    public class ContextWrapper : Context
+    {
+        Context baseContext;
+        public ContextWrapper(Context @base) { baseContext = @base; }
+        protected ContextWrapper(IntPtr handle, JniHandleOwnership transfer) { }
+        // An unattached wrapper stands on the machine's context.
+        public Context BaseContext => baseContext ?? HostContext.Default;
+        protected virtual void AttachBaseContext(Context @base) { baseContext = @base; }
+
+        public override Context ApplicationContext => BaseContext.ApplicationContext;
+        public override Java.IO.File CacheDir => BaseContext.CacheDir;
+        public override Java.IO.File FilesDir => BaseContext.FilesDir;
+        public override string PackageName => BaseContext.PackageName;
+        public override Resources Resources => BaseContext.Resources;
+        Android.Views.LayoutInflater layoutInflater;
+        // The inflater of a wrapper inflates with the wrapper (the activity, the application) as the views' context.
+        public override Java.Lang.Object GetSystemService(string name)
+            => name == LayoutInflaterService ? (layoutInflater ??= new Android.Views.LayoutInflater(this)) : BaseContext.GetSystemService(name);
+        public override void StartActivity(Intent intent) => BaseContext.StartActivity(intent);
+    }
+
+    public class Intent : Java.Lang.Object
+    {
+        public const string ActionView = "android.intent.action.VIEW";
+        public const string ActionChooser = "android.intent.action.CHOOSER";
+        public const string ExtraIntent = "android.intent.extra.INTENT";
+        public const string ExtraTitle = "android.intent.extra.TITLE";
+
+        readonly Dictionary<string, object> extras = new Dictionary<string, object>();
+        public Intent() { }
+        public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
+        public Intent(Context packageContext, System.Type type) { ComponentType = type; }
+
+        public string Action { get; private set; }
+        public Android.Net.Uri Data { get; private set; }
+        public string Type { get; private set; }
+        public string Package { get; private set; }
+        public System.Type ComponentType { get; }
+        public IReadOnlyDictionary<string, object> Extras => extras;
+
+        public static Intent CreateChooser(Intent target, string title)
+        {
+            var chooser = new Intent().SetAction(ActionChooser);
+            chooser.extras[ExtraIntent] = target;
+            chooser.extras[ExtraTitle] = title;
+            return chooser;
+        }
+        public virtual Intent PutExtra(string name, string value) { extras[name] = value; return this; }
+        public string GetStringExtra(string name) => extras.TryGetValue(name, out object v) ? v as string : null;
+        public virtual Intent SetAction(string action) { Action = action; return this; }
+        public virtual Intent SetPackage(string packageName) { Package = packageName; return this; }
+        public virtual Intent SetType(string type) { Type = type; Data = null; return this; }
+        public override string ToString() => "Intent { act=" + Action + (Data != null ? " dat=" + Data : "") + (Type != null ? " typ=" + Type : "") + (Package != null ? " pkg=" + Package : "") + (ComponentType != null ? " cmp=" + ComponentType.FullName : "") + " }";
+    }
+
+    public abstract class BroadcastReceiver : Java.Lang.Object
+    {
+        protected BroadcastReceiver() { }
+        public abstract void OnReceive(Context context, Intent intent);
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class BroadcastReceiverAttribute : Attribute
+    {
+        public bool Enabled { get; set; }
+        public bool Exported { get; set; }
+        public string Name { get; set; }
+    }
+
+    public class ActivityNotFoundException : Java.Lang.RuntimeException
+    {
+        public ActivityNotFoundException() { }
+        public ActivityNotFoundException(string message) : base(message) { }
+    }
+
+    public class ClipDescription : Java.Lang.Object
+    {
+        public ClipDescription(string label, string[] mimeTypes) { Label = label; MimeTypes = mimeTypes ?? throw new ArgumentNullException(nameof(mimeTypes)); }
+        public string Label { get; }
+        public string[] MimeTypes { get; }
+    }
+
+    public class ClipData : Java.Lang.Object
+    {
+        readonly List<Item> items = new List<Item>();
+        public ClipData(ClipDescription description, Item item) { Description = description; items.Add(item ?? throw new ArgumentNullException(nameof(item))); }
+        public ClipDescription Description { get; }
+        public int ItemCount => items.Count;
+        public Item GetItemAt(int index) => items[index];
+
+        public class Item : Java.Lang.Object
+        {
+            public Item(string text) { Text = text; }
+            public string Text { get; }
+        }
+    }
+
+    // This host's clipboard: holds the clip the app puts on it.
+    public class ClipboardManager : Java.Lang.Object
+    {
+        public ClipData PrimaryClip { get; set; }
+        public bool HasPrimaryClip => PrimaryClip != null;
+    }
+}
+
+namespace Android.Content.PM
+{
+    [Flags]
+    public enum ConfigChanges
+    {
+        Mcc = 1, Mnc = 2, Locale = 4, Touchscreen = 8, Keyboard = 16, KeyboardHidden = 32, Navigation = 64, Orientation = 128,
+        ScreenLayout = 256, UiMode = 512, ScreenSize = 1024, SmallestScreenSize = 2048, LayoutDirection = 8192, FontScale = 1073741824,
+    }
+
+    public enum Permission { Denied = -1, Granted = 0 }
+
+    public enum ScreenOrientation
+    {
+        Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6,
+        SensorPortrait = 7, ReverseLandscape = 8, ReversePortrait = 9, FullSensor = 10, UserLandscape = 11, UserPortrait = 12,
+        FullUser = 13, Locked = 14,
+    }
+}

@@ -1,0 +1,37 @@
+// Stands in for Android.Graphics.Drawables of Mono.Android: Drawable with its bounds, BitmapDrawable and ColorDrawable,
+// which draw onto the recording Canvas.
+using Android.Content.Res;
+
+namespace Android.Graphics.Drawables
+{
+    public abstract class Drawable : Java.Lang.Object
+    {
+        public Rect Bounds { get; } = new Rect();
+        public virtual int IntrinsicWidth => -1;
+        public virtual int IntrinsicHeight => -1;
+        public virtual int MinimumWidth => System.Math.Max(0, IntrinsicWidth);
+        public virtual int MinimumHeight => System.Math.Max(0, IntrinsicHeight);
+        public virtual void SetBounds(int left, int top, int right, int bottom) => Bounds.Set(left, top, right, bottom);
+        public abstract void Draw(Canvas canvas);
+    }
+
+    public class BitmapDrawable : Drawable
+    {
+        public BitmapDrawable(Resources res, Bitmap bitmap) { Bitmap = bitmap; }
+        public Bitmap Bitmap { get; }
+        public override int IntrinsicWidth => Bitmap?.Width ?? -1;
+        public override int IntrinsicHeight => Bitmap?.Height ?? -1;
+        public override void Draw(Canvas canvas)
+        {
+            if (Bitmap != null) canvas.DrawBitmap(Bitmap, null, Bounds, null);
+        }
+    }
+
+    public class ColorDrawable : Drawable
+    {
+        public ColorDrawable() { }
+        public ColorDrawable(Color color) { Color = color; }
+        public Color Color { get; set; }
+        public override void Draw(Canvas canvas) => canvas.DrawRect(Bounds.Left, Bounds.Top, Bounds.Right, Bounds.Bottom, new Paint { Color = Color });
+    }
+}
