@@ -26,6 +26,7 @@ namespace Android.Views
         static readonly XNamespace AndroidNs = "http://schemas.android.com/apk/res/android";
         static readonly object sync = new object();
         static readonly Dictionary<string, Type> viewTypes = new Dictionary<string, Type>();
+        static readonly Dictionary<string, XElement> files = new Dictionary<string, XElement>();
         static Type resourceClass;
         static string folder;
         static Dictionary<int, string> strings;
@@ -71,7 +72,7 @@ namespace Android.Views
                     return found;
                 }
             }
-            set { lock (sync) { folder = value; strings = null; } }
+            set { lock (sync) { folder = value; strings = null; files.Clear(); } }
         }
 
         // The builder of a layout resource (for LayoutInflater), or null when the id names no layout file.
@@ -79,7 +80,7 @@ namespace Android.Views
         {
             string file = FileOf("Layout", "layout", layoutResId);
             if (file == null) return null;
-            return (context, root) => Build(context, XDocument.Load(file).Root, root, false);
+            return (context, root) => Build(context, Load(file), root, false);
         }
 
         // The builder of a menu resource (for MenuInflater), or null when the id names no menu file.
@@ -87,7 +88,17 @@ namespace Android.Views
         {
             string file = FileOf("Menu", "menu", menuResId);
             if (file == null) return null;
-            return (context, menu) => FillMenu(menu, XDocument.Load(file).Root, 0);
+            return (context, menu) => FillMenu(menu, Load(file), 0);
+        }
+
+        // The root element of a resource file, parsed once (the trees are only read).
+        static XElement Load(string file)
+        {
+            lock (sync)
+            {
+                if (!files.TryGetValue(file, out XElement root)) files[file] = root = XDocument.Load(file).Root;
+                return root;
+            }
         }
 
         // A <string> of values/*.xml by its Resource.String id.

@@ -249,7 +249,7 @@ namespace Android.Views
             click(this, EventArgs.Empty);
             return true;
         }
-        public virtual bool DispatchTouchEvent(MotionEvent e) => Enabled && OnTouchEvent(e);
+        public virtual bool DispatchTouchEvent(MotionEvent e) => OnTouchEvent(e);
         // A clickable view (one with a click listener) takes the gesture and clicks on release, as Android does.
         public virtual bool OnTouchEvent(MotionEvent e)
         {

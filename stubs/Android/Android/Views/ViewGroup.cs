@@ -187,25 +187,51 @@ namespace Android.Views
             }
         }
 
-        // Touch routing as Android's: the group may intercept; otherwise the topmost shown child under the point gets the
-        // event in its own coordinates, and the group handles it only when no child does.
+        // Touch routing as Android's: a gesture's Down goes to the topmost shown child under the point (in that child's
+        // coordinates), which then gets the rest of the gesture; the group may intercept it (the child is sent Cancel
+        // and the group's OnTouchEvent gets what follows), and handles the gesture itself when no child takes the Down.
+        View touchTarget;
         public override bool DispatchTouchEvent(MotionEvent e)
         {
-            if (!OnInterceptTouchEvent(e))
+            MotionEventActions action = e.ActionMasked;
+            if (action == MotionEventActions.Down) touchTarget = null;
+            bool intercepted = action == MotionEventActions.Down || touchTarget != null ? OnInterceptTouchEvent(e) : true;
+            if (intercepted && touchTarget != null)
             {
-                float x = e.GetX() + ScrollX, y = e.GetY() + ScrollY;
-                for (int i = children.Count - 1; i >= 0; i--)
+                MotionEventActions was = e.Action;
+                e.Action = MotionEventActions.Cancel;
+                DispatchToChild(touchTarget, e);
+                e.Action = was;
+                touchTarget = null;
+                return true;
+            }
+            if (!intercepted)
+            {
+                if (action == MotionEventActions.Down)
                 {
-                    View child = children[i];
-                    if (child.Visibility != ViewStates.Visible || x < child.Left || x >= child.Right || y < child.Top || y >= child.Bottom) continue;
-                    float dx = ScrollX - child.Left, dy = ScrollY - child.Top;
-                    e.OffsetLocation(dx, dy);
-                    bool handled = child.DispatchTouchEvent(e);
-                    e.OffsetLocation(-dx, -dy);
-                    if (handled) return true;
+                    float x = e.GetX() + ScrollX, y = e.GetY() + ScrollY;
+                    for (int i = children.Count - 1; i >= 0; i--)
+                    {
+                        View child = children[i];
+                        if (child.Visibility != ViewStates.Visible || x < child.Left || x >= child.Right || y < child.Top || y >= child.Bottom) continue;
+                        if (DispatchToChild(child, e)) { touchTarget = child; return true; }
+                    }
+                }
+                else if (touchTarget != null)
+                {
+                    View target = touchTarget;
+                    if (action == MotionEventActions.Up || action == MotionEventActions.Cancel) touchTarget = null;
+                    return DispatchToChild(target, e);
                 }
             }
             return base.DispatchTouchEvent(e);
+        }
+        bool DispatchToChild(View child, MotionEvent e)
+        {
+            float dx = ScrollX - child.Left, dy = ScrollY - child.Top;
+            e.OffsetLocation(dx, dy);
+            try { return child.DispatchTouchEvent(e); }
+            finally { e.OffsetLocation(-dx, -dy); }
         }
         public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
 

@@ -45,7 +45,7 @@ namespace Com.Refractored
         }
         public partial class Id
         {
-            public static int action0, action_container, action_divider, action_image, action_text, actions,
+            public static int action0, action_container, action_divider, action_image, action_text, actions, @async,
                 blocking, bold, cancel_action, chronometer, end_padder, forever, icon, icon_group, info, italic,
                 line1, line3, media_actions, normal, notification_background, notification_main_column,
                 notification_main_column_container, psts_tab_title, right_icon, right_side,
