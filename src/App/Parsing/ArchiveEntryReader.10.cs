@@ -192,6 +192,7 @@ namespace App.Parsing
         {
             public int count;
             public PatternMatcher.IndexedValue[] items;
+            public PatternMatcher.CellKey[] keys;
         }
 
         private struct IntPair

@@ -43,13 +43,14 @@ namespace App.Parsing
         }
 
         /// <summary>
-        /// Returns the parameter entries of a domain. They are read once with InlineParser from the
+        /// Returns the parameter entries of a domain, with the cell keys of the attribute names its
+        /// rules use that TryParse does not know. They are read once with InlineParser from the
         /// text DataFile stores for the domain hash and then kept in ZoneRecordsById, shared by every
         /// reader, until RemoveEntry or ClearEntries drops them. The domain lock is held for
         /// writing throughout, so the lookup, the read and the insert see one state of the domain
         /// data.
         /// </summary>
-        private static PatternMatcher.IndexedValue[] LoadDomainEntries(ContentReader.CityHash.uint128 domainHash)
+        private static Bucket LoadDomainEntries(ContentReader.CityHash.uint128 domainHash)
         {
             bool locked = ContentReader.DataFile.DomainLock.acquireWriterLock();
             Bucket bucket;
@@ -69,10 +70,11 @@ namespace App.Parsing
                 bucket = new Bucket();
                 bucket.items = parser.TakeItems();
                 bucket.count = bucket.items.Length;
+                bucket.keys = parser.TakeCellKeys();
                 ZoneRecordsById.Add(domainHash, bucket);
             }
             ContentReader.DataFile.DomainLock.releaseWriterLock(locked);
-            return bucket.items;
+            return bucket;
         }
 
         /// <summary>
@@ -104,9 +106,11 @@ namespace App.Parsing
             }
 
             // The reader is reused for every page, so its state is reset before the domain entries
-            // are put in Headers.
+            // and their cell keys are put in Headers and Keys.
             LoadSettings();
-            Headers = LoadDomainEntries(domainHash);
+            Bucket bucket = LoadDomainEntries(domainHash);
+            Headers = bucket.items;
+            Keys = bucket.keys;
             fitExists = Headers.Length != 0;
             // The page number is the Version that ResolveEntity counts from, and firstHash links
             // the files this page queues to the content.

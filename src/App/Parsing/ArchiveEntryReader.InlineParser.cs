@@ -122,6 +122,8 @@ namespace App.Parsing
                 // Entries must exist before ReadParams runs, since reading the skin parameters may
                 // add to it.
                 Entries = new List<ArchiveEntryReader.IndexedText>();
+                RecordEntries = new List<ArchiveEntryReader.QueryParameter>();
+                TextEntries = new List<ArchiveEntryReader.ParameterPart>();
                 // The parameters come from whatever skin is current at construction; a later skin
                 // change is not picked up.
                 ReadParams(CategoryConfig.CurrentSkinName);

@@ -130,18 +130,9 @@ namespace App.Parsing
 					// its cell key is registered once, so repeated names add no duplicates.
 					if (!SByteByNameMap.TryGetValue(paramKey, out item.Kind))
 					{
-						PatternMatcher.CellKey holder;
-						holder = default(PatternMatcher.CellKey);
 						item.Kind = KindSeparator;
 						item.Size = paramKey.GetHashCode();
-						holder.Level = SByteTable11;
-						holder.Index = item.Size;
-						holder.Layer = KindSeparator;
-						holder.Offset = item.Size;
-						if (!CellKeys.Contains(holder))
-						{
-							CellKeys.Add(holder);
-						}
+						AddCellKey(item.Size);
 					}
 					beginIndex = beginTagIndex + EmbeddedResourceReader.ReadInt32(46932);
 					// A nested payload follows only when the value ended on the key delimiter

@@ -19,8 +19,8 @@ namespace App.Parsing
 			private readonly uint[] Hashes;
 			private readonly string[] Names;
 			private readonly int[] NameOffsets;
-			private readonly string[] Labels;
-			private readonly int[] LabelOffsets;
+			protected internal readonly string[] Labels;
+			protected internal readonly int[] LabelOffsets;
 			protected internal readonly string[] Keys;
 			protected internal readonly int[] KeyKinds;
 			private readonly string[] Descriptions;

@@ -9,13 +9,9 @@ namespace Java.IO
     {
         readonly string path;
         public File(string pathname) { path = pathname ?? throw new System.ArgumentNullException(nameof(pathname)); }
-        public File(File parent, string child) : this(System.IO.Path.Combine(parent.path, child)) { }
         public string Path => path;
         public string AbsolutePath => System.IO.Path.GetFullPath(path);
-        public string Name => System.IO.Path.GetFileName(path);
-        public bool Exists() => System.IO.File.Exists(path) || System.IO.Directory.Exists(path);
         public bool IsDirectory => System.IO.Directory.Exists(path);
-        public bool Mkdirs() { if (IsDirectory) return false; System.IO.Directory.CreateDirectory(path); return true; }
         // Like java.io.File.list: the entry names the filter accepts, or null when this is not a directory.
         public string[] List(IFilenameFilter filter)
         {

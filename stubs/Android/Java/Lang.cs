@@ -8,21 +8,19 @@ namespace Java.Lang
     {
         public Object() { }
         public Object(IntPtr handle, JniHandleOwnership transfer) { }
-        public bool IsDisposed { get; private set; }
         public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
-        protected virtual void Dispose(bool disposing) { IsDisposed = true; }
+        protected virtual void Dispose(bool disposing) { }
         public static implicit operator Object(int value) => new Integer(value);
         public static explicit operator float(Object value) => value is Number n ? n.FloatValue() : throw new InvalidCastException();
     }
 
-    public interface ICharSequence : IJavaObject { int Length(); }
+    public interface ICharSequence : IJavaObject { }
     public interface IRunnable : IJavaObject { void Run(); }
 
     public sealed class String : Object, ICharSequence
     {
         readonly string value;
         public String(string s) { value = s ?? ""; }
-        public int Length() => value.Length;
         public override string ToString() => value;
     }
 
@@ -43,7 +41,6 @@ namespace Java.Lang
     {
         readonly long value;
         public Long(long v) { value = v; }
-        public long LongValue() => value;
         public override double DoubleValue() => value;
         public override string ToString() => value.ToString();
     }
@@ -58,7 +55,6 @@ namespace Java.Lang
     {
         readonly char value;
         public Character(char v) { value = v; }
-        public char CharValue() => value;
         public override string ToString() => value.ToString();
     }
 

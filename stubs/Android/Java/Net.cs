@@ -15,16 +15,11 @@ namespace Java.Net
         public override string ToString() => "/" + HostAddress;
     }
 
-    public class Proxy : Java.Lang.Object
-    {
-        public static readonly Proxy NoProxy = new Proxy();
-    }
+    public class Proxy : Java.Lang.Object { }
 
     // A socket is only an endpoint here: the HTTP stand-in does its own networking.
     public class Socket : Java.Lang.Object
     {
-        public Socket() { }
-        public Socket(string host, int port) { Host = host; Port = port; }
         public string Host { get; protected set; }
         public int Port { get; protected set; }
     }

@@ -1,5 +1,5 @@
 // Stands in for Android.App.Activity of Mono.Android. The lifecycle is driven by a launcher or test through the
-// Perform* methods (in Android's order: Create, Resume, Pause, Destroy); Finish pauses and destroys the activity on the
+// Perform* methods (in Android's order: Create, Start, Resume, Pause, Stop, Destroy); Finish pauses, stops and destroys it on the
 // main looper as Android does. The content view is inflated through the Android.Views stand-in and searched by id.
 using System;
 using System.Collections.Generic;
@@ -23,6 +23,7 @@ namespace Android.App
         public Activity() : base((Context)null) { }
 
         public bool IsCreated { get; private set; }
+        public bool IsStarted { get; private set; }
         public bool IsResumed { get; private set; }
         public bool IsFinishing { get; private set; }
         public bool IsDestroyed { get; private set; }
@@ -37,8 +38,10 @@ namespace Android.App
         public T FindViewById<T>(int id) where T : View => contentView?.FindViewById<T>(id);
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnStart() { }
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
+        protected virtual void OnStop() { }
         protected virtual void OnDestroy() { }
         public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
         public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
@@ -60,7 +63,7 @@ namespace Android.App
         {
             if (IsFinishing) return;
             IsFinishing = true;
-            handler.Post(() => { if (IsResumed) PerformPause(); if (IsCreated && !IsDestroyed) PerformDestroy(); });
+            handler.Post(() => { if (IsResumed) PerformPause(); if (IsStarted) PerformStop(); if (IsCreated && !IsDestroyed) PerformDestroy(); });
         }
 
         // The menu is built again on the main looper, as on Android.
@@ -80,8 +83,10 @@ namespace Android.App
         }
 
         public void PerformCreate(Bundle savedInstanceState) { IsCreated = true; OnCreate(savedInstanceState); }
+        public void PerformStart() { IsStarted = true; OnStart(); }
         public void PerformResume() { IsResumed = true; OnResume(); }
         public void PerformPause() { IsResumed = false; OnPause(); }
+        public void PerformStop() { IsStarted = false; OnStop(); }
         public void PerformDestroy() { IsDestroyed = true; OnDestroy(); }
         // The host hands the activity its options menu once; the activity fills it and prepares it.
         public bool PerformCreateOptionsMenu(IMenu menu)

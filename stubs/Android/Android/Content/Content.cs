@@ -135,7 +135,6 @@ namespace Android.Content
         public string Type { get; private set; }
         public string Package { get; private set; }
         public System.Type ComponentType { get; }
-        public IReadOnlyDictionary<string, object> Extras => extras;
 
         public static Intent CreateChooser(Intent target, string title)
         {
@@ -198,7 +197,6 @@ namespace Android.Content
     public class ClipboardManager : Java.Lang.Object
     {
         public ClipData PrimaryClip { get; set; }
-        public bool HasPrimaryClip => PrimaryClip != null;
     }
 }
 

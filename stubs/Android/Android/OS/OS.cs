@@ -42,7 +42,6 @@ namespace Android.OS
     {
         static readonly Stopwatch clock = Stopwatch.StartNew();
         public static long UptimeMillis() => clock.ElapsedMilliseconds;
-        public static long ElapsedRealtime() => clock.ElapsedMilliseconds;
     }
 
     // An ordered message queue: items run by due time, then by the order they were posted.
@@ -61,7 +60,6 @@ namespace Android.OS
         public System.Threading.Thread Thread { get; private set; }
 
         public bool IsCurrentThread => Thread == System.Threading.Thread.CurrentThread;
-        public bool IsQuitting { get { lock (sync) return quit; } }
 
         internal bool Enqueue(Handler target, Action callback, object token, long delayMillis)
         {
@@ -123,8 +121,6 @@ namespace Android.OS
             }
             return RunPending();
         }
-
-        public int PendingCount { get { lock (sync) return queue.Count; } }
 
         public void Quit() { lock (sync) { quit = true; queue.Clear(); Monitor.PulseAll(sync); } }
     }

@@ -5,14 +5,11 @@ namespace Android.Util
 
     public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
 
-    // A medium-density 480x800 screen unless the launcher or a test sets others.
+    // A medium-density (160 dpi) screen unless the launcher or a test sets others.
     public class DisplayMetrics : Java.Lang.Object
     {
         public float Density = 1f;
-        public int DensityDpi = 160;
         public float ScaledDensity = 1f;
-        public int WidthPixels = 480;
-        public int HeightPixels = 800;
         public float Xdpi = 160f;
         public float Ydpi = 160f;
     }
