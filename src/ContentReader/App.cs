@@ -195,6 +195,7 @@ namespace ContentReader
 			dipunit = Resources.DisplayMetrics.Density;
 
 			ModifiedUtf7.InitializePaths();
+			ContentProcess.load();
 
 			initialize();
 		}

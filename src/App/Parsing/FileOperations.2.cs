@@ -116,9 +116,9 @@ namespace App.Parsing
 #pragma warning disable 0618
 						// The original is opened exclusively and stays open until after the swap,
 						// so no other FileShare-respecting open can get at it in between.
-						// FileMode.Open makes the call fail when the file does not yet exist. The
-						// stream is kept across retries and not reopened.
-						sourceStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.None);
+						// FileMode.OpenOrCreate lets the call write a file that does not yet exist.
+						// The stream is kept across retries and not reopened.
+						sourceStream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Read, FileShare.None);
 #pragma warning restore 0618
 					}
 
@@ -246,7 +246,7 @@ namespace App.Parsing
 					if (sourceStream == null)
 					{
 #pragma warning disable 0618
-						sourceStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.None);
+						sourceStream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Read, FileShare.None);
 #pragma warning restore 0618
 					}
 

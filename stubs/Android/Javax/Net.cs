@@ -45,11 +45,10 @@ namespace Javax.Net.Ssl
     public class SSLContext : Java.Lang.Object
     {
         public string Protocol { get; }
-        ITrustManager[] trustManagers;
+        bool initialised;
         SSLContext(string protocol) { Protocol = protocol; }
         public static SSLContext GetInstance(string protocol) => new SSLContext(protocol ?? throw new ArgumentNullException(nameof(protocol)));
-        public void Init(IKeyManager[] km, ITrustManager[] tm, SecureRandom random) { trustManagers = tm; initialised = true; }
-        bool initialised;
+        public void Init(IKeyManager[] km, ITrustManager[] tm, SecureRandom random) { initialised = true; }
         public SSLSocketFactory SocketFactory => initialised ? new DefaultSslSocketFactory() : throw new InvalidOperationException("SSLContext is not initialized");
 
         sealed class PlainSslSocket : SSLSocket
