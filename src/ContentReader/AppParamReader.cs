@@ -58,11 +58,12 @@ namespace ContentReader
 
 		/// <summary>
 		/// Returns the value the system environment holds under key, or "true"/"false" for
-		/// defaultValue when it holds none. Callers compare the result with "true".
+		/// defaultValue when it holds none or the key is unknown. Callers compare the result with "true".
 		/// </summary>
 		public static string ReadSystemValue(string key, bool defaultValue = true)
 		{
-			string value = System.Environment.GetEnvironmentVariable(key);
+			// The keys are hidden, so an unknown (null) key holds no value.
+			string value = key == null ? null : System.Environment.GetEnvironmentVariable(key);
 			if (value == null)
 			{
 				return defaultValue ? "true" : "false";
