@@ -130,16 +130,7 @@ namespace ContentReader
 
 			//記録
 			if ((downloadresult == ArchiveEntryReader.ResultComplete || downloadresult == ArchiveEntryReader.ResultSuccess) && cs.firsthash.Equals(default(UInt128)) == false){
-				byte[] a = new byte[1 + 16 * 2];
-				a[0] = (byte) ((cs.pageno == 0) ? DataFile.CacheRefreshExecuter.RELATONTYPE_UPDATE : DataFile.CacheRefreshExecuter.RELATONTYPE_NORMAL);
-				cs.urlhash.CopyBinary(a,1);
-				cs.firsthash.CopyBinary(a,1 + 16);
-
-				// Thread calls are suspended around file writes and resumed with the flag returned
-				// here.
-				bool suspended = ThreadCallRegistry.Suspend();
-				FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(CategoryConfig.CurrentLocaleCode,CategoryConfig.EmptyStateText,Codec.UniqueRandomLong().ToString(CultureInfo.InvariantCulture)),a,EmbeddedResourceReader.ReadInt32(33532) != 0);
-				ThreadCallRegistry.Resume(suspended);
+				queueRelation((cs.pageno == 0) ? DataFile.CacheRefreshExecuter.RELATONTYPE_UPDATE : DataFile.CacheRefreshExecuter.RELATONTYPE_NORMAL, cs.urlhash, cs.firsthash);
 			}
 
 			if (downloadresult == ArchiveEntryReader.ResultSuccess){

@@ -115,9 +115,10 @@ namespace ContentReader
 			hash.CopyBinary(a, 1);
 			firsthash.CopyBinary(a, 1 + 16);
 
-			// Thread calls are suspended around file writes, as ContentDownloadProcess does.
+			// Thread calls are suspended around file writes and resumed with the flag returned
+			// here.
 			bool suspended = ThreadCallRegistry.Suspend();
-			FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(CategoryConfig.CurrentLocaleCode, CategoryConfig.EmptyStateText, Codec.UniqueRandomLong().ToString(System.Globalization.CultureInfo.InvariantCulture)), a, true);
+			FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(CategoryConfig.CurrentLocaleCode, CategoryConfig.EmptyStateText, Codec.UniqueRandomLong().ToString(System.Globalization.CultureInfo.InvariantCulture)), a, EmbeddedResourceReader.ReadInt32(33532) != 0);
 			ThreadCallRegistry.Resume(suspended);
 		}
 

@@ -335,7 +335,7 @@ namespace ContentReader
                                     // id; setswapitem then looks it up as an id.
                                     mitemid = GetPositionForView(item);
                                     setswapitem(mitemid);
-                                    ((DragAdapter)Adapter).swap(GetPositionForView(dragitem), GetPositionForView(item));
+                                    ((DragAdapter)Adapter).SetBounds(GetPositionForView(dragitem), GetPositionForView(item));
                                 }
                             }
                         }

@@ -285,9 +285,9 @@ namespace ContentReader
 
     public void OnCheckChange(object? sender, CompoundButton.CheckedChangeEventArgs? e)
     {
-      // Only changes marked Changed on the CheckRowView are forwarded, so a check state set by code
-      // while binding a row does not count as a user change.
-      if (!((CheckRowView)sender!).Changed)
+      // Changes made while the CheckRowView is marked Changed are not forwarded, so a check state
+      // set by code while binding a row does not count as a user change.
+      if (((CheckRowView)sender!).Changed)
       {
         return;
       }

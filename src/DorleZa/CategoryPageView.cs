@@ -316,11 +316,6 @@ namespace DorleZa
                 NotifyDataSetChanged();
             }
 
-            public void swap(int pos1, int pos2)
-            {
-                SetBounds(pos1, pos2);
-            }
-
             /// <summary>
             /// Cleared when the drag ends: no row counts as dragged any more, so the row is shown
             /// again when it is next bound.

@@ -158,9 +158,11 @@ namespace App.Parsing
 				{
 					PatternMatcher.ParamPart part = default(PatternMatcher.ParamPart);
 					pos = indexofParam(text, AppConstants.CharConstant49, start, end);
+					// HasValue takes the hidden flags ParseNodes gives a marked and an unmarked part.
+					part.HasValue = EmbeddedResourceReader.ReadInt32(47336) != 0;
 					if (start < pos && text[start] == AppConstants.CharConstant56)
 					{
-						part.HasValue = true;
+						part.HasValue = EmbeddedResourceReader.ReadInt32(47328) != 0;
 						start++;
 					}
 					if (!Codec.TryParseIntRange(text, start, pos, out part.Value))
