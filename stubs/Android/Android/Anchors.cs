@@ -1,7 +1,5 @@
 // Stands in for Mono.Android namespaces that the code imports without using any type from them:
 // each holds one type so that the import binds.
-namespace Android { public sealed class Manifest : Java.Lang.Object { } }
-namespace Android.Database { public class SQLException : Java.Lang.RuntimeException { } }
 namespace Android.Database.Sqlite { public sealed class SQLiteDatabase : Java.Lang.Object { } }
 namespace Android.Locations { public class LocationManager : Java.Lang.Object { } }
 namespace Android.Preferences { public class PreferenceManager : Java.Lang.Object { } }

@@ -29,13 +29,10 @@ namespace Java.IO
 
     public class IOException : Java.Lang.Exception
     {
-        public IOException() { }
         public IOException(string message) : base(message) { }
-        public IOException(string message, System.Exception cause) : base(message, cause) { }
     }
     public class InterruptedIOException : IOException
     {
-        public InterruptedIOException() { }
         public InterruptedIOException(string message) : base(message) { }
     }
 }

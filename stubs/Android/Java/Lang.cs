@@ -7,7 +7,6 @@ namespace Java.Lang
     public class Object : IJavaObject, IDisposable
     {
         public Object() { }
-        public Object(IntPtr handle, JniHandleOwnership transfer) { }
         public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
         protected virtual void Dispose(bool disposing) { }
         public static implicit operator Object(int value) => new Integer(value);
@@ -33,7 +32,6 @@ namespace Java.Lang
     {
         readonly int value;
         public Integer(int v) { value = v; }
-        public int IntValue() => value;
         public override double DoubleValue() => value;
         public override string ToString() => value.ToString();
     }
@@ -51,12 +49,8 @@ namespace Java.Lang
         public override double DoubleValue() => value;
         public override string ToString() => value.ToString();
     }
-    public sealed class Character : Object
-    {
-        readonly char value;
-        public Character(char v) { value = v; }
-        public override string ToString() => value.ToString();
-    }
+    // Named by the code only in a using alias.
+    public sealed class Character : Object { }
 
     public sealed class JavaSystem : Object
     {
@@ -66,24 +60,18 @@ namespace Java.Lang
     // Java exceptions are .NET exceptions here, in Java's order of derivation.
     public class Throwable : System.Exception
     {
-        public Throwable() { }
         public Throwable(string message) : base(message) { }
-        public Throwable(string message, System.Exception cause) : base(message, cause) { }
     }
     public class Exception : Throwable
     {
-        public Exception() { }
         public Exception(string message) : base(message) { }
-        public Exception(string message, System.Exception cause) : base(message, cause) { }
     }
     public class RuntimeException : Exception
     {
-        public RuntimeException() { }
         public RuntimeException(string message) : base(message) { }
     }
     public class IllegalArgumentException : RuntimeException
     {
-        public IllegalArgumentException() { }
         public IllegalArgumentException(string message) : base(message) { }
     }
 }

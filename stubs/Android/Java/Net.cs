@@ -26,22 +26,18 @@ namespace Java.Net
 
     public class SocketException : Java.IO.IOException
     {
-        public SocketException() { }
         public SocketException(string message) : base(message) { }
     }
     public class ConnectException : SocketException
     {
-        public ConnectException() { }
         public ConnectException(string message) : base(message) { }
     }
     public class SocketTimeoutException : Java.IO.InterruptedIOException
     {
-        public SocketTimeoutException() { }
         public SocketTimeoutException(string message) : base(message) { }
     }
     public class UnknownHostException : Java.IO.IOException
     {
-        public UnknownHostException() { }
         public UnknownHostException(string message) : base(message) { }
     }
 }

@@ -2,10 +2,7 @@
 namespace Java.Security
 {
     public class KeyStore : Java.Lang.Object { }
-    public class SecureRandom : Java.Lang.Object
-    {
-        public virtual void NextBytes(byte[] bytes) => System.Security.Cryptography.RandomNumberGenerator.Fill(bytes);
-    }
+    public class SecureRandom : Java.Lang.Object { }
     public class GeneralSecurityException : Java.Lang.Exception
     {
         public GeneralSecurityException(string message) : base(message) { }

@@ -1,19 +1,12 @@
 // Stands in for Java.Util, Java.Util.Concurrent(.Atomic), Java.Util.Zip, Java.Math and Java.Interop of Mono.Android.
 // Only TimeUnit is used; the other namespaces are imported by the code and hold one type each so the imports bind.
-namespace Java.Util
-{
-    public interface IEnumeration : Android.Runtime.IJavaObject { }
-}
-
 namespace Java.Util.Concurrent
 {
     public sealed class TimeUnit : Java.Lang.Object
     {
         readonly long nanos;
         TimeUnit(long nanosPerUnit) { nanos = nanosPerUnit; }
-        public static TimeUnit Milliseconds { get; } = new TimeUnit(1_000_000L);
         public static TimeUnit Seconds { get; } = new TimeUnit(1_000_000_000L);
-        public static TimeUnit Minutes { get; } = new TimeUnit(60_000_000_000L);
         public long ToMillis(long duration) => duration * (nanos / 1_000_000L);
     }
 }
@@ -30,7 +23,7 @@ namespace Java.Util.Zip
 
 namespace Java.Math
 {
-    public enum RoundingMode { Up = 0, Down = 1, Ceiling = 2, Floor = 3, HalfUp = 4, HalfDown = 5, HalfEven = 6, Unnecessary = 7 }
+    public enum RoundingMode { }
 }
 
 namespace Java.Interop

@@ -18,7 +18,6 @@ namespace Android.Animation
         public event EventHandler AnimationStart, AnimationEnd, AnimationCancel, AnimationRepeat;
         public abstract Animator SetDuration(long duration);
         public abstract void SetInterpolator(ITimeInterpolator value);
-        public abstract bool IsRunning { get; }
         public virtual void Start() => AnimationStart?.Invoke(this, EventArgs.Empty);
         public virtual void Cancel() => AnimationCancel?.Invoke(this, EventArgs.Empty);
         public virtual void End() => AnimationEnd?.Invoke(this, EventArgs.Empty);
@@ -48,8 +47,6 @@ namespace Android.Animation
         public Java.Lang.Object AnimatedValue { get; private set; }
         public int RepeatCount { get; set; }
         public ValueAnimatorRepeatMode RepeatMode { get; set; } = ValueAnimatorRepeatMode.Restart;
-        public long Duration => duration;
-        public override bool IsRunning => running;
 
         public event EventHandler<AnimatorUpdateEventArgs> Update;
 
@@ -129,13 +126,9 @@ namespace Android.Animation
                 value = values[i] + (values[i + 1] - values[i]) * (pos - i);
             }
             AnimatedValue = new Java.Lang.Float(value);
-            Update?.Invoke(this, new AnimatorUpdateEventArgs(this));
+            Update?.Invoke(this, new AnimatorUpdateEventArgs());
         }
 
-        public class AnimatorUpdateEventArgs : EventArgs
-        {
-            public AnimatorUpdateEventArgs(ValueAnimator animation) { Animation = animation; }
-            public ValueAnimator Animation { get; }
-        }
+        public class AnimatorUpdateEventArgs : EventArgs { }
     }
 }

@@ -31,7 +31,7 @@ namespace Android.App
         public virtual ActionBar ActionBar => actionBar;
         public virtual MenuInflater MenuInflater => menuInflater ??= new MenuInflater(this);
         public virtual ScreenOrientation RequestedOrientation { get; set; } = ScreenOrientation.Unspecified;
-        public virtual Window Window => window ??= new Window(this);
+        public virtual Window Window => window ??= new Window();
 
         public virtual void SetContentView(int layoutResID) => SetContentView(((LayoutInflater)GetSystemService(LayoutInflaterService)).Inflate(layoutResID, null));
         public virtual void SetContentView(View view) => contentView = view;
@@ -108,7 +108,6 @@ namespace Android.App
 
         public static Permission Check(string permission) { lock (sync) return granted.Contains(permission) ? Permission.Granted : Permission.Denied; }
         public static bool WasDenied(string permission) { lock (sync) return denied.Contains(permission); }
-        public static void Grant(string permission) { lock (sync) { granted.Add(permission); denied.Remove(permission); } }
 
         internal static Permission Request(string permission)
         {

@@ -1,5 +1,5 @@
 // Stands in for Android.App of Mono.Android (except Activity, in Activity.cs): Application, ActionBar, the manifest
-// attributes, AlarmManager and PendingIntent. Alarms are recorded, not scheduled; a PendingIntent can be sent by hand.
+// attributes, AlarmManager and PendingIntent. Alarms are recorded, not scheduled.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -14,7 +14,6 @@ namespace Android.App
         // The application object of this process: the last one created.
         public static Application Current => current;
 
-        public Application() : base((Context)null) { current = this; }
         public Application(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { current = this; }
         public override Context ApplicationContext => this;
         public virtual void OnCreate() { }
@@ -49,33 +48,25 @@ namespace Android.App
         public bool LargeHeap { get; set; }
     }
 
-    public enum AlarmType { RtcWakeup = 0, Rtc = 1, ElapsedRealtimeWakeup = 2, ElapsedRealtime = 3 }
+    public enum AlarmType { RtcWakeup = 0 }
 
     [Flags]
-    public enum PendingIntentFlags { OneShot = 1073741824, NoCreate = 536870912, CancelCurrent = 268435456, UpdateCurrent = 134217728, Immutable = 67108864 }
+    public enum PendingIntentFlags { UpdateCurrent = 134217728 }
 
     public sealed class PendingIntent : Java.Lang.Object
     {
-        readonly Context context;
-        PendingIntent(Context context, int requestCode, Intent intent) { this.context = context; RequestCode = requestCode; Intent = intent; }
+        PendingIntent(int requestCode, Intent intent) { RequestCode = requestCode; Intent = intent; }
         public int RequestCode { get; }
         public Intent Intent { get; private set; }
 
         public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
-            => new PendingIntent(context, requestCode, intent);
+            => new PendingIntent(requestCode, intent);
 
         // Two pending intents are the same when Android's Intent.filterEquals and the request code agree.
         public override bool Equals(object obj) => obj is PendingIntent p && p.RequestCode == RequestCode && p.Intent.Action == Intent.Action
             && p.Intent.Type == Intent.Type && p.Intent.Package == Intent.Package && p.Intent.ComponentType == Intent.ComponentType
             && p.Intent.Data?.ToString() == Intent.Data?.ToString();
         public override int GetHashCode() => HashCode.Combine(RequestCode, Intent.Action, Intent.ComponentType);
-
-        // Delivers the broadcast: a new receiver of the intent's class gets OnReceive on the calling thread.
-        public void Send()
-        {
-            if (Intent.ComponentType != null && typeof(BroadcastReceiver).IsAssignableFrom(Intent.ComponentType))
-                ((BroadcastReceiver)Activator.CreateInstance(Intent.ComponentType)).OnReceive(context, Intent);
-        }
     }
 
     public class AlarmManager : Java.Lang.Object

@@ -16,11 +16,9 @@ namespace Android.Content
         public const string PowerService = "power";
 
         protected Context() { }
-        protected Context(IntPtr handle, JniHandleOwnership transfer) { }
 
         public abstract Context ApplicationContext { get; }
         public abstract Java.IO.File CacheDir { get; }
-        public abstract Java.IO.File FilesDir { get; }
         public abstract string PackageName { get; }
         public abstract Resources Resources { get; }
         public abstract Java.Lang.Object GetSystemService(string name);
@@ -60,16 +58,10 @@ namespace Android.Content
 
         public override Context ApplicationContext => (Context)Android.App.Application.Current ?? this;
         public override Java.IO.File CacheDir => Folder("cache");
-        public override Java.IO.File FilesDir => Folder("files");
         public override string PackageName => HostPackageName;
         public override Resources Resources => Resources.Host;
 
-        static Java.IO.File Folder(string name)
-        {
-            string path = System.IO.Path.Combine(DataRoot, name);
-            System.IO.Directory.CreateDirectory(path);
-            return new Java.IO.File(path);
-        }
+        static Java.IO.File Folder(string name) => Android.OS.Environment.Folder(System.IO.Path.Combine(DataRoot, name));
 
         public override Java.Lang.Object GetSystemService(string name)
         {
@@ -99,16 +91,14 @@ namespace Android.Content
 
     public class ContextWrapper : Context
     {
-        Context baseContext;
+        readonly Context baseContext;
         public ContextWrapper(Context @base) { baseContext = @base; }
         protected ContextWrapper(IntPtr handle, JniHandleOwnership transfer) { }
         // An unattached wrapper stands on the machine's context.
         public Context BaseContext => baseContext ?? HostContext.Default;
-        protected virtual void AttachBaseContext(Context @base) { baseContext = @base; }
 
         public override Context ApplicationContext => BaseContext.ApplicationContext;
         public override Java.IO.File CacheDir => BaseContext.CacheDir;
-        public override Java.IO.File FilesDir => BaseContext.FilesDir;
         public override string PackageName => BaseContext.PackageName;
         public override Resources Resources => BaseContext.Resources;
         Android.Views.LayoutInflater layoutInflater;
@@ -158,16 +148,10 @@ namespace Android.Content
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class BroadcastReceiverAttribute : Attribute
-    {
-        public bool Enabled { get; set; }
-        public bool Exported { get; set; }
-        public string Name { get; set; }
-    }
+    public sealed class BroadcastReceiverAttribute : Attribute { }
 
     public class ActivityNotFoundException : Java.Lang.RuntimeException
     {
-        public ActivityNotFoundException() { }
         public ActivityNotFoundException(string message) : base(message) { }
     }
 
@@ -183,7 +167,6 @@ namespace Android.Content
         readonly List<Item> items = new List<Item>();
         public ClipData(ClipDescription description, Item item) { Description = description; items.Add(item ?? throw new ArgumentNullException(nameof(item))); }
         public ClipDescription Description { get; }
-        public int ItemCount => items.Count;
         public Item GetItemAt(int index) => items[index];
 
         public class Item : Java.Lang.Object
@@ -203,11 +186,7 @@ namespace Android.Content
 namespace Android.Content.PM
 {
     [Flags]
-    public enum ConfigChanges
-    {
-        Mcc = 1, Mnc = 2, Locale = 4, Touchscreen = 8, Keyboard = 16, KeyboardHidden = 32, Navigation = 64, Orientation = 128,
-        ScreenLayout = 256, UiMode = 512, ScreenSize = 1024, SmallestScreenSize = 2048, LayoutDirection = 8192, FontScale = 1073741824,
-    }
+    public enum ConfigChanges { KeyboardHidden = 32, Orientation = 128, ScreenSize = 1024 }
 
     public enum Permission { Denied = -1, Granted = 0 }
 

@@ -46,7 +46,6 @@ namespace Android.Graphics
             readonly string name;
             Config(string name) { this.name = name; }
             public static Config Argb8888 { get; } = new Config("ARGB_8888");
-            public static Config Rgb565 { get; } = new Config("RGB_565");
             public override string ToString() => name;
         }
 
@@ -54,8 +53,6 @@ namespace Android.Graphics
         {
             readonly string name;
             CompressFormat(string name) { this.name = name; }
-            public static CompressFormat Jpeg { get; } = new CompressFormat("JPEG");
-            public static CompressFormat Png { get; } = new CompressFormat("PNG");
             public static CompressFormat Webp { get; } = new CompressFormat("WEBP");
             public override string ToString() => name;
         }

@@ -35,7 +35,6 @@ namespace Android.OS
         readonly Dictionary<string, object> map = new Dictionary<string, object>();
         public void PutString(string key, string value) => map[key] = value;
         public string GetString(string key) => map.TryGetValue(key, out object v) ? v as string : null;
-        public bool ContainsKey(string key) => map.ContainsKey(key);
     }
 
     public static class SystemClock
@@ -47,7 +46,7 @@ namespace Android.OS
     // An ordered message queue: items run by due time, then by the order they were posted.
     public sealed class Looper : Java.Lang.Object
     {
-        sealed class Item { public long When; public long Seq; public Handler Target; public Action Callback; public object Token; }
+        sealed class Item { public long When; public Handler Target; public Action Callback; public object Token; }
 
         public static Looper MainLooper { get; } = new Looper();
         [ThreadStatic] static Looper current;
@@ -55,18 +54,12 @@ namespace Android.OS
 
         readonly object sync = new object();
         readonly List<Item> queue = new List<Item>();
-        long seq;
-        bool quit;
-        public System.Threading.Thread Thread { get; private set; }
-
-        public bool IsCurrentThread => Thread == System.Threading.Thread.CurrentThread;
 
         internal bool Enqueue(Handler target, Action callback, object token, long delayMillis)
         {
             lock (sync)
             {
-                if (quit) return false;
-                var item = new Item { When = SystemClock.UptimeMillis() + System.Math.Max(0, delayMillis), Seq = seq++, Target = target, Callback = callback, Token = token };
+                var item = new Item { When = SystemClock.UptimeMillis() + System.Math.Max(0, delayMillis), Target = target, Callback = callback, Token = token };
                 int i = queue.Count;
                 while (i > 0 && queue[i - 1].When > item.When) i--;
                 queue.Insert(i, item);
@@ -80,15 +73,9 @@ namespace Android.OS
             lock (sync) queue.RemoveAll(it => it.Target == target && match(it.Token));
         }
 
-        internal bool Has(Handler target, Predicate<object> match)
-        {
-            lock (sync) return queue.Exists(it => it.Target == target && match(it.Token));
-        }
-
         // Runs, on the calling thread, every item that is due now (and those they post that are due too); returns how many ran.
         public int RunPending()
         {
-            if (Thread == null) Thread = System.Threading.Thread.CurrentThread;
             current = this;
             int ran = 0;
             while (true)
@@ -111,7 +98,7 @@ namespace Android.OS
             long until = SystemClock.UptimeMillis() + timeoutMillis;
             lock (sync)
             {
-                while (!quit)
+                while (true)
                 {
                     long now = SystemClock.UptimeMillis();
                     long next = queue.Count == 0 ? long.MaxValue : queue[0].When;
@@ -121,8 +108,6 @@ namespace Android.OS
             }
             return RunPending();
         }
-
-        public void Quit() { lock (sync) { quit = true; queue.Clear(); Monitor.PulseAll(sync); } }
     }
 
     public class Handler : Java.Lang.Object
@@ -131,15 +116,12 @@ namespace Android.OS
         // Bound to the calling thread's looper, or to the main looper when the thread has none.
         public Handler() : this(Looper.MyLooper() ?? Looper.MainLooper) { }
         public Handler(Looper looper) { this.looper = looper ?? throw new ArgumentNullException(nameof(looper)); }
-        public Looper Looper => looper;
 
         public bool Post(IRunnable r) => looper.Enqueue(this, r.Run, r, 0);
         public bool Post(Action action) => looper.Enqueue(this, action, action, 0);
-        public bool PostDelayed(IRunnable r, long delayMillis) => looper.Enqueue(this, r.Run, r, delayMillis);
         public bool PostDelayed(Action action, long delayMillis) => looper.Enqueue(this, action, action, delayMillis);
         // Actions are matched by delegate equality, like the Action-to-Runnable wrapper of Mono.Android.
         public void RemoveCallbacks(Action action) => looper.Remove(this, t => t is Action a && a.Equals(action));
-        public void RemoveCallbacks(IRunnable r) => looper.Remove(this, t => ReferenceEquals(t, r));
 
         public Message ObtainMessage() => new Message { Target = this };
         public bool SendMessage(Message msg) { msg.Target = this; return looper.Enqueue(this, () => DispatchMessage(msg), msg, 0); }
@@ -150,9 +132,6 @@ namespace Android.OS
     public sealed class Message : Java.Lang.Object
     {
         Bundle data;
-        public int What { get; set; }
-        public int Arg1 { get; set; }
-        public int Arg2 { get; set; }
         public Java.Lang.Object Obj { get; set; }
         public Handler Target { get; set; }
         public Bundle Data { get => data ??= new Bundle(); set => data = value; }
@@ -172,7 +151,8 @@ namespace Android.OS
         // Shared storage is a folder under the host's data root on this machine.
         public static Java.IO.File ExternalStorageDirectory => Folder(System.IO.Path.Combine(Android.Content.HostContext.DataRoot, "external"));
         public static Java.IO.File GetExternalStoragePublicDirectory(string type) => Folder(System.IO.Path.Combine(ExternalStorageDirectory.Path, type));
-        static Java.IO.File Folder(string path) { System.IO.Directory.CreateDirectory(path); return new Java.IO.File(path); }
+        // A folder of this machine, made when missing.
+        internal static Java.IO.File Folder(string path) { System.IO.Directory.CreateDirectory(path); return new Java.IO.File(path); }
     }
 
     public class Process : Java.Lang.Object

@@ -5,7 +5,7 @@ namespace Android.Runtime
 {
     public interface IJavaObject : IDisposable { }
 
-    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+    public enum JniHandleOwnership { DoNotTransfer = 0 }
 
     public static class Extensions
     {

@@ -1,8 +1,5 @@
 // Stands in for Android.Text of Mono.Android, which the code imports without using a type from it.
 namespace Android.Text
 {
-    public static class TextUtils
-    {
-        public static bool IsEmpty(string str) => string.IsNullOrEmpty(str);
-    }
+    public static class TextUtils { }
 }

@@ -11,7 +11,6 @@ namespace Android.Util
         public float Density = 1f;
         public float ScaledDensity = 1f;
         public float Xdpi = 160f;
-        public float Ydpi = 160f;
     }
 
     public class TypedValue : Java.Lang.Object

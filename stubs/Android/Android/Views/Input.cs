@@ -1,5 +1,5 @@
 // Stands in for the input types of Android.Views in Mono.Android: InputEvent, MotionEvent (one pointer, id 0),
-// KeyEvent with Keycode/KeyEventActions, and GestureDetector, which turns a touch stream into the
+// KeyEvent with Keycode, and GestureDetector, which turns a touch stream into the
 // IOnGestureListener calls the way android.view.GestureDetector does (press and long-press timers run on the main loop).
 using System;
 using Android.OS;
@@ -11,8 +11,6 @@ namespace Android.Views
         Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, HoverMove = 7, Scroll = 8,
         HoverEnter = 9, HoverExit = 10, Mask = 255, PointerIndexMask = 65280, PointerIndexShift = 8,
     }
-
-    public enum KeyEventActions { Down = 0, Up = 1, Multiple = 2 }
 
     public enum Keycode
     {
@@ -28,40 +26,32 @@ namespace Android.Views
 
     public sealed class KeyEvent : InputEvent
     {
-        readonly long eventTime;
-        public KeyEvent(KeyEventActions action, Keycode code) { eventTime = SystemClock.UptimeMillis(); Action = action; KeyCode = code; }
-        public KeyEventActions Action { get; }
-        public Keycode KeyCode { get; }
-        public override long EventTime => eventTime;
+        public override long EventTime { get; }
     }
 
     public sealed class MotionEvent : InputEvent
     {
-        float x, y, offsetX, offsetY;
+        float x, y;
         long eventTime;
 
         MotionEvent() { }
 
-        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState)
-            => new MotionEvent { DownTime = downTime, eventTime = eventTime, Action = action, x = x, y = y };
         public static MotionEvent Obtain(MotionEvent other)
-            => new MotionEvent { DownTime = other.DownTime, eventTime = other.eventTime, Action = other.Action, x = other.x, y = other.y, offsetX = other.offsetX, offsetY = other.offsetY };
+            => new MotionEvent { DownTime = other.DownTime, eventTime = other.eventTime, Action = other.Action, x = other.x, y = other.y };
 
         public MotionEventActions Action { get; set; }
         public MotionEventActions ActionMasked => Action & MotionEventActions.Mask;
         public long DownTime { get; private set; }
         public override long EventTime => eventTime;
 
-        // X/Y are in the receiving view's coordinates; RawX/RawY stay in screen coordinates.
-        public float GetX() => x + offsetX;
-        public float GetY() => y + offsetY;
-        public float GetX(int pointerIndex) => pointerIndex == 0 ? GetX() : throw new Java.Lang.IllegalArgumentException("pointerIndex out of range");
+        // No view offsets are applied here, so X/Y and RawX/RawY agree.
+        public float GetX() => x;
+        public float GetY() => y;
         public float GetY(int pointerIndex) => pointerIndex == 0 ? GetY() : throw new Java.Lang.IllegalArgumentException("pointerIndex out of range");
         public float RawX => x;
         public float RawY => y;
         public int GetPointerId(int pointerIndex) => pointerIndex == 0 ? 0 : throw new Java.Lang.IllegalArgumentException("pointerIndex out of range");
         public int FindPointerIndex(int pointerId) => pointerId == 0 ? 0 : -1;
-        public void OffsetLocation(float deltaX, float deltaY) { offsetX += deltaX; offsetY += deltaY; }
     }
 
     public class GestureDetector : Java.Lang.Object

@@ -48,7 +48,6 @@ namespace Android.Views
                             Type layout = type.GetNestedType("Layout");
                             if (layout == null || !layout.GetFields(BindingFlags.Public | BindingFlags.Static).Any(f => f.IsLiteral)) continue;
                             resourceClass = type;
-                            Resources.Host.AddResourceClass(type);
                             return type;
                         }
                     }
@@ -147,7 +146,7 @@ namespace Android.Views
             ConstructorInfo ctor = type?.GetConstructor(new[] { typeof(Context), typeof(IAttributeSet) });
             if (ctor == null) throw new InflateException("Binary XML file: Error inflating class " + element.Name.LocalName);
             View view;
-            try { view = (View)ctor.Invoke(new object[] { context, new AttributeSet(element) }); }
+            try { view = (View)ctor.Invoke(new object[] { context, new AttributeSet() }); }
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
             string id = Attr(element, "id");
             if (id != null && RefName(id) != null) view.Id = RefId(id);
@@ -268,12 +267,7 @@ namespace Android.Views
         }
 
         // The attributes of the element a view is inflated from, as Android's XmlPullAttributes.
-        sealed class AttributeSet : Java.Lang.Object, IAttributeSet
-        {
-            readonly XElement element;
-            public AttributeSet(XElement element) { this.element = element; }
-            public string GetAttributeValue(string @namespace, string name) => (string)element.Attribute(XName.Get(name, @namespace ?? ""));
-        }
+        sealed class AttributeSet : Java.Lang.Object, IAttributeSet { }
     }
 
     public class InflateException : Java.Lang.RuntimeException

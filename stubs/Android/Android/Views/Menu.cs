@@ -29,7 +29,6 @@ namespace Android.Views
         bool IsVisible { get; }
         bool IsChecked { get; }
         bool IsEnabled { get; }
-        bool HasSubMenu { get; }
         ISubMenu SubMenu { get; }
         IMenuItem SetVisible(bool visible);
         IMenuItem SetChecked(bool @checked);
@@ -38,8 +37,6 @@ namespace Android.Views
 
     public class MenuBuilder : Object, IMenu
     {
-        // The first menu item order category bits, as android.view.Menu.FIRST.
-        public const int First = 1, None = 0;
         readonly List<IMenuItem> items = new List<IMenuItem>();
 
         // Items are kept sorted by order; equal orders keep insertion order, as Android's menus do.
@@ -85,7 +82,6 @@ namespace Android.Views
             public bool IsVisible { get; private set; } = true;
             public bool IsChecked { get; private set; }
             public bool IsEnabled { get; private set; } = true;
-            public bool HasSubMenu => SubMenu != null;
             public ISubMenu SubMenu { get; }
             public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
             public IMenuItem SetChecked(bool @checked) { IsChecked = @checked; return this; }

@@ -1,6 +1,6 @@
 // Stands in for Android.Views.View of Mono.Android (android.view.View): a view that holds its context, parent, id, tag,
 // visibility, layout parameters, padding, background and measured/laid-out box; Measure/Layout/Draw run the On*
-// hooks the way Android's traversal does, and touch events reach OnTouchEvent through DispatchTouchEvent.
+// hooks the way Android's traversal does.
 // Nothing is rendered: Invalidate and RequestLayout only mark the view. Also the view enums with Android's values.
 using System;
 using Android.Content;
@@ -14,7 +14,7 @@ using Android.Util;
 namespace Android.Views
 {
     public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
-    public enum LayerType { None = 0, Software = 1, Hardware = 2 }
+    public enum LayerType { None = 0, Software = 1 }
     public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824, AtMost = -2147483648 }
 
     [Flags]
@@ -31,12 +31,6 @@ namespace Android.Views
         void RequestLayout();
     }
 
-    public interface IViewManager : IJavaObject
-    {
-        void AddView(View view, ViewGroup.LayoutParams @params);
-        void RemoveView(View view);
-    }
-
     public class View : Java.Lang.Object
     {
         public const int NoId = -1;
@@ -49,8 +43,6 @@ namespace Android.Views
         public View(Context context) { this.context = context; }
         public View(Context context, IAttributeSet attrs) : this(context) { }
         public View(Context context, IAttributeSet attrs, int defStyleAttr) : this(context) { }
-        public View(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context) { }
-        protected View(IntPtr javaReference, JniHandleOwnership transfer) { }
 
         public Context Context => context;
         public virtual Resources Resources => context?.Resources ?? Resources.Host;
@@ -249,7 +241,6 @@ namespace Android.Views
             click(this, EventArgs.Empty);
             return true;
         }
-        public virtual bool DispatchTouchEvent(MotionEvent e) => OnTouchEvent(e);
         // A clickable view (one with a click listener) takes the gesture and clicks on release, as Android does.
         public virtual bool OnTouchEvent(MotionEvent e)
         {

@@ -1,24 +1,22 @@
 // Stands in for Android.Views.ViewGroup of Mono.Android (android.view.ViewGroup): holds its children in order, sets
 // their parent and layout parameters, tells OnViewAdded/OnViewRemoved, attaches/detaches them with itself, searches
-// them in FindViewById, measures them from their layout parameters (Android's getChildMeasureSpec) and routes touch
-// events through OnInterceptTouchEvent. Also ViewGroup.LayoutParams and MarginLayoutParams.
+// them in FindViewById and measures them from their layout parameters (Android's getChildMeasureSpec).
+// Also ViewGroup.LayoutParams and MarginLayoutParams.
 using System;
 using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics;
-using Android.Runtime;
 using Android.Util;
 
 namespace Android.Views
 {
-    public abstract class ViewGroup : View, IViewParent, IViewManager
+    public abstract class ViewGroup : View, IViewParent
     {
         readonly List<View> children = new List<View>();
 
         protected ViewGroup(Context context) : base(context) { }
         protected ViewGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected ViewGroup(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public virtual int ChildCount => children.Count;
         public virtual View GetChildAt(int index) => index < 0 || index >= children.Count ? null : children[index];
@@ -139,12 +137,6 @@ namespace Android.Views
             h = Math.Max(h + PaddingTop + PaddingBottom, SuggestedMinimumHeight);
             SetMeasuredDimension(ResolveSize(w, widthMeasureSpec), ResolveSize(h, heightMeasureSpec));
         }
-        protected virtual void MeasureChild(View child, int parentWidthMeasureSpec, int parentHeightMeasureSpec)
-        {
-            LayoutParams p = child.LayoutParameters;
-            child.Measure(GetChildMeasureSpec(parentWidthMeasureSpec, PaddingLeft + PaddingRight, p.Width),
-                GetChildMeasureSpec(parentHeightMeasureSpec, PaddingTop + PaddingBottom, p.Height));
-        }
         protected virtual void MeasureChildWithMargins(View child, int parentWidthMeasureSpec, int widthUsed, int parentHeightMeasureSpec, int heightUsed)
         {
             LayoutParams p = child.LayoutParameters;
@@ -187,62 +179,14 @@ namespace Android.Views
             }
         }
 
-        // Touch routing as Android's: a gesture's Down goes to the topmost shown child under the point (in that child's
-        // coordinates), which then gets the rest of the gesture; the group may intercept it (the child is sent Cancel
-        // and the group's OnTouchEvent gets what follows), and handles the gesture itself when no child takes the Down.
-        View touchTarget;
-        public override bool DispatchTouchEvent(MotionEvent e)
-        {
-            MotionEventActions action = e.ActionMasked;
-            if (action == MotionEventActions.Down) touchTarget = null;
-            bool intercepted = action == MotionEventActions.Down || touchTarget != null ? OnInterceptTouchEvent(e) : true;
-            if (intercepted && touchTarget != null)
-            {
-                MotionEventActions was = e.Action;
-                e.Action = MotionEventActions.Cancel;
-                DispatchToChild(touchTarget, e);
-                e.Action = was;
-                touchTarget = null;
-                return true;
-            }
-            if (!intercepted)
-            {
-                if (action == MotionEventActions.Down)
-                {
-                    float x = e.GetX() + ScrollX, y = e.GetY() + ScrollY;
-                    for (int i = children.Count - 1; i >= 0; i--)
-                    {
-                        View child = children[i];
-                        if (child.Visibility != ViewStates.Visible || x < child.Left || x >= child.Right || y < child.Top || y >= child.Bottom) continue;
-                        if (DispatchToChild(child, e)) { touchTarget = child; return true; }
-                    }
-                }
-                else if (touchTarget != null)
-                {
-                    View target = touchTarget;
-                    if (action == MotionEventActions.Up || action == MotionEventActions.Cancel) touchTarget = null;
-                    return DispatchToChild(target, e);
-                }
-            }
-            return base.DispatchTouchEvent(e);
-        }
-        bool DispatchToChild(View child, MotionEvent e)
-        {
-            float dx = ScrollX - child.Left, dy = ScrollY - child.Top;
-            e.OffsetLocation(dx, dy);
-            try { return child.DispatchTouchEvent(e); }
-            finally { e.OffsetLocation(-dx, -dy); }
-        }
         public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
 
         public class LayoutParams : Java.Lang.Object
         {
-            public const int FillParent = -1;
             public const int MatchParent = -1;
             public const int WrapContent = -2;
             public LayoutParams(int width, int height) { Width = width; Height = height; }
             public LayoutParams(LayoutParams source) { Width = source.Width; Height = source.Height; }
-            public LayoutParams(Context c, IAttributeSet attrs) { }
             public int Width { get; set; }
             public int Height { get; set; }
         }
@@ -254,7 +198,6 @@ namespace Android.Views
             {
                 if (source is MarginLayoutParams m) SetMargins(m.LeftMargin, m.TopMargin, m.RightMargin, m.BottomMargin);
             }
-            public MarginLayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
             public int LeftMargin { get; set; }
             public int TopMargin { get; set; }
             public int RightMargin { get; set; }

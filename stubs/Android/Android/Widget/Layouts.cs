@@ -4,7 +4,6 @@
 // measured without limit along the scroll axis; a drag beyond the touch slop scrolls it, within its bounds).
 using System;
 using Android.Content;
-using Android.Runtime;
 using Android.Util;
 using Android.Views;
 
@@ -14,10 +13,7 @@ namespace Android.Widget
 
     public class AbsoluteLayout : ViewGroup
     {
-        public AbsoluteLayout(Context context) : base(context) { }
         public AbsoluteLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public AbsoluteLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected AbsoluteLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     public class FrameLayout : ViewGroup
@@ -25,7 +21,6 @@ namespace Android.Widget
         public FrameLayout(Context context) : base(context) { }
         public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected FrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(LayoutParams.MatchParent, LayoutParams.MatchParent);
         protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) => new LayoutParams(p);
@@ -35,7 +30,6 @@ namespace Android.Widget
         {
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
-            public GravityFlags Gravity { get; set; } = (GravityFlags)(-1);
         }
     }
 
@@ -44,7 +38,6 @@ namespace Android.Widget
         public LinearLayout(Context context) : base(context) { }
         public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public LinearLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected LinearLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public Orientation Orientation { get; set; } = Orientation.Horizontal;
         public GravityFlags Gravity { get; private set; } = GravityFlags.Start | GravityFlags.Top;
@@ -138,7 +131,6 @@ namespace Android.Widget
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
             public LayoutParams(ViewGroup.LayoutParams source) : base(source)
             {
                 if (source is LayoutParams p) { Weight = p.Weight; Gravity = p.Gravity; }
@@ -150,10 +142,8 @@ namespace Android.Widget
 
     public class RelativeLayout : ViewGroup
     {
-        public RelativeLayout(Context context) : base(context) { }
         public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected RelativeLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent);
         protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) => new LayoutParams(p);
@@ -168,32 +158,23 @@ namespace Android.Widget
 
     public class ScrollView : FrameLayout
     {
-        public ScrollView(Context context) : base(context) { Drag = new ScrollDrag(this, true); }
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { Drag = new ScrollDrag(this, true); }
         public ScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Drag = new ScrollDrag(this, true); }
-        protected ScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Drag = new ScrollDrag(this, true); }
 
         readonly ScrollDrag Drag;
         protected override void MeasureChildWithMargins(View child, int parentWidthMeasureSpec, int widthUsed, int parentHeightMeasureSpec, int heightUsed)
             => Drag.MeasureChild(child, parentWidthMeasureSpec, widthUsed, parentHeightMeasureSpec, heightUsed);
-        public virtual void ScrollTo(int x, int y) => Drag.ScrollTo(x, y);
-        public void ScrollBy(int x, int y) => ScrollTo(ScrollX + x, ScrollY + y);
         public override bool OnInterceptTouchEvent(MotionEvent ev) => Drag.Intercept(ev);
         public override bool OnTouchEvent(MotionEvent e) => Drag.Touch(e);
     }
 
     public class HorizontalScrollView : FrameLayout
     {
-        public HorizontalScrollView(Context context) : base(context) { Drag = new ScrollDrag(this, false); }
-        public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { Drag = new ScrollDrag(this, false); }
         public HorizontalScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Drag = new ScrollDrag(this, false); }
-        protected HorizontalScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Drag = new ScrollDrag(this, false); }
 
         readonly ScrollDrag Drag;
         protected override void MeasureChildWithMargins(View child, int parentWidthMeasureSpec, int widthUsed, int parentHeightMeasureSpec, int heightUsed)
             => Drag.MeasureChild(child, parentWidthMeasureSpec, widthUsed, parentHeightMeasureSpec, heightUsed);
-        public virtual void ScrollTo(int x, int y) => Drag.ScrollTo(x, y);
-        public void ScrollBy(int x, int y) => ScrollTo(ScrollX + x, ScrollY + y);
         public override bool OnInterceptTouchEvent(MotionEvent ev) => Drag.Intercept(ev);
         public override bool OnTouchEvent(MotionEvent e) => Drag.Touch(e);
     }

@@ -10,7 +10,6 @@ using Android.Database;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
-using Android.Runtime;
 using Android.Util;
 using Android.Views;
 
@@ -20,10 +19,8 @@ namespace Android.Widget
     {
         public const int InvalidPosition = -1;
 
-        protected AdapterView(Context context) : base(context) { }
         protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected AdapterView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected AdapterView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         internal int firstPosition;
         public int FirstVisiblePosition => firstPosition;
@@ -45,43 +42,35 @@ namespace Android.Widget
         public virtual bool PerformItemClick(View view, int position, long id)
         {
             if (ItemClick == null) return false;
-            ItemClick(this, new ItemClickEventArgs(this, view, position, id));
+            ItemClick(this, new ItemClickEventArgs(position));
             return true;
         }
         public virtual bool PerformItemLongClick(View view, int position, long id)
         {
             if (ItemLongClick == null) return false;
-            var e = new ItemLongClickEventArgs(true, this, view, position, id);
+            var e = new ItemLongClickEventArgs(true, position);
             ItemLongClick(this, e);
             return e.Handled;
         }
 
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
-            public AdapterView Parent { get; }
-            public View View { get; }
+            public ItemClickEventArgs(int position) { Position = position; }
             public int Position { get; }
-            public long Id { get; }
         }
 
         public class ItemLongClickEventArgs : EventArgs
         {
-            public ItemLongClickEventArgs(bool handled, AdapterView parent, View view, int position, long id) { Handled = handled; Parent = parent; View = view; Position = position; Id = id; }
+            public ItemLongClickEventArgs(bool handled, int position) { Handled = handled; Position = position; }
             public bool Handled { get; set; }
-            public AdapterView Parent { get; }
-            public View View { get; }
             public int Position { get; }
-            public long Id { get; }
         }
     }
 
     public abstract class AdapterView<T> : AdapterView where T : class, IAdapter
     {
-        protected AdapterView(Context context) : base(context) { }
         protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected AdapterView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected AdapterView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public abstract T Adapter { get; set; }
     }
 
@@ -89,7 +78,7 @@ namespace Android.Widget
     {
         static readonly Handler main = new Handler(Looper.MainLooper);
         IListAdapter adapter;
-        readonly Observer observer;
+        readonly ChangeObserver observer;
         readonly Dictionary<int, List<View>> scrap = new Dictionary<int, List<View>>();
         // The view type each row on show was made for (Android keeps it in the row's layout parameters).
         readonly Dictionary<View, int> rowTypes = new Dictionary<View, int>();
@@ -98,10 +87,8 @@ namespace Android.Widget
         float lastY, downX, downY;
         bool dragging, pressed;
 
-        protected AbsListView(Context context) : base(context) { observer = new Observer(this); longPress = LongPress; relayout = LayoutRows; }
-        protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { observer = new Observer(this); longPress = LongPress; relayout = LayoutRows; }
-        protected AbsListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { observer = new Observer(this); longPress = LongPress; relayout = LayoutRows; }
-        protected AbsListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { observer = new Observer(this); longPress = LongPress; relayout = LayoutRows; }
+        protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { observer = new ChangeObserver(DataChanged); longPress = LongPress; relayout = LayoutRows; }
+        protected AbsListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { observer = new ChangeObserver(DataChanged); longPress = LongPress; relayout = LayoutRows; }
 
         public event EventHandler<RecyclerEventArgs> Recycler;
         public virtual Drawable Selector { get; set; }
@@ -122,14 +109,6 @@ namespace Android.Widget
                 adapter?.RegisterDataSetObserver(observer);
                 RequestLayout();
             }
-        }
-
-        sealed class Observer : DataSetObserver
-        {
-            readonly AbsListView list;
-            public Observer(AbsListView list) { this.list = list; }
-            public override void OnChanged() => list.DataChanged();
-            public override void OnInvalidated() => list.DataChanged();
         }
 
         // The rows are built again from the adapter: at once when the list has been laid out, else at its first layout.
@@ -356,7 +335,6 @@ namespace Android.Widget
         public new class LayoutParams : ViewGroup.LayoutParams
         {
             public LayoutParams(int w, int h) : base(w, h) { }
-            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
         }
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(LayoutParams.MatchParent, LayoutParams.WrapContent);
 
@@ -369,10 +347,8 @@ namespace Android.Widget
 
     public class ListView : AbsListView
     {
-        public ListView(Context context) : base(context) { }
         public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public ListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected ListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         Drawable divider;
         int dividerHeight;

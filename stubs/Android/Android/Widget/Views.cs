@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Runtime;
 using Android.Util;
 using Android.Views;
 
@@ -22,7 +21,6 @@ namespace Android.Widget
         public TextView(Context context) : base(context) { Init(); }
         public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { Init(); }
         public TextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Init(); }
-        protected TextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Init(); }
         void Init() => paint.TextSize = DefaultTextSizeSp * (Resources.DisplayMetrics?.ScaledDensity ?? 1f);
 
         public string Text
@@ -38,7 +36,6 @@ namespace Android.Widget
         public void SetText(int resid) => Text = Context.GetString(resid);
 
         public TextPaint Paint => paint;
-        public Color CurrentTextColor => paint.Color;
         public virtual void SetTextColor(Color color)
         {
             paint.Color = color;
@@ -57,7 +54,6 @@ namespace Android.Widget
             }
         }
 
-        public GravityFlags Gravity { get; set; } = GravityFlags.Top | GravityFlags.Start;
         public int LineHeight => (int)Math.Ceiling(paint.Descent() - paint.Ascent());
         public override int Baseline => PaddingTop + (int)Math.Ceiling(-paint.Ascent());
         protected override int TopPaddingOffset => 0;
@@ -108,19 +104,15 @@ namespace Android.Widget
 
     public class Button : TextView
     {
-        public Button(Context context) : base(context) { }
         public Button(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected Button(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     public abstract class CompoundButton : Button
     {
         bool isChecked;
-        protected CompoundButton(Context context) : base(context) { }
         protected CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected CompoundButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected CompoundButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
@@ -159,18 +151,14 @@ namespace Android.Widget
 
     public class CheckBox : CompoundButton
     {
-        public CheckBox(Context context) : base(context) { }
         public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public CheckBox(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected CheckBox(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     public class ImageView : View
     {
-        public ImageView(Context context) : base(context) { }
         public ImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public ImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected ImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public Drawable Drawable { get; private set; }
         public virtual void SetImageBitmap(Bitmap bm) => SetImageDrawable(bm == null ? null : new BitmapDrawable(Resources, bm));
@@ -210,7 +198,6 @@ namespace Android.Widget
         public ToastLength Duration { get; set; }
 
         public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(context) { Text = text, Duration = duration };
-        public static Toast MakeText(Context context, int resId, ToastLength duration) => MakeText(context, context.GetString(resId), duration);
         public virtual void Show() { lock (shown) shown.Add(this); }
     }
 }

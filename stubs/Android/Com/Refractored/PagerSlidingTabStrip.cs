@@ -8,30 +8,22 @@ using Android.Content;
 using Android.Database;
 using Android.Support.V4.View;
 using Android.Util;
-using Android.Views;
 using Android.Widget;
 
 namespace Com.Refractored
 {
     public class PagerSlidingTabStrip : HorizontalScrollView
     {
-        sealed class Observer : DataSetObserver
-        {
-            readonly PagerSlidingTabStrip strip;
-            public Observer(PagerSlidingTabStrip strip) { this.strip = strip; }
-            public override void OnChanged() => strip.NotifyDataSetChanged();
-        }
 
         readonly LinearLayout tabsContainer;
-        readonly Observer observer;
+        readonly ChangeObserver observer;
         ViewPager pager;
         PagerAdapter followed;
 
-        public PagerSlidingTabStrip(Context context) : this(context, null, 0) { }
         public PagerSlidingTabStrip(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
         public PagerSlidingTabStrip(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
         {
-            observer = new Observer(this);
+            observer = new ChangeObserver(NotifyDataSetChanged);
             tabsContainer = new LinearLayout(context) { Orientation = Orientation.Horizontal };
             AddView(tabsContainer, new FrameLayout.LayoutParams(LayoutParams.WrapContent, LayoutParams.MatchParent));
         }
@@ -40,8 +32,6 @@ namespace Com.Refractored
         public ViewPager ViewPager => pager;
         // The position of the selected page's tab.
         public int CurrentPosition { get; private set; }
-        public int TabCount => tabsContainer.ChildCount;
-        public Android.Views.View GetTab(int position) => tabsContainer.GetChildAt(position);
 
         // Follows pager (which must have its adapter); null lets go of the current one.
         public void SetViewPager(ViewPager pager)

@@ -7,8 +7,6 @@ using System;
 using System.Collections.Generic;
 using Android.Content;
 using Android.Database;
-using Android.OS;
-using Android.Runtime;
 using Android.Util;
 using Android.Views;
 
@@ -19,7 +17,7 @@ namespace Android.Support.V4.View
         public const int PositionUnchanged = -1;
         public const int PositionNone = -2;
 
-        readonly List<DataSetObserver> observers = new List<DataSetObserver>();
+        readonly DataSetObservable observable = new DataSetObservable();
 
         public abstract int Count { get; }
         public abstract bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object);
@@ -34,36 +32,18 @@ namespace Android.Support.V4.View
         public virtual void FinishUpdate(ViewGroup container) { }
         public virtual void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object) { }
 
-        public virtual void RegisterDataSetObserver(DataSetObserver observer)
-        {
-            lock (observers) if (!observers.Contains(observer)) observers.Add(observer);
-        }
-        public virtual void UnregisterDataSetObserver(DataSetObserver observer)
-        {
-            lock (observers) observers.Remove(observer);
-        }
-        public virtual void NotifyDataSetChanged()
-        {
-            DataSetObserver[] list;
-            lock (observers) list = observers.ToArray();
-            foreach (DataSetObserver o in list) o.OnChanged();
-        }
+        public virtual void RegisterDataSetObserver(DataSetObserver observer) => observable.RegisterObserver(observer);
+        public virtual void UnregisterDataSetObserver(DataSetObserver observer) => observable.UnregisterObserver(observer);
+        public virtual void NotifyDataSetChanged() => observable.NotifyChanged();
     }
 
     public class ViewPager : ViewGroup
     {
         sealed class ItemInfo { public Java.Lang.Object Object; public int Position; }
-        sealed class Observer : DataSetObserver
-        {
-            readonly ViewPager pager;
-            public Observer(ViewPager pager) { this.pager = pager; }
-            public override void OnChanged() => pager.DataSetChanged();
-            public override void OnInvalidated() => pager.DataSetChanged();
-        }
 
         const int MinFlingDistance = 25, MinFlingVelocity = 400;
         readonly List<ItemInfo> items = new List<ItemInfo>();
-        readonly Observer observer;
+        readonly ChangeObserver observer;
         PagerAdapter adapter;
         int curItem, offscreenPageLimit = 1;
         bool firstLayout = true, populating;
@@ -72,9 +52,7 @@ namespace Android.Support.V4.View
         float velocity;
         bool dragging;
 
-        public ViewPager(Context context) : base(context) { observer = new Observer(this); }
-        public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { observer = new Observer(this); }
-        protected ViewPager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { observer = new Observer(this); }
+        public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { observer = new ChangeObserver(DataSetChanged); }
 
         public event EventHandler<PageSelectedEventArgs> PageSelected;
 
@@ -105,12 +83,6 @@ namespace Android.Support.V4.View
         {
             get => curItem;
             set => SetCurrentItem(value, !firstLayout);
-        }
-
-        public int OffscreenPageLimit
-        {
-            get => offscreenPageLimit;
-            set { offscreenPageLimit = Math.Max(1, value); Populate(); }
         }
 
         public virtual void SetCurrentItem(int item, bool smoothScroll) => SetCurrentItemInternal(item, false);
