@@ -30,7 +30,7 @@ namespace App.Parsing
 
         protected internal override void processChild(long uniqueid, int threadprocessid, ref int stateindex, int priority)
         {
-            bool result = new CacheResizeExecuter().resize();
+            new CacheResizeExecuter().resize();
 
             bool locked = _lock.acquireWriterLock();
 
