@@ -56,35 +56,7 @@ namespace App.Parsing
 					ThreadCallRegistry.Subscribe(AppConstants.FilePathKey, path);
 					return null;
 				}
-				catch(UnauthorizedAccessException ex)
-				{
-					DisposeQuietly(stream);
-					if (retry && attempts < AppConstants.MaxRetryCount)
-					{
-						attempts += 1;
-						System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.RetryDelayBase,AppConstants.RetryDelayStep+1));
-						continue;
-					}
-
-					ThreadCallRegistry.Record(AppConstants.DeleteDeniedSource, AppConstants.LogCategory, ex.Message);
-					ThreadCallRegistry.Subscribe(AppConstants.FilePathKey, path);
-					return null;
-				}
-				catch(System.Security.SecurityException ex)
-				{
-					DisposeQuietly(stream);
-					if (retry && attempts < AppConstants.MaxRetryCount)
-					{
-						attempts += 1;
-						System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.RetryDelayBase,AppConstants.RetryDelayStep+1));
-						continue;
-					}
-
-					ThreadCallRegistry.Record(AppConstants.SecurityErrorSource, AppConstants.LogCategory, ex.Message);
-					ThreadCallRegistry.Subscribe(AppConstants.FilePathKey, path);
-					return null;
-				}
-				catch(IOException ex)
+				catch(Exception ex) when (ex is UnauthorizedAccessException || ex is System.Security.SecurityException || ex is IOException)
 				{
 					// The usual case here is a sharing violation while an atomic write swaps the
 					// file in.
@@ -96,15 +68,13 @@ namespace App.Parsing
 						continue;
 					}
 
-					ThreadCallRegistry.Record(AppConstants.IoErrorSource, AppConstants.LogCategory, ex.Message);
-					ThreadCallRegistry.Subscribe(AppConstants.FilePathKey, path);
+					RecordStatFailure(ex, path);
 					return null;
 				}
 				catch(Exception ex)
 				{
 					DisposeQuietly(stream);
-					ThreadCallRegistry.Record(AppConstants.IoErrorSource, AppConstants.LogCategory, ex.Message);
-					ThreadCallRegistry.Subscribe(AppConstants.FilePathKey, path);
+					RecordStatFailure(ex, path);
 					return null;
 				}
 			}
