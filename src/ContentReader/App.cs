@@ -195,6 +195,7 @@ namespace ContentReader
 			dipunit = Resources.DisplayMetrics.Density;
 
 			ModifiedUtf7.InitializePaths();
+			ResponseCallback.InitializeClients();
 			ContentProcess.load();
 
 			initialize();

@@ -340,9 +340,10 @@ namespace ContentReader
                                 domainitems.RemoveAt(domainitemindex);
                             }
                         }
-                        // When the remaining entries can be merged through FillDomainItems, the
-                        // method returns null here and the full rewrite below is skipped.
-                        if (domainflg && FillDomainItems(domainitems))
+                        // The stored entries that stay are read back into the list through
+                        // FillDomainItems; when that fails, the method returns null here and the
+                        // full rewrite below is skipped.
+                        if (domainflg && !FillDomainItems(domainitems))
                         {
                             DataFile.domainLock.releaseWriterLock(writelockflg);
                             return null;
@@ -391,7 +392,7 @@ namespace ContentReader
                         }
                         byte[] domainparam = sb.ToArray();
                         sb.Reset();
-                        if (FileOperations.WriteBytesAtomically(StringConcatenator.Concat(DataFile.dataDirectory, DataFile.DATAFILES_TEXT[DataFile.DATAFILEINDEX_DOMAIN]), domainparam, EmbeddedResourceReader.ReadInt32(46448) != 0))
+                        if (!FileOperations.WriteBytesAtomically(StringConcatenator.Concat(DataFile.dataDirectory, DataFile.DATAFILES_TEXT[DataFile.DATAFILEINDEX_DOMAIN]), domainparam, EmbeddedResourceReader.ReadInt32(46448) != 0))
                         {
                             DataFile.domainLock.releaseWriterLock(writelockflg);
                             return null;

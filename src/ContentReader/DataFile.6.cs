@@ -134,12 +134,12 @@ namespace ContentReader
                     return null;
                 }
                 BufferedFileReader accessfile = new BufferedFileReader();
-                if (accessfile.TryOpen(dataDirectory + DATAFILES_TEXT[DATAFILEINDEX_DOMAIN], EmbeddedResourceReader.ReadInt32(45076) != 0, EmbeddedResourceReader.ReadInt32(45080) != 0))
+                if (!accessfile.TryOpen(dataDirectory + DATAFILES_TEXT[DATAFILEINDEX_DOMAIN], EmbeddedResourceReader.ReadInt32(45076) != 0, EmbeddedResourceReader.ReadInt32(45080) != 0))
                 {
                     domainLock.releaseReaderLock(locked);
                     return null;
                 }
-                if (accessfile.TrySeek(domains.index))
+                if (!accessfile.TrySeek(domains.index))
                 {
                     accessfile.Close();
                     domainLock.releaseReaderLock(locked);
@@ -180,12 +180,12 @@ namespace ContentReader
                     return 0;
                 }
                 BufferedFileReader accessfile = new BufferedFileReader();
-                if (accessfile.TryOpen(dataDirectory + DATAFILES_TEXT[DATAFILEINDEX_DOMAIN], EmbeddedResourceReader.ReadInt32(45092) != 0, EmbeddedResourceReader.ReadInt32(45096) != 0))
+                if (!accessfile.TryOpen(dataDirectory + DATAFILES_TEXT[DATAFILEINDEX_DOMAIN], EmbeddedResourceReader.ReadInt32(45092) != 0, EmbeddedResourceReader.ReadInt32(45096) != 0))
                 {
                     domainLock.releaseReaderLock(locked);
                     return 0;
                 }
-                if (accessfile.TrySeek(domains.index))
+                if (!accessfile.TrySeek(domains.index))
                 {
                     accessfile.Close();
                     domainLock.releaseReaderLock(locked);
@@ -288,7 +288,7 @@ namespace ContentReader
                 // turn. The sizes and offsets come from the embedded resource values.
                 byte[] buffer = new byte[EmbeddedResourceReader.ReadInt32(45200)];
                 BufferedFileReader accessfile = new BufferedFileReader();
-                if (accessfile.TryOpen(dataDirectory + DATAFILES_TEXT[DATAFILEINDEX_DOMAIN], EmbeddedResourceReader.ReadInt32(45204) != 0, EmbeddedResourceReader.ReadInt32(45208) != 0))
+                if (!accessfile.TryOpen(dataDirectory + DATAFILES_TEXT[DATAFILEINDEX_DOMAIN], EmbeddedResourceReader.ReadInt32(45204) != 0, EmbeddedResourceReader.ReadInt32(45208) != 0))
                 {
                     return null;
                 }

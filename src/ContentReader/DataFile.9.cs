@@ -167,14 +167,14 @@ namespace ContentReader {
             private bool FillDomainItems(List<DomainItem> domainlist)
             {
                 BufferedFileReader reader = new BufferedFileReader();
-                if (reader.TryOpen(DataFile.dataDirectory + DataFile.DATAFILES_TEXT[DataFile.DATAFILEINDEX_DOMAIN], false, false)) { return false; }
+                if (!reader.TryOpen(DataFile.dataDirectory + DataFile.DATAFILES_TEXT[DataFile.DATAFILEINDEX_DOMAIN], false, false)) { return false; }
                 foreach (KeyValuePair<CityHash.uint128, DataFile.DomainInitializeParam.DomainHeaderItem> pair in DataFile.domainHeaderItems)
                 {
                     KeyValuePair<CityHash.uint128, DataFile.DomainInitializeParam.DomainHeaderItem> item = pair;
                     DomainInitializeParam.DomainHeaderItem value = item.Value;
                     if (value.updatedate != 0)
                     {
-                        if (reader.TrySeek(value.index))
+                        if (!reader.TrySeek(value.index))
                         {
                             reader.Close();
                             return false;

@@ -1,7 +1,8 @@
 // Launcher: stands in for the Android host's start of the app. It does what Android would do and
 // no more: create the Application (DorleZa.MainApp) and call OnCreate, then create the launcher
-// Activity (DorleZa.MainActivity) and run it through OnCreate, OnStart and OnResume, run the main
-// loop's posted work, and end with OnPause and OnDestroy. A crash is printed with its inner
+// Activity (DorleZa.MainActivity) and run it through OnCreate, OnStart and OnResume, hand it its
+// options menu (OnCreateOptionsMenu, then OnPrepareOptionsMenu), run the main loop's posted work,
+// and end with OnPause, OnStop and OnDestroy. A crash is printed with its inner
 // exceptions, as Android's crash log would show it, and the exit code is 1.
 using System;
 using Android.OS;
@@ -18,8 +19,10 @@ static class Program
             activity.PerformCreate(null);
             activity.PerformStart();
             activity.PerformResume();
+            activity.PerformCreateOptionsMenu(new Android.Views.MenuBuilder());
             Looper.MainLooper.RunPending(1000);
             activity.PerformPause();
+            activity.PerformStop();
             activity.PerformDestroy();
             Looper.MainLooper.RunPending();
             Console.WriteLine("The app started and stopped.");

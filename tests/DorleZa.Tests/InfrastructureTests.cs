@@ -120,7 +120,7 @@ namespace DorleZa.Tests
             reader.Close();
         }
 
-        // Buffered reads: refills across buffer ends copy exact bytes; a seek inside the buffered window moves only
+        // Buffered reads: refills across buffer ends copy exact bytes and answer false (not failed); a seek inside the buffered window moves only
         // within the buffer, a seek outside it re-reads from the stream.
         [Fact]
         public void BufferedFileReaderRefillsAndSeeksInsideAndOutsideTheWindow()
@@ -133,13 +133,13 @@ namespace DorleZa.Tests
                 var reader = new BufferedFileReader();
                 Assert.True(reader.TryOpen(NewFile("buffered", data)));
                 byte[] target = new byte[12];
-                Assert.True(reader.ReadInto(target, 1, 11));
+                Assert.False(reader.ReadInto(target, 1, 11));
                 Assert.Equal(data.Take(10), target.Skip(1).Take(10));
                 Assert.True(reader.TrySeek(9));
-                Assert.True(reader.ReadInto(target, 0, 2));
+                Assert.False(reader.ReadInto(target, 0, 2));
                 Assert.Equal(new byte[] { data[9], data[10] }, target.Take(2));
                 Assert.True(reader.TrySeek(2));
-                Assert.True(reader.ReadInto(target, 0, 7));
+                Assert.False(reader.ReadInto(target, 0, 7));
                 Assert.Equal(data.Skip(2).Take(7), target.Take(7));
                 reader.Close();
             }

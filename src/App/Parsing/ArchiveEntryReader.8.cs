@@ -225,9 +225,9 @@ namespace App.Parsing
                     return null;
                 }
 
-                // When the save call returns true, the scaled bitmap is freed and null is returned
-                // with ResultDeferred.
-                if (FileOperations.SaveBitmapAsWebp(resizedPath, bitmap, EmbeddedResourceReader.ReadInt32(28992) != 0))
+                // When the save fails, the scaled bitmap is freed and null is returned with
+                // ResultDeferred.
+                if (!FileOperations.SaveBitmapAsWebp(resizedPath, bitmap, EmbeddedResourceReader.ReadInt32(28992) != 0))
                 {
                     try
                     {

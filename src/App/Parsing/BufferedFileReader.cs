@@ -149,6 +149,10 @@ namespace App.Parsing
 			return filePosition == position;
 		}
 
+		/// <summary>
+		/// Copies target[offset..end) from the file. The result is false once every byte is
+		/// copied, and true when the file ends first or the read fails.
+		/// </summary>
 		public bool ReadInto(byte[] target, int offset,
 			int end)
 			
@@ -171,8 +175,7 @@ namespace App.Parsing
 						{
 							ThreadCallRegistry.Record(AppConstants.IntConstant20,
 								AppConstants.IntConstant06, filePath);
-							// End of file returns true even when fewer than end minus offset bytes
-							// were copied.
+							// End of file before end minus offset bytes were copied is a failure.
 							return true;
 						}
 						filePosition += bufferLength;
@@ -212,7 +215,7 @@ namespace App.Parsing
 				ThreadCallRegistry.Subscribe(AppConstants.IntConstant06,
 					filePath);
 			}
-			return success;
+			return !success;
 		}
 
 		public void Close()

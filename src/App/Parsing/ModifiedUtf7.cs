@@ -498,12 +498,12 @@ namespace App.Parsing
                 path = StringConcatenator.Concat(path, AppConstants.StringConstant01);
             }
             CategoryConfig.CurrentCategoryName = StringConcat3.Concatenate(path, CategoryConfig.TitleText, AppConstants.StringConstant01);
-            if (FileOperations.EnsureDirectory(CategoryConfig.CurrentCategoryName, EmbeddedResourceReader.ReadInt32(9180) != 0))
+            if (!FileOperations.EnsureDirectory(CategoryConfig.CurrentCategoryName, EmbeddedResourceReader.ReadInt32(9180) != 0))
             {
                 return EmbeddedResourceReader.ReadInt32(9184) != 0;
             }
             CategoryConfig.CurrentLocaleCode = StringConcat3.Concatenate(path, CategoryConfig.FooterText, AppConstants.StringConstant01);
-            if (FileOperations.EnsureDirectory(CategoryConfig.CurrentLocaleCode, EmbeddedResourceReader.ReadInt32(9188) != 0))
+            if (!FileOperations.EnsureDirectory(CategoryConfig.CurrentLocaleCode, EmbeddedResourceReader.ReadInt32(9188) != 0))
             {
                 return EmbeddedResourceReader.ReadInt32(9192) != 0;
             }

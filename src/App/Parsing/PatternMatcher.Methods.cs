@@ -393,12 +393,10 @@ namespace App.Parsing
 		}
 
 		/// <summary>
-		/// Sets up the shared HTTP client once the data is loaded and tells whether the network
-		/// can be reached.
+		/// Tells whether the network can be reached.
 		/// </summary>
 		public static bool CheckAvailability()
 		{
-			ResponseCallback.InitializeClients();
 			return HostDiscovery.IsNetworkAvailable();
 		}
 	}
