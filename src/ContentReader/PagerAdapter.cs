@@ -23,7 +23,7 @@ namespace ContentReader
 		private int mCacheCount = 0;
 		private AppParamReader mCacheReader = null;
 		private CachedPageEntry[] mPagerCacheDatas;
-		private int mMinPosition = Int32.MinValue;
+		private int mMinPosition = Int32.MaxValue;
 		private List<PagerPageView> mViewCache = new List<PagerPageView>();
 
 		public PagerAdapter()
@@ -72,10 +72,10 @@ namespace ContentReader
 
 		public override int GetItemPosition(Java.Lang.Object objectValue)
 		{
-			// While refresh runs, pages below mMinPosition report PositionNone so ViewPager
-			// destroys and rebuilds them. Outside refresh, mMinPosition is Int32.MinValue and
-			// every page stays unchanged.
-			if (mMinPosition > ((PagerPageView)objectValue).Position)
+			// While refresh runs, pages at or past mMinPosition report PositionNone so ViewPager
+			// destroys and rebuilds them. Outside refresh, mMinPosition is Int32.MaxValue and
+			// every page stays unchanged; Destroy sets Int32.MinValue, so every page goes.
+			if (((PagerPageView)objectValue).Position >= mMinPosition)
 			{
 				return PagerAdapter.PositionNone;
 			}
@@ -195,7 +195,7 @@ namespace ContentReader
 			// GetItemPosition synchronously. It is reset straight afterwards.
 			mMinPosition = minposition;
 			this.NotifyDataSetChanged();
-			mMinPosition = Int32.MinValue;
+			mMinPosition = Int32.MaxValue;
 		}
 
 		public virtual void Destroy()

@@ -257,7 +257,7 @@ namespace DorleZa
                 {
                     return categoryItems.Length + 1;
                 }
-                return categoryPosition + 1;
+                return categoryPosition + 2;
             }
             protected override int getLayoutId(int position)
             {
@@ -605,7 +605,7 @@ namespace DorleZa
                             TitleContentProcess.QueueSites(activity.UniqueId, siteid, new int[] { siteid }, index, TitleContentProcess.ContiguousFlag);
                         }
 
-                        (view.FindViewById<ContentReader.ListView>(Resource.Id.lstView)).SetSelectionFromTop(0, 0);
+                        (getPagerPageView(view, position).FindViewById<ContentReader.ListView>(Resource.Id.lstView)).SetSelectionFromTop(0, 0);
                     }
                 }
             }
@@ -620,10 +620,9 @@ namespace DorleZa
                         // The rule for swiping while a web page is open is set before the mode
                         // changes, and it is restored to true when going back to the list.
                         view.TouchEnabled = CategoryConfig.IsSortEnabled;
-                        setViewType(view, VIEWTYPE_WEB, false);
-                        // The web page sits at the pager position that was current, which
-                        // setViewType records as categoryPosition; it is shown after
-                        // categoryPosition + 1 pages.
+                        setViewType(view, VIEWTYPE_WEB, true);
+                        // setViewType records the current tab as categoryPosition and moves the
+                        // pager onto the web page after it.
                         getPagerPageView<WebPageView>(view, view.CurrentItem).initialize(contentparamitems);
                         Activity.saveCacheAsync();
                     }
@@ -642,7 +641,7 @@ namespace DorleZa
                     if (view.CurrentItem != POSITION_AD)
                     {
                         view.TouchEnabled = CategoryConfig.IsSortEnabled;
-                        setViewType(view, VIEWTYPE_WEB, false);
+                        setViewType(view, VIEWTYPE_WEB, true);
                         getPagerPageView<WebPageView>(view, view.CurrentItem).initialize(url, referer, memberflg, columnflg, videoflg, localid, pageno, hash, firsthash, domainhash, updatedate, downloadtype, contentparamitems);
                         Activity.saveCacheAsync();
                     }
@@ -652,7 +651,7 @@ namespace DorleZa
             {
                 if (currentViewType == VIEWTYPE_LIST)
                 {
-                    setViewType(view, VIEWTYPE_CATEGORY, false);
+                    setViewType(view, VIEWTYPE_CATEGORY, true);
                     Activity.saveCacheAsync();
                 }
             }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Android.Views;
 using Android.Widget;
 using App.Parsing;
@@ -157,6 +159,29 @@ namespace DorleZa.Tests
         {
             var app = StartApp();
             StopsAt(() => new WebPageView(app, null), 54, "WebPageView.InitializeViews", "WebPageView..ctor");
+        }
+
+        // Opening an article or the editor, and closing it: refresh(min) has the pager make the pages from min on
+        // again; outside refresh every page stays, and Destroy lets every page go.
+        [Fact]
+        public void PagerRefreshRebuildsThePagesFromItsMinimumOn()
+        {
+            var app = StartApp();
+            var adapter = new ContentReader.PagerAdapter();
+            var pages = new[] { 0, 1, 2 }.Select(position => new PagerPageView(app, null) { Position = position }).ToArray();
+            var seen = new List<int[]>();
+            adapter.RegisterDataSetObserver(new ChangeObserver { Changed = () => seen.Add(pages.Select(adapter.GetItemPosition).ToArray()) });
+            adapter.NotifyDataSetChanged();
+            adapter.refresh(1);
+            adapter.Destroy();
+            const int same = Android.Support.V4.View.PagerAdapter.PositionUnchanged, none = Android.Support.V4.View.PagerAdapter.PositionNone;
+            Assert.Equal(new[] { new[] { same, same, same }, new[] { same, none, none }, new[] { none, none, none } }, seen);
+        }
+
+        sealed class ChangeObserver : Android.Database.DataSetObserver
+        {
+            public Action Changed;
+            public override void OnChanged() => Changed();
         }
 
         // J15/J17/J18: the shared loading view shows at the given top margin while a list loads

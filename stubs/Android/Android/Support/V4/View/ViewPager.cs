@@ -139,11 +139,12 @@ namespace Android.Support.V4.View
             items.Add(new ItemInfo { Object = adapter.InstantiateItem(this, position), Position = position });
         }
 
-        // The adapter's data changed: pages it reports gone are destroyed, moved pages take their new position.
+        // The adapter's data changed: pages it reports gone (PositionNone) are destroyed and made again, moved pages
+        // take their new position, unchanged ones stay, and pages at or past the new count go in the populate after.
         void DataSetChanged()
         {
             int count = adapter.Count;
-            bool needPopulate = items.Count < offscreenPageLimit * 2 + 1 && items.Count < count;
+            bool needPopulate = items.Count < offscreenPageLimit * 2 + 1 && items.Count < count || items.Exists(i => i.Position >= count);
             int newCurrItem = curItem;
             bool updating = false;
             foreach (ItemInfo ii in items.ToArray())
