@@ -397,6 +397,7 @@ namespace ContentReader
 			}
 		}
 		
+		// True means the url is not taken as a command, so the caller does the default.
 		bool redirectUrl(string url)
 		{
 			if (mCalledHeight != 0L)
@@ -406,7 +407,7 @@ namespace ContentReader
 			var client = getClient(this);
 			if (client == null)
 				return true;
-			return client.redirectUrl(url);
+			return !client.redirectUrl(url);
 		}
 
 		View onBuildLoadingView()
@@ -800,7 +801,7 @@ namespace ContentReader
 			
 			public override bool OnJsAlert(Android.Webkit.WebView view, string url, string message, JsResult result)
 			{
-				// If the listener declines the alert text as a redirect, the alert is confirmed
+				// If the client takes the alert text as a command, the alert is confirmed
 				// silently and no dialog is shown.
 				var ret = ((WebView)view).redirectUrl(message);
 				if (!ret)

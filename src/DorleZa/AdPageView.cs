@@ -135,22 +135,22 @@ namespace DorleZa
 			}
 			else if (item.ItemId == Resource.Id.stylelightbackground || item.ItemId == Resource.Id.styledarkbackground || item.ItemId == Resource.Id.auto)
 			{
-				// The chosen theme style id is kept in MarginLeft and later read back as a submenu
-				// index in beforeShowMenu.
+				// MarginLeft keeps the position, in the orientation sub-menu, of the orientation
+				// the item sets (0 unspecified, 1 portrait, 2 landscape); beforeShowMenu checks it.
 				int orientation = 0;
 				if (item.ItemId == Resource.Id.stylelightbackground)
 				{
-					orientation = Resource.Style.plugin_style_light_theme;
+					orientation = 1;
 					(Context as Activity).RequestedOrientation = ScreenOrientation.Portrait;
 				}
 				else if (item.ItemId == Resource.Id.styledarkbackground)
 				{
-					orientation = Resource.Style.plugin_style_dark_theme;
+					orientation = 1;
 					(Context as Activity).RequestedOrientation = ScreenOrientation.Portrait;
 				}
 				else if (item.ItemId == Resource.Id.auto)
 				{
-					orientation = Resource.Style.plugin_style_auto_theme;
+					orientation = 0;
 					(Context as Activity).RequestedOrientation = ScreenOrientation.Sensor;
 				}
 				CategoryConfig.MarginLeft = orientation;

@@ -1815,7 +1815,7 @@ namespace DorleZa
 
                 // After the new value is stored, styles are refreshed and settings are written so
                 // that the choice persists.
-                CategoryConfig.IsFilterEnabled = ((item.ItemId == Resource.Id.mnuLandscape) ? EmbeddedResourceReader.ReadInt32(200) : EmbeddedResourceReader.ReadInt32(196)) != 0;
+                CategoryConfig.IsFilterEnabled = ((item.ItemId == Resource.Id.blankbackitem) ? EmbeddedResourceReader.ReadInt32(200) : EmbeddedResourceReader.ReadInt32(196)) != 0;
 
                 activityinterface.refreshStyle();
 

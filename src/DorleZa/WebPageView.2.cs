@@ -201,6 +201,18 @@ namespace DorleZa
 				paramreader.append(AppConstants.CharConstant51);
 				paramreader.append(paramreader.convertParam(param_m.Referer));
 				paramreader.append(AppConstants.CharConstant50);
+				paramreader.append(appexecuter.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_TITLE]);
+				paramreader.append(AppConstants.CharConstant51);
+				paramreader.append(paramreader.convertParam(param_m.Title));
+				paramreader.append(AppConstants.CharConstant50);
+				paramreader.append(appexecuter.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_DOMAINNAME]);
+				paramreader.append(AppConstants.CharConstant51);
+				paramreader.append(paramreader.convertParam(param_m.DomainName));
+				paramreader.append(AppConstants.CharConstant50);
+				paramreader.append(appexecuter.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_THUMBNAILIMAGEURL]);
+				paramreader.append(AppConstants.CharConstant51);
+				paramreader.append(paramreader.convertParam(param_m.Summary));
+				paramreader.append(AppConstants.CharConstant50);
 				// Author and Category are written only when they are non-null. A reader must
 				// accept records that lack these two tags.
 				if(param_m.Author != null)
@@ -230,7 +242,7 @@ namespace DorleZa
 			// still written.
 			if(param != null)
 			{
-				paramreader.append(paramreader.PARAMITEMTYPES_TEXT[AppParamReader.PARAMITEMTYPE_PARAM]);
+				paramreader.append(appexecuter.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_PARAM]);
 				paramreader.append(AppConstants.CharConstant51);
 				paramreader.append(paramreader.convertParam(param));
 				paramreader.append(AppConstants.CharConstant50);

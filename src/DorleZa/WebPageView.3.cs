@@ -239,12 +239,12 @@ namespace DorleZa
                     return true;
                 }
 
-                // Without the storage permission, the system prompt is requested only when a
-                // rationale is due; otherwise a toast is shown. In both cases nothing is saved on
-                // this call.
+                // Without the storage permission, the system prompt is requested unless a
+                // rationale is due; then a toast is shown. In both cases nothing is saved on this
+                // call.
                 if ((int)ContextCompat.CheckSelfPermission(Context, ResourceStrings.ReadString(96)) != (int)Permission.Granted)
                 {
-                    if (ActivityCompat.ShouldShowRequestPermissionRationale((ContentReader.Activity)Context, ResourceStrings.ReadString(96)))
+                    if (!ActivityCompat.ShouldShowRequestPermissionRationale((ContentReader.Activity)Context, ResourceStrings.ReadString(96)))
                     {
                         ActivityCompat.RequestPermissions((ContentReader.Activity)Context, new string[] { ResourceStrings.ReadString(96) }, CategoryConfig.PressedOpacity);
                     }

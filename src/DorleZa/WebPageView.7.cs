@@ -42,6 +42,27 @@ namespace DorleZa
 		}
 
 		/// <summary>
+		/// Puts the views built in InitializeViews into the page's column, between the article and
+		/// the ad: the related links and the page list between the borders, then the video row.
+		/// The column exists only once the layout is inflated, so the pager's initialize does
+		/// this, once per page view.
+		/// </summary>
+		private void AttachLists()
+		{
+			if(contentList.Parent != null)
+			{
+				return;
+			}
+			View ad = FindViewById(Resource.Id.layView);
+			ViewGroup column = (ViewGroup)ad.Parent;
+			int index = column.IndexOfChild(ad);
+			foreach(View view in new View[] { topBorder, contentList, sideBorder, pageList, bottomBorder, contentLayout })
+			{
+				column.AddView(view, index++);
+			}
+		}
+
+		/// <summary>
 		/// Adds a history entry for the page and asks ContentDownloadProcess for it. The entry is
 		/// stamped with the request id, which marks it as the download in flight until its result
 		/// arrives. A request still in flight is superseded: its entry is dropped, so its late

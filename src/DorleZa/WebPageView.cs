@@ -91,6 +91,7 @@ namespace DorleZa
     public override void initialize(AppParamReader paramreader,string valuetext)
     {
       base.initialize(paramreader,valuetext);
+      AttachLists();
 
       //現在ID設定
       //----------------------------------------------------------------------

@@ -13,6 +13,7 @@ namespace App.Parsing
         private bool Initialize(long netBehavior, string name, string filePath, ContentReader.CityHash.uint128 hash, int index, int version)
         {
             string text = FileOperations.ReadTextFile(filePath, EmbeddedResourceReader.ReadInt32(28792) != 0, EmbeddedResourceReader.ReadInt32(28796) != 0);
+            Offset = netBehavior;
             DefaultName = name;
             DefaultPath = name;
             CountValue = AppConstants.IntConstant57;

@@ -61,12 +61,8 @@ namespace App.Parsing
             if (!ZoneRecordsById.TryGetValue(domainHash, out bucket))
             {
                 InlineParser parser = new InlineParser();
-                // A domain with no stored text gets an empty bucket, so it is not read again.
-                string text = new ContentReader.DataFile.DomainParamReader().getDomainParam(domainHash);
-                if (text != null)
-                {
-                    parser.ReadParams(text);
-                }
+                // A domain with no stored text gets only the default rules, and is not read again.
+                parser.ReadParams(new ContentReader.DataFile.DomainParamReader().getDomainParam(domainHash));
                 bucket = new Bucket();
                 bucket.items = parser.TakeItems();
                 bucket.count = bucket.items.Length;
@@ -99,7 +95,14 @@ namespace App.Parsing
             relations = null;
             fitExists = false;
 
-            result = CheckCache(uniqueId, ref stage, referer, url, urlHash, priority, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+            int flags = ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion;
+            // A reload asks for the page again before the cached copy is looked at; CheckCache
+            // then collects that request instead of rendering the old copy.
+            if (stage == 0 && (downloadType & ContentReader.ContentDownloadProcess.DOWNLOADTYPE_REFRESH) != 0)
+            {
+                GetEntry(uniqueId, referer, urlHash, url, null, AppConstants.IntConstant55, flags, null, priority);
+            }
+            result = CheckCache(uniqueId, ref stage, referer, url, urlHash, priority, flags);
             if (result == ResultMissing)
             {
                 return null;

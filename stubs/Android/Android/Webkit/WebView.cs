@@ -1,5 +1,6 @@
 // Stands in for android.webkit.WebView (Mono.Android Android.Webkit.WebView). Nothing is rendered
-// and no script runs: the view records the URL it loads, and calls its clients as WebKit would,
+// and no script runs: the view keeps the URL and the data it loads, and its clients, and calls the
+// page client as WebKit would,
 // later on the main loop: a load ends in WebViewClient.OnPageFinished unless StopLoading, Destroy
 // or a newer load comes first.
 using Android.Content;
@@ -14,6 +15,7 @@ namespace Android.Webkit
 		private static readonly Handler main = new Handler(Looper.MainLooper);
 		private readonly WebSettings settings = new WebSettings();
 		private WebViewClient client;
+		private WebChromeClient chromeClient;
 		private int load;
 
 		public WebView(Context context, IAttributeSet attrs) : base(context, attrs)
@@ -25,6 +27,11 @@ namespace Android.Webkit
 		/// <summary>The URL of the last page load.</summary>
 		public string Url { get; private set; }
 
+		/// <summary>The data, MIME type and encoding of the last LoadDataWithBaseURL.</summary>
+		public string Data { get; private set; }
+		public string MimeType { get; private set; }
+		public string Encoding { get; private set; }
+
 		public bool IsPaused { get; private set; }
 		public bool IsDestroyed { get; private set; }
 		public int InitialScale { get; private set; }
@@ -35,9 +42,10 @@ namespace Android.Webkit
 			this.client = client;
 		}
 
-		// No page here runs a script, opens a window or shows a video, so nothing calls the chrome client.
+		// No page here runs a script, opens a window or shows a video, so the chrome client is kept but not called.
 		public virtual void SetWebChromeClient(WebChromeClient client)
 		{
+			chromeClient = client;
 		}
 
 		public virtual void LoadUrl(string url)
@@ -48,6 +56,9 @@ namespace Android.Webkit
 
 		public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl)
 		{
+			Data = data;
+			MimeType = mimeType;
+			Encoding = encoding;
 			Load(baseUrl ?? "about:blank");
 		}
 
@@ -88,6 +99,7 @@ namespace Android.Webkit
 		{
 			load++;
 			client = null;
+			chromeClient = null;
 			IsDestroyed = true;
 		}
 
