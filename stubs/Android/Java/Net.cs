@@ -20,8 +20,6 @@ namespace Java.Net
     // A socket is only an endpoint here: the HTTP stand-in does its own networking.
     public class Socket : Java.Lang.Object
     {
-        public string Host { get; protected set; }
-        public int Port { get; protected set; }
     }
 
     public class SocketException : Java.IO.IOException

@@ -44,29 +44,26 @@ namespace Javax.Net.Ssl
 
     public class SSLContext : Java.Lang.Object
     {
-        public string Protocol { get; }
         bool initialised;
-        SSLContext(string protocol) { Protocol = protocol; }
-        public static SSLContext GetInstance(string protocol) => new SSLContext(protocol ?? throw new ArgumentNullException(nameof(protocol)));
+        SSLContext() { }
+        public static SSLContext GetInstance(string protocol) => new SSLContext();
         public void Init(IKeyManager[] km, ITrustManager[] tm, SecureRandom random) { initialised = true; }
         public SSLSocketFactory SocketFactory => initialised ? new DefaultSslSocketFactory() : throw new InvalidOperationException("SSLContext is not initialized");
 
         sealed class PlainSslSocket : SSLSocket
         {
-            public PlainSslSocket(string host, int port) { Host = host; Port = port; }
-            public string[] EnabledProtocols { get; private set; }
-            public override void SetEnabledProtocols(string[] protocols) => EnabledProtocols = protocols;
+            public override void SetEnabledProtocols(string[] protocols) { }
         }
 
         sealed class DefaultSslSocketFactory : SSLSocketFactory
         {
             static readonly string[] suites = Array.Empty<string>();
-            public override Socket CreateSocket() => new PlainSslSocket(null, 0);
-            public override Socket CreateSocket(InetAddress host, int port) => new PlainSslSocket(host.HostAddress, port);
-            public override Socket CreateSocket(string host, int port) => new PlainSslSocket(host, port);
-            public override Socket CreateSocket(InetAddress address, int port, InetAddress localAddress, int localPort) => new PlainSslSocket(address.HostAddress, port);
-            public override Socket CreateSocket(string host, int port, InetAddress localHost, int localPort) => new PlainSslSocket(host, port);
-            public override Socket CreateSocket(Socket s, string host, int port, bool autoClose) => new PlainSslSocket(host, port);
+            public override Socket CreateSocket() => new PlainSslSocket();
+            public override Socket CreateSocket(InetAddress host, int port) => new PlainSslSocket();
+            public override Socket CreateSocket(string host, int port) => new PlainSslSocket();
+            public override Socket CreateSocket(InetAddress address, int port, InetAddress localAddress, int localPort) => new PlainSslSocket();
+            public override Socket CreateSocket(string host, int port, InetAddress localHost, int localPort) => new PlainSslSocket();
+            public override Socket CreateSocket(Socket s, string host, int port, bool autoClose) => new PlainSslSocket();
             public override string[] GetDefaultCipherSuites() => suites;
             public override string[] GetSupportedCipherSuites() => suites;
         }

@@ -47,17 +47,10 @@ namespace Android.App
         public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
 
-        // Back finishes the activity, as Android's default key handling does; other keys are not handled.
-        public virtual bool OnKeyDown([GeneratedEnum] Keycode keyCode, KeyEvent e)
-        {
-            if (keyCode != Keycode.Back) return false;
-            OnBackPressed();
-            return true;
-        }
-        public virtual void OnBackPressed() => Finish();
-        // The task goes behind others (recorded; this host has no task stack); true as on Android.
-        public virtual bool MoveTaskToBack(bool nonRoot) { IsTaskInBackground = true; return true; }
-        public bool IsTaskInBackground { get; private set; }
+        // No key reaches this host.
+        public virtual bool OnKeyDown([GeneratedEnum] Keycode keyCode, KeyEvent e) => false;
+        // This host has no task stack; true as on Android.
+        public virtual bool MoveTaskToBack(bool nonRoot) => true;
 
         public virtual void Finish()
         {
@@ -74,7 +67,7 @@ namespace Android.App
 
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
 
-        // Asks the host's user (HostPermissions.Prompt) for each permission; the answer arrives on the main looper.
+        // Asks the host's user (HostPermissions) for each permission; the answer arrives on the main looper.
         public void RequestPermissions(string[] permissions, int requestCode)
         {
             var results = new Permission[permissions.Length];
@@ -97,24 +90,19 @@ namespace Android.App
         public bool PerformPrepareOptionsMenu() => optionsMenu != null && OnPrepareOptionsMenu(optionsMenu);
     }
 
-    // The runtime permissions of this host: what is granted, and what the user answers when asked.
+    // The runtime permissions of this host: what is granted. The host's user allows every request, so none is refused.
     public static class HostPermissions
     {
         static readonly object sync = new object();
         static readonly HashSet<string> granted = new HashSet<string>();
-        static readonly HashSet<string> denied = new HashSet<string>();
-        // The user's answer to a request; null means the user allows.
-        public static Func<string, bool> Prompt { get; set; }
 
         public static Permission Check(string permission) { lock (sync) return granted.Contains(permission) ? Permission.Granted : Permission.Denied; }
-        public static bool WasDenied(string permission) { lock (sync) return denied.Contains(permission); }
+        public static bool WasDenied(string permission) => false;
 
         internal static Permission Request(string permission)
         {
-            if (Check(permission) == Permission.Granted) return Permission.Granted;
-            bool allow = Prompt == null || Prompt(permission);
-            lock (sync) { if (allow) { granted.Add(permission); denied.Remove(permission); } else denied.Add(permission); }
-            return allow ? Permission.Granted : Permission.Denied;
+            lock (sync) granted.Add(permission);
+            return Permission.Granted;
         }
     }
 }

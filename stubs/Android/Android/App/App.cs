@@ -1,5 +1,5 @@
 // Stands in for Android.App of Mono.Android (except Activity, in Activity.cs): Application, ActionBar, the manifest
-// attributes, AlarmManager and PendingIntent. Alarms are recorded, not scheduled.
+// attributes, AlarmManager and PendingIntent. Alarms are taken, never scheduled.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -19,14 +19,12 @@ namespace Android.App
         public virtual void OnCreate() { }
     }
 
-    // The bar stands alone (no window decor here): it keeps what the app sets on it.
+    // The bar stands alone (no window decor here): nothing is shown.
     public class ActionBar : Java.Lang.Object
     {
-        public bool IsShowing { get; private set; } = true;
-        public bool DisplayHomeAsUpEnabled { get; private set; }
-        public virtual void Hide() => IsShowing = false;
-        public virtual void Show() => IsShowing = true;
-        public virtual void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => DisplayHomeAsUpEnabled = showHomeAsUp;
+        public virtual void Hide() { }
+        public virtual void Show() { }
+        public virtual void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -55,31 +53,14 @@ namespace Android.App
 
     public sealed class PendingIntent : Java.Lang.Object
     {
-        PendingIntent(int requestCode, Intent intent) { RequestCode = requestCode; Intent = intent; }
-        public int RequestCode { get; }
-        public Intent Intent { get; private set; }
-
-        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
-            => new PendingIntent(requestCode, intent);
-
-        // Two pending intents are the same when Android's Intent.filterEquals and the request code agree.
-        public override bool Equals(object obj) => obj is PendingIntent p && p.RequestCode == RequestCode && p.Intent.Action == Intent.Action
-            && p.Intent.Type == Intent.Type && p.Intent.Package == Intent.Package && p.Intent.ComponentType == Intent.ComponentType
-            && p.Intent.Data?.ToString() == Intent.Data?.ToString();
-        public override int GetHashCode() => HashCode.Combine(RequestCode, Intent.Action, Intent.ComponentType);
+        PendingIntent() { }
+        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
     }
 
+    // No alarm goes off on this host.
     public class AlarmManager : Java.Lang.Object
     {
-        public sealed class Alarm { public AlarmType Type; public long TriggerAtMillis; public PendingIntent Operation; }
-        readonly List<Alarm> alarms = new List<Alarm>();
-        public IReadOnlyList<Alarm> Alarms { get { lock (alarms) return alarms.ToArray(); } }
-
-        // A new alarm replaces any set with the same pending intent, as on Android.
-        public virtual void Set(AlarmType type, long triggerAtMillis, PendingIntent operation)
-        {
-            lock (alarms) { alarms.RemoveAll(a => a.Operation.Equals(operation)); alarms.Add(new Alarm { Type = type, TriggerAtMillis = triggerAtMillis, Operation = operation }); }
-        }
-        public virtual void Cancel(PendingIntent operation) { lock (alarms) alarms.RemoveAll(a => a.Operation.Equals(operation)); }
+        public virtual void Set(AlarmType type, long triggerAtMillis, PendingIntent operation) { }
+        public virtual void Cancel(PendingIntent operation) { }
     }
 }

@@ -1,6 +1,6 @@
 // Stands in for Android.Content of Mono.Android: Context (with HostContext, the machine-backed context every wrapper falls
 // back to), ContextWrapper, Intent, BroadcastReceiver, the clipboard types and ActivityNotFoundException.
-// Side effects are recorded: StartActivity adds to HostContext.StartedActivities, the clipboard keeps its clip.
+// Side effects are recorded: StartActivity adds to HostContext.StartedActivities.
 using System;
 using System.Collections.Generic;
 using Android.Content.Res;
@@ -39,17 +39,9 @@ namespace Android.Content
         HostContext() { }
 
         // The application's package; defaults to the name of the entry assembly.
-        public static string HostPackageName
-        {
-            get => packageName ??= (System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name ?? "app").ToLowerInvariant();
-            set => packageName = value;
-        }
+        public static string HostPackageName => packageName ??= (System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name ?? "app").ToLowerInvariant();
         // The folder that holds this package's data on this machine.
-        public static string DataRoot
-        {
-            get => dataRoot ??= System.IO.Path.Combine(System.IO.Path.GetTempPath(), "android-host", HostPackageName);
-            set => dataRoot = value;
-        }
+        public static string DataRoot => dataRoot ??= System.IO.Path.Combine(System.IO.Path.GetTempPath(), "android-host", HostPackageName);
         // Decides whether an intent finds an activity; null means every intent does.
         public static Func<Intent, bool> ActivityResolver { get; set; }
         public static IReadOnlyList<Intent> StartedActivities { get { lock (sync) return started.ToArray(); } }
@@ -115,7 +107,6 @@ namespace Android.Content
         public const string ExtraIntent = "android.intent.extra.INTENT";
         public const string ExtraTitle = "android.intent.extra.TITLE";
 
-        readonly Dictionary<string, object> extras = new Dictionary<string, object>();
         public Intent() { }
         public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
         public Intent(Context packageContext, System.Type type) { ComponentType = type; }
@@ -126,15 +117,8 @@ namespace Android.Content
         public string Package { get; private set; }
         public System.Type ComponentType { get; }
 
-        public static Intent CreateChooser(Intent target, string title)
-        {
-            var chooser = new Intent().SetAction(ActionChooser);
-            chooser.extras[ExtraIntent] = target;
-            chooser.extras[ExtraTitle] = title;
-            return chooser;
-        }
-        public virtual Intent PutExtra(string name, string value) { extras[name] = value; return this; }
-        public string GetStringExtra(string name) => extras.TryGetValue(name, out object v) ? v as string : null;
+        public static Intent CreateChooser(Intent target, string title) => new Intent().SetAction(ActionChooser);
+        public virtual Intent PutExtra(string name, string value) => this;
         public virtual Intent SetAction(string action) { Action = action; return this; }
         public virtual Intent SetPackage(string packageName) { Package = packageName; return this; }
         public virtual Intent SetType(string type) { Type = type; Data = null; return this; }
@@ -157,26 +141,20 @@ namespace Android.Content
 
     public class ClipDescription : Java.Lang.Object
     {
-        public ClipDescription(string label, string[] mimeTypes) { Label = label; MimeTypes = mimeTypes ?? throw new ArgumentNullException(nameof(mimeTypes)); }
-        public string Label { get; }
-        public string[] MimeTypes { get; }
+        public ClipDescription(string label, string[] mimeTypes) { }
     }
 
     public class ClipData : Java.Lang.Object
     {
-        readonly List<Item> items = new List<Item>();
-        public ClipData(ClipDescription description, Item item) { Description = description; items.Add(item ?? throw new ArgumentNullException(nameof(item))); }
-        public ClipDescription Description { get; }
-        public Item GetItemAt(int index) => items[index];
+        public ClipData(ClipDescription description, Item item) { }
 
         public class Item : Java.Lang.Object
         {
-            public Item(string text) { Text = text; }
-            public string Text { get; }
+            public Item(string text) { }
         }
     }
 
-    // This host's clipboard: holds the clip the app puts on it.
+    // This host's clipboard: nothing reads it back.
     public class ClipboardManager : Java.Lang.Object
     {
         public ClipData PrimaryClip { get; set; }
@@ -190,10 +168,5 @@ namespace Android.Content.PM
 
     public enum Permission { Denied = -1, Granted = 0 }
 
-    public enum ScreenOrientation
-    {
-        Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6,
-        SensorPortrait = 7, ReverseLandscape = 8, ReversePortrait = 9, FullSensor = 10, UserLandscape = 11, UserPortrait = 12,
-        FullUser = 13, Locked = 14,
-    }
+    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, Sensor = 4, Nosensor = 5, ReverseLandscape = 8 }
 }

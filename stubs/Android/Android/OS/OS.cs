@@ -9,20 +9,14 @@ using Java.Lang;
 
 namespace Android.OS
 {
-    public enum BuildVersionCodes
-    {
-        Base = 1, Base11 = 2, Cupcake = 3, Donut = 4, Eclair = 5, Eclair01 = 6, EclairMr1 = 7, Froyo = 8, Gingerbread = 9,
-        GingerbreadMr1 = 10, Honeycomb = 11, HoneycombMr1 = 12, HoneycombMr2 = 13, IceCreamSandwich = 14, IceCreamSandwichMr1 = 15,
-        JellyBean = 16, JellyBeanMr1 = 17, JellyBeanMr2 = 18, Kitkat = 19, KitkatWatch = 20, Lollipop = 21, LollipopMr1 = 22,
-        M = 23, N = 24, NMr1 = 25, O = 26, OMr1 = 27, P = 28, Q = 29, R = 30,
-    }
+    public enum BuildVersionCodes { N = 24, P = 28 }
 
     public class Build : Java.Lang.Object
     {
         public static class VERSION
         {
-            // The API level this host acts as; settable so a test can act as another device.
-            public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.P;
+            // The API level this host acts as.
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.P;
         }
         public static class VersionCodes
         {
@@ -30,11 +24,10 @@ namespace Android.OS
         }
     }
 
+    // Nothing here puts a value in a bundle, so every key is missing.
     public sealed class Bundle : Java.Lang.Object
     {
-        readonly Dictionary<string, object> map = new Dictionary<string, object>();
-        public void PutString(string key, string value) => map[key] = value;
-        public string GetString(string key) => map.TryGetValue(key, out object v) ? v as string : null;
+        public string GetString(string key) => null;
     }
 
     public static class SystemClock

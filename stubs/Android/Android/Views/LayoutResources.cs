@@ -56,7 +56,7 @@ namespace Android.Views
             }
         }
 
-        // The resource folder: "Resources" beside the app assembly, else beside the running program. Tests may set it.
+        // The resource folder: "Resources" beside the app assembly, else beside the running program.
         public static string Folder
         {
             get
@@ -71,7 +71,6 @@ namespace Android.Views
                     return found;
                 }
             }
-            set { lock (sync) { folder = value; strings = null; files.Clear(); } }
         }
 
         // The builder of a layout resource (for LayoutInflater), or null when the id names no layout file.
@@ -87,7 +86,7 @@ namespace Android.Views
         {
             string file = FileOf("Menu", "menu", menuResId);
             if (file == null) return null;
-            return (context, menu) => FillMenu(menu, Load(file), 0);
+            return (context, menu) => FillMenu(menu, Load(file));
         }
 
         // The root element of a resource file, parsed once (the trees are only read).
@@ -150,42 +149,27 @@ namespace Android.Views
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
             string id = Attr(element, "id");
             if (id != null && RefName(id) != null) view.Id = RefId(id);
-            switch (Attr(element, "visibility"))
-            {
-                case "gone": view.Visibility = ViewStates.Gone; break;
-                case "invisible": view.Visibility = ViewStates.Invisible; break;
-            }
+            if (Attr(element, "visibility") == "gone") view.Visibility = ViewStates.Gone;
             if (view is LinearLayout linear && Attr(element, "orientation") == "vertical") linear.Orientation = Orientation.Vertical;
             return view;
         }
 
-        static void FillMenu(IMenu menu, XElement element, int groupId)
+        // A menu resource's items (by id) and sub-menus; groups only gather items.
+        static void FillMenu(IMenu menu, XElement element)
         {
             foreach (XElement e in element.Elements())
             {
                 if (e.Name.LocalName == "group")
                 {
-                    string gid = Attr(e, "id");
-                    FillMenu(menu, e, gid == null ? 0 : RefId(gid));
+                    FillMenu(menu, e);
                     continue;
                 }
                 if (e.Name.LocalName != "item") continue;
                 string id = Attr(e, "id");
                 int itemId = id == null ? 0 : RefId(id);
-                int order = int.TryParse(Attr(e, "orderInCategory"), out int o) ? o : 0;
-                string title = Text(Attr(e, "title"));
                 XElement sub = e.Element("menu");
-                IMenuItem item;
-                if (sub != null)
-                {
-                    ISubMenu subMenu = menu.AddSubMenu(groupId, itemId, order, title);
-                    FillMenu(subMenu, sub, 0);
-                    item = subMenu.Item;
-                }
-                else item = menu.Add(groupId, itemId, order, title);
-                if (Attr(e, "visible") == "false") item.SetVisible(false);
-                if (Attr(e, "enabled") == "false") item.SetEnabled(false);
-                if (Attr(e, "checked") == "true") item.SetChecked(true);
+                if (sub != null) FillMenu(menu.AddSubMenu(0, itemId, 0, null), sub);
+                else menu.Add(0, itemId, 0, null);
             }
         }
 
@@ -247,24 +231,8 @@ namespace Android.Views
         // "@+id/x", "@id/x", "@string/x" -> "x"; Android's own ids (@android:id/x) have no app field.
         static string RefName(string reference) => reference.StartsWith("@android:") ? null : reference.Substring(reference.IndexOf('/') + 1);
 
-        static string Text(string value)
-        {
-            if (value == null || !value.StartsWith("@string/")) return value;
-            return TryGetString(IdOf("String", RefName(value)), out string text) ? text : null;
-        }
-
-        // match_parent / fill_parent / wrap_content, or a size in px or dp (dp at the host display density).
-        static int Dimension(string value)
-        {
-            switch (value)
-            {
-                case "match_parent": case "fill_parent": return ViewGroup.LayoutParams.MatchParent;
-                case "wrap_content": return ViewGroup.LayoutParams.WrapContent;
-            }
-            bool dp = value.EndsWith("dp") || value.EndsWith("dip");
-            float number = float.Parse(value.TrimEnd('d', 'i', 'p', 'x'), System.Globalization.CultureInfo.InvariantCulture);
-            return (int)(dp ? TypedValue.ApplyDimension(ComplexUnitType.Dip, number, Resources.Host.DisplayMetrics) : number);
-        }
+        // match_parent or wrap_content, the sizes the layouts use.
+        static int Dimension(string value) => value == "match_parent" ? ViewGroup.LayoutParams.MatchParent : ViewGroup.LayoutParams.WrapContent;
 
         // The attributes of the element a view is inflated from, as Android's XmlPullAttributes.
         sealed class AttributeSet : Java.Lang.Object, IAttributeSet { }

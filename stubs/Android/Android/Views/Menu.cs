@@ -1,8 +1,7 @@
 // Stands in for the menu types of Android.Views in Mono.Android: IMenu, IMenuItem, ISubMenu, and MenuBuilder, the
 // plain menu (Android's internal com.android.internal.view.menu.MenuBuilder) that a host hands to the options-menu
-// callbacks and that MenuInflater builders fill. Items keep their id, group, order, title, visibility and check state.
+// callbacks and that MenuInflater builders fill. Items keep their id and sub-menu; nothing shows them here.
 using System.Collections.Generic;
-using Java.Lang;
 
 namespace Android.Views
 {
@@ -23,35 +22,26 @@ namespace Android.Views
     public interface IMenuItem : Android.Runtime.IJavaObject
     {
         int ItemId { get; }
-        int GroupId { get; }
-        int Order { get; }
-        ICharSequence TitleFormatted { get; }
-        bool IsVisible { get; }
-        bool IsChecked { get; }
-        bool IsEnabled { get; }
         ISubMenu SubMenu { get; }
         IMenuItem SetVisible(bool visible);
         IMenuItem SetChecked(bool @checked);
-        IMenuItem SetEnabled(bool enabled);
     }
 
-    public class MenuBuilder : Object, IMenu
+    public class MenuBuilder : Java.Lang.Object, IMenu
     {
         readonly List<IMenuItem> items = new List<IMenuItem>();
 
-        // Items are kept sorted by order; equal orders keep insertion order, as Android's menus do.
-        public IMenuItem Add(int groupId, int itemId, int order, string title) => Insert(new MenuItem(this, groupId, itemId, order, title, null));
+        // Items are kept in the order they are added (no resource here gives an order).
+        public IMenuItem Add(int groupId, int itemId, int order, string title) => Insert(new MenuItem(itemId, null));
         public ISubMenu AddSubMenu(int groupId, int itemId, int order, string title)
         {
             var sub = new SubMenuBuilder();
-            sub.Item = Insert(new MenuItem(this, groupId, itemId, order, title, sub));
+            sub.Item = Insert(new MenuItem(itemId, sub));
             return sub;
         }
         IMenuItem Insert(IMenuItem item)
         {
-            int i = items.Count;
-            while (i > 0 && items[i - 1].Order > item.Order) i--;
-            items.Insert(i, item);
+            items.Add(item);
             return item;
         }
 
@@ -69,23 +59,13 @@ namespace Android.Views
         public IMenuItem GetItem(int index) => items[index];
         public int Size() => items.Count;
 
-        sealed class MenuItem : Object, IMenuItem
+        sealed class MenuItem : Java.Lang.Object, IMenuItem
         {
-            public MenuItem(MenuBuilder menu, int groupId, int itemId, int order, string title, ISubMenu sub)
-            {
-                GroupId = groupId; ItemId = itemId; Order = order; TitleFormatted = title == null ? null : new String(title); SubMenu = sub;
-            }
+            public MenuItem(int itemId, ISubMenu sub) { ItemId = itemId; SubMenu = sub; }
             public int ItemId { get; }
-            public int GroupId { get; }
-            public int Order { get; }
-            public ICharSequence TitleFormatted { get; }
-            public bool IsVisible { get; private set; } = true;
-            public bool IsChecked { get; private set; }
-            public bool IsEnabled { get; private set; } = true;
             public ISubMenu SubMenu { get; }
-            public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
-            public IMenuItem SetChecked(bool @checked) { IsChecked = @checked; return this; }
-            public IMenuItem SetEnabled(bool enabled) { IsEnabled = enabled; return this; }
+            public IMenuItem SetVisible(bool visible) => this;
+            public IMenuItem SetChecked(bool @checked) => this;
         }
     }
 

@@ -1,7 +1,7 @@
 // Stands in for Android.Views.View of Mono.Android (android.view.View): a view that holds its context, parent, id, tag,
-// visibility, layout parameters, padding, background and measured/laid-out box; Measure/Layout/Draw run the On*
-// hooks the way Android's traversal does.
-// Nothing is rendered: Invalidate and RequestLayout only mark the view. Also the view enums with Android's values.
+// visibility, layout parameters, padding, background and measured size; Measure runs OnMeasure as Android does.
+// No view is put in a window, laid out, drawn or touched here, so those members are plain hooks. Also the view
+// enums with Android's values.
 using System;
 using Android.Content;
 using Android.Content.Res;
@@ -14,31 +14,23 @@ using Android.Util;
 namespace Android.Views
 {
     public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
-    public enum LayerType { None = 0, Software = 1 }
+    public enum LayerType { Software = 1 }
     public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824, AtMost = -2147483648 }
 
     [Flags]
-    public enum GravityFlags
-    {
-        NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, FillHorizontal = 7, CenterVertical = 16, Center = 17,
-        Top = 48, Bottom = 80, FillVertical = 112, Fill = 119, ClipHorizontal = 8, ClipVertical = 128,
-        Start = 8388611, End = 8388613,
-    }
+    public enum GravityFlags { }
 
     public interface IViewParent : IJavaObject
     {
         IViewParent Parent { get; }
-        void RequestLayout();
     }
 
     public class View : Java.Lang.Object
     {
         public const int NoId = -1;
 
-        static readonly Handler mainHandler = new Handler(Looper.MainLooper);
         readonly Context context;
         ViewStates visibility = ViewStates.Visible;
-        EventHandler click;
 
         public View(Context context) { this.context = context; }
         public View(Context context, IAttributeSet attrs) : this(context) { }
@@ -52,7 +44,6 @@ namespace Android.Views
         public virtual Drawable Background { get; set; }
         public virtual float TranslationY { get; set; }
         public virtual ViewGroup.LayoutParams LayoutParameters { get; set; }
-        public LayerType LayerType { get; private set; }
         public virtual int Baseline => -1;
 
         // The parent this view was added to (a ViewGroup), or null.
@@ -66,8 +57,6 @@ namespace Android.Views
                 if (visibility == value) return;
                 visibility = value;
                 DispatchVisibilityChanged(this, value);
-                RequestLayout();
-                Invalidate();
             }
         }
 
@@ -75,25 +64,9 @@ namespace Android.Views
         internal virtual void DispatchVisibilityChanged(View changedView, ViewStates v) => OnVisibilityChanged(changedView, v);
         protected virtual void OnVisibilityChanged(View changedView, ViewStates visibility) { }
 
-        // Handlers run on the main loop while the view is attached; like Android, a detached view has none.
-        public virtual Handler Handler => IsAttachedToWindow ? mainHandler : null;
-        public bool IsAttachedToWindow { get; private set; }
-
-        // Called by the host when the view (or its root) is put in a window, and by ViewGroup for children added later.
-        public virtual void DispatchAttachedToWindow()
-        {
-            if (IsAttachedToWindow) return;
-            IsAttachedToWindow = true;
-            OnAttachedToWindow();
-        }
-        public virtual void DispatchDetachedFromWindow()
-        {
-            if (!IsAttachedToWindow) return;
-            OnDetachedFromWindow();
-            IsAttachedToWindow = false;
-        }
+        // Like Android, a view that is not in a window has no handler.
+        public virtual Handler Handler => null;
         protected virtual void OnAttachedToWindow() { }
-        protected virtual void OnDetachedFromWindow() { }
 
         // Padding
         public virtual int PaddingLeft { get; private set; }
@@ -103,35 +76,22 @@ namespace Android.Views
         public virtual void SetPadding(int left, int top, int right, int bottom)
         {
             PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom;
-            RequestLayout();
         }
         protected virtual int TopPaddingOffset => 0;
         protected virtual int BottomPaddingOffset => 0;
 
-        // Measuring and layout, as Android's traversal: Measure calls OnMeasure, which must set the measured size.
+        // Measuring, as Android's: Measure calls OnMeasure, which must set the measured size. Nothing lays a view out
+        // here, so its box stays empty.
         public int MeasuredWidth { get; private set; }
         public int MeasuredHeight { get; private set; }
-        public int Left { get; private set; }
-        public int Top { get; private set; }
-        public int Right { get; private set; }
-        public int Bottom { get; private set; }
-        public int Width => Right - Left;
-        public int Height => Bottom - Top;
-        public virtual int ScrollX { get; protected internal set; }
-        public virtual int ScrollY { get; protected internal set; }
-        public bool IsLayoutRequested { get; private set; } = true;
-        public bool IsDirty { get; private set; } = true;
-        public virtual int MinimumWidth { get; set; }
-        public virtual int MinimumHeight { get; set; }
-        protected virtual int SuggestedMinimumWidth => Math.Max(MinimumWidth, Background?.MinimumWidth ?? 0);
-        protected virtual int SuggestedMinimumHeight => Math.Max(MinimumHeight, Background?.MinimumHeight ?? 0);
+        public int Left { get; }
+        public int Top { get; }
+        public int Width { get; }
+        public int Height { get; }
+        protected virtual int SuggestedMinimumWidth => Background?.MinimumWidth ?? 0;
+        protected virtual int SuggestedMinimumHeight => Background?.MinimumHeight ?? 0;
 
-        public void Measure(int widthMeasureSpec, int heightMeasureSpec)
-        {
-            traversing++;
-            try { OnMeasure(widthMeasureSpec, heightMeasureSpec); }
-            finally { traversing--; }
-        }
+        public void Measure(int widthMeasureSpec, int heightMeasureSpec) => OnMeasure(widthMeasureSpec, heightMeasureSpec);
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
             => SetMeasuredDimension(GetDefaultSize(SuggestedMinimumWidth, widthMeasureSpec), GetDefaultSize(SuggestedMinimumHeight, heightMeasureSpec));
         protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight; }
@@ -149,84 +109,18 @@ namespace Android.Views
             }
         }
 
-        public void Layout(int l, int t, int r, int b)
-        {
-            bool changed = l != Left || t != Top || r != Right || b != Bottom;
-            int oldw = Width, oldh = Height;
-            Left = l; Top = t; Right = r; Bottom = b;
-            traversing++;
-            try
-            {
-                if (changed && (oldw != Width || oldh != Height)) OnSizeChanged(Width, Height, oldw, oldh);
-                OnLayout(changed, l, t, r, b);
-            }
-            finally { traversing--; }
-            IsLayoutRequested = false;
-        }
-        protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
-        protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
-
-        // The request climbs to the root; an attached root then runs one measure-and-layout pass on the main loop,
-        // as Android's next traversal would.
-        public virtual void RequestLayout()
-        {
-            IsLayoutRequested = true;
-            if (Parent != null) Parent.RequestLayout();
-            else if (IsAttachedToWindow && !traversalScheduled && traversing == 0)
-            {
-                traversalScheduled = true;
-                mainHandler.Post(() =>
-                {
-                    traversalScheduled = false;
-                    if (IsAttachedToWindow) LayoutAsRoot(Width, Height);
-                });
-            }
-        }
-        bool traversalScheduled;
-        // Requests made while a measure or layout pass runs are served by that pass.
-        [ThreadStatic] static int traversing;
-
-        // Measures this view exactly at width x height and lays it out at (0, 0): a host does this for a window's root.
-        public void LayoutAsRoot(int width, int height)
-        {
-            Measure(MeasureSpec.MakeMeasureSpec(width, MeasureSpecMode.Exactly), MeasureSpec.MakeMeasureSpec(height, MeasureSpecMode.Exactly));
-            Layout(0, 0, width, height);
-        }
-        public virtual void Invalidate() => IsDirty = true;
-        public virtual void SetLayerType(LayerType layerType, Paint paint) => LayerType = layerType;
+        public virtual void RequestLayout() { }
+        public virtual void Invalidate() { }
+        public virtual void SetLayerType(LayerType layerType, Paint paint) { }
         public virtual void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
         // No drawing cache and no animation are kept here, so there is nothing to drop.
         public virtual void DestroyDrawingCache() { }
         public virtual void ClearAnimation() { }
 
-        // Drawing, as Android's View.draw: background, content (OnDraw), then children (DispatchDraw).
-        public virtual void Draw(Canvas canvas)
-        {
-            if (Background != null)
-            {
-                Background.SetBounds(0, 0, Width, Height);
-                Background.Draw(canvas);
-            }
-            OnDraw(canvas);
-            DispatchDraw(canvas);
-            IsDirty = false;
-        }
+        public virtual void Draw(Canvas canvas) { }
         protected virtual void OnDraw(Canvas canvas) { }
         protected virtual void DispatchDraw(Canvas canvas) { }
-
-        // The top-left corner in window coordinates: own position plus every ancestor's, less their scroll.
-        public virtual void GetLocationInWindow(int[] location)
-        {
-            int x = 0, y = 0;
-            for (View v = this; v != null; v = v.Parent as View)
-            {
-                x += v.Left;
-                y += v.Top + (int)v.TranslationY;
-                if (v != this) { x -= v.ScrollX; y -= v.ScrollY; }
-            }
-            location[0] = x;
-            location[1] = y;
-        }
+        public virtual void GetLocationInWindow(int[] location) { }
 
         // Finding views by id: this view, then (for view groups) its descendants in child order.
         public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
@@ -234,20 +128,8 @@ namespace Android.Views
         internal virtual View FindViewTraversal(int id) => Id == id ? this : null;
 
         // Clicks and touch
-        public event EventHandler Click { add => click += value; remove => click -= value; }
-        public virtual bool PerformClick()
-        {
-            if (click == null) return false;
-            click(this, EventArgs.Empty);
-            return true;
-        }
-        // A clickable view (one with a click listener) takes the gesture and clicks on release, as Android does.
-        public virtual bool OnTouchEvent(MotionEvent e)
-        {
-            if (click == null) return false;
-            if (e.Action == MotionEventActions.Up && Enabled) PerformClick();
-            return true;
-        }
+        public event EventHandler Click { add { } remove { } }
+        public virtual bool OnTouchEvent(MotionEvent e) => false;
 
         public static class MeasureSpec
         {

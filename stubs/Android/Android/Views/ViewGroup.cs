@@ -1,6 +1,6 @@
 // Stands in for Android.Views.ViewGroup of Mono.Android (android.view.ViewGroup): holds its children in order, sets
-// their parent and layout parameters, tells OnViewAdded/OnViewRemoved, attaches/detaches them with itself, searches
-// them in FindViewById and measures them from their layout parameters (Android's getChildMeasureSpec).
+// their parent and layout parameters, tells OnViewAdded/OnViewRemoved, searches them in FindViewById and measures
+// them from their layout parameters (Android's getChildMeasureSpec).
 // Also ViewGroup.LayoutParams and MarginLayoutParams.
 using System;
 using System.Collections.Generic;
@@ -34,21 +34,7 @@ namespace Android.Views
             if (index < 0 || index > children.Count) index = children.Count;
             children.Insert(index, child);
             child.Parent = this;
-            if (IsAttachedToWindow) child.DispatchAttachedToWindow();
             OnViewAdded(child);
-            if (quiet) return;
-            RequestLayout();
-            Invalidate();
-        }
-        // Android's addViewInLayout/removeViewInLayout: the change asks for no new layout pass.
-        bool quiet;
-        protected bool AddViewInLayout(View child, int index, LayoutParams @params)
-        {
-            bool was = quiet;
-            quiet = true;
-            try { AddView(child, index, @params); }
-            finally { quiet = was; }
-            return true;
         }
 
         public virtual void RemoveView(View view)
@@ -59,46 +45,18 @@ namespace Android.Views
         public virtual void RemoveViewAt(int index)
         {
             View child = children[index];
-            if (IsAttachedToWindow) child.DispatchDetachedFromWindow();
             children.RemoveAt(index);
             child.Parent = null;
             OnViewRemoved(child);
-            if (quiet) return;
-            RequestLayout();
-            Invalidate();
-        }
-        public virtual void RemoveViewInLayout(View view)
-        {
-            bool was = quiet;
-            quiet = true;
-            try { RemoveView(view); }
-            finally { quiet = was; }
-        }
-        public virtual void RemoveAllViews()
-        {
-            while (children.Count > 0) RemoveViewAt(children.Count - 1);
         }
         public virtual void RemoveAllViewsInLayout()
         {
-            bool was = quiet;
-            quiet = true;
-            try { RemoveAllViews(); }
-            finally { quiet = was; }
+            while (children.Count > 0) RemoveViewAt(children.Count - 1);
         }
 
         public virtual void OnViewAdded(View child) { }
         public virtual void OnViewRemoved(View child) { }
 
-        public override void DispatchAttachedToWindow()
-        {
-            base.DispatchAttachedToWindow();
-            foreach (View child in children.ToArray()) child.DispatchAttachedToWindow();
-        }
-        public override void DispatchDetachedFromWindow()
-        {
-            foreach (View child in children.ToArray()) child.DispatchDetachedFromWindow();
-            base.DispatchDetachedFromWindow();
-        }
         internal override void DispatchVisibilityChanged(View changedView, ViewStates v)
         {
             base.DispatchVisibilityChanged(changedView, v);
@@ -152,31 +110,6 @@ namespace Android.Views
             if (childDimension == LayoutParams.MatchParent)
                 return specMode == MeasureSpecMode.Unspecified ? MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified) : MeasureSpec.MakeMeasureSpec(size, specMode);
             return specMode == MeasureSpecMode.Unspecified ? MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified) : MeasureSpec.MakeMeasureSpec(size, MeasureSpecMode.AtMost);
-        }
-
-        // Layout: children are placed at the padded top-left corner (after their margins), at their measured size.
-        protected override void OnLayout(bool changed, int l, int t, int r, int b)
-        {
-            foreach (View child in children)
-            {
-                if (child.Visibility == ViewStates.Gone) continue;
-                var m = child.LayoutParameters as MarginLayoutParams;
-                int x = PaddingLeft + (m?.LeftMargin ?? 0), y = PaddingTop + (m?.TopMargin ?? 0);
-                child.Layout(x, y, x + child.MeasuredWidth, y + child.MeasuredHeight);
-            }
-        }
-
-        // Drawing: every shown child, shifted to its place.
-        protected override void DispatchDraw(Canvas canvas)
-        {
-            foreach (View child in children.ToArray())
-            {
-                if (child.Visibility != ViewStates.Visible) continue;
-                canvas.Save();
-                canvas.Translate(child.Left - ScrollX, child.Top + child.TranslationY - ScrollY);
-                child.Draw(canvas);
-                canvas.Restore();
-            }
         }
 
         public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;

@@ -1,9 +1,6 @@
 // Stands in for android.webkit.WebSettings, CookieManager and the enums CacheModes and
 // MixedContentHandling (Mono.Android Android.Webkit, at an API level that still has the app
-// cache and plugin settings). Settings are stored only: there is no engine to apply them to.
-// Cookies are kept per host and given back by GetCookie.
-using System;
-using System.Collections.Generic;
+// cache and plugin settings). There is no engine to apply the settings to.
 
 namespace Android.Webkit
 {
@@ -39,29 +36,20 @@ namespace Android.Webkit
 		public bool SaveFormData { get; set; } = true;
 		public bool SavePassword { get; set; } = true;
 		public bool UseWideViewPort { get; set; }
-		public bool AppCacheEnabled { get; private set; }
-		public string AppCachePath { get; private set; }
-		public PluginState Plugins { get; private set; }
-		public bool SupportMultipleWindows { get; private set; }
-
 		public void SetAppCacheEnabled(bool flag)
 		{
-			AppCacheEnabled = flag;
 		}
 
 		public void SetAppCachePath(string appCachePath)
 		{
-			AppCachePath = appCachePath;
 		}
 
 		public void SetPluginState(PluginState state)
 		{
-			Plugins = state;
 		}
 
 		public void SetSupportMultipleWindows(bool support)
 		{
-			SupportMultipleWindows = support;
 		}
 
 		public sealed class PluginState : Java.Lang.Object
@@ -74,10 +62,9 @@ namespace Android.Webkit
 		}
 	}
 
+	// There is no engine here to send cookies, so the manager takes them and keeps none.
 	public class CookieManager : Java.Lang.Object
 	{
-		private readonly Dictionary<string, List<KeyValuePair<string, string>>> cookies = new Dictionary<string, List<KeyValuePair<string, string>>>(StringComparer.OrdinalIgnoreCase);
-
 		private CookieManager()
 		{
 		}
@@ -91,39 +78,10 @@ namespace Android.Webkit
 
 		public void SetAcceptThirdPartyCookies(WebView webview, bool accept)
 		{
-			webview.AcceptThirdPartyCookies = accept;
 		}
 
-		/// <summary>Sets the cookie "name=value[; attributes]" for the host of url.</summary>
 		public void SetCookie(string url, string value)
 		{
-			int end = value.IndexOf(';');
-			string pair = (end < 0 ? value : value.Substring(0, end)).Trim();
-			int equals = pair.IndexOf('=');
-			string name = equals < 0 ? string.Empty : pair.Substring(0, equals);
-			lock (cookies)
-			{
-				if (!cookies.TryGetValue(Host(url), out var list))
-					cookies.Add(Host(url), list = new List<KeyValuePair<string, string>>());
-				list.RemoveAll(c => c.Key == name);
-				list.Add(new KeyValuePair<string, string>(name, pair));
-			}
-		}
-
-		/// <summary>The cookies of the host of url as "a=1; b=2", or null when it has none.</summary>
-		public string GetCookie(string url)
-		{
-			lock (cookies)
-			{
-				if (!cookies.TryGetValue(Host(url), out var list) || list.Count == 0)
-					return null;
-				return string.Join("; ", list.ConvertAll(c => c.Value));
-			}
-		}
-
-		private static string Host(string url)
-		{
-			return Uri.TryCreate(url, UriKind.Absolute, out var uri) && uri.Host.Length > 0 ? uri.Host : url.TrimStart('.');
 		}
 	}
 }

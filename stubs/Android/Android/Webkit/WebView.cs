@@ -32,11 +32,6 @@ namespace Android.Webkit
 		public string MimeType { get; private set; }
 		public string Encoding { get; private set; }
 
-		public bool IsPaused { get; private set; }
-		public bool IsDestroyed { get; private set; }
-		public int InitialScale { get; private set; }
-		internal bool AcceptThirdPartyCookies { get; set; }
-
 		public virtual void SetWebViewClient(WebViewClient client)
 		{
 			this.client = client;
@@ -76,17 +71,14 @@ namespace Android.Webkit
 
 		public virtual void OnPause()
 		{
-			IsPaused = true;
 		}
 
 		public virtual void OnResume()
 		{
-			IsPaused = false;
 		}
 
 		public virtual void SetInitialScale(int scaleInPercent)
 		{
-			InitialScale = scaleInPercent;
 		}
 
 		/// <summary>No element has focus here, so the message goes to its target with no data.</summary>
@@ -100,7 +92,6 @@ namespace Android.Webkit
 			load++;
 			client = null;
 			chromeClient = null;
-			IsDestroyed = true;
 		}
 
 		private void Load(string url)

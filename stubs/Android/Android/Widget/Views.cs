@@ -1,7 +1,7 @@
-// Stands in for the simple widgets of Android.Widget in Mono.Android: TextView (text, colour, size in sp, measured and
-// drawn with the Paint font model), Button, CompoundButton/CheckBox (a click toggles the check and raises
-// CheckedChange), ImageView (shows a bitmap or drawable at its own size), and Toast, which has no screen
-// to show on: Show records the toast in Toast.Shown.
+// Stands in for the simple widgets of Android.Widget in Mono.Android: TextView (text, colour, size in sp, measured with
+// the Paint font model), Button, CompoundButton/CheckBox (a change of the check raises CheckedChange), ImageView
+// (measured at its bitmap's or drawable's size), and Toast, which has no screen to show on: Show records the toast in
+// Toast.Shown. Nothing is drawn or touched here.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -90,16 +90,6 @@ namespace Android.Widget
             if (lines.Count == 0) lines.Add((0, 0));
             return lines;
         }
-
-        protected override void OnDraw(Canvas canvas)
-        {
-            float y = Baseline;
-            foreach (var (start, end) in Lines(Width - PaddingLeft - PaddingRight))
-            {
-                if (end > start) canvas.DrawText(text, start, end, PaddingLeft, y, paint);
-                y += LineHeight;
-            }
-        }
     }
 
     public class Button : TextView
@@ -128,19 +118,6 @@ namespace Android.Widget
             }
         }
         public virtual void Toggle() => Checked = !Checked;
-
-        // A compound button is clickable: a click toggles it, then the click listeners hear of it.
-        public override bool PerformClick()
-        {
-            Toggle();
-            base.PerformClick();
-            return true;
-        }
-        public override bool OnTouchEvent(MotionEvent e)
-        {
-            if (e.Action == MotionEventActions.Up && Enabled) PerformClick();
-            return true;
-        }
 
         public class CheckedChangeEventArgs : EventArgs
         {
@@ -175,12 +152,6 @@ namespace Android.Widget
             int w = Math.Max(0, Drawable?.IntrinsicWidth ?? 0) + PaddingLeft + PaddingRight;
             int h = Math.Max(0, Drawable?.IntrinsicHeight ?? 0) + PaddingTop + PaddingBottom;
             SetMeasuredDimension(ResolveSize(Math.Max(w, SuggestedMinimumWidth), widthMeasureSpec), ResolveSize(Math.Max(h, SuggestedMinimumHeight), heightMeasureSpec));
-        }
-        protected override void OnDraw(Canvas canvas)
-        {
-            if (Drawable == null) return;
-            Drawable.SetBounds(PaddingLeft, PaddingTop, Width - PaddingRight, Height - PaddingBottom);
-            Drawable.Draw(canvas);
         }
     }
 

@@ -1,7 +1,7 @@
 // Stands in for Com.Refractored.PagerSlidingTabStrip, the Xamarin binding of the PagerSlidingTabStrip library: a
 // horizontal strip with one tab (a TextView holding the page title) per page of the ViewPager it is given. It follows
-// the pager: a change of the adapter's data rebuilds the tabs (NotifyDataSetChanged), a tapped tab selects its page,
-// and the selected page's tab is kept as the current one. OnPause stops following the pager, OnResume takes it up
+// the pager: a change of the adapter's data rebuilds the tabs (NotifyDataSetChanged), and the selected page's tab is
+// kept as the current one (no tab can be tapped here). OnPause stops following the pager, OnResume takes it up
 // again and rebuilds the tabs, Destroy lets go of the pager and the tabs.
 using System;
 using Android.Content;
@@ -47,15 +47,12 @@ namespace Com.Refractored
         // Rebuilds one tab per page of the pager's adapter, titled by GetPageTitleFormatted.
         public void NotifyDataSetChanged()
         {
-            tabsContainer.RemoveAllViews();
+            tabsContainer.RemoveAllViewsInLayout();
             PagerAdapter adapter = pager?.Adapter;
             if (adapter == null) return;
             for (int i = 0; i < adapter.Count; i++)
             {
-                int position = i;
-                var tab = new TextView(Context) { Text = adapter.GetPageTitleFormatted(i)?.ToString() ?? "" };
-                tab.Click += (s, e) => pager.CurrentItem = position;
-                tabsContainer.AddView(tab);
+                tabsContainer.AddView(new TextView(Context) { Text = adapter.GetPageTitleFormatted(i)?.ToString() ?? "" });
             }
             CurrentPosition = pager.CurrentItem;
         }
@@ -71,7 +68,7 @@ namespace Com.Refractored
         {
             Unfollow();
             pager = null;
-            tabsContainer.RemoveAllViews();
+            tabsContainer.RemoveAllViewsInLayout();
         }
 
         void Follow()

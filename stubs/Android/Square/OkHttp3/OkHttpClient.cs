@@ -2,9 +2,9 @@
 // System.Net.Http (SocketsHttpHandler): the client's IDns resolves host names, connections open
 // with OkHttp's default 10 s connect timeout, and the 10 s read timeout applies to the reply and
 // to each body read. TLS is done by .NET's SslStream: the trust manager handed to SslSocketFactory
-// checks the server's chain (else the system trust store does), and the socket factory is only
-// kept. Cookies are not handled (no cookie jar), bodies are not decompressed, and the proxy is
-// only kept: connections go direct.
+// checks the server's chain (else the system trust store does); the socket factory, the SSL redirect
+// setting and the proxy are not used. Cookies are not handled (no cookie jar), bodies are not
+// decompressed, and connections go direct.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,12 +25,9 @@ namespace Square.OkHttp3
 		internal static readonly TimeSpan ConnectTimeout = TimeSpan.FromSeconds(10);
 		internal static readonly TimeSpan ReadTimeout = TimeSpan.FromSeconds(10);
 		internal bool followRedirects = true;
-		internal bool followSslRedirects = true;
 		internal bool retryOnConnectionFailure = true;
-		internal Proxy proxy;
 		internal ConnectionPool connectionPool;
 		internal IDns dns;
-		internal SSLSocketFactory sslSocketFactory;
 		internal IX509TrustManager trustManager;
 
 		public OkHttpClient()
@@ -169,12 +166,9 @@ namespace Square.OkHttp3
 			private static void Copy(OkHttpClient from, OkHttpClient to)
 			{
 				to.followRedirects = from.followRedirects;
-				to.followSslRedirects = from.followSslRedirects;
 				to.retryOnConnectionFailure = from.retryOnConnectionFailure;
-				to.proxy = from.proxy;
 				to.connectionPool = from.connectionPool;
 				to.dns = from.dns;
-				to.sslSocketFactory = from.sslSocketFactory;
 				to.trustManager = from.trustManager;
 			}
 
@@ -186,7 +180,6 @@ namespace Square.OkHttp3
 
 			public Builder FollowSslRedirects(bool followProtocolRedirects)
 			{
-				settings.followSslRedirects = followProtocolRedirects;
 				return this;
 			}
 
@@ -198,7 +191,6 @@ namespace Square.OkHttp3
 
 			public Builder Proxy(Proxy proxy)
 			{
-				settings.proxy = proxy;
 				return this;
 			}
 
@@ -216,7 +208,6 @@ namespace Square.OkHttp3
 
 			public Builder SslSocketFactory(SSLSocketFactory sslSocketFactory, IX509TrustManager trustManager)
 			{
-				settings.sslSocketFactory = sslSocketFactory;
 				settings.trustManager = trustManager;
 				return this;
 			}

@@ -20,8 +20,6 @@ namespace Square.OkHttp3
 			if (body != null)
 			{
 				message.Content = new ByteArrayContent(body.content);
-				if (body.contentType != null)
-					message.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(body.contentType.text);
 			}
 			foreach (var header in headers)
 			{
@@ -89,12 +87,11 @@ namespace Square.OkHttp3
 
 	public abstract class RequestBody : Java.Lang.Object
 	{
-		internal MediaType contentType;
 		internal byte[] content;
 
 		public static RequestBody Create(MediaType contentType, byte[] content)
 		{
-			return new BytesBody { contentType = contentType, content = content };
+			return new BytesBody { content = content };
 		}
 
 		private sealed class BytesBody : RequestBody
@@ -104,17 +101,9 @@ namespace Square.OkHttp3
 
 	public sealed class MediaType : Java.Lang.Object
 	{
-		internal string text;
-
-		/// <summary>Returns null when the text is not a media type, like OkHttp.</summary>
-		public static MediaType Parse(string text)
+		// Nothing here makes a media type: the app sends its bodies without one.
+		private MediaType()
 		{
-			return MediaTypeHeaderValue.TryParse(text, out _) ? new MediaType { text = text } : null;
-		}
-
-		public override string ToString()
-		{
-			return text;
 		}
 	}
 

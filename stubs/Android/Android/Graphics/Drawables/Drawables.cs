@@ -1,5 +1,5 @@
-// Stands in for Android.Graphics.Drawables of Mono.Android: Drawable with its bounds, BitmapDrawable and ColorDrawable,
-// which draw onto the recording Canvas.
+// Stands in for Android.Graphics.Drawables of Mono.Android: Drawable with its bounds, BitmapDrawable and ColorDrawable.
+// Nothing is drawn here.
 using Android.Content.Res;
 
 namespace Android.Graphics.Drawables
@@ -12,7 +12,7 @@ namespace Android.Graphics.Drawables
         public virtual int MinimumWidth => System.Math.Max(0, IntrinsicWidth);
         public virtual int MinimumHeight => System.Math.Max(0, IntrinsicHeight);
         public virtual void SetBounds(int left, int top, int right, int bottom) => Bounds.Set(left, top, right, bottom);
-        public abstract void Draw(Canvas canvas);
+        public virtual void Draw(Canvas canvas) { }
     }
 
     public class BitmapDrawable : Drawable
@@ -21,10 +21,6 @@ namespace Android.Graphics.Drawables
         public Bitmap Bitmap { get; }
         public override int IntrinsicWidth => Bitmap?.Width ?? -1;
         public override int IntrinsicHeight => Bitmap?.Height ?? -1;
-        public override void Draw(Canvas canvas)
-        {
-            if (Bitmap != null) canvas.DrawBitmap(Bitmap, null, Bounds, null);
-        }
     }
 
     public class ColorDrawable : Drawable
@@ -32,6 +28,5 @@ namespace Android.Graphics.Drawables
         public ColorDrawable() { }
         public ColorDrawable(Color color) { Color = color; }
         public Color Color { get; set; }
-        public override void Draw(Canvas canvas) => canvas.DrawRect(Bounds.Left, Bounds.Top, Bounds.Right, Bounds.Bottom, new Paint { Color = Color });
     }
 }
