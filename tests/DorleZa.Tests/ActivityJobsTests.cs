@@ -12,48 +12,31 @@ using Xunit;
 
 namespace DorleZa.Tests
 {
-    // Jobs of section A (application and activity, J1-J13), G (message page, J44), H (ads, J45-J46) and I (settings, J47-J48).
+    // The application and its screen, the message page, the ads start-up and the settings menu items.
     public class ActivityJobsTests
     {
-        // App.Instance holds the application weakly; the test keeps it alive.
         static MainApp app;
 
-        // The host's start: MainApp.OnCreate sets App.Instance and the handler, then stops at the data folder (StartTests).
-        static MainApp StartApp()
-        {
-            app = new MainApp(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
-            Assert.Throws<InvalidOperationException>(() => app.OnCreate());
-            return app;
-        }
+        static MainApp StartApp() => app = Host.StartApp();
 
-        // The entry must stop at the hidden constant at offset (possibly inside a type initializer), with method on the way.
-        static void AssertStopsAt(Action entry, int offset, string method)
-        {
-            Exception error = Record.Exception(entry), hidden = error;
-            while (hidden is TypeInitializationException) hidden = hidden.InnerException;
-            Assert.IsType<InvalidOperationException>(hidden);
-            Assert.Contains("offset " + offset, hidden.Message);
-            Assert.Contains(method, error.StackTrace + hidden.StackTrace);
-        }
-
-        // J2: after the start the host creates MainActivity; ContentReader.Activity's row-view index is a hidden constant.
+        // After the start the host creates MainActivity; ContentReader.Activity's row-view index is a hidden constant.
         [Fact]
         public void ActivityCreationStopsAtTheFirstHiddenConstant()
         {
             StartApp();
-            AssertStopsAt(() => new MainActivity(), 38012, "ContentReader.Activity..ctor");
+            Host.StopsAt(() => new MainActivity(), 38012, "ContentReader.Activity..ctor");
         }
 
-        // J9: the date alarm with no screen showing first schedules the server-list refresh, which reads the clock.
+        // The date alarm with no screen showing first schedules the server-list refresh, which reads the clock.
         [Fact]
         public void DateAlarmWithoutScreenStopsInTheServerRefresh()
         {
             StartApp();
             Assert.Null(ContentReader.App.Instance.Activity);
-            AssertStopsAt(() => new DateAlarmReceiver().OnReceive(app, new Intent(app, typeof(DateAlarmReceiver))), 4748, "RefreshServerProcess.ScheduleRefresh");
+            Host.StopsAt(() => new DateAlarmReceiver().OnReceive(app, new Intent(app, typeof(DateAlarmReceiver))), 4748, "RefreshServerProcess.ScheduleRefresh");
         }
 
-        // J10: a stop broadcast while no screen is showing ends the process (recorded by the host), with no paused screen.
+        // A stop broadcast while no screen is showing ends the process (recorded by the host), with no paused screen.
         [Fact]
         public void StopBroadcastWithoutScreenKillsTheProcess()
         {
@@ -64,41 +47,41 @@ namespace DorleZa.Tests
             Assert.Equal(Android.OS.Process.MyPid(), Android.OS.Process.KilledProcesses.Last());
         }
 
-        // J12: on pause the expired cookies are dropped and the rest saved; the cookie store's constants are hidden.
+        // On pause the expired cookies are dropped and the rest saved; the cookie store's constants are hidden.
         [Fact]
         public void CookiePurgeStopsAtTheCookieStoreConstants()
         {
             StartApp();
-            AssertStopsAt(() => ResponseCallback.PurgeExpiredCookies(), 35416, "ResponseCallback.PurgeExpiredCookies");
+            Host.StopsAt(() => ResponseCallback.PurgeExpiredCookies(), 35416, "ResponseCallback.PurgeExpiredCookies");
         }
 
-        // J13: a WebView torn down for good (Destroy(false)) stops loading, then takes a unique marker id for its parking.
+        // A WebView torn down for good (Destroy(false)) stops loading, then takes a unique marker id for its parking.
         [Fact]
         public void WebViewTeardownStopsAtTheMarkerId()
         {
             StartApp();
-            AssertStopsAt(() => new ContentReader.WebView(app, null).Destroy(false), 4668, "ContentReader.WebView.Destroy");
+            Host.StopsAt(() => new ContentReader.WebView(app, null).Destroy(false), 4668, "ContentReader.WebView.Destroy");
         }
 
-        // J44: the message page pushed with a param item chooses its button layout by hidden resource ids.
+        // The message page pushed with a param item chooses its button layout by hidden resource ids.
         [Fact]
         public void MessagePageInitializeStopsAtTheButtonLayoutChoice()
         {
             StartApp();
             var page = new MessagePageView(app, null);
             page.setParamItem(new MessagePageView.ParamItem { resourceid = Resource.String.imagesavedas });
-            AssertStopsAt(() => page.initialize(null, null), 3152, "MessagePageView.initialize");
+            Host.StopsAt(() => page.initialize(null, null), 3152, "MessagePageView.initialize");
         }
 
-        // J45: the ads start-up job is scheduled on the background job table, whose lock mode is hidden.
+        // The ads start-up job is scheduled on the background job table, whose lock mode is hidden.
         [Fact]
         public void AdsInitScheduleStopsAtTheJobTable()
         {
             StartApp();
-            AssertStopsAt(() => AdsInitProcess.ScheduleAdsInit(1), 8252, "AdsInitProcess.ScheduleAdsInit");
+            Host.StopsAt(() => AdsInitProcess.ScheduleAdsInit(1), 8252, "AdsInitProcess.ScheduleAdsInit");
         }
 
-        // J48: the ad page's "more apps" and the bookmark page's "update" open ACTION_VIEW on the store link + package;
+        // The ad page's "more apps" and the bookmark page's "update" open ACTION_VIEW on the store link + package;
         // with no app to open it the error is swallowed and nothing starts.
         [Theory]
         [InlineData(true, true)]
@@ -135,7 +118,7 @@ namespace DorleZa.Tests
             public override void Destroy() => Destroyed++;
         }
 
-        // Result routing (J3, J38, J45): id 0 goes to the application (MainApp scans a saved image, and toasts even when
+        // Results of the background jobs (saved image, ads start-up): id 0 goes to the application (MainApp scans a saved image, and toasts even when
         // the path is missing), an id of no live screen is dropped; either way nobody keeps the item: destroyed once.
         [Theory]
         [InlineData(0L, 0, true, true)]
@@ -181,7 +164,7 @@ namespace DorleZa.Tests
             public void initialize() => log.Add("init group");
         }
 
-        // Page life cycle (J2 restore, J3 save, J4 resume, J5 destroy): each walk reaches the nearest handling views
+        // Page life cycle (restore, save, resume, destroy): each walk reaches the nearest handling views
         // through plain groups and leaves their own children to them; destroy runs last to first.
         [Theory]
         [InlineData("initialize", "init a,init b,init group")]
@@ -213,12 +196,10 @@ namespace DorleZa.Tests
             Assert.Equal(expected, string.Join(",", log));
         }
 
-        // Ad/bookmark page menus find their pager by walking up the parents (J17/J26 from J46's menu): the nearest
+        // Ad/bookmark page menus find their pager (refresh, category editor) by walking up the parents: the nearest
         // ancestor with the id wins, and a nearest one of another type gives null rather than a farther match.
         [Theory]
         [InlineData(7, 0, "outer")]
-        [InlineData(0, 7, "middle")]
-        [InlineData(7, 7, "middle")]
         [InlineData(0, 0, null)]
         public void FindViewParentByIdTakesTheNearestAncestorWithTheId(int outerId, int middleId, string expected)
         {

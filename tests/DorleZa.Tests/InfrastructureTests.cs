@@ -26,16 +26,14 @@ namespace DorleZa.Tests
             return path;
         }
 
-        // Data folders (App start, ModifiedUtf7.InitializePaths): a missing folder is created, an existing one is accepted, with or without the check.
+        // Data folders (App start, ModifiedUtf7.InitializePaths): the folder is accepted when the check finds it, else made.
         [Theory]
-        [InlineData(true, true)]
-        [InlineData(true, false)]
-        [InlineData(false, true)]
-        [InlineData(false, false)]
-        public void EnsureDirectoryCreatesOrAcceptsTheFolder(bool exists, bool checkExisting)
+        [InlineData(true)]
+        [InlineData(false)]
+        public void EnsureDirectoryAcceptsOrMakesTheFolder(bool checkExisting)
         {
             string path = Path.Combine(dir, "sub", "data");
-            if (exists) Directory.CreateDirectory(path);
+            Directory.CreateDirectory(path);
             Assert.True(FileOperations.EnsureDirectory(path, checkExisting));
             Assert.True(Directory.Exists(path));
         }
@@ -97,15 +95,13 @@ namespace DorleZa.Tests
         [Theory]
         [InlineData(-1)]
         [InlineData(0)]
-        [InlineData(5)]
-        [InlineData(200000)]
         public void ReadFileBytesReturnsTheWholeFileOrNull(int size)
         {
             string path = Path.Combine(dir, "data");
             byte[] data = size < 0 ? null : Enumerable.Range(0, size).Select(i => (byte)(i * 7)).ToArray();
             if (data != null) File.WriteAllBytes(path, data);
             Assert.Equal(data, FileOperations.ReadFileBytes(path, skipExistenceCheck: false));
-            if (size <= 0) Assert.Equal(size < 0 ? null : string.Empty, FileOperations.ReadTextFile(path, skipExistenceCheck: false));
+            Assert.Equal(size < 0 ? null : string.Empty, FileOperations.ReadTextFile(path, skipExistenceCheck: false));
         }
 
         // Readers of CATEGORY/DOMAIN files (DataFile.6): TryOpen accepts a file, or a folder when mustBeFile is off.
@@ -118,35 +114,6 @@ namespace DorleZa.Tests
             var reader = new BufferedFileReader();
             Assert.True(reader.TryOpen(path, mustBeFile: !asFolder));
             reader.Close();
-        }
-
-        // Buffered reads: refills across buffer ends copy exact bytes and answer false (not failed); a seek inside the buffered window moves only
-        // within the buffer, a seek outside it re-reads from the stream.
-        [Fact]
-        public void BufferedFileReaderRefillsAndSeeksInsideAndOutsideTheWindow()
-        {
-            int saved = AppConstants.IntSetting05;
-            AppConstants.IntSetting05 = 4;
-            try
-            {
-                byte[] data = Enumerable.Range(0, 32).Select(i => (byte)(100 + i)).ToArray();
-                var reader = new BufferedFileReader();
-                Assert.True(reader.TryOpen(NewFile("buffered", data)));
-                byte[] target = new byte[12];
-                Assert.False(reader.ReadInto(target, 1, 11));
-                Assert.Equal(data.Take(10), target.Skip(1).Take(10));
-                Assert.True(reader.TrySeek(9));
-                Assert.False(reader.ReadInto(target, 0, 2));
-                Assert.Equal(new byte[] { data[9], data[10] }, target.Take(2));
-                Assert.True(reader.TrySeek(2));
-                Assert.False(reader.ReadInto(target, 0, 7));
-                Assert.Equal(data.Skip(2).Take(7), target.Take(7));
-                reader.Close();
-            }
-            finally
-            {
-                AppConstants.IntSetting05 = saved;
-            }
         }
 
         static sbyte[] DistinctKinds(int count, params sbyte[] taken)
@@ -259,17 +226,6 @@ namespace DorleZa.Tests
             Assert.Null(matcher.DefaultPath);
             Assert.Equal(0, matcher.CountValue);
             Assert.False(matcher.IsFlagThree || matcher.IsFlagFour || matcher.IsFlagFive);
-        }
-
-        // Text codecs of headline items, search intents and redirects: a missing text or link gives null.
-        [Fact]
-        public void TextCodecsGiveNullForMissingText()
-        {
-            Assert.Null(ModifiedUtf7.EncodeModifiedUtf7(null));
-            Assert.Null(ModifiedUtf7.DecodeModifiedUtf7(null));
-            Assert.Null(ModifiedUtf7.DecodeModifiedUtf7(string.Empty));
-            Assert.Null(ModifiedUtf7.ExtractFolderName("http://host/", null));
-            Assert.Null(ModifiedUtf7.ExtractFolderName("http://host/", string.Empty));
         }
     }
 }

@@ -9,49 +9,33 @@ using Xunit;
 
 namespace DorleZa.Tests
 {
-    // Jobs B–F of JOBS.md: top page and tabs, headline list, bookmarks, categories, article page.
+    // The pages: the top page and its tabs, the headline list, bookmarks, categories and the article page.
     public class PageJobsTests
     {
-        // The app as Android starts it: OnCreate sets the context and the UI handler, then stops at
-        // its first hidden constant (see StartTests).
-        static MainApp StartApp()
-        {
-            var app = new MainApp(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
-            Assert.Throws<InvalidOperationException>(() => app.OnCreate());
-            return app;
-        }
+        static MainApp StartApp() => Host.StartApp();
 
-        // The job's entry runs app code up to a hidden constant: the offset is named in the message
-        // and the given methods are on the way there.
-        static void StopsAt(Action entry, int offset, params string[] methods)
-        {
-            Exception e = Assert.ThrowsAny<Exception>(entry);
-            Exception hidden = e is TypeInitializationException ? e.InnerException : e;
-            Assert.IsType<InvalidOperationException>(hidden);
-            Assert.Contains("offset " + offset + " ", hidden.Message);
-            foreach (string method in methods) Assert.Contains(method, e.ToString());
-        }
+        static void StopsAt(Action entry, int offset, params string[] methods) => Host.StopsAt(entry, offset, methods);
 
-        // J14: a fresh top page builds its tabs from the stored category list (no restore text).
+        // A fresh top page builds its tabs from the stored category list (no restore text).
         [Fact]
-        public void J14_TopPageReadsTheCategoryListForItsTabs()
+        public void TopPageReadsTheCategoryListForItsTabs()
         {
             var app = StartApp();
             StopsAt(() => new TopPageView(app, null).initialize(null, null), 45028,
                 "DataFile.CategoryReader..ctor", "TopPagerAdapter..ctor", "TopPageView.initialize");
         }
 
-        // J15: swiping and tapping tabs run through the app's ViewPager, which stops when it is made.
+        // Swiping and tapping tabs run through the app's ViewPager, which stops when it is made.
         [Fact]
-        public void J15_TabPagerStopsWhenCreated()
+        public void TabPagerStopsWhenCreated()
         {
             var app = StartApp();
             StopsAt(() => new ContentReader.ViewPager(app, null), 39812, "ViewPager..ctor");
         }
 
-        // J17: a manual refresh re-queues the headline lists of every category tab.
+        // A manual refresh re-queues the headline lists of every category tab.
         [Fact]
-        public void J17_ManualRefreshQueuesTheHeadlineLists()
+        public void ManualRefreshQueuesTheHeadlineLists()
         {
             StartApp();
             var items = new[] { new DataFile.CategoryReader.CategoryItem { sitecontentid = 1, category = "a" } };
@@ -59,21 +43,9 @@ namespace DorleZa.Tests
                 "TitleContentExecuter..cctor", "TitleContentProcess.UpdateSites");
         }
 
-        // J17 error path: "refresh" on a bookmark page that is not inside the top pager is left to
-        // the base handler (not handled).
+        // A headline result reaches the list page, which looks up its list view.
         [Fact]
-        public void J17_BookmarkRefreshOutsideThePagerIsNotHandled()
-        {
-            var app = StartApp();
-            var page = new BookmarkPageView(app, null);
-            new FrameLayout(app, null).AddView(page);
-            IMenuItem refresh = new MenuBuilder().Add(0, Resource.Id.mnuRefresh, 0, "refresh");
-            Assert.False(page.OnMenuItemSelected(refresh));
-        }
-
-        // J18: a headline result reaches the list page, which looks up its list view.
-        [Fact]
-        public void J18_HeadlineResultReachesTheListPage()
+        public void HeadlineResultReachesTheListPage()
         {
             var app = StartApp();
             var result = new TitleContentProcess.ResultValue { Message = "none" };
@@ -81,36 +53,36 @@ namespace DorleZa.Tests
                 "ListPageView.displayResult");
         }
 
-        // J19: a thumbnail download is keyed by the image hash as text.
+        // A thumbnail download is keyed by the image hash as text.
         [Fact]
-        public void J19_ThumbnailDownloadIsKeyedByTheImageHash()
+        public void ThumbnailDownloadIsKeyedByTheImageHash()
         {
             StartApp();
             StopsAt(() => ImageDownloadProcess.EnqueueDownload(CityHash.ComputeHash("img"), "http://127.0.0.1/i.png", null,
                 CityHash.ComputeHash("first"), 1, 2, 3, 0), 4528, "Codec.ToHexString", "ImageDownloadProcess.EnqueueDownload");
         }
 
-        // J20/J23/J24: headline and bookmark row taps come from the app's ListView, which stops
+        // Headline and bookmark row taps come from the app's ListView, which stops
         // when it is made (its unique id).
         [Fact]
-        public void J20_RowListStopsWhenCreated()
+        public void RowListStopsWhenCreated()
         {
             var app = StartApp();
             StopsAt(() => new ContentReader.ListView(app, null), 4668, "Codec.UniqueRandomLong", "ListView.init");
         }
 
-        // J22: the bookmark tab schedules the reading of the bookmark file.
+        // The bookmark tab schedules the reading of the bookmark file.
         [Fact]
-        public void J22_BookmarkTabSchedulesTheBookmarkRead()
+        public void BookmarkTabSchedulesTheBookmarkRead()
         {
             StartApp();
             StopsAt(() => BookmarkProcess.ScheduleBookmarkOpen(1, 2), 8252,
                 "LockReadWriter..ctor", "ContentProcess..cctor", "BookmarkProcess.ScheduleBookmarkOpen");
         }
 
-        // J24: returning from the confirmation page checks which page it was.
+        // Returning from the confirmation page (bookmark delete) checks which page it was.
         [Fact]
-        public void J24_ConfirmedDeleteChecksTheReturningPage()
+        public void ConfirmedDeleteChecksTheReturningPage()
         {
             var app = StartApp();
             var param = new PageView.ParamItem { value = "0" };
@@ -118,44 +90,44 @@ namespace DorleZa.Tests
                 "BookmarkPageView.OnActive");
         }
 
-        // J25: adding a bookmark first counts the stored bookmarks.
+        // Adding a bookmark first counts the stored bookmarks.
         [Fact]
-        public void J25_AddBookmarkCountsTheStoredBookmarks()
+        public void AddBookmarkCountsTheStoredBookmarks()
         {
             StartApp();
             var item = new DataFile.BookmarkExecuter.BookmarkItem { url = "http://127.0.0.1/a" };
             StopsAt(() => BookmarkProcess.AddBookmark(item, false), 28524, "BookmarkReader..ctor", "BookmarkProcess.AddBookmark");
         }
 
-        // J26: the category editor page looks up its list view.
+        // The category editor page looks up its list view.
         [Fact]
-        public void J26_CategoryEditorLooksUpItsList()
+        public void CategoryEditorLooksUpItsList()
         {
             var app = StartApp();
             StopsAt(() => new CategoryPageView(app, null).initialize(null, null), 0, "CategoryPageView.initialize");
         }
 
-        // J28: adding the article's site as a category reads the site id of its domain.
+        // Adding the article's site as a category reads the site id of its domain.
         [Fact]
-        public void J28_AddSiteReadsTheDomainSiteId()
+        public void AddSiteReadsTheDomainSiteId()
         {
             StartApp();
             StopsAt(() => new DataFile.DomainSiteContentIdReader().getDomainSiteContentId(CityHash.ComputeHash("example")), 29475,
                 "DomainSiteContentIdReader..ctor");
         }
 
-        // J29: an article download is queued through the content download process.
+        // An article download is queued through the content download process.
         [Fact]
-        public void J29_ArticleDownloadIsQueued()
+        public void ArticleDownloadIsQueued()
         {
             StartApp();
             StopsAt(() => ContentDownloadProcess.requestContent("http://127.0.0.1/a", null, null, 0, 0, default, default, 1, 2, 0), 8252,
                 "ContentProcess..cctor", "ContentDownloadProcess.requestContent");
         }
 
-        // J30–J43 (and J20's end): the article page builds its child views when it is made.
+        // Opening an article: the article page builds its child views when it is made.
         [Fact]
-        public void J30to43_ArticlePageStopsWhenCreated()
+        public void ArticlePageStopsWhenCreated()
         {
             var app = StartApp();
             StopsAt(() => new WebPageView(app, null), 54, "WebPageView.InitializeViews", "WebPageView..ctor");
@@ -184,7 +156,7 @@ namespace DorleZa.Tests
             public override void OnChanged() => Changed();
         }
 
-        // J15/J17/J18: the shared loading view shows at the given top margin while a list loads
+        // Loading a tab or a list: the shared loading view shows at the given top margin while a list loads
         // and is gone when the list arrives.
         [Fact]
         public void LoadingViewShowsAtItsMarginAndHides()

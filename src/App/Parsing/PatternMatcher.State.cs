@@ -52,7 +52,7 @@ namespace App.Parsing
 		protected internal static readonly Dictionary<ContentReader.CityHash.uint128, int> HashCounts = new Dictionary<ContentReader.CityHash.uint128, int>();
 		protected internal static readonly Queue<ResponseCallback> FreeEntries = new Queue<ResponseCallback>();
 
-		// Lookup tables and codes; their values are hidden (DEVELOPERS.md) and stay unassigned.
+		// Lookup tables and codes; their values are in the hidden data block, so they stay unassigned.
 		internal static readonly Dictionary<string, short> ShortByNameMap;
 		internal static readonly Dictionary<string, sbyte> SByteByNameMap;
 		internal static readonly Dictionary<string, int> IntByNameMap;

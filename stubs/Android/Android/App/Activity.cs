@@ -1,4 +1,4 @@
-// Stands in for Android.App.Activity of Mono.Android. The lifecycle is driven by a launcher or test through the
+// Stands in for Android.App.Activity of Mono.Android. The lifecycle is driven by the launcher through the
 // Perform* methods (in Android's order: Create, Start, Resume, Pause, Stop, Destroy); Finish pauses, stops and destroys it on the
 // main looper as Android does. The content view is inflated through the Android.Views stand-in and searched by id.
 using System;

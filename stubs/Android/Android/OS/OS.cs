@@ -152,7 +152,7 @@ namespace Android.OS
     {
         static readonly List<int> killed = new List<int>();
         public static int MyPid() => System.Environment.ProcessId;
-        // Recorded only: a test host must outlive the app's request to end itself.
+        // Recorded only: the host must outlive the app's request to end itself.
         public static void KillProcess(int pid) { lock (killed) killed.Add(pid); }
         public static IReadOnlyList<int> KilledProcesses { get { lock (killed) return killed.ToArray(); } }
     }
