@@ -1,4 +1,4 @@
-// Stands in for Android.Graphics.Drawables of Mono.Android: Drawable with its bounds, BitmapDrawable and ColorDrawable.
+// Stands in for Android.Graphics.Drawables of Mono.Android: Drawable, BitmapDrawable and ColorDrawable.
 // Nothing is drawn here.
 using Android.Content.Res;
 
@@ -6,12 +6,11 @@ namespace Android.Graphics.Drawables
 {
     public abstract class Drawable : Java.Lang.Object
     {
-        public Rect Bounds { get; } = new Rect();
         public virtual int IntrinsicWidth => -1;
         public virtual int IntrinsicHeight => -1;
         public virtual int MinimumWidth => System.Math.Max(0, IntrinsicWidth);
         public virtual int MinimumHeight => System.Math.Max(0, IntrinsicHeight);
-        public virtual void SetBounds(int left, int top, int right, int bottom) => Bounds.Set(left, top, right, bottom);
+        public virtual void SetBounds(int left, int top, int right, int bottom) { }
         public virtual void Draw(Canvas canvas) { }
     }
 
