@@ -187,7 +187,7 @@ namespace App.Parsing {
                                             // after digits are tried separately. This keeps, for
                                             // example, a day suffix symbol from being read as a
                                             // separator.
-                                            if (pass == EmbeddedResourceReader.ReadInt32(21148) || wordClass != CharClassDigit) {
+                                            if (pass == EmbeddedResourceReader.ReadInt32(21148) || wordClass != CharClassDigit || System.Array.IndexOf<char>(SeparatorChars, ch) >= 0) {
                                                 index = System.Array.IndexOf<char>(SeparatorChars, ch);
                                                 if (index >= EmbeddedResourceReader.ReadInt32(21152)) {
                                                     symbolKind = SeparatorKinds[index];
@@ -1119,8 +1119,11 @@ namespace App.Parsing {
                                             // PM adds the half-day offset only for 12-hour input.
                                             // The flag is ignored when the caller says the hour is
                                             // already 24-hour.
-                                            if (isPm && !hourIs24) {
+                                            if (isPm && !hourIs24 && hour < EmbeddedResourceReader.ReadInt32(22064)) {
                                                 hour += EmbeddedResourceReader.ReadInt32(22064);
+                                            }
+                                            else if (isAm && !hourIs24 && hour == EmbeddedResourceReader.ReadInt32(22064)) {
+                                                hour = 0;
                                             }
                                             // The hour and minute range check runs after the PM
                                             // shift, so a PM hour that lands out of range is
