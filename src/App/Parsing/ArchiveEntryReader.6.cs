@@ -641,7 +641,7 @@ namespace App.Parsing
 								if (((listKind == ListNumbered ? EmbeddedResourceReader.ReadInt32(27500) : listKind == ListBulleted ? 1 : 0) & (listItemOpen ? 1 : 0)) != 0) {
 									writer.Append(ListItemOpen);
 								}
-								AppendNode(node, current.Children, state, (listKind == ListBulleted ? 1 : 0) == EmbeddedResourceReader.ReadInt32(27504), writer);
+								AppendNode(node, current != null ? current.Children : null, state, (listKind == ListBulleted ? 1 : 0) == EmbeddedResourceReader.ReadInt32(27504), writer);
 								listItemOpen = EmbeddedResourceReader.ReadInt32(27508) != 0;
 								blockPosition = node.Depth;
 							} else if (node.Width == NodeParagraph || node.Width == NodeHeading || node.Width == NodeSubheading) {
@@ -734,11 +734,11 @@ namespace App.Parsing
 																					found += part.Length;
 																				}
 																				if (missing) {
-																					first = scanned.Label.LastIndexOfAny(CharArrayConstant01, first);
-																					if (first >= EmbeddedResourceReader.ReadInt32(27592)) {
-																						found = scanned.Label.IndexOfAny(CharArrayConstant02[Array.BinarySearch(CharArrayConstant01, scanned.Label[first])], found);
+																					int bracket = scanned.Label.LastIndexOfAny(CharArrayConstant01, first);
+																					if (bracket >= EmbeddedResourceReader.ReadInt32(27592)) {
+																						found = scanned.Label.IndexOfAny(CharArrayConstant02[Array.BinarySearch(CharArrayConstant01, scanned.Label[bracket])], found);
 																						if (found >= EmbeddedResourceReader.ReadInt32(27596)) {
-																							scanned.Label = StringConcatenator.Concat(scanned.Label.Substring(EmbeddedResourceReader.ReadInt32(27600), first), scanned.Label.Substring(found + EmbeddedResourceReader.ReadInt32(27604)));
+																							scanned.Label = StringConcatenator.Concat(scanned.Label.Substring(EmbeddedResourceReader.ReadInt32(27600), bracket), scanned.Label.Substring(found + EmbeddedResourceReader.ReadInt32(27604)));
 																						}
 																					} else {
 																						missing = (byte)EmbeddedResourceReader.ReadInt32(27608) != 0;
