@@ -605,8 +605,14 @@ namespace App.Parsing
         {
             int value = EmbeddedResourceReader.ReadInt32(4744);
             bool lockTaken = syncLock.TryEnter();
-            value = random.Next(minValue, maxValue);
-            syncLock.Exit(lockTaken);
+            try
+            {
+                value = random.Next(minValue, maxValue);
+            }
+            finally
+            {
+                syncLock.Exit(lockTaken);
+            }
             return value;
         }
 
