@@ -114,8 +114,8 @@ namespace App.Parsing
 					if (sourceStream == null)
 					{
 #pragma warning disable 0618
-						// The original is opened exclusively and stays open until after the swap,
-						// so no other FileShare-respecting open can get at it in between.
+						// The original is opened exclusively and stays open until just before the
+						// swap, so no other FileShare-respecting open can get at it in between.
 						// FileMode.OpenOrCreate lets the call write a file that does not yet exist.
 						// The stream is kept across retries and not reopened.
 						sourceStream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Read, FileShare.None);
@@ -129,13 +129,13 @@ namespace App.Parsing
 					tempStream.Flush(true);
 					tempStream.Close();
 
+					// The lock on the original is released so that the original can be deleted.
+					sourceStream.Close();
 					// File.Move does not overwrite an existing destination, so the original is
 					// deleted first. A failure between these two lines leaves only the temporary
 					// file.
 					File.Delete(path);
 					File.Move(tempPath, path);
-					// The lock on the original is released only after the new file is in place.
-					sourceStream.Close();
 
 					success = true;
 
@@ -379,11 +379,15 @@ namespace App.Parsing
 				tempStream.Flush(true);
 				tempStream.Close();
 
+				sourceStream.Close();
 				File.Delete(path);
 				File.Move(tempPath, path);
-				sourceStream.Close();
 			}
-			catch {}
+			catch(Exception ex)
+			{
+				ThreadCallRegistry.Record(AppConstants.IoErrorSource, AppConstants.LogCategory, ex.Message);
+				ThreadCallRegistry.Subscribe(AppConstants.FilePathKey, path);
+			}
 
 			try
 			{
