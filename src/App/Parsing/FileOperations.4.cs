@@ -40,7 +40,7 @@ namespace App.Parsing
                         fsRead = new FileStream(filePath,
                                     FileMode.OpenOrCreate,
                                     FileAccess.Read,
-                                    FileShare.Read
+                                    FileShare.Read | FileShare.Delete
                                     );
 
                     fsWrite = new FileStream(backupFilePath,
@@ -220,7 +220,7 @@ namespace App.Parsing
                             fsReadP = new FileStream(_filePath,
                                         FileMode.OpenOrCreate,
                                         FileAccess.Read,
-                                        FileShare.Read
+                                        FileShare.Read | FileShare.Delete
                                         );
 
                         fsWriteP = new FileStream(_bkpFilePath,
