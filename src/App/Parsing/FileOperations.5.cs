@@ -325,9 +325,9 @@ namespace App.Parsing
                 {
                     fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.Read);
                     // Quality 0 asks the WebP encoder for its smallest output.
-                    bitmap.Compress(Bitmap.CompressFormat.Webp, 0, fileStream);
+                    bool compressed = bitmap.Compress(Bitmap.CompressFormat.Webp, 0, fileStream);
                     fileStream.Close();
-                    success = true;
+                    success = compressed;
                 }
                 catch (UnauthorizedAccessException accessException)
                 {
