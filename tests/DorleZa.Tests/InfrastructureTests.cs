@@ -38,7 +38,7 @@ namespace DorleZa.Tests
             Assert.True(Directory.Exists(path));
         }
 
-        // Cache/data-file checks: a missing file answers false and leaves every output at 0/false, without logging.
+        // Cache/data-file checks: a missing file answers false and leaves every output at 0/false, without logging; TouchFile with create makes it.
         [Fact]
         public void MissingFileIsReportedAbsentWithZeroedOutputs()
         {
@@ -58,6 +58,10 @@ namespace DorleZa.Tests
             Assert.False(FileOperations.CheckFileState(path, out bool empty));
             Assert.False(empty);
             Assert.False(FileOperations.IsFileValid(path));
+            // With create on, TouchFile makes the missing file; reading its time back then fails on a
+            // hidden constant, and logging that stops at another.
+            Host.StopsAt(() => FileOperations.TouchFile(path, out _), 42840, "TouchFile");
+            Assert.True(File.Exists(path));
         }
 
         // Downloaded/cached files: an empty file exists, but counts as absent (and not fresh) once checkEmpty is set.

@@ -250,6 +250,10 @@ namespace App.Parsing
 					{
 						break;
 					}
+					if (!fileInfo.Exists)
+					{
+						fileInfo.Create().Dispose();
+					}
 					// The returned time is read back through LastWriteTime, so it is the value the
 					// file system reports after the write.
 					fileInfo.LastWriteTimeUtc = System.DateTime.UtcNow;
