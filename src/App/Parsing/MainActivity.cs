@@ -412,9 +412,9 @@ namespace App.Parsing
 
             long uniqueid = 0;
 
-            // An empty queue means no add or remove job is scheduled, so this call creates one;
-            // later calls only append to the same batch.
-            if (pendingItems.Count == 0)
+            // No pending add means no add job is scheduled, so this call creates one; later adds
+            // only append to the same batch.
+            if (pendingAddCount == 0)
             {
                 StateItem stateitem = new StateItem();
 
@@ -425,7 +425,8 @@ namespace App.Parsing
 
                 _stateuniques.Add(uniqueid, stateitem);
             }
-            else
+
+            if (pendingItems.Count != 0)
             {
                 // Drops the latest queued add or remove for the same URL, ignoring case, so only
                 // the newest request per URL remains. An add also lowers pendingAddCount.
@@ -524,9 +525,9 @@ namespace App.Parsing
 
             bool locked = _lock.acquireWriterLock();
 
-            // The removal reuses any add or remove job already scheduled; otherwise it schedules
-            // its own. The item's hash stays default, which marks it as a removal.
-            if (pendingItems.Count == 0)
+            // The removal reuses a remove job already scheduled; otherwise it schedules its own.
+            // The item's hash stays default, which marks it as a removal.
+            if (pendingItems.Count == pendingAddCount)
             {
                 StateItem stateitem = new StateItem();
 
@@ -537,7 +538,8 @@ namespace App.Parsing
 
                 _stateuniques.Add(uniqueid, stateitem);
             }
-            else
+
+            if (pendingItems.Count != 0)
             {
                 for (int i = pendingItems.Count - 1; i >= 0; i--)
                 {
