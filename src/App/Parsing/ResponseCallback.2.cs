@@ -245,7 +245,7 @@ namespace App.Parsing
             }
             // The prefix is added only when the text does not already start with the marker
             // character.
-            scheme = header[start] != AppConstants.CharConstant52 ? StringConcatenator.Concat(AppConstants.StringConstant08, header.Substring(start, delimiter - start)) : header.Substring(start, delimiter - start);
+            scheme = (start >= header.Length || header[start] != AppConstants.CharConstant52) ? StringConcatenator.Concat(AppConstants.StringConstant08, header.Substring(start, delimiter - start)) : header.Substring(start, delimiter - start);
             if (end <= separator)
             {
                 return AppConstants.StringConstant07;
@@ -272,8 +272,8 @@ namespace App.Parsing
             {
                 int now = Codec.UnixTimeNow();
                 List<ContentReader.DataFile.CookieExecuter.CookieItem> items = new List<ContentReader.DataFile.CookieExecuter.CookieItem>();
-                // The lock is only tried, not waited for; Exit gets lockTaken so it releases only
-                // a lock that was actually acquired.
+                // TryEnter waits for the lock and answers false only when this thread already
+                // holds it; Exit gets lockTaken so it releases only a lock that this call took.
                 bool lockTaken = connectionState.TryEnter();
                 // Walks the list backwards so RemoveAt does not shift entries that are still to be
                 // visited.
