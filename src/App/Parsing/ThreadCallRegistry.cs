@@ -8,8 +8,7 @@ namespace App.Parsing
     /// <summary>
     /// Per-thread store keyed by ManagedThreadId. _states holds the active value. Once a thread is
     /// suspended, new records go to _suspendedStates and _suspendedSubscribers until Resume throws
-    /// them away. All of these dictionaries are read and written only under _lock, except the first
-    /// lookup in Remove.
+    /// them away. All of these dictionaries are read and written only under _lock.
     /// </summary>
     static class ThreadCallRegistry
     {        
@@ -265,10 +264,13 @@ namespace App.Parsing
 
         public static void Remove(int threadId)
         {
-            // This lookup runs before the write lock is taken. The lock only guards the removals
-            // themselves.
-            if (!_states.TryGetValue(threadId, out var entry)) return;            
+            // The lookup and the removals all run under the write lock.
             var locked = _lock.acquireWriterLock();
+            if (!_states.TryGetValue(threadId, out var entry))
+            {
+                _lock.releaseWriterLock(locked);
+                return;
+            }
             _states.Remove(threadId);
             _subscribers.Remove(threadId);
             _suspendedStates.Remove(threadId);
