@@ -284,8 +284,8 @@ namespace App.Parsing
             else
             {
                 ParkedRequest parked = new ParkedRequest { Group = Group, UniqueId = uniqueid, Priority = Priority };
-                // Dictionary.Add throws if a request for this uniqueid is already held back.
-                _collectionOfTasksWaitingForPlacementInQueue.Add(uniqueid, parked);
+                // A later request for this uniqueid replaces one already held back.
+                _collectionOfTasksWaitingForPlacementInQueue[uniqueid] = parked;
             }
 
             _lock.Exit(lockTaken);
