@@ -14,13 +14,12 @@ namespace ContentReader {
 		private bool mDidInitialize = false;
 		private bool mIsChanging = false;
 		public CheckRowView (Context context, IAttributeSet attrs) : base (context, attrs) {
-			// Changed starts true, so it reads true from creation until the first setChecked call
-			// ends.
-			mIsChanging = true;
+			// Changed starts false, so it reads true only while a setChecked call is running.
+			mIsChanging = false;
 			}
 			
 		public CheckRowView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) {
-			mIsChanging = true;
+			mIsChanging = false;
 			}
 			
 		public bool Childed { get { return true; } }
