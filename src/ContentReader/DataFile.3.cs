@@ -213,8 +213,8 @@ namespace ContentReader
                             }
                             else if (!titlecontentflg)
                             {
-                                titlecontentflg = true;
                                 titlecontenttitems = new TitleContentParamReader.ContentParamItem[Codec.ParseIntRange(text, ptr, param_len)];
+                                titlecontentflg = titlecontenttitems.Length > 0;
                             }
                         }
                         else if (paramindex == localIdCode)
