@@ -237,7 +237,7 @@ namespace ContentReader
                             }
                             found_index = contentIdValueKey.Length == sup - pos && string.Compare(s, pos, contentIdValueKey, 0, sup - pos, StringComparison.OrdinalIgnoreCase) == 0;
                             pos = sup + 1;
-                            sup = indexofParam(s, AppConstants.CharConstant51, pos);
+                            sup = indexofParam(s, AppConstants.CharConstant51, pos, target_pos);
                             if (sup < 0)
                             {
                                 sup = target_pos;
