@@ -49,7 +49,7 @@ namespace ContentReader
 						if(t1 == DomainsKeyId)
 						{
 							int val2 = EmbeddedResourceReader.ReadInt32(45332);
-							do
+							while(pos < t)
 							{
 								// Domains inside one value are split on CharConstant49.
 								val2 = indexofParam(content, AppConstants.CharConstant49, pos);
@@ -63,7 +63,7 @@ namespace ContentReader
 								// convertParam, so a change to one must keep the other in step.
 								list.Add(substringParam(content, pos, val2));
 								pos = val2 + EmbeddedResourceReader.ReadInt32(45340);
-							} while(pos < t);
+							}
 							refreshserveritem.domains = list.ToArray();
 							// The shared list is copied into the array and then cleared, so a
 							// repeated domains key does not carry over earlier entries.
