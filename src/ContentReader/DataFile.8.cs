@@ -57,7 +57,7 @@ namespace ContentReader
 		{
 			protected internal readonly string[] SETTINGOUTPUTITEMTYPES_TEXT = { "co", "domain", "defaultdomain", "ua", "date", };
 			protected internal readonly int[] SETTINGOUTPUTITEMTYPES_INDEX;
-			protected internal readonly string[] PARAMITEMTYPES_TEXT = { "body", "cid", "domain", "domainhash", "domainparam", "hash", "hashgroup", "id", "mem", "referer", "tid", "title", "timestamp", "url", "urlo", "ua", "video", };
+			protected internal readonly string[] PARAMITEMTYPES_TEXT = { "body", "cid", "domain", "domainhash", "domainparam", "hash", "hashgroup", "id", "mem", "referer", "tid", "timestamp", "title", "ua", "url", "urlo", "video", };
 			protected internal readonly int[] PARAMITEMTYPES_INDEX;
 
 			protected internal readonly static int SETTINGOUTPUTITEMTYPE_CONTENT = EmbeddedResourceReader.ReadInt32(45888);
@@ -139,11 +139,11 @@ namespace ContentReader
 			        PARAMITEMTYPE_MEMBERFLG,
 			        PARAMITEMTYPE_REFERER,
 			        PARAMITEMTYPE_THUMBNAILIMAGEURL,
-			        PARAMITEMTYPE_TITLE,
 			        PARAMITEMTYPE_UPDATEDATE,
+			        PARAMITEMTYPE_TITLE,
+			        PARAMITEMTYPE_USERAGENTS,
 			        PARAMITEMTYPE_URL,
 			        PARAMITEMTYPE_URLORIGINAL,
-			        PARAMITEMTYPE_USERAGENTS,
 			        PARAMITEMTYPE_VIDEOFLG,
 		        };
 			}
