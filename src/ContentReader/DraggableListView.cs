@@ -356,7 +356,7 @@ namespace ContentReader
                         Invalidate();
 
                         item.Visibility = ViewStates.Visible;
-                        this.Enabled = false;
+                        this.Enabled = true;
                         
                         mDragView.Dispose();
                         mDragView = null;
