@@ -37,6 +37,7 @@ namespace ContentReader
 
     public ListView(Context? context, IAttributeSet? attrs, int defStyle) : base(context, attrs, defStyle)
     {
+      init();
     }
 
     protected virtual bool Dividered
@@ -70,6 +71,11 @@ namespace ContentReader
       }
       onRow = true;
       onRowLong = true;
+      if (!longeded)
+      {
+        longeded = true;
+        ItemLongClick += OnItemLongClick;
+      }
 
       if (!longed)
       {
