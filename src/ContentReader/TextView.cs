@@ -160,8 +160,8 @@ namespace ContentReader
             float textLineHeight = info.BaseTextSize + info.LineSpacing;
             float runningTextHeight = this.TopPaddingOffset + this.Baseline;
             char lastChar = AppConstants.CharConstant03;
-            // A leading '@' shifts every index by one, which is why startIdx begins at 1 and the
-            // first character of a paragraph is never passed to BreakText.
+            // A leading '@' shifts every index by one, which is why startIdx begins at 1 for the
+            // first paragraph and at 0 for later ones.
             string myText = '@' + this.Text;
             int textLength = myText.Length;
             int myTextLength = textLength;
@@ -176,7 +176,7 @@ namespace ContentReader
                     textLengthCounter = myTextLength;
                 if (textLengthCounter - keepTextLengthCounter > 0)
                 {
-                    int startIdx = 1;
+                    int startIdx = keepTextLengthCounter == 0 ? 1 : 0;
 
                     while (true)
                     {
@@ -325,7 +325,7 @@ namespace ContentReader
                     textLengthCounter = myTextLength;
                 if (textLengthCounter - keepTextLengthCounter > 0)
                 {
-                    int startIdx = 1;
+                    int startIdx = keepTextLengthCounter == 0 ? 1 : 0;
                     while (true)
                     {
                         int lineLength = textPaint.BreakText(myText, keepTextLengthCounter + startIdx,
