@@ -323,6 +323,14 @@ namespace ContentReader
 					cookieManager.AcceptCookie();
 				}
 			}
+			if (mLoadingTimeout != null)
+			{
+				if(!mHideLoadingDialog)
+				{
+					App.Instance.Handler.RemoveCallbacks(mLoadingTimeout);
+				}
+				mLoadingTimeout = null;
+			}
 			// A new load resets all page-state flags, so the draw, finish and resize callbacks
 			// fire again for this page.
 			mHideLoadingDialog = false;
