@@ -1152,7 +1152,7 @@ namespace DorleZa
                             }
                         }
 
-                        // Old items at or below the first position with no match in the new list
+                        // Old items before the first position with no match in the new list
                         // are treated as removed, and each one pulls the first position up by one.
                         // When the first position is already 0, the top offset is cleared instead,
                         // so the list is not left scrolled into the header.
@@ -1172,7 +1172,7 @@ namespace DorleZa
                                 }
                             }
 
-                            if ((false == found) && (scrollposition.FirstPosition <= k))
+                            if ((false == found) && (scrollposition.FirstPosition > k))
                             {
                                 if (scrollposition.FirstPosition > 0)
                                 {
