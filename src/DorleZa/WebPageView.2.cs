@@ -91,7 +91,7 @@ namespace DorleZa
 
 			// The loading container is detached on every hide, even when the full-screen view had
 			// no parent.
-			group = ViewGroupCast.AsViewGroup(loadingContainer.Parent);
+			group = loadingContainer != null ? ViewGroupCast.AsViewGroup(loadingContainer.Parent) : null;
 			if(group != null)
 			{
 				group.RemoveView(loadingContainer);
@@ -310,7 +310,7 @@ namespace DorleZa
 
 			if(loadingContainer != null)
 			{
-				loadingContainer.FindViewById<LoadingWebView>(Resource.Id.pager_page_view_ad_webview_root
+				loadingContainer.FindViewById<LoadingWebView>(Resource.Id.pager_page_view_webview_root
 					).resume();
 			}
 		}
