@@ -54,13 +54,13 @@ namespace DorleZa
     // コンストラクタ
     public WebPageView(Context context, IAttributeSet attrs) : base(context, attrs)
     {
-      // Only this constructor builds the child views; the constructor that takes defStyle leaves
-      // every view field null.
+      // Both constructors build the child views.
       InitializeViews();
     }
     // コンストラクタ
     public WebPageView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
     {
+      InitializeViews();
     }
     // 読込み中ビュー
     public View LoadingView
