@@ -302,8 +302,7 @@ namespace ContentReader
 					if (l >= 0 && l < length)
 						length = l;
 					var length1 = cookie.Length;
-					// baseUrl[left] throws if StringConstant17 is at the very end of baseUrl.
-					var b = baseUrl[left] != AppConstants.CharConstant52
+					var b = left >= baseUrl.Length || baseUrl[left] != AppConstants.CharConstant52
 						? AppConstants.StringConstant08 + baseUrl.Substring(left, length - left)
 						: baseUrl.Substring(left, length - left);
 					var cookieManager = CookieManager.Instance;
