@@ -22,13 +22,12 @@ namespace ContentReader
     {
 		public ImageRowView(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
-			// Only this constructor loads the themed icon; the three-argument one leaves
-			// _resourceId at 0 until setBitmapResource is called.
 			loadStyle();
 		}
 
 		public ImageRowView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
 		{
+			loadStyle();
 		}
 
 		private bool _disabled;

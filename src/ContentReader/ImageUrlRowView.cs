@@ -8,8 +8,8 @@ using Resource = DorleZa.Resource;
 
 namespace ContentReader {
 	/// <summary>
-	/// Row image whose bitmap this view owns; pause and Destroy free it, and only the two-argument
-	/// constructor applies the themed background at creation.
+	/// Row image whose bitmap this view owns; pause and Destroy free it, and both constructors
+	/// apply the themed background at creation.
 	/// </summary>
 	public sealed class ImageUrlRowView : ImageView, IListLifecycle, IChildHost, IStyleRefreshable {
 		private Bitmap mBitmap;
@@ -18,6 +18,7 @@ namespace ContentReader {
 			}
 			
 		public ImageUrlRowView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) {
+			setBackground ();
 			}
 			
 		public bool Childed { get { return true; } }

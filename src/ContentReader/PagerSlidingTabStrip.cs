@@ -15,6 +15,7 @@ namespace ContentReader
 		}
 		public PagerSlidingTabStrip(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
 		{
+			init();
 		}
 
 		private void init()

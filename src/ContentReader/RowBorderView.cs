@@ -13,12 +13,11 @@ namespace ContentReader {
 	/// </summary>
 	public sealed class RowBorderView : LinearLayout, IStyleRefreshable {
 		public RowBorderView (Context context, IAttributeSet attrs) : base (context, attrs) {
-			// Only this constructor sets the background at creation; the three-argument one leaves
-			// it until refreshStyle.
 			setBackground ();
 			}
 			
 		public RowBorderView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) {
+			setBackground ();
 			}
 			
 		public void refreshStyle () {
