@@ -423,9 +423,9 @@ namespace DorleZa
                                 }
                                 else if (false == titleflg)
                                 {
-                                    titleflg = true;
-
                                     contentparamitems = new TitleContentParamReader.ContentParamItem[Codec.ParseIntRange(valuetext, index, prev)];
+
+                                    titleflg = contentparamitems.Length > 0;
                                 }
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_LOCALID)

@@ -218,8 +218,8 @@ namespace DorleZa
                                 }
                                 else if (contentitemtypeflg == false)
                                 {
-                                    contentitemtypeflg = true;
                                     titlecontentparamitems = new TitleContentParamReader.ContentParamItem[Codec.ParseIntRange(valuetext, startpos, dataendpos)];
+                                    contentitemtypeflg = titlecontentparamitems.Length > 0;
                                 }
                             }
                             else if (paramindex == ApplicationExecuter.PARAMITEMTYPE_IMAGESRC)
