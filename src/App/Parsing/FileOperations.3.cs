@@ -273,8 +273,10 @@ namespace App.Parsing
                 File.Move(tempPath, path);
                 original.Close();
             }
-            catch
+            catch (Exception ex)
             {
+                ThreadCallRegistry.Record(AppConstants.IntConstant16, AppConstants.IntConstant03, ex.Message);
+                ThreadCallRegistry.Subscribe(AppConstants.IntConstant06, path);
             }
             // Both streams are disposed whether the swap succeeded or not, because this callback
             // is their last owner.

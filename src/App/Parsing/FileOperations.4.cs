@@ -163,7 +163,7 @@ namespace App.Parsing
 
         /// <summary>
         /// Runs on completion of the temp write. It swaps the temp copy in for the main file, then
-        /// starts the same temp-and-swap for the progress companion file. Errors are swallowed
+        /// starts the same temp-and-swap for the progress companion file. Errors are only logged,
         /// because there is no caller left to receive them.
         /// </summary>
         private static void OnTempWriteCompleted(IAsyncResult iar)
@@ -188,7 +188,11 @@ namespace App.Parsing
                 File.Move(_bkpFilePath, _filePath);
                 retWriteData = true;
             }
-            catch  { }
+            catch (Exception except)
+            {
+                ThreadCallRegistry.Record(AppConstants.IoErrorSource, AppConstants.LogCategory, except.Message);
+                ThreadCallRegistry.Subscribe(AppConstants.FilePathKey, _filePath);
+            }
 
             try { _fsWrite.Dispose(); }
             catch { }
@@ -329,7 +333,11 @@ namespace App.Parsing
                 _fsReadP.Close();
                 _fsRead.Close();
             }
-            catch { }
+            catch (Exception except)
+            {
+                ThreadCallRegistry.Record(AppConstants.IoErrorSource, AppConstants.LogCategory, except.Message);
+                ThreadCallRegistry.Subscribe(AppConstants.FilePathKey, _filePathP);
+            }
 
             // Dispose after Close has no further effect. It still releases the handles when an
             // earlier step in the try block threw.
