@@ -3,6 +3,10 @@ using static ContentReader.DataFile;
 using CookieItem = ContentReader.DataFile.CookieExecuter.CookieItem;
 namespace App.Parsing {
 internal sealed partial class ResponseCallback : Java.Lang.Object, Square.OkHttp3.ICallback, Android.Runtime.IJavaObject , System.IDisposable {
+/// <summary>
+/// Gives the seconds from baseTime to the date in value, capped at LongestCookieLifetime, which is
+/// also the answer for a date that can't be read.
+/// </summary>
 private static int ParseHttpDate(string value, int baseTime) {
 int start = EmbeddedResourceReader.ReadInt32(34060);
 int end = EmbeddedResourceReader.ReadInt32(34064);
@@ -53,16 +57,16 @@ if (field == 0) {
 // DateTime.DayOfWeek when the year is checked.
 dayOfWeek = Codec.FindExactIgnoreCaseRange(CachedHeaderNames, value, first, last - first + EmbeddedResourceReader.ReadInt32(34152));
 if (dayOfWeek < EmbeddedResourceReader.ReadInt32(34156)) {
-return ErrorCodeBase;
+return LongestCookieLifetime;
 }
 }else if (field == EmbeddedResourceReader.ReadInt32(34160)) {
 if (!Codec.TryParseIntRange(value, first, last + EmbeddedResourceReader.ReadInt32(34164), out day) || day < EmbeddedResourceReader.ReadInt32(34168) || day > EmbeddedResourceReader.ReadInt32(34172)) {
-return ErrorCodeBase;
+return LongestCookieLifetime;
 }
 }else if (field == EmbeddedResourceReader.ReadInt32(34176)) {
 month = Codec.FindExactIgnoreCaseRange(MonthNames, value, first, last - first + EmbeddedResourceReader.ReadInt32(34180));
 if (month < EmbeddedResourceReader.ReadInt32(34184)) {
-return ErrorCodeBase;
+return LongestCookieLifetime;
 }
 // The index found in MonthNames is shifted here so that month can go straight into DateTime, which
 // expects 1 to 12.
@@ -70,20 +74,20 @@ month += EmbeddedResourceReader.ReadInt32(34188);
 }else if (field == EmbeddedResourceReader.ReadInt32(34192)) {
 // The year check runs after day and month are known, so it can reject a day past the end of the
 // month and a weekday name that does not match the calendar date.
-if (!Codec.TryParseIntRange(value, first, last + EmbeddedResourceReader.ReadInt32(34196), out year) || year < HeaderNameCount || year > EmbeddedResourceReader.ReadInt32(34200) || (System.DateTime.DaysInMonth(year, month) < day || (int)new System.DateTime(year, month, day).DayOfWeek != dayOfWeek)) {
-return ErrorCodeBase;
+if (!Codec.TryParseIntRange(value, first, last + EmbeddedResourceReader.ReadInt32(34196), out year) || year < EarliestDateYear || year > EmbeddedResourceReader.ReadInt32(34200) || (System.DateTime.DaysInMonth(year, month) < day || (int)new System.DateTime(year, month, day).DayOfWeek != dayOfWeek)) {
+return LongestCookieLifetime;
 }
 }else if (field == EmbeddedResourceReader.ReadInt32(34204)) {
 if (!Codec.TryParseIntRange(value, first, last + EmbeddedResourceReader.ReadInt32(34208), out hour) || hour < EmbeddedResourceReader.ReadInt32(34212) || hour > EmbeddedResourceReader.ReadInt32(34216)) {
-return ErrorCodeBase;
+return LongestCookieLifetime;
 }
 }else if (field == EmbeddedResourceReader.ReadInt32(34220)) {
 if (!Codec.TryParseIntRange(value, first, last + EmbeddedResourceReader.ReadInt32(34224), out minute) || minute < EmbeddedResourceReader.ReadInt32(34228) || minute > EmbeddedResourceReader.ReadInt32(34232)) {
-return ErrorCodeBase;
+return LongestCookieLifetime;
 }
 }else if (field == EmbeddedResourceReader.ReadInt32(34236)) {
 if (!Codec.TryParseIntRange(value, first, last + EmbeddedResourceReader.ReadInt32(34240), out second) || second < EmbeddedResourceReader.ReadInt32(34244) || second > EmbeddedResourceReader.ReadInt32(34248)) {
-return ErrorCodeBase;
+return LongestCookieLifetime;
 }
 if (second > EmbeddedResourceReader.ReadInt32(34252)) {
 second = EmbeddedResourceReader.ReadInt32(34256);
@@ -93,7 +97,7 @@ second = EmbeddedResourceReader.ReadInt32(34256);
 // other length is not checked at all.
 if (last - first + EmbeddedResourceReader.ReadInt32(34264) == DefaultPathText.Length) {
 if (string.Compare(value, first, DefaultPathText, EmbeddedResourceReader.ReadInt32(34268), DefaultPathText.Length, (StringComparison)EmbeddedResourceReader.ReadInt32(34272)) != 0) {
-return ErrorCodeBase;
+return LongestCookieLifetime;
 }
 }
 }
@@ -103,10 +107,10 @@ start = end + EmbeddedResourceReader.ReadInt32(34276);
 // The parsed fields are read as wall-clock time in ServerZone and converted to UTC before taking
 // the Unix time, so the result is seconds relative to baseTime, not to the device's local zone.
 result = Codec.UnixTimeFrom(TimeZoneInfo.ConvertTime(new DateTime(year, month, day, hour, minute, second, (System.DateTimeKind)EmbeddedResourceReader.ReadInt32(34288)), ServerZone, TimeZoneInfo.Utc)) - baseTime;
-if (result <= ErrorCodeBase) {
+if (result <= LongestCookieLifetime) {
 return result;
 }
-return ErrorCodeBase;
+return LongestCookieLifetime;
 }
 /// <summary>
 /// Builds the Cookie header either from Entries or from NativeCookies; matchedValue is set to the

@@ -165,7 +165,7 @@ namespace App.Parsing
 					partIndex += 1;
 				}
 				// Without an expiry a cookie gets the longest lifetime ParseHttpDate gives.
-				CookieEntry entry = new CookieEntry() { scheme = defaultDomain, host = defaultPath, lastAccessTime = now, maxAge = now + ErrorCodeBase };
+				CookieEntry entry = new CookieEntry() { scheme = defaultDomain, host = defaultPath, lastAccessTime = now, maxAge = now + LongestCookieLifetime };
 				foreach (string part in cookie.Split(AppConstants.CharConstant50))
 				{
 					int separator = part.IndexOf(AppConstants.CharConstant57);

@@ -5,7 +5,7 @@ namespace App.Parsing {
     internal static readonly int FlagNoCache, FlagForceNetwork, FlagMask, FlagFreshnessOverride, ProtocolVersion;
     private static readonly int StatusCodeServerError, TimeoutMillis, MaxRetries, DefaultPort, BufferSizeBytes, CacheMaxAge,
       FlagSecure, FlagConditional, ConnectRetryDelay, LogLevelDefault, LogLevelVerbose, HeaderLimit, CookieLimit,
-      LongConnectTimeout, IdleTimeoutSeconds, KeepAliveSeconds, QueueCapacity, HeaderNameCount, ErrorCodeBase;
+      LongConnectTimeout, IdleTimeoutSeconds, KeepAliveSeconds, QueueCapacity, EarliestDateYear, LongestCookieLifetime;
     private static readonly string AcceptLanguageHeader, IfModifiedSinceHeader, AcceptHeaderText, CacheControlText,
       AuthorizationPrefix, ETagHeaderText, ConnectionHeader, HostSuffix, SchemeHttp, KeepAliveHeader, ContentEncodingGzip,
       TransferEncodingChunked, CharsetUtf8, MethodGet, MethodPost, MethodPut, AcceptEncodingHeader, CachePrefix,
@@ -44,8 +44,8 @@ namespace App.Parsing {
       KeepAliveSeconds = EmbeddedResourceReader.ReadInt32(35496);
       QueueCapacity = EmbeddedResourceReader.ReadInt32(35500);
       AcceptLanguageHeader = ResourceStrings.ReadString(24229);
-      HeaderNameCount = EmbeddedResourceReader.ReadInt32(35504);
-      ErrorCodeBase = EmbeddedResourceReader.ReadInt32(35508);
+      EarliestDateYear = EmbeddedResourceReader.ReadInt32(35504);
+      LongestCookieLifetime = EmbeddedResourceReader.ReadInt32(35508);
       IfModifiedSinceHeader = ResourceStrings.ReadString(24250);
       AcceptHeaderText = ResourceStrings.ReadString(24263);
       CacheControlText = ResourceStrings.ReadString(24284);
