@@ -20,14 +20,15 @@ namespace ContentReader
   public class ListView : Android.Widget.ListView, IInitializable, IDestroyable, IPausable, IStyleRefreshable
   {
     /// <summary>
-    /// onRow and onRowLong record whether clicks and long clicks are wanted; clicked, longeded and
-    /// longed record whether a handler is attached now, so no handler is ever added twice.
+    /// onRow and onRowLong record whether clicks and long clicks are wanted; clicked, longClicked and
+    /// recycling record whether the click, long-click and recycler handlers are attached now, so no
+    /// handler is ever added twice.
     /// </summary>
     private bool onRow;
     private bool onRowLong;
     private bool clicked;
-    private bool longeded;
-    private bool longed;
+    private bool longClicked;
+    private bool recycling;
     private long uniqueId;
 
     public ListView(Context? context, IAttributeSet? attrs) : base(context, attrs)
@@ -71,15 +72,15 @@ namespace ContentReader
       }
       onRow = true;
       onRowLong = true;
-      if (!longeded)
+      if (!longClicked)
       {
-        longeded = true;
+        longClicked = true;
         ItemLongClick += OnItemLongClick;
       }
 
-      if (!longed)
+      if (!recycling)
       {
-        longed = true;
+        recycling = true;
         Recycler += OnRecycler;
       }
     }
@@ -93,9 +94,9 @@ namespace ContentReader
       }
       // A long-click handler is attached only while long clicks are wanted, since enableClick
       // alone must not bring back long clicks that disableLongClick turned off.
-      if (!longeded && onRowLong)
+      if (!longClicked && onRowLong)
       {
-        longeded = true;
+        longClicked = true;
         ItemLongClick += OnItemLongClick;
       }
       onRow = true;
@@ -108,9 +109,9 @@ namespace ContentReader
         clicked = false;
         ItemClick -= OnItemClick;
       }
-      if (longeded)
+      if (longClicked)
       {
-        longeded = false;
+        longClicked = false;
         ItemLongClick -= OnItemLongClick;
       }      
       // disableClick also detaches long clicks, and enableLongClick will not reattach them until
@@ -122,9 +123,9 @@ namespace ContentReader
     {
       // Long clicks are attached only while row clicks are enabled; otherwise the request is just
       // recorded in onRowLong for a later enableClick or resume.
-      if (!longeded && onRow)
+      if (!longClicked && onRow)
       {
-        longeded = true;
+        longClicked = true;
         ItemLongClick += OnItemLongClick;
       }
       onRowLong = true;
@@ -132,9 +133,9 @@ namespace ContentReader
 
     public void disableLongClick()
     {
-      if (longeded)
+      if (longClicked)
       {
-        longeded = false;
+        longClicked = false;
         ItemLongClick -= OnItemLongClick;
       }
       onRowLong = false;
@@ -156,9 +157,9 @@ namespace ContentReader
           ItemClick += OnItemClick;
         }
       }
-      if (!longeded && onRow && onRowLong)
+      if (!longClicked && onRow && onRowLong)
       {
-        longeded = true;
+        longClicked = true;
         ItemLongClick += OnItemLongClick;
       }
     }
@@ -208,9 +209,9 @@ namespace ContentReader
         clicked = false;
         ItemClick -= OnItemClick;
       }
-      if (longeded)
+      if (longClicked)
       {
-        longeded = false;
+        longClicked = false;
         ItemLongClick -= OnItemLongClick;
       }
     }
@@ -424,14 +425,14 @@ namespace ContentReader
         clicked = false;
         ItemClick -= OnItemClick;
       }
-      if (longeded)
+      if (longClicked)
       {
-        longeded = false;
+        longClicked = false;
         ItemLongClick -= OnItemLongClick;
       }
-      if (longed)
+      if (recycling)
       {
-        longed = false;
+        recycling = false;
         Recycler -= OnRecycler;
       }
 
