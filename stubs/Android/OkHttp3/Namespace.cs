@@ -1,4 +1,4 @@
-// Stands in for the namespace OkHttp3, which the app imports (App/Parsing/MainActivity.cs) but
+// Stands in for the namespace OkHttp3, which the app imports (App/Parsing/BookmarkProcess.cs) but
 // takes nothing from; the OkHttp binding's types are in Square.OkHttp3.
 namespace OkHttp3
 {
