@@ -46,13 +46,13 @@ namespace ContentReader {
                 }
 
                 string rssfeedtext;
-                rssfeedtext = FileOperations.ReadTextFile(path, Singleton.useencryptflg, Singleton.allowexternalstorageflg);
+                rssfeedtext = FileOperations.ReadTextFile(path, TitleCacheFileOptions.skipExistenceCheck, TitleCacheFileOptions.retry);
                 if (rssfeedtext == null)
                 {
                     lockflg = ThreadCallRegistry.Suspend();
                     // When the file cannot be read, a companion file with the same base path is
                     // deleted while other registered threads are suspended.
-                    FileOperations.DeleteFile(path + AppConstants.StringConstant02 + AppConstants.StringConstant27, false, Singleton.allowexternalstorageflg);
+                    FileOperations.DeleteFile(path + AppConstants.StringConstant02 + AppConstants.StringConstant27, false, TitleCacheFileOptions.retry);
                     ThreadCallRegistry.Resume(lockflg);
                     return null;
                 }
