@@ -35,18 +35,18 @@ namespace App.Parsing
                     }
                     bodyText.Append(CookiePrefix);
                     bodyText.Append(AppConstants.CharConstant57);
-                    bodyText.Append(entry.scheme);
+                    bodyText.Append(entry.domain);
                     bodyText.Append(AppConstants.CharConstant50);
                     bodyText.Append(DateHeaderText);
                     bodyText.Append(AppConstants.CharConstant57);
-                    bodyText.Append(entry.host);
-                    bodyText.Append(AppConstants.CharConstant50);
                     bodyText.Append(entry.path);
-                    bodyText.Append(AppConstants.CharConstant57);
-                    bodyText.Append(entry.query);
                     bodyText.Append(AppConstants.CharConstant50);
-                    // The extra attribute is written only for entries flagged isCompleted.
-                    if (entry.isCompleted)
+                    bodyText.Append(entry.key);
+                    bodyText.Append(AppConstants.CharConstant57);
+                    bodyText.Append(entry.value);
+                    bodyText.Append(AppConstants.CharConstant50);
+                    // The extra attribute is written only for entries flagged secureflg.
+                    if (entry.secureflg)
                     {
                         bodyText.Append(ExpiresHeaderText);
                         bodyText.Append(AppConstants.CharConstant50);
@@ -55,7 +55,7 @@ namespace App.Parsing
                     bodyText.Append(AppConstants.CharConstant57);
                     // Uses the invariant culture so the number does not depend on the device
                     // locale.
-                    bodyText.Append(entry.lastAccessTime.ToString(CultureInfo.InvariantCulture));
+                    bodyText.Append(entry.updatedate.ToString(CultureInfo.InvariantCulture));
                 }
                 result = bodyText.ToString();
                 bodyText.Length = EmbeddedResourceReader.ReadInt32(33928);
@@ -207,30 +207,30 @@ namespace App.Parsing
         }
 
         /// <summary>
-        /// Returns the attribute text after the value, or only the constant suffix if there is
-        /// none. The out parameter is cleared first so it is null when the name is absent.
+        /// Returns the path of the address with the constant suffix (only the suffix when it has no
+        /// path), and gives its domain in domain; both are null when the address has no marker.
         /// </summary>
-        public static string ParseSetCookie(string header, out string scheme)
+        public static string SplitDomainAndPath(string url, out string domain)
         {
-            int start = header.IndexOf(AppConstants.StringConstant17, (StringComparison)EmbeddedResourceReader.ReadInt32(34012));
-            scheme = null;
+            int start = url.IndexOf(AppConstants.StringConstant17, (StringComparison)EmbeddedResourceReader.ReadInt32(34012));
+            domain = null;
             if (start < EmbeddedResourceReader.ReadInt32(34016))
             {
                 return null;
             }
             start += AppConstants.StringConstant17.Length;
-            int end = header.IndexOf(AppConstants.CharConstant58, start);
-            int separator = header.IndexOf(AppConstants.CharConstant54, start);
-            int delimiter = header.IndexOf(AppConstants.CharConstant51, start);
+            int end = url.IndexOf(AppConstants.CharConstant58, start);
+            int separator = url.IndexOf(AppConstants.CharConstant54, start);
+            int delimiter = url.IndexOf(AppConstants.CharConstant51, start);
             if (end < EmbeddedResourceReader.ReadInt32(34020))
             {
-                end = header.Length;
+                end = url.Length;
             }
             if (separator < EmbeddedResourceReader.ReadInt32(34024) || end < separator)
             {
                 separator = end;
             }
-            // The delimiter is clamped so the scheme substring never goes past the value's
+            // The delimiter is clamped so the domain substring never goes past the value's
             // separator.
             if (delimiter < EmbeddedResourceReader.ReadInt32(34028) || separator < delimiter)
             {
@@ -238,19 +238,19 @@ namespace App.Parsing
             }
             // Searches backwards from just before end, so a separator exactly at end is not
             // counted.
-            int lastSeparator = header.LastIndexOf(AppConstants.CharConstant54, end - EmbeddedResourceReader.ReadInt32(34032));
+            int lastSeparator = url.LastIndexOf(AppConstants.CharConstant54, end - EmbeddedResourceReader.ReadInt32(34032));
             if (lastSeparator > start)
             {
                 end = lastSeparator;
             }
             // The prefix is added only when the text does not already start with the marker
             // character.
-            scheme = (start >= header.Length || header[start] != AppConstants.CharConstant52) ? StringConcatenator.Concat(AppConstants.StringConstant08, header.Substring(start, delimiter - start)) : header.Substring(start, delimiter - start);
+            domain = (start >= url.Length || url[start] != AppConstants.CharConstant52) ? StringConcatenator.Concat(AppConstants.StringConstant08, url.Substring(start, delimiter - start)) : url.Substring(start, delimiter - start);
             if (end <= separator)
             {
                 return AppConstants.StringConstant07;
             }
-            return StringConcatenator.Concat(header.Substring(separator, end - separator), AppConstants.StringConstant07);
+            return StringConcatenator.Concat(url.Substring(separator, end - separator), AppConstants.StringConstant07);
         }
 
         /// <summary>
@@ -280,15 +280,15 @@ namespace App.Parsing
                 for (int index = NativeCookies.Count - EmbeddedResourceReader.ReadInt32(34040); index >= EmbeddedResourceReader.ReadInt32(34048); index -= EmbeddedResourceReader.ReadInt32(34044))
                 {
                     CookieEntry entry = NativeCookies[index];
-                    // maxAge is compared with Unix time in seconds, so it holds an absolute expiry
+                    // validdate is compared with Unix time in seconds, so it holds an absolute expiry
                     // time, not a duration.
-                    if (entry.maxAge < now)
+                    if (entry.validdate < now)
                     {
                         NativeCookies.RemoveAt(index);
                     }
                     else
                     {
-                        ContentReader.DataFile.CookieExecuter.CookieItem item = new ContentReader.DataFile.CookieExecuter.CookieItem() { domain = entry.scheme, path = entry.host, key = entry.path, value = entry.query, secureflg = entry.isCompleted, updatedate = entry.lastAccessTime, validdate = entry.maxAge };
+                        ContentReader.DataFile.CookieExecuter.CookieItem item = new ContentReader.DataFile.CookieExecuter.CookieItem() { domain = entry.domain, path = entry.path, key = entry.key, value = entry.value, secureflg = entry.secureflg, updatedate = entry.updatedate, validdate = entry.validdate };
                         items.Add(item);
                     }
                 }

@@ -139,7 +139,7 @@ int index = EmbeddedResourceReader.ReadInt32(34296);
 for (int count = (int)CookieItemLength.GetLength(items); index < count; index += EmbeddedResourceReader.ReadInt32(34300)) {
 CookieItem item = items[index];
 if (item.validdate >= now) {
-CookieEntry entry = new CookieEntry(){scheme = item.domain, host = item.path, path = item.key, query = item.value, isCompleted = item.secureflg, lastAccessTime = item.updatedate, maxAge = item.validdate};
+CookieEntry entry = new CookieEntry(){domain = item.domain, path = item.path, key = item.key, value = item.value, secureflg = item.secureflg, updatedate = item.updatedate, validdate = item.validdate};
 NativeCookies.Add(entry);
 }
 }
@@ -151,9 +151,9 @@ if (NativeCookies.Count == 0) {
 return null;
 }
 }
-// ParseSetCookie splits CachedHost into the request path and domain used for the suffix and prefix
+// SplitDomainAndPath splits CachedHost into the request path and domain used for the suffix and prefix
 // matching below.
-requestPath = ParseSetCookie(CachedHost, out requestDomain);
+requestPath = SplitDomainAndPath(CachedHost, out requestDomain);
 if (!fromEntries) {
 lockTaken = connectionState.TryEnter();
 }
@@ -161,13 +161,13 @@ lockTaken = connectionState.TryEnter();
 // next element.
 for (int index = (fromEntries ? Entries.Count : NativeCookies.Count) - EmbeddedResourceReader.ReadInt32(34308); index >= EmbeddedResourceReader.ReadInt32(34328); index -= EmbeddedResourceReader.ReadInt32(34324)) {
 CookieEntry entry = fromEntries ? Entries[index] : NativeCookies[index];
-if (!fromEntries && entry.maxAge < now) {
+if (!fromEntries && entry.validdate < now) {
 NativeCookies.RemoveAt(index);
-}else if (requestDomain.EndsWith(entry.scheme, (StringComparison)EmbeddedResourceReader.ReadInt32(34312))) {
-if (requestPath.StartsWith(entry.host, (StringComparison)EmbeddedResourceReader.ReadInt32(34316))) {
+}else if (requestDomain.EndsWith(entry.domain, (StringComparison)EmbeddedResourceReader.ReadInt32(34312))) {
+if (requestPath.StartsWith(entry.path, (StringComparison)EmbeddedResourceReader.ReadInt32(34316))) {
 if (!fromEntries) {
-if (entry.path.Equals(MethodPut, (StringComparison)EmbeddedResourceReader.ReadInt32(34320))) {
-matchedValue = entry.query;
+if (entry.key.Equals(MethodPut, (StringComparison)EmbeddedResourceReader.ReadInt32(34320))) {
+matchedValue = entry.value;
 continue;
 }
 }
@@ -186,17 +186,17 @@ completedEntries.Sort(comparer);
 }
 for (int index = EmbeddedResourceReader.ReadInt32(34336), count = completedEntries.Count; index < count; index += EmbeddedResourceReader.ReadInt32(34344)) {
 CookieEntry entry = completedEntries[index];
-// Entries marked isCompleted go into the header only when includeSecure is true.
-if (includeSecure || !entry.isCompleted) {
+// Entries marked secureflg go into the header only when includeSecure is true.
+if (includeSecure || !entry.secureflg) {
 // A separator is written before every entry except the first, giving name=value pairs joined by
 // separators.
 if (bodyText.Length > EmbeddedResourceReader.ReadInt32(34340)) {
 bodyText.Append(AppConstants.CharConstant50);
 bodyText.Append(AppConstants.CharConstant40);
 }
-bodyText.Append(entry.path);
+bodyText.Append(entry.key);
 bodyText.Append(AppConstants.CharConstant57);
-bodyText.Append(entry.query);
+bodyText.Append(entry.value);
 }
 }
 // completedEntries and bodyText are shared buffers, so both are emptied before returning to keep

@@ -79,13 +79,13 @@ namespace App.Parsing
 
 		public sealed class CookieEntry
 		{
-			public bool isCompleted;
-			public int lastAccessTime;
-			public int maxAge;
-			public string scheme;
-			public string host;
+			public bool secureflg;
+			public int updatedate;
+			public int validdate;
+			public string domain;
 			public string path;
-			public string query;
+			public string key;
+			public string value;
 		}
 
 		private sealed class RequestSession

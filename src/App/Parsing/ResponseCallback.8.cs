@@ -135,22 +135,22 @@ namespace App.Parsing {
         }
 
         /// <summary>
-        /// Orders cookie entries by host length first, then by lastAccessTime, with later access
+        /// Orders cookie entries by path length first, then by updatedate, with later access
         /// coming first.
         /// </summary>
-        private sealed class CipherSuiteLengthComparer : global::System.Collections.Generic.IComparer<global::App.Parsing.ResponseCallback.CookieEntry> {
-            public CipherSuiteLengthComparer() {
+        private sealed class CookiePathLengthComparer : global::System.Collections.Generic.IComparer<global::App.Parsing.ResponseCallback.CookieEntry> {
+            public CookiePathLengthComparer() {
             }
             public int Compare(global::App.Parsing.ResponseCallback.CookieEntry x, global::App.Parsing.ResponseCallback.CookieEntry y) {
-                if(x.host.Length > y.host.Length) {
+                if(x.path.Length > y.path.Length) {
                     return global::App.Parsing.EmbeddedResourceReader.ReadInt32(52332);
                 }
-                if(x.host.Length < y.host.Length) {
+                if(x.path.Length < y.path.Length) {
                     return global::App.Parsing.EmbeddedResourceReader.ReadInt32(52336);
                 }
-                // y minus x puts the entry with the larger lastAccessTime earlier when the host
+                // y minus x puts the entry with the larger updatedate earlier when the path
                 // lengths are equal.
-                return y.lastAccessTime - x.lastAccessTime;
+                return y.updatedate - x.updatedate;
             }
         }
     }

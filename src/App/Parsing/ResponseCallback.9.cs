@@ -54,7 +54,7 @@ namespace App.Parsing
 		private StringBuilder bodyText = new StringBuilder();
 		private List<CookieEntry> Entries = new List<CookieEntry>();
 		private List<CookieEntry> completedEntries = new List<CookieEntry>();
-		private IComparer<CookieEntry> comparer = new CipherSuiteLengthComparer();
+		private IComparer<CookieEntry> comparer = new CookiePathLengthComparer();
 		private bool isCacheHit;
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace App.Parsing
 			}
 			int now = Codec.UnixTimeNow();
 			string defaultDomain = null;
-			string defaultPath = url != null ? ParseSetCookie(url, out defaultDomain) : null;
+			string defaultPath = url != null ? SplitDomainAndPath(url, out defaultDomain) : null;
 			List<CookieEntry> cookies = intoEntries ? Entries : NativeCookies;
 			bool lockTaken = false;
 			if (!intoEntries)
@@ -165,7 +165,7 @@ namespace App.Parsing
 					partIndex += 1;
 				}
 				// Without an expiry a cookie gets the longest lifetime ParseHttpDate gives.
-				CookieEntry entry = new CookieEntry() { scheme = defaultDomain, host = defaultPath, lastAccessTime = now, maxAge = now + LongestCookieLifetime };
+				CookieEntry entry = new CookieEntry() { domain = defaultDomain, path = defaultPath, updatedate = now, validdate = now + LongestCookieLifetime };
 				foreach (string part in cookie.Split(AppConstants.CharConstant50))
 				{
 					int separator = part.IndexOf(AppConstants.CharConstant57);
@@ -174,47 +174,47 @@ namespace App.Parsing
 					int time;
 					if (key.Equals(CookiePrefix, StringComparison.OrdinalIgnoreCase) && value.Length > 0)
 					{
-						// The domain gets the leading marker ParseSetCookie gives a request domain.
-						entry.scheme = value[0] != AppConstants.CharConstant52 ? StringConcatenator.Concat(AppConstants.StringConstant08, value) : value;
+						// The domain gets the leading marker SplitDomainAndPath gives a request domain.
+						entry.domain = value[0] != AppConstants.CharConstant52 ? StringConcatenator.Concat(AppConstants.StringConstant08, value) : value;
 					}
 					else if (key.Equals(DateHeaderText, StringComparison.OrdinalIgnoreCase) && value.Length > 0)
 					{
-						entry.host = value;
+						entry.path = value;
 					}
 					else if (key.Equals(ExpiresHeaderText, StringComparison.OrdinalIgnoreCase))
 					{
-						entry.isCompleted = true;
+						entry.secureflg = true;
 					}
 					else if (key.Equals(ExpiryMarker, StringComparison.OrdinalIgnoreCase))
 					{
 						if (Codec.TryParseInt(value, out time))
 						{
-							entry.lastAccessTime = time;
+							entry.updatedate = time;
 						}
 					}
 					else if (key.Equals(ExpiresAttribute, StringComparison.OrdinalIgnoreCase))
 					{
-						entry.maxAge = now + ParseHttpDate(value, now);
+						entry.validdate = now + ParseHttpDate(value, now);
 					}
-					else if (entry.path == null && separator >= 0 && key.Length > 0)
+					else if (entry.key == null && separator >= 0 && key.Length > 0)
 					{
-						entry.path = key;
-						entry.query = value;
+						entry.key = key;
+						entry.value = value;
 					}
 				}
-				if (entry.path == null || entry.scheme == null || entry.host == null)
+				if (entry.key == null || entry.domain == null || entry.path == null)
 				{
 					continue;
 				}
 				for (int index = cookies.Count - 1; index >= 0; index -= 1)
 				{
 					CookieEntry stored = cookies[index];
-					if (stored.path.Equals(entry.path, StringComparison.Ordinal) && stored.host.Equals(entry.host, StringComparison.Ordinal) && stored.scheme.Equals(entry.scheme, StringComparison.OrdinalIgnoreCase))
+					if (stored.key.Equals(entry.key, StringComparison.Ordinal) && stored.path.Equals(entry.path, StringComparison.Ordinal) && stored.domain.Equals(entry.domain, StringComparison.OrdinalIgnoreCase))
 					{
 						cookies.RemoveAt(index);
 					}
 				}
-				if (entry.maxAge >= now)
+				if (entry.validdate >= now)
 				{
 					cookies.Add(entry);
 				}
