@@ -108,7 +108,7 @@ namespace DorleZa.Tests
             Assert.Equal(size < 0 ? null : string.Empty, FileOperations.ReadTextFile(path, skipExistenceCheck: false));
         }
 
-        // Readers of CATEGORY/DOMAIN files (DataFile.6): TryOpen accepts a file, or a folder when mustBeFile is off.
+        // Readers of CATEGORY/DOMAIN files (DataFile.DomainReaders.cs): TryOpen accepts a file, or a folder when mustBeFile is off.
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
