@@ -6,9 +6,10 @@ namespace App.Parsing
 {
 	/// <summary>
 	/// The read side of the atomic writes in FileOperations.AtomicBytes.cs. A writer keeps the
-	/// original open with FileShare.None until its temporary file (path + TempFilePrefix +
-	/// TempFileSuffix) has taken the original's name, so a read that meets a write in progress
-	/// fails to open and, with retry set, tries again after the same random pause the writers use.
+	/// original open with FileShare.None until just before its temporary file (path +
+	/// TempFilePrefix + TempFileSuffix) takes the original's name, so a read that meets a write in
+	/// progress fails to open and, with retry set, tries again after the same random pause the
+	/// writers use.
 	/// </summary>
 	static partial class FileOperations
 	{
