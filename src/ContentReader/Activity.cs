@@ -839,12 +839,12 @@ namespace ContentReader
                 {
                     // The ad slot stored in Tag is run and disposed only once the row is detached.
                     // Tag is cleared first, so the slot cannot be run twice.
-                    if (((View)(RowView)).Parent == null)
+                    if (RowView.Parent == null)
                     {
                         IRunnableDisposable slot;
-                        if ((slot = AdSlotCast.AsAdSlot(((View)(RowView)).Tag)) != null)
+                        if ((slot = AdSlotCast.AsAdSlot(RowView.Tag)) != null)
                         {
-                            ((View)(RowView)).Tag = JavaObjectHolder.Value;
+                            RowView.Tag = JavaObjectHolder.Value;
                             slot.Run();
                             slot.Dispose();
                         }
@@ -876,7 +876,7 @@ namespace ContentReader
                         if (item.Reusable)
                         {
                             //Createは取得済みのConvertViewは再利用してはいけない
-                            if (((View)(item.RowView)).Parent == null)
+                            if (item.RowView.Parent == null)
                             {
                                 recycled = EmbeddedResourceReader.ReadInt32(37972) != 0;
                                 // Handing a row out clears Reusable. It becomes available again

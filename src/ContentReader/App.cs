@@ -309,7 +309,7 @@ namespace ContentReader
 			for (int i = tempobjectlist.Count - 1; i >= 0; --i)
 			{
 				ObjectTempItem destroyobjecttemp = tempobjectlist[i];
-				if (allflg == false)
+				if (!allflg)
 				{
 					// Unless allflg is set, entries younger than IntSetting09 seconds are kept;
 					// for example, with IntSetting09 = 30, an item added at time 1000 is released

@@ -72,7 +72,7 @@ namespace ContentReader
 				}
 			}
 
-			if (refreshStyle == true) {
+			if (refreshStyle) {
 				// Style is rebuilt only when the row's highlight flag differs from the current
 				// filter setting.
 				if (row.StyleHighlightFlg != CategoryConfig.IsFilterEnabled) {
@@ -121,7 +121,7 @@ namespace ContentReader
 			get {
 				// After Destroy the list sees no rows, so it stops requesting views from a
 				// torn-down adapter.
-				if(destroyed == false) {
+				if(!destroyed) {
 					return getCount();
 				}
 				return 0;
@@ -135,7 +135,7 @@ namespace ContentReader
 		public virtual void Destroy(ListView view)
 		{
 			// Destroy runs once; later calls do nothing.
-			if (destroyed == false) {
+			if (!destroyed) {
 				destroyed = true;
 
 				NotifyDataSetChanged(view);

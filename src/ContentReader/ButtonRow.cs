@@ -24,7 +24,7 @@ namespace ContentReader {
 			{
 			// The flag keeps the handler attached at most once, so repeated initialize or resume
 			// calls do not fire OnRowClick twice per click.
-			if (mDidInitialize == false)
+			if (!mDidInitialize)
 				{
 				mDidInitialize = true;
 				this.Click += new System.EventHandler (lstView.OnRowClick);
@@ -33,7 +33,7 @@ namespace ContentReader {
 		
 		public void Destroy (ListView lstView)
 			{
-			if (mDidInitialize == true)
+			if (mDidInitialize)
 				{
 				mDidInitialize = false;
 				// Removal matches the handler by target and method, so the new delegate detaches
@@ -44,7 +44,7 @@ namespace ContentReader {
 			
 		public void resume (ListView lstView)
 			{
-			if (mDidInitialize == false)
+			if (!mDidInitialize)
 				{
 				mDidInitialize = true;
 				this.Click += new System.EventHandler (lstView.OnRowClick);
@@ -57,7 +57,7 @@ namespace ContentReader {
 		/// </summary>
 		public void pause (ListView lstView)
 			{
-			if (mDidInitialize == true)
+			if (mDidInitialize)
 				{
 				mDidInitialize = false;
 				this.Click -= new System.EventHandler (lstView.OnRowClick);

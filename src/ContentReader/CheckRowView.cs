@@ -28,7 +28,7 @@ namespace ContentReader {
 		
 		public void initialize (ListView lstView)
 			{
-			if (mDidInitialize == false)
+			if (!mDidInitialize)
 				{
 				mDidInitialize = true;
 				// As in ButtonRow, the flag keeps OnCheckChange attached at most once.
@@ -38,7 +38,7 @@ namespace ContentReader {
 			
 		public void Destroy (ListView lstView)
 			{
-			if (mDidInitialize == true)
+			if (mDidInitialize)
 				{
 				mDidInitialize = false;
 				this.CheckedChange -= new System.EventHandler<Android.Widget.CompoundButton.CheckedChangeEventArgs> (lstView.OnCheckChange);
@@ -47,7 +47,7 @@ namespace ContentReader {
 			
 		public void resume (ListView lstView)
 			{
-			if (mDidInitialize == false)
+			if (!mDidInitialize)
 				{
 				mDidInitialize = true;
 				this.CheckedChange += new System.EventHandler<Android.Widget.CompoundButton.CheckedChangeEventArgs> (lstView.OnCheckChange);
@@ -56,7 +56,7 @@ namespace ContentReader {
 	   
 		public void pause (ListView lstView)
 			{
-			if (mDidInitialize == true)
+			if (mDidInitialize)
 				{
 				mDidInitialize = false;
 				this.CheckedChange -= new System.EventHandler<Android.Widget.CompoundButton.CheckedChangeEventArgs> (lstView.OnCheckChange);

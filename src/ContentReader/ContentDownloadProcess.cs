@@ -129,7 +129,8 @@ namespace ContentReader
 			}
 
 			//記録
-			if ((downloadresult == ArchiveEntryReader.ResultComplete || downloadresult == ArchiveEntryReader.ResultSuccess) && cs.firsthash.Equals(default(UInt128)) == false){
+			if ((downloadresult == ArchiveEntryReader.ResultComplete || downloadresult == ArchiveEntryReader.ResultSuccess) && !cs.firsthash.Equals(default(UInt128)))
+            {
 				queueRelation((cs.pageno == 0) ? DataFile.CacheRefreshExecuter.RELATONTYPE_UPDATE : DataFile.CacheRefreshExecuter.RELATONTYPE_NORMAL, cs.urlhash, cs.firsthash);
 			}
 

@@ -46,7 +46,7 @@ namespace ContentReader
                 // queue is written.
                 int findCount = 0;
                 List<CityHash.uint128> uint128List = new List<CityHash.uint128>();
-                List<DataFile.BookmarkExecuter.BookmarkItem> bookmarkItemList = new List<DataFile.BookmarkExecuter.BookmarkItem>((IEnumerable<DataFile.BookmarkExecuter.BookmarkItem>)this.getBookmarkItems(uniqueid));
+                List<DataFile.BookmarkExecuter.BookmarkItem> bookmarkItemList = new List<DataFile.BookmarkExecuter.BookmarkItem>(this.getBookmarkItems(uniqueid));
                 StringBuilder stringBuilder1 = new StringBuilder();
                 // Add mode. Each incoming item replaces a stored item with the same url, and the
                 // list is then trimmed from the front so the cap holds before the new items go on
@@ -93,7 +93,7 @@ namespace ContentReader
                     }
                     // Appending last keeps the newest bookmarks at the end of the list. The
                     // eviction step above relies on that order.
-                    bookmarkItemList.AddRange((IEnumerable<DataFile.BookmarkExecuter.BookmarkItem>)bookmarkitems);
+                    bookmarkItemList.AddRange(bookmarkitems);
                 }
                 else
                 {
@@ -123,7 +123,7 @@ namespace ContentReader
                 StringBuilder stringBuilder3 = stringBuilder1.Append(AppConstants.CharConstant51);
                 StringBuilder stringBuilder4 = stringBuilder1;
                 int num2 = bookmarkItemList.Count;
-                string str1 = num2.ToString((IFormatProvider)CultureInfo.InvariantCulture);
+                string str1 = num2.ToString(CultureInfo.InvariantCulture);
                 stringBuilder4.Append(str1);
                 StringBuilder stringBuilder5 = stringBuilder1.Append(AppConstants.CharConstant50);
                 for (int index = 0; index < bookmarkItemList.Count; ++index)
@@ -153,14 +153,14 @@ namespace ContentReader
                     num2 = bookmarkItem.localid;
                     // Numbers use the invariant culture so the file reads the same under any
                     // device locale.
-                    string str2 = num2.ToString((IFormatProvider)CultureInfo.InvariantCulture);
+                    string str2 = num2.ToString(CultureInfo.InvariantCulture);
                     StringBuilder stringBuilder22 = stringBuilder21.Append(str2);
                     StringBuilder stringBuilder23 = stringBuilder1.Append(AppConstants.CharConstant50);
                     stringBuilder1.Append(this.markupTokens[pageNoCode]);
                     StringBuilder stringBuilder24 = stringBuilder1.Append(AppConstants.CharConstant51);
                     StringBuilder stringBuilder25 = stringBuilder1;
                     num2 = bookmarkItem.pageno;
-                    string str3 = num2.ToString((IFormatProvider)CultureInfo.InvariantCulture);
+                    string str3 = num2.ToString(CultureInfo.InvariantCulture);
                     StringBuilder stringBuilder26 = stringBuilder25.Append(str3);
                     StringBuilder stringBuilder27 = stringBuilder1.Append(AppConstants.CharConstant50);
                     StringBuilder stringBuilder28 = stringBuilder1.Append(this.markupTokens[hashCode]);
@@ -202,7 +202,7 @@ namespace ContentReader
                     StringBuilder stringBuilder59 = stringBuilder1.Append(AppConstants.CharConstant51);
                     StringBuilder stringBuilder60 = stringBuilder1;
                     num2 = bookmarkItem.updatedate;
-                    string str4 = num2.ToString((IFormatProvider)CultureInfo.InvariantCulture);
+                    string str4 = num2.ToString(CultureInfo.InvariantCulture);
                     StringBuilder stringBuilder61 = stringBuilder60.Append(str4);
                     StringBuilder stringBuilder62 = stringBuilder1.Append(AppConstants.CharConstant50);
                     // Content items are optional. When the array is null, nothing is written for
@@ -216,7 +216,7 @@ namespace ContentReader
                         StringBuilder stringBuilder64 = stringBuilder1.Append(AppConstants.CharConstant51);
                         StringBuilder stringBuilder65 = stringBuilder1;
                         num2 = (int)ContentParamItemLength.GetLength(bookmarkItem.contentparamitems);
-                        string str5 = num2.ToString((IFormatProvider)CultureInfo.InvariantCulture);
+                        string str5 = num2.ToString(CultureInfo.InvariantCulture);
                         StringBuilder stringBuilder66 = stringBuilder65.Append(str5);
                         StringBuilder stringBuilder67 = stringBuilder1.Append(AppConstants.CharConstant50);
                         for (int index1 = 0; index1 < (int)ContentParamItemLength.GetLength(bookmarkItem.contentparamitems); ++index1)
@@ -234,21 +234,21 @@ namespace ContentReader
                             StringBuilder stringBuilder76 = stringBuilder1.Append(AppConstants.CharConstant51);
                             StringBuilder stringBuilder77 = stringBuilder1;
                             num2 = contentparamitem.localid;
-                            string str6 = num2.ToString((IFormatProvider)CultureInfo.InvariantCulture);
+                            string str6 = num2.ToString(CultureInfo.InvariantCulture);
                             StringBuilder stringBuilder78 = stringBuilder77.Append(str6);
                             StringBuilder stringBuilder79 = stringBuilder1.Append(AppConstants.CharConstant50);
                             stringBuilder1.Append(this.markupTokens[bodyLengthCode]);
                             StringBuilder stringBuilder80 = stringBuilder1.Append(AppConstants.CharConstant51);
                             StringBuilder stringBuilder81 = stringBuilder1;
                             num2 = contentparamitem.bodylength;
-                            string str7 = num2.ToString((IFormatProvider)CultureInfo.InvariantCulture);
+                            string str7 = num2.ToString(CultureInfo.InvariantCulture);
                             StringBuilder stringBuilder82 = stringBuilder81.Append(str7);
                             StringBuilder stringBuilder83 = stringBuilder1.Append(AppConstants.CharConstant50);
                             StringBuilder stringBuilder84 = stringBuilder1.Append(this.markupTokens[updateDateCode]);
                             StringBuilder stringBuilder85 = stringBuilder1.Append(AppConstants.CharConstant51);
                             StringBuilder stringBuilder86 = stringBuilder1;
                             num2 = contentparamitem.updatedate;
-                            string str8 = num2.ToString((IFormatProvider)CultureInfo.InvariantCulture);
+                            string str8 = num2.ToString(CultureInfo.InvariantCulture);
                             StringBuilder stringBuilder87 = stringBuilder86.Append(str8);
                             StringBuilder stringBuilder88 = stringBuilder1.Append(AppConstants.CharConstant50);
                             StringBuilder stringBuilder89 = stringBuilder1.Append(this.markupTokens[hashCode]);
@@ -294,12 +294,12 @@ namespace ContentReader
                     StringBuilder stringBuilder121 = stringBuilder1.Append(this.markupTokens[closeTagToken]);
                     StringBuilder stringBuilder122 = stringBuilder1.Append(AppConstants.CharConstant51);
                 }
-                string str = ((object)stringBuilder1).ToString();
+                string str = stringBuilder1.ToString();
                 // Clears the builder once its text has been taken, which releases the buffer
                 // before the file I/O.
                 stringBuilder1.Length = 0;
                 if (FileOperations.SaveTextAtomicAsync(StringConcatenator.Concat(DataFile.dataDirectory, DataFile.DATAFILES_TEXT[DataFile.DATAFILEINDEX_BOOKMARK]), str, true))
-                    return (DataFile.BookmarkExecuter.BookmarkItem[])null;
+                    return null;
                 if (uint128List.Count > 0)
                 {
                     int num3 = 0;
@@ -317,7 +317,7 @@ namespace ContentReader
                     }
                     // A random long goes into the file name so that each batch gets its own file
                     // instead of overwriting an earlier one.
-                    FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(CategoryConfig.CurrentLocaleCode, CategoryConfig.EmptyStateText, Codec.UniqueRandomLong().ToString((IFormatProvider)CultureInfo.InvariantCulture)), numArray, true);
+                    FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(CategoryConfig.CurrentLocaleCode, CategoryConfig.EmptyStateText, Codec.UniqueRandomLong().ToString(CultureInfo.InvariantCulture)), numArray, true);
                 }
                 // Copies the list to an array before clearing it, so the caller gets a snapshot
                 // that no longer shares this list.

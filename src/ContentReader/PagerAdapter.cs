@@ -336,9 +336,9 @@ namespace ContentReader
 
 		public bool canBack(ViewPager view, int position)
 		{
-			for (int i = 0, count = ((ViewGroup)view).ChildCount; i < count; i++)
+			for (int i = 0, count = view.ChildCount; i < count; i++)
 			{
-				PagerPageView child = (PagerPageView)((ViewGroup)view).GetChildAt(i);
+				PagerPageView child = (PagerPageView)view.GetChildAt(i);
 				if (child.Position == position)
 				{
 					return child.canBack();
@@ -357,10 +357,10 @@ namespace ContentReader
 
 		public static PagerPageView getPagerPageView(ViewPager view, int position)
 		{
-			for (int i = 0, count = ((ViewGroup)view).ChildCount; i < count; i++)
+			for (int i = 0, count = view.ChildCount; i < count; i++)
 			{
-				PagerPageView child = (PagerPageView)((ViewGroup)view).GetChildAt(i);
-				PagerPageView child1 = child as PagerPageView;
+				PagerPageView child = (PagerPageView)view.GetChildAt(i);
+				PagerPageView child1 = child;
 				if (child1 != null && child1.Position == position)
 				{
 					return child1;
@@ -371,9 +371,9 @@ namespace ContentReader
 		
 		public static T getPagerPageView<T>(ViewPager view, int position) where T : PagerPageView
 		{
-			for (int i = 0, count = ((ViewGroup)view).ChildCount; i < count; i++)
+			for (int i = 0, count = view.ChildCount; i < count; i++)
 			{
-				T child = ((ViewGroup)view).GetChildAt(i) as T;
+				T child = view.GetChildAt(i) as T;
 				if (child != null && child.Position == position)
 				{
 					return child;

@@ -326,14 +326,14 @@ namespace ContentReader
                 {
                     // The scape flag tracks whether an escape run is in progress, so its handling
                     // changes for the character that follows.
-                    if (scape == false)
+                    if (!scape)
                     {
                         scape = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36076) != 0;
                         textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
                         textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
                     }
                 }
-                else if(scape == true)
+                else if(scape)
                 {
                     scape = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36080) != 0;
                 }

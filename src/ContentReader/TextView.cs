@@ -397,7 +397,7 @@ namespace ContentReader
                         canvas.DrawText(myText, keepTextLengthCounter + startIdx, keepTextLengthCounter + startIdx + lineLength,
                                                     0, runningTextHeight,
                                                     textPaint);
-                        if (hasdothead == true)
+                        if (hasdothead)
                         {
                             canvas.DrawText(AppConstants.StringConstant16, 0, AppConstants.StringConstant16.Length,
                                             dotheadoffset, runningTextHeight,

@@ -41,7 +41,7 @@ namespace DorleZa
 		public override void OnSelectChange(bool selected)
 		{
 			base.OnSelectChange(selected);
-			if (selected == true)
+			if (selected)
 			{
 				AdView adView = (Context as Activity).AdViewBig;
 				if (adView != null)
@@ -52,7 +52,7 @@ namespace DorleZa
 					// The ad view is a single instance shared between pages, so it must be
 					// detached from its current parent before being added here; adding a view that
 					// already has a parent throws.
-					if (viewGroup.Equals(adView.Parent) == false)
+					if (!viewGroup.Equals(adView.Parent))
 					{
 						if (adView.Parent != null)
 						{

@@ -415,13 +415,13 @@ namespace DorleZa
                                 // bookmarks are still being filled sizes the nested list of the
                                 // current bookmark instead. The order of these two branches is
                                 // what tells the two uses apart.
-                                if (false == contentrefererflg)
+                                if (!contentrefererflg)
                                 {
                                     contentrefererflg = true;
 
                                     mldataitems = new BookmarkExecuter.BookmarkItem[Codec.ParseIntRange(valuetext, index, prev)];
                                 }
-                                else if (false == titleflg)
+                                else if (!titleflg)
                                 {
                                     contentparamitems = new TitleContentParamReader.ContentParamItem[Codec.ParseIntRange(valuetext, index, prev)];
 
@@ -434,7 +434,7 @@ namespace DorleZa
                                 // FITFLG, COLUMNFLG and THUMBNAILIMAGEHASH always go to the
                                 // bookmark, because WriteState never writes them inside a nested
                                 // item.
-                                if (false == titleflg)
+                                if (!titleflg)
                                 {
                                     localid = Codec.ParseIntRange(valuetext, index, prev);
                                 }
@@ -449,7 +449,7 @@ namespace DorleZa
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_HASH)
                             {
-                                if (false == titleflg)
+                                if (!titleflg)
                                 {
                                     hash = new CityHash.uint128(Codec.PackHexBytesRange(valuetext, index, prev));
                                 }
@@ -460,7 +460,7 @@ namespace DorleZa
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_FIRSTHASH)
                             {
-                                if (false == titleflg)
+                                if (!titleflg)
                                 {
                                     firsthash = new CityHash.uint128(Codec.PackHexBytesRange(valuetext, index, prev));
                                 }
@@ -471,7 +471,7 @@ namespace DorleZa
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_DOMAINHASH)
                             {
-                                if (false == titleflg)
+                                if (!titleflg)
                                 {
                                     domainhash = new CityHash.uint128(Codec.PackHexBytesRange(valuetext, index, prev));
                                 }
@@ -482,7 +482,7 @@ namespace DorleZa
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_URL)
                             {
-                                if (false == titleflg)
+                                if (!titleflg)
                                 {
                                     url = paramreader.substringParam(valuetext, index, prev);
                                 }
@@ -493,7 +493,7 @@ namespace DorleZa
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_REFERER)
                             {
-                                if (false == titleflg)
+                                if (!titleflg)
                                 {
                                     referer = paramreader.substringParam(valuetext, index, prev);
                                 }
@@ -504,7 +504,7 @@ namespace DorleZa
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_TITLE)
                             {
-                                if (false == titleflg)
+                                if (!titleflg)
                                 {
                                     title = paramreader.substringParam(valuetext, index, prev);
                                 }
@@ -515,7 +515,7 @@ namespace DorleZa
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_DOMAINNAME)
                             {
-                                if (false == titleflg)
+                                if (!titleflg)
                                 {
                                     domainname = paramreader.substringParam(valuetext, index, prev);
                                 }
@@ -526,7 +526,7 @@ namespace DorleZa
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_THUMBNAILIMAGEURL)
                             {
-                                if (false == titleflg)
+                                if (!titleflg)
                                 {
                                     thumbnailimageurl = paramreader.substringParam(valuetext, index, prev);
                                 }
@@ -541,7 +541,7 @@ namespace DorleZa
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_UPDATEDATE)
                             {
-                                if (false == titleflg)
+                                if (!titleflg)
                                 {
                                     updatedate = Codec.ParseIntRange(valuetext, index, prev);
                                 }
@@ -556,7 +556,7 @@ namespace DorleZa
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_MEMBERFLG)
                             {
-                                if (false == titleflg)
+                                if (!titleflg)
                                 {
                                     memberflg = (valuetext[index] == AppConstants.CharConstant08);
                                 }
@@ -571,7 +571,7 @@ namespace DorleZa
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_VIDEOFLG)
                             {
-                                if (false == titleflg)
+                                if (!titleflg)
                                 {
                                     videoflg = (valuetext[index] == AppConstants.CharConstant08);
                                 }
@@ -694,7 +694,7 @@ namespace DorleZa
 
                 // When not pausing, the loading flag is always written as true, so the page reads
                 // back as loading. Only a pause keeps the current flag.
-                paramreader.append((this.loadingflg || (false == pauseflg)) ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                paramreader.append((this.loadingflg || (!pauseflg)) ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
 
                 paramreader.append(AppConstants.CharConstant50);
 
@@ -1043,12 +1043,12 @@ namespace DorleZa
 
                         if (null != mldataitem.thumbnailimageurl)
                         {
-                            if (false == cachehashs.ContainsKey(mldataitem.thumbnailimagehash))
+                            if (!cachehashs.ContainsKey(mldataitem.thumbnailimagehash))
                             {
                                 // Nothing is queued while the page is not the selected one.
                                 // SetThumbnailLoading repeats this scan when the page becomes
                                 // selected.
-                                if (false == visibleflg)
+                                if (!visibleflg)
                                 {
                                     continue;
                                 }
@@ -1141,7 +1141,7 @@ namespace DorleZa
                                 }
                             }
 
-                            if ((false == found) && (scrollposition.FirstPosition >= i))
+                            if ((!found) && (scrollposition.FirstPosition >= i))
                             {
                                 scrollposition.FirstPosition += 1;
                             }
@@ -1172,7 +1172,7 @@ namespace DorleZa
                                 }
                             }
 
-                            if ((false == found) && (scrollposition.FirstPosition > k))
+                            if ((!found) && (scrollposition.FirstPosition > k))
                             {
                                 if (scrollposition.FirstPosition > 0)
                                 {
@@ -1250,7 +1250,7 @@ namespace DorleZa
                 // The result is ignored if the list was replaced since the request, meaning the
                 // index is out of range or the item there now has a different thumbnail hash.
                 // Returning false lets the caller know the result was not used.
-                if ((null == mldataitems) || (mldataitems.Length <= result.DisplayIndex) || (false == mldataitems[result.DisplayIndex].thumbnailimagehash.Equals(result.RequestKey)))
+                if ((null == mldataitems) || (mldataitems.Length <= result.DisplayIndex) || (!mldataitems[result.DisplayIndex].thumbnailimagehash.Equals(result.RequestKey)))
                 {
                     return false;
                 }
@@ -1259,7 +1259,7 @@ namespace DorleZa
 
                 CachedThumbnail newcacheitem;
 
-                if (false == cachehashs.TryGetValue(result.RequestKey, out newcacheitem))
+                if (!cachehashs.TryGetValue(result.RequestKey, out newcacheitem))
                 {
                     // When the cache is full, entries are evicted from both ends of the
                     // position-sorted list. Items above the first visible row are removed from the
@@ -1438,7 +1438,7 @@ namespace DorleZa
                 {
                     this.visibleflg = visibleflg;
 
-                    if ((true == this.visibleflg) && (null != mldataitems))
+                    if ((this.visibleflg) && (null != mldataitems))
                     {
                         int firstitemposition = (view.FirstVisiblePosition == 0) ? 1 : view.FirstVisiblePosition;
 
@@ -1454,7 +1454,7 @@ namespace DorleZa
 
                                 if (null != mldataitem.thumbnailimageurl)
                                 {
-                                    if (false == cachehashs.ContainsKey(mldataitem.thumbnailimagehash))
+                                    if (!cachehashs.ContainsKey(mldataitem.thumbnailimagehash))
                                     {
                                         ImageDownloadProcess.EnqueueDownload(mldataitem.thumbnailimagehash, mldataitem.thumbnailimageurl, mldataitem.url, mldataitem.firsthash, cachemaxsize, EmbeddedResourceReader.ReadInt32(40920), screenwidth, position - (positionoffset));
                                     }
@@ -1476,7 +1476,7 @@ namespace DorleZa
                                         // The ad view is re-parented only if it is not already in
                                         // this row. It is removed from its old parent first,
                                         // because Android allows a view only one parent.
-                                        if (false == layout.Equals(adview.Parent))
+                                        if (!layout.Equals(adview.Parent))
                                         {
                                             if (null != adview.Parent)
                                             {
@@ -1646,13 +1646,13 @@ namespace DorleZa
 
                             // Downloads are queued only while the page is selected. When the page
                             // becomes selected, SetThumbnailLoading queues them instead.
-                            if (true == visibleflg)
+                            if (visibleflg)
                             {
                                 ImageDownloadProcess.EnqueueDownload(mldataitem.thumbnailimagehash, mldataitem.thumbnailimageurl, mldataitem.url, mldataitem.firsthash, cachemaxsize, EmbeddedResourceReader.ReadInt32(41076), screenwidth, position - positionoffset);
                             }
                         }
                     }
-                    else if (true == visibleflg)
+                    else if (visibleflg)
                     {
                         var adview = ((Activity)rowview.Context).AdViewSmall;
 
@@ -1660,9 +1660,9 @@ namespace DorleZa
                         {
                             Android.Widget.LinearLayout layout;
 
-                            if (null != (layout = ((ViewGroup)((ViewGroup)rowview).GetChildAt(EmbeddedResourceReader.ReadInt32(41080))).GetChildAt(EmbeddedResourceReader.ReadInt32(41084)) as Android.Widget.LinearLayout))
+                            if (null != (layout = ((ViewGroup)rowview.GetChildAt(EmbeddedResourceReader.ReadInt32(41080))).GetChildAt(EmbeddedResourceReader.ReadInt32(41084)) as Android.Widget.LinearLayout))
                             {
-                                if (false == layout.Equals(adview.Parent))
+                                if (!layout.Equals(adview.Parent))
                                 {
                                     if (null != adview.Parent)
                                     {
@@ -1745,7 +1745,7 @@ namespace DorleZa
             int updatedate = mldataitems.updatedate;
 
             // The fit flag chooses the fit download type. Otherwise the normal type is used.
-            int downloadtype = (true == mldataitems.fitflg) ? ContentDownloadProcess.DOWNLOADTYPE_FIT : ContentDownloadProcess.DOWNLOADTYPE_NORMAL;
+            int downloadtype = (mldataitems.fitflg) ? ContentDownloadProcess.DOWNLOADTYPE_FIT : ContentDownloadProcess.DOWNLOADTYPE_NORMAL;
 
             adapter.requestWeb(pagerview2, url, referer, memberflg, columnflg, videoflg, localid, pageno, hash, firsthash, domainhash, updatedate, downloadtype, mldataitems.contentparamitems);
         }
@@ -1785,7 +1785,7 @@ namespace DorleZa
             var viewitem = menu.FindItem(Resource.Id.mnuRefresh);
 
             // Only one of the two back items is adjusted, chosen by IsFilterEnabled.
-            if (false == CategoryConfig.IsFilterEnabled)
+            if (!CategoryConfig.IsFilterEnabled)
             {
                 menu.FindItem(Resource.Id.blankbackitem).SetVisible(EmbeddedResourceReader.ReadInt32(136) != 0);
             }

@@ -211,12 +211,12 @@ namespace DorleZa
                             {
                                 // The first COUNT opens the title array and the second opens a
                                 // content array; a COUNT seen while both are open is ignored.
-                                if (titleitemtypeflg == false)
+                                if (!titleitemtypeflg)
                                 {
                                     titleitemtypeflg = true;
                                     resultvalue.Items = new TitleContentParamReader.TitleContentItem[Codec.ParseIntRange(valuetext, startpos, dataendpos)];
                                 }
-                                else if (contentitemtypeflg == false)
+                                else if (!contentitemtypeflg)
                                 {
                                     titlecontentparamitems = new TitleContentParamReader.ContentParamItem[Codec.ParseIntRange(valuetext, startpos, dataendpos)];
                                     contentitemtypeflg = titlecontentparamitems.Length > 0;
@@ -239,7 +239,7 @@ namespace DorleZa
                                 // MEMBERFLG, VIDEOFLG and FIRSTHASH go to the title while no
                                 // content array is open and to the current content item after one
                                 // is opened, so the order of fields in the saved text matters.
-                                if (contentitemtypeflg == false)
+                                if (!contentitemtypeflg)
                                     titlememberflg = valuetext[startpos] == AppConstants.CharConstant08;
                                 else
                                     memberflg = valuetext[startpos] == AppConstants.CharConstant08;
@@ -250,7 +250,7 @@ namespace DorleZa
                             }
                             else if (paramindex == ApplicationExecuter.PARAMITEMTYPE_VIDEOFLG)
                             {
-                                if (contentitemtypeflg == false)
+                                if (!contentitemtypeflg)
                                     titlevideoflg = valuetext[startpos] == AppConstants.CharConstant08;
                                 else
                                     videoflg = valuetext[startpos] == AppConstants.CharConstant08;
@@ -269,7 +269,7 @@ namespace DorleZa
                             }
                             else if (paramindex == ApplicationExecuter.PARAMITEMTYPE_FIRSTHASH)
                             {
-                                if (contentitemtypeflg == false)
+                                if (!contentitemtypeflg)
                                     titlefirsthash = new uint128(Codec.PackHexBytesRange(valuetext, startpos, dataendpos));
                                 else
                                     firsthash = new uint128(Codec.PackHexBytesRange(valuetext, startpos, dataendpos));
@@ -389,7 +389,7 @@ namespace DorleZa
                 paramreader.append(AppConstants.CharConstant51);
                 // The loading flag is saved as false only for a pause while loading is done; any
                 // other save stores true, so a page restored from it loads again.
-                paramreader.append((this.loadingflg == false && pauseflg != false ? AppConstants.CharConstant07 : AppConstants.CharConstant08));
+                paramreader.append((!this.loadingflg && pauseflg ? AppConstants.CharConstant07 : AppConstants.CharConstant08));
                 paramreader.append(AppConstants.CharConstant50);
                 // Items, the message and the scroll position are written only on pause, and only
                 // then are the cached bitmaps released.
@@ -567,7 +567,7 @@ namespace DorleZa
                                 // Downloads are queued only while the page is active and only for
                                 // images not already cached; SetActive calls this again when the
                                 // page becomes active.
-                                if (bitmapinfos.ContainsKey(itemparam.imagehash) == false && scrollflg)
+                                if (!bitmapinfos.ContainsKey(itemparam.imagehash) && scrollflg)
                                 {
                                     ImageDownloadProcess.EnqueueDownload(itemparam.imagehash, itemparam.imagesrc, itemparam.imagereferer, itemparam.firsthash, referenceid, EmbeddedResourceReader.ReadInt32(41352), type, i - k);
                                 }
@@ -614,7 +614,7 @@ namespace DorleZa
                 // A result is dropped when the list has been replaced, has shrunk, or now holds a
                 // different image at that index, so a late download can't land on the wrong row;
                 // returning true still reports the result as handled.
-                if (this.resultvalue == null || this.resultvalue.Items == null || this.resultvalue.Items.Length <= result.DisplayIndex || this.resultvalue.Items[result.DisplayIndex].imagehash.Equals(result.RequestKey) == false)
+                if (this.resultvalue == null || this.resultvalue.Items == null || this.resultvalue.Items.Length <= result.DisplayIndex || !this.resultvalue.Items[result.DisplayIndex].imagehash.Equals(result.RequestKey))
                 {
                     return true;
                 }
@@ -623,7 +623,7 @@ namespace DorleZa
                 CachedBitmap bitmapinfo;
                 // The cache is keyed by image hash, so two rows with the same image share one
                 // entry and one bitmap.
-                if (bitmapinfos.TryGetValue(result.RequestKey, out bitmapinfo) == false)
+                if (!bitmapinfos.TryGetValue(result.RequestKey, out bitmapinfo))
                 {
                     if (bitmapinfos.Count >= CategoryConfig.MaxCacheEntries)
                     {
@@ -816,7 +816,7 @@ namespace DorleZa
                                 var itemparam = resultvalue.Items[i - k];
                                 if (itemparam.imagesrc != null)
                                 {
-                                    if (bitmapinfos.ContainsKey(itemparam.imagehash) == false)
+                                    if (!bitmapinfos.ContainsKey(itemparam.imagehash))
                                     {
                                         ImageDownloadProcess.EnqueueDownload(itemparam.imagehash, itemparam.imagesrc, itemparam.imagereferer, itemparam.firsthash, referenceid, EmbeddedResourceReader.ReadInt32(41488), type, i - k);
                                     }
@@ -836,7 +836,7 @@ namespace DorleZa
                                         // The ad view is moved only when it sits in some other
                                         // parent; a view can have only one parent, so it is
                                         // removed from the old one before being added here.
-                                        if (cardlayout.Equals(adview.Parent) == false)
+                                        if (!cardlayout.Equals(adview.Parent))
                                         {
                                             if (adview.Parent != null)
                                             {
@@ -1000,7 +1000,7 @@ namespace DorleZa
                         if (adview != null)
                         {
                             Android.Widget.LinearLayout cardlayout = LinearLayoutCaster.AsLinearLayout(ViewGroupCast.AsViewGroup(rowview.GetChildAt(EmbeddedResourceReader.ReadInt32(41668))).GetChildAt(EmbeddedResourceReader.ReadInt32(41672)));
-                            if (cardlayout.Equals(adview.Parent) == false)
+                            if (!cardlayout.Equals(adview.Parent))
                             {
                                 if (adview.Parent != null)
                                 {
@@ -1109,7 +1109,7 @@ namespace DorleZa
             var viewpager = ContentReader.Activity.FindViewParentById<ContentReader.ViewPager>(this, EmbeddedResourceReader.ReadInt32(1332));
             // While the adapter is pending a tap asks for a refresh; otherwise it opens that row's
             // content items.
-            if (adapter.IsPending == false)
+            if (!adapter.IsPending)
             {
                 (viewpager.Adapter as TopPageView.TopPagerAdapter).requestWeb(viewpager, adapter.GetContentParams(position));
             }
@@ -1141,7 +1141,7 @@ namespace DorleZa
         {
             base.beforeShowMenu(menu);
             var modemenuitem = menu.FindItem(EmbeddedResourceReader.ReadInt32(1352));
-            if (CategoryConfig.IsFilterEnabled == false)
+            if (!CategoryConfig.IsFilterEnabled)
             {
                 menu.FindItem(EmbeddedResourceReader.ReadInt32(1356)).SetVisible(true);
             }

@@ -176,7 +176,7 @@ namespace DorleZa
 
             // The flag keeps handlers from being attached twice when initialize runs again before
             // pause or Destroy.
-            if (haveOnClick==false)
+            if (!haveOnClick)
             {
                 haveOnClick=true;
 
@@ -259,7 +259,7 @@ namespace DorleZa
 
             // This reattaches what pause removed, and uses the same flag so handlers are never
             // added twice.
-            if (haveOnClick==false)
+            if (!haveOnClick)
             {
                 haveOnClick=true;
 

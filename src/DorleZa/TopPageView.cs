@@ -572,7 +572,7 @@ namespace DorleZa
                             BookmarkPageView pageview = getPagerPageView<BookmarkPageView>(view, position);
                             // A page that is already loading is left alone, so repeated refresh
                             // requests do not queue duplicate loads.
-                            if (pageview.IsLoading == false)
+                            if (!pageview.IsLoading)
                             {
                                 initflg = true;
                                 pageview.IsLoading = true;
@@ -581,7 +581,7 @@ namespace DorleZa
                         else
                         {
                             ListPageView pageview = getPagerPageView<ListPageView>(view, position);
-                            if (pageview.IsLoading == false)
+                            if (!pageview.IsLoading)
                             {
                                 initflg = true;
                                 pageview.IsLoading = true;

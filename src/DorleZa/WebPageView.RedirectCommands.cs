@@ -242,7 +242,7 @@ namespace DorleZa
                 // Without the storage permission, the system prompt is requested unless a
                 // rationale is due; then a toast is shown. In both cases nothing is saved on this
                 // call.
-                if ((int)ContextCompat.CheckSelfPermission(Context, ResourceStrings.ReadString(96)) != (int)Permission.Granted)
+                if (ContextCompat.CheckSelfPermission(Context, ResourceStrings.ReadString(96)) != (int)Permission.Granted)
                 {
                     if (!ActivityCompat.ShouldShowRequestPermissionRationale((ContentReader.Activity)Context, ResourceStrings.ReadString(96)))
                     {

@@ -1146,10 +1146,10 @@ namespace App.Parsing {
                                             // A date without a time gets fixed hour, minute and
                                             // second values.
                                             if (index >= EmbeddedResourceReader.ReadInt32(22084)) {
-                                                result = new DateTime(year, month, day, hour, minute, EmbeddedResourceReader.ReadInt32(22088), (System.DateTimeKind)EmbeddedResourceReader.ReadInt32(22092)).AddSeconds((double)offsetSeconds);
+                                                result = new DateTime(year, month, day, hour, minute, EmbeddedResourceReader.ReadInt32(22088), (System.DateTimeKind)EmbeddedResourceReader.ReadInt32(22092)).AddSeconds(offsetSeconds);
                                                 break;
                                             }
-                                            result = new DateTime(year, month, day, EmbeddedResourceReader.ReadInt32(22096), EmbeddedResourceReader.ReadInt32(22100), EmbeddedResourceReader.ReadInt32(22104), (System.DateTimeKind)EmbeddedResourceReader.ReadInt32(22108)).AddSeconds((double)offsetSeconds);
+                                            result = new DateTime(year, month, day, EmbeddedResourceReader.ReadInt32(22096), EmbeddedResourceReader.ReadInt32(22100), EmbeddedResourceReader.ReadInt32(22104), (System.DateTimeKind)EmbeddedResourceReader.ReadInt32(22108)).AddSeconds(offsetSeconds);
                                             break;
                                         }
                                         // Without any zone or offset, the language default zone is

@@ -109,7 +109,7 @@ namespace App.Parsing
                                 // formatted invariantly so it never depends on the device culture.
                                 // The write result is not checked, so a failed write goes
                                 // unnoticed here.
-                                var written = FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(localeCode, emptyText, uniqueId.ToString((System.IFormatProvider)System.Globalization.CultureInfo.InvariantCulture)), buffer, EmbeddedResourceReader.ReadInt32(28072) != 0);
+                                var written = FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(localeCode, emptyText, uniqueId.ToString(System.Globalization.CultureInfo.InvariantCulture)), buffer, EmbeddedResourceReader.ReadInt32(28072) != 0);
                             }
                             
                         }
@@ -144,7 +144,7 @@ namespace App.Parsing
                                             var descriptionLocaleCode = CategoryConfig.CurrentLocaleCode;
                                             var descriptionEmptyText = CategoryConfig.EmptyStateText;
                                             var descriptionUniqueId = Codec.UniqueRandomLong();
-                                            var descriptionWritten = FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(descriptionLocaleCode, descriptionEmptyText, descriptionUniqueId.ToString((System.IFormatProvider)System.Globalization.CultureInfo.InvariantCulture)), descriptionBuffer, EmbeddedResourceReader.ReadInt32(28096) != 0);
+                                            var descriptionWritten = FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(descriptionLocaleCode, descriptionEmptyText, descriptionUniqueId.ToString(System.Globalization.CultureInfo.InvariantCulture)), descriptionBuffer, EmbeddedResourceReader.ReadInt32(28096) != 0);
                                         }
                                         
                                     }
@@ -324,7 +324,7 @@ namespace App.Parsing
                             var recordLocaleCode = CategoryConfig.CurrentLocaleCode;
                             var recordEmptyText = CategoryConfig.EmptyStateText;
                             var recordUniqueId = Codec.UniqueRandomLong();
-                            var recordWritten = FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(recordLocaleCode, recordEmptyText, recordUniqueId.ToString((System.IFormatProvider)System.Globalization.CultureInfo.InvariantCulture)), recordBuffer, EmbeddedResourceReader.ReadInt32(28120) != 0);
+                            var recordWritten = FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(recordLocaleCode, recordEmptyText, recordUniqueId.ToString(System.Globalization.CultureInfo.InvariantCulture)), recordBuffer, EmbeddedResourceReader.ReadInt32(28120) != 0);
                         }
                         
                     }

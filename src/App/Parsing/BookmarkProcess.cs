@@ -127,7 +127,7 @@ namespace App.Parsing
 
                 _lock.releaseWriterLock(locked);
 
-                if (b == true)
+                if (b)
                 {
                     return;
                 }
@@ -326,8 +326,7 @@ namespace App.Parsing
             // With b false, the add is refused when stored plus pending bookmarks already reach
             // the limit. With b true the limit is skipped, but the pending queue is still trimmed
             // below.
-            if (b == false
-                && pendingAddCount + count >= CategoryConfig.PendingItemCount)
+            if (!b && pendingAddCount + count >= CategoryConfig.PendingItemCount)
             {
                 _lock.releaseWriterLock(locked);
 
@@ -437,7 +436,7 @@ namespace App.Parsing
             {
                 // Open jobs are delayed, unlike adds and removes, which are queued at once. The
                 // delay is the product of two values, widened to long so it cannot overflow int.
-                TimerQueue.EnqueueAfter(THREADPROCESSID_BOOKMARK, TimerQueue.NormalPriority, uniqueid, (long)CategoryConfig.ColumnSpan * (long)EmbeddedResourceReader.ReadInt32(36700));
+                TimerQueue.EnqueueAfter(THREADPROCESSID_BOOKMARK, TimerQueue.NormalPriority, uniqueid, CategoryConfig.ColumnSpan * (long)EmbeddedResourceReader.ReadInt32(36700));
             }
         }
 

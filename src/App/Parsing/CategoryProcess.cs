@@ -114,7 +114,7 @@ namespace App.Parsing
             long result = 0;
             bool isloop = _lock.acquireWriterLock();
             // A repeat request for a page already pending is dropped, leaving result at 0.
-            if (_categorycacheactivityuniques.ContainsKey(pageviewuniqueid) == false)
+            if (!_categorycacheactivityuniques.ContainsKey(pageviewuniqueid))
             {
                 var stateitem = new StateItem();
                 var cacheitem = new PendingRequest();

@@ -645,7 +645,7 @@ namespace App.Parsing
         /// </summary>
         public static DateTime FromUnixTime(int seconds)
         {
-            return new DateTime((long)seconds * (long)EmbeddedResourceReader.ReadInt32(4788) + EmbeddedResourceReader.ReadInt64(4792), (DateTimeKind)EmbeddedResourceReader.ReadInt32(4800));
+            return new DateTime(seconds * (long)EmbeddedResourceReader.ReadInt32(4788) + EmbeddedResourceReader.ReadInt64(4792), (DateTimeKind)EmbeddedResourceReader.ReadInt32(4800));
         }
 
         /// <summary>

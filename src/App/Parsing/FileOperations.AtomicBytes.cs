@@ -222,7 +222,7 @@ namespace App.Parsing
 				catch {}
 			}
 
-			return success == true;
+			return success;
 		}
 
 		public static bool WriteBytesAtomicallyAsync(
@@ -356,7 +356,7 @@ namespace App.Parsing
 				}
 			}
 
-			return success == true;
+			return success;
 		}
 
 		/// <summary>

@@ -158,7 +158,7 @@ namespace App.Parsing
 
             // True means only that the asynchronous write was started. The swap and the progress
             // record happen later and report nothing back to the caller.
-            return opRes == true;
+            return opRes;
         }
 
         /// <summary>

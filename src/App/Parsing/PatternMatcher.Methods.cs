@@ -165,7 +165,7 @@ namespace App.Parsing
 				if (holds)
 				{
 					result.Start = index;
-					result.End = wholeElement && block.Depth > index ? Math.Min((int)block.Depth, last) : index;
+					result.End = wholeElement && block.Depth > index ? Math.Min(block.Depth, last) : index;
 					return result;
 				}
 			}

@@ -66,7 +66,7 @@ internal partial class PatternMatcher
         byte[] numArray1 = numArray;
         int index3 = index1;
         index1 = index3 + EmbeddedResourceReader.ReadInt32(11028);
-        int num4 = (int) num3;
+        int num4 = num3;
         numArray1[index3] = (byte) num4;
       }
       else if (ch == AppConstants.CharConstant40)
@@ -76,8 +76,8 @@ internal partial class PatternMatcher
         index1 = index3 + EmbeddedResourceReader.ReadInt32(11032);
         // From here num1 is only scratch for the byte being written. Its count is no longer
         // needed.
-        num1 = (int) AppConstants.CharConstant45;
-        int num4 = (int) (sbyte) num1;
+        num1 = AppConstants.CharConstant45;
+        int num4 = (sbyte)num1;
         numArray1[index3] = (byte) num4;
       }
       else
@@ -85,19 +85,19 @@ internal partial class PatternMatcher
         byte[] numArray2 = numArray;
         int index3 = index1;
         index1 = index3 + EmbeddedResourceReader.ReadInt32(11036);
-        num1 = (int) AppConstants.CharConstant66;
-        int num4 = (int) (sbyte) num1;
+        num1 = AppConstants.CharConstant66;
+        int num4 = (sbyte)num1;
         numArray2[index3] = (byte) num4;
         byte[] numArray3 = numArray;
         int index4 = index1;
         index1 = index4 + EmbeddedResourceReader.ReadInt32(11040);
         // The high nibble is written first, then the low one.
-        int uppercaseAsciiChar = (int) Codec.ToAsciiDigit(num3 >> EmbeddedResourceReader.ReadInt32(11044) & EmbeddedResourceReader.ReadInt32(11048));
+        int uppercaseAsciiChar = Codec.ToAsciiDigit(num3 >> EmbeddedResourceReader.ReadInt32(11044) & EmbeddedResourceReader.ReadInt32(11048));
         numArray3[index4] = (byte) uppercaseAsciiChar;
         byte[] numArray4 = numArray;
         int index5 = index1;
         index1 = index5 + EmbeddedResourceReader.ReadInt32(11052);
-        int uppercaseAsciiChar1 = (int) Codec.ToAsciiDigit(num3 & EmbeddedResourceReader.ReadInt32(11056));
+        int uppercaseAsciiChar1 = Codec.ToAsciiDigit(num3 & EmbeddedResourceReader.ReadInt32(11056));
         numArray4[index5] = (byte) uppercaseAsciiChar1;
       }
     }
@@ -175,11 +175,11 @@ internal partial class PatternMatcher
                 break;
               this.ScratchBuffer.Append(ch4);
               if (ch4 >= AppConstants.CharConstant07 && ch4 <= AppConstants.CharConstant09)
-                num1 = num1 * EmbeddedResourceReader.ReadInt32(11128) + ((int) ch4 - AppConstants.UnsignedConstant01);
+                num1 = num1 * EmbeddedResourceReader.ReadInt32(11128) + (ch4 - AppConstants.UnsignedConstant01);
               else if (ch4 >= AppConstants.CharConstant10 && ch4 <= AppConstants.CharConstant11)
-                num1 = num1 * EmbeddedResourceReader.ReadInt32(11132) + ((int) ch4 - AppConstants.UnsignedConstant03) + EmbeddedResourceReader.ReadInt32(11136);
+                num1 = num1 * EmbeddedResourceReader.ReadInt32(11132) + (ch4 - AppConstants.UnsignedConstant03) + EmbeddedResourceReader.ReadInt32(11136);
               else
-                num1 = num1 * EmbeddedResourceReader.ReadInt32(11140) + ((int) ch4 - AppConstants.UnsignedConstant04) + EmbeddedResourceReader.ReadInt32(11144);
+                num1 = num1 * EmbeddedResourceReader.ReadInt32(11140) + (ch4 - AppConstants.UnsignedConstant04) + EmbeddedResourceReader.ReadInt32(11144);
               index2 += EmbeddedResourceReader.ReadInt32(11148);
             }
             bool decoded = false;
@@ -211,7 +211,7 @@ internal partial class PatternMatcher
             int num1 = EmbeddedResourceReader.ReadInt32(11160);
             char ch4 = AppConstants.CharConstant03;
             this.ScratchBuffer.Append(ch3);
-            int num2 = num1 * EmbeddedResourceReader.ReadInt32(11164) + ((int) ch3 - AppConstants.UnsignedConstant01);
+            int num2 = num1 * EmbeddedResourceReader.ReadInt32(11164) + (ch3 - AppConstants.UnsignedConstant01);
             int index2 = index1 + EmbeddedResourceReader.ReadInt32(11168);
             while (true)
             {
@@ -226,7 +226,7 @@ internal partial class PatternMatcher
               if (EmbeddedResourceReader.ReadInt32(11176) < num2 || ch4 < AppConstants.CharConstant07 || ch4 > AppConstants.CharConstant09)
                 break;
               this.ScratchBuffer.Append(ch4);
-              num2 = num2 * EmbeddedResourceReader.ReadInt32(11180) + ((int) ch4 - AppConstants.UnsignedConstant01);
+              num2 = num2 * EmbeddedResourceReader.ReadInt32(11180) + (ch4 - AppConstants.UnsignedConstant01);
               index2 += EmbeddedResourceReader.ReadInt32(11184);
             }
             bool decoded = false;
@@ -278,7 +278,7 @@ internal partial class PatternMatcher
             this.ScratchBuffer.Append(ch5);
             index3 += EmbeddedResourceReader.ReadInt32(11204);
           }
-          str = ((object) this.ScratchBuffer).ToString();
+          str = ScratchBuffer.ToString();
           // Cleared before lookup, so both the hit path and the miss path leave it empty.
           this.ScratchBuffer.Length = EmbeddedResourceReader.ReadInt32(11208);
           if (ch5 <= AppConstants.CharConstant40 || ch5 == AppConstants.CharConstant50)
@@ -314,7 +314,7 @@ internal partial class PatternMatcher
   /// </summary>
   private static bool IsSafeChar(char c)
   {
-    return ((int) c >= (int) AppConstants.CharConstant16 && (int) c <= (int) AppConstants.CharConstant30 || ((int) c >= (int) AppConstants.CharConstant10 && (int) c <= (int) AppConstants.CharConstant15 || ((int) c >= (int) AppConstants.CharConstant07 && (int) c <= (int) AppConstants.CharConstant09 || Array.BinarySearch<char>(CharArray07, c) >= EmbeddedResourceReader.ReadInt32(11220))) ? EmbeddedResourceReader.ReadInt32(11224) : EmbeddedResourceReader.ReadInt32(11228)) != 0;
+    return (c >= AppConstants.CharConstant16 && c <= AppConstants.CharConstant30 || (c >= AppConstants.CharConstant10 && c <= AppConstants.CharConstant15 || (c >= AppConstants.CharConstant07 && c <= AppConstants.CharConstant09 || Array.BinarySearch<char>(CharArray07, c) >= EmbeddedResourceReader.ReadInt32(11220))) ? EmbeddedResourceReader.ReadInt32(11224) : EmbeddedResourceReader.ReadInt32(11228)) != 0;
   }
 
   /// <summary>
@@ -322,12 +322,12 @@ internal partial class PatternMatcher
   /// </summary>
   protected virtual string ResolveEntity(int code)
   {
-    return (string) null;
+    return null;
   }
 
   protected virtual string ResolveEntity(int code, string value)
   {
-    return (string) null;
+    return null;
   }
 }
 }

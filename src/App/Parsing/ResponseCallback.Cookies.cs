@@ -136,7 +136,7 @@ namespace App.Parsing
                 catch
                 {
                 }
-                OkHttpClient.Builder configured = clientBuilder.FollowRedirects(EmbeddedResourceReader.ReadInt32(33940) != 0).FollowSslRedirects(EmbeddedResourceReader.ReadInt32(33944) != 0).RetryOnConnectionFailure(EmbeddedResourceReader.ReadInt32(33948) != 0).Proxy(ProxyHolder.Value).ConnectionPool(new ConnectionPool(EmbeddedResourceReader.ReadInt32(33952), (long)EmbeddedResourceReader.ReadInt32(33956), Java.Util.Concurrent.TimeUnit.Seconds)).Dns(dnsResolver);
+                OkHttpClient.Builder configured = clientBuilder.FollowRedirects(EmbeddedResourceReader.ReadInt32(33940) != 0).FollowSslRedirects(EmbeddedResourceReader.ReadInt32(33944) != 0).RetryOnConnectionFailure(EmbeddedResourceReader.ReadInt32(33948) != 0).Proxy(ProxyHolder.Value).ConnectionPool(new ConnectionPool(EmbeddedResourceReader.ReadInt32(33952), EmbeddedResourceReader.ReadInt32(33956), Java.Util.Concurrent.TimeUnit.Seconds)).Dns(dnsResolver);
                 TlsContextFactory socketFactory = TlsContextFactory.TryCreate();
                 // The array holds the default trust manager, and that same slot is passed to
                 // SslSocketFactory as the X509 trust manager.
@@ -160,7 +160,7 @@ namespace App.Parsing
         private static ITrustManager CreateDefaultTrustManager()
         {
             TrustManagerFactory factory = TrustManagerFactory.GetInstance(TrustManagerFactory.DefaultAlgorithm);
-            factory.Init((Java.Security.KeyStore)null);
+            factory.Init(null);
             return factory.GetTrustManagers()[0];
         }
 

@@ -143,7 +143,7 @@ namespace App.Parsing {
 					} else {
 						Attempts = AppConstants.IntConstant21;
 					}
-					ThreadCallRegistry.Record (Attempts, AppConstants.IntConstant02, (long)code);
+					ThreadCallRegistry.Record (Attempts, AppConstants.IntConstant02, code);
 					ThreadCallRegistry.Subscribe (AppConstants.IntConstant08, CachedHost);
 					if (!CachedHost.Equals (CachedPath, StringComparison.OrdinalIgnoreCase)) {
 						ThreadCallRegistry.Subscribe (AppConstants.IntConstant09, CachedPath);

@@ -36,7 +36,7 @@ namespace App.Parsing {
 					Buffer.Reset ();
 				}
 	
-				ThreadCallRegistry.Record (Attempts, AppConstants.IntConstant01, (long)EmbeddedResourceReader.ReadInt32 (34808));
+				ThreadCallRegistry.Record (Attempts, AppConstants.IntConstant01, EmbeddedResourceReader.ReadInt32(34808));
 				Attempts = AppConstants.IntConstant15;
 	
 				return null;

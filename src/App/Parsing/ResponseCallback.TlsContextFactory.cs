@@ -17,7 +17,7 @@ namespace App.Parsing {
                 // Null key and trust managers make Init use the platform defaults: no client
                 // certificate, and server chains are checked against the device's trusted
                 // authorities.
-                context.Init((global::Javax.Net.Ssl.IKeyManager[])null, (global::Javax.Net.Ssl.ITrustManager[])null, global::App.Parsing.SecureRandomHolder.Value);
+                context.Init(null, null, global::App.Parsing.SecureRandomHolder.Value);
                 this.innerFactory = context.SocketFactory;
             }
 
@@ -62,15 +62,15 @@ namespace App.Parsing {
             /// factory skips the protocol list.
             /// </summary>
             public override global::Java.Net.Socket CreateSocket() {
-                return this.EnableProtocols(((global::Javax.Net.SocketFactory)this.innerFactory).CreateSocket());
+                return this.EnableProtocols(innerFactory.CreateSocket());
             }
 
             public override global::Java.Net.Socket CreateSocket(global::Java.Net.InetAddress host, int port) {
-                return this.EnableProtocols(((global::Javax.Net.SocketFactory)this.innerFactory).CreateSocket(host, port));
+                return this.EnableProtocols(innerFactory.CreateSocket(host, port));
             }
 
             public override global::Java.Net.Socket CreateSocket(string host, int port) {
-                return this.EnableProtocols(((global::Javax.Net.SocketFactory)this.innerFactory).CreateSocket(host, port));
+                return this.EnableProtocols(innerFactory.CreateSocket(host, port));
             }
 
             /// <summary>
@@ -82,11 +82,11 @@ namespace App.Parsing {
             }
 
             public override global::Java.Net.Socket CreateSocket(global::Java.Net.InetAddress address, int port, global::Java.Net.InetAddress localaddress, int localport) {
-                return this.EnableProtocols(((global::Javax.Net.SocketFactory)this.innerFactory).CreateSocket(address, port, localaddress, localport));
+                return this.EnableProtocols(innerFactory.CreateSocket(address, port, localaddress, localport));
             }
 
             public override global::Java.Net.Socket CreateSocket(string host, int port, global::Java.Net.InetAddress localhost, int localport) {
-                return this.EnableProtocols(((global::Javax.Net.SocketFactory)this.innerFactory).CreateSocket(host, port, localhost, localport));
+                return this.EnableProtocols(innerFactory.CreateSocket(host, port, localhost, localport));
             }
 
             /// <summary>
@@ -121,7 +121,7 @@ namespace App.Parsing {
                 // A null KeyStore makes the factory load the system's trusted authorities; the
                 // factory is built again on every check.
                 global::Javax.Net.Ssl.TrustManagerFactory factory = global::Javax.Net.Ssl.TrustManagerFactory.GetInstance(global::Javax.Net.Ssl.TrustManagerFactory.DefaultAlgorithm);
-                factory.Init((global::Java.Security.KeyStore)null);
+                factory.Init(null);
                 // Assumes the first trust manager is an X509 one; JavaCast throws if it is not.
                 global::Javax.Net.Ssl.IX509TrustManager defaultManager = global::Android.Runtime.Extensions.JavaCast<global::Javax.Net.Ssl.IX509TrustManager>(factory.GetTrustManagers()[0]);
                 // Throws when the chain is rejected, which makes the handshake fail.

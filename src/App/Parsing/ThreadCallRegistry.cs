@@ -281,7 +281,7 @@ namespace App.Parsing
         internal sealed class Subscriber
         {
             public int Id;
-            public object Payload = (object)EmbeddedResourceReader.ReadInt32(42840);
+            public object Payload = EmbeddedResourceReader.ReadInt32(42840);
         };
     }
 }
