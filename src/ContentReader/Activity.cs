@@ -72,7 +72,7 @@ namespace ContentReader
                 if (target != null)
                 {
                     PageView item;
-                    item = item = target.getPageView(uniqueid);
+                    item = target.getPageView(uniqueid);
                     if (item != null)
                     {
                         return item;
@@ -90,7 +90,7 @@ namespace ContentReader
                 if (target != null)
                 {
                     PageView item;
-                    item = item = target.getPageView(systemid);
+                    item = target.getPageView(systemid);
                     if (item != null)
                     {
                         return item;
@@ -146,7 +146,7 @@ namespace ContentReader
                             if (target.UniqueId == uniqueid)
                             {
                                 PageView item;
-                                item = item = target.getCurrentPageView();
+                                item = target.getCurrentPageView();
                                 if (item == null)
                                 {
                                     break;
@@ -208,7 +208,7 @@ namespace ContentReader
                     String layout = StringHolder.Value;
                     String addparam = StringHolder.Value;
                     //完了しましたなどの１回だけ表示をひっくり返されても表示しない
-                    bool lastsavedel = apr.delete();
+                    apr.delete();
                     // Saved records have the form key, CharConstant51, value, CharConstant50. A
                     // BREAK record has only key and CharConstant51, and it closes one page.
                     // saveCache writes VERSION, UPDATEDATE and COUNT first, then LAYOUT, an
@@ -290,7 +290,7 @@ namespace ContentReader
             else
             {
                 //最後の保存を削除
-                bool lastsavedel = apr.delete();
+                apr.delete();
             }
             if (!createflg)
             {
@@ -354,7 +354,7 @@ namespace ContentReader
                         }
                         // Without this delete, the stale pages just removed would be restored on
                         // the next rotation.
-                        bool delsave = AppParamReader.delete();
+                        AppParamReader.delete();
                         addPage(TopPageLayoutId);
                     }
                 }
@@ -467,7 +467,7 @@ namespace ContentReader
                 }
             }
             // Nothing is persisted until output. Appends alone only build the text.
-            bool save = apr.output();
+            apr.output();
         }
         public void setBackEnable(bool enabled)
         {
@@ -555,7 +555,7 @@ namespace ContentReader
                                         pageview.OnActive(lastlayoutid, resulttype, additem);
                                         // refreshMenu only invalidates the menu when this layout
                                         // is the current one.
-                                        bool effect = refreshMenu(pageview.LayoutId);
+                                        refreshMenu(pageview.LayoutId);
                                         return EmbeddedResourceReader.ReadInt32(37828) != 0;
                                     }
                                 }
@@ -584,7 +584,7 @@ namespace ContentReader
             PageView pageview = getCurrentPageView();
             for (int i = EmbeddedResourceReader.ReadInt32(37840), len = menu.Size(); i < len; i += EmbeddedResourceReader.ReadInt32(37848))
             {
-                var item = menu.GetItem(i).SetVisible(EmbeddedResourceReader.ReadInt32(37844) != 0);
+                menu.GetItem(i).SetVisible(EmbeddedResourceReader.ReadInt32(37844) != 0);
             }
             if (pageview != null)
             {

@@ -119,92 +119,92 @@ namespace ContentReader
                 // The file starts with the item count so a reader knows how many records follow.
                 // Every field is written as token, separator, value, terminator, in a fixed order
                 // that the reader must match.
-                StringBuilder stringBuilder2 = stringBuilder1.Append(this.markupTokens[bookmarkItemsCode]);
-                StringBuilder stringBuilder3 = stringBuilder1.Append(AppConstants.CharConstant51);
+                stringBuilder1.Append(this.markupTokens[bookmarkItemsCode]);
+                stringBuilder1.Append(AppConstants.CharConstant51);
                 StringBuilder stringBuilder4 = stringBuilder1;
                 int num2 = bookmarkItemList.Count;
                 string str1 = num2.ToString(CultureInfo.InvariantCulture);
                 stringBuilder4.Append(str1);
-                StringBuilder stringBuilder5 = stringBuilder1.Append(AppConstants.CharConstant50);
+                stringBuilder1.Append(AppConstants.CharConstant50);
                 for (int index = 0; index < bookmarkItemList.Count; ++index)
                 {
                     DataFile.BookmarkExecuter.BookmarkItem bookmarkItem = bookmarkItemList[index];
                     stringBuilder1.Append(this.markupTokens[fitFlagCode]);
-                    StringBuilder stringBuilder6 = stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
                     // Flags are stored as one of two constant characters, not as "true" or
                     // "false".
-                    StringBuilder stringBuilder7 = stringBuilder1.Append(bookmarkItem.fitflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
-                    StringBuilder stringBuilder8 = stringBuilder1.Append(AppConstants.CharConstant50);
-                    stringBuilder1.Append(this.markupTokens[memberFlagCode]);
-                    StringBuilder stringBuilder9 = stringBuilder1.Append(AppConstants.CharConstant51);
-                    StringBuilder stringBuilder10 = stringBuilder1.Append(bookmarkItem.memberflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                    stringBuilder1.Append(bookmarkItem.fitflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
                     stringBuilder1.Append(AppConstants.CharConstant50);
-                    StringBuilder stringBuilder11 = stringBuilder1.Append(this.markupTokens[columnFlagCode]);
-                    StringBuilder stringBuilder12 = stringBuilder1.Append(AppConstants.CharConstant51);
-                    StringBuilder stringBuilder13 = stringBuilder1.Append(bookmarkItem.columnflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
-                    StringBuilder stringBuilder14 = stringBuilder1.Append(AppConstants.CharConstant50);
-                    StringBuilder stringBuilder15 = stringBuilder1.Append(this.markupTokens[videoFlagCode]);
-                    StringBuilder stringBuilder16 = stringBuilder1.Append(AppConstants.CharConstant51);
-                    StringBuilder stringBuilder17 = stringBuilder1.Append(bookmarkItem.videoflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
-                    StringBuilder stringBuilder18 = stringBuilder1.Append(AppConstants.CharConstant50);
-                    StringBuilder stringBuilder19 = stringBuilder1.Append(this.markupTokens[localIdCode]);
-                    StringBuilder stringBuilder20 = stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(this.markupTokens[memberFlagCode]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(bookmarkItem.memberflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                    stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder1.Append(this.markupTokens[columnFlagCode]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(bookmarkItem.columnflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                    stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder1.Append(this.markupTokens[videoFlagCode]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(bookmarkItem.videoflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                    stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder1.Append(this.markupTokens[localIdCode]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
                     StringBuilder stringBuilder21 = stringBuilder1;
                     num2 = bookmarkItem.localid;
                     // Numbers use the invariant culture so the file reads the same under any
                     // device locale.
                     string str2 = num2.ToString(CultureInfo.InvariantCulture);
-                    StringBuilder stringBuilder22 = stringBuilder21.Append(str2);
-                    StringBuilder stringBuilder23 = stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder21.Append(str2);
+                    stringBuilder1.Append(AppConstants.CharConstant50);
                     stringBuilder1.Append(this.markupTokens[pageNoCode]);
-                    StringBuilder stringBuilder24 = stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
                     StringBuilder stringBuilder25 = stringBuilder1;
                     num2 = bookmarkItem.pageno;
                     string str3 = num2.ToString(CultureInfo.InvariantCulture);
-                    StringBuilder stringBuilder26 = stringBuilder25.Append(str3);
-                    StringBuilder stringBuilder27 = stringBuilder1.Append(AppConstants.CharConstant50);
-                    StringBuilder stringBuilder28 = stringBuilder1.Append(this.markupTokens[hashCode]);
-                    StringBuilder stringBuilder29 = stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder25.Append(str3);
+                    stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder1.Append(this.markupTokens[hashCode]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
                     // Hashes are written through ToChars, not as decimal numbers.
-                    StringBuilder stringBuilder30 = stringBuilder1.Append(bookmarkItem.hash.ToChars());
-                    StringBuilder stringBuilder31 = stringBuilder1.Append(AppConstants.CharConstant50);
-                    StringBuilder stringBuilder32 = stringBuilder1.Append(this.markupTokens[firstHashCode]);
-                    StringBuilder stringBuilder33 = stringBuilder1.Append(AppConstants.CharConstant51);
-                    StringBuilder stringBuilder34 = stringBuilder1.Append(bookmarkItem.firsthash.ToChars());
-                    StringBuilder stringBuilder35 = stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder1.Append(bookmarkItem.hash.ToChars());
+                    stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder1.Append(this.markupTokens[firstHashCode]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(bookmarkItem.firsthash.ToChars());
+                    stringBuilder1.Append(AppConstants.CharConstant50);
                     stringBuilder1.Append(this.markupTokens[domainHashCode]);
-                    StringBuilder stringBuilder36 = stringBuilder1.Append(AppConstants.CharConstant51);
-                    StringBuilder stringBuilder37 = stringBuilder1.Append(bookmarkItem.domainhash.ToChars());
-                    StringBuilder stringBuilder38 = stringBuilder1.Append(AppConstants.CharConstant50);
-                    StringBuilder stringBuilder39 = stringBuilder1.Append(this.markupTokens[urlCode]);
-                    StringBuilder stringBuilder40 = stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(bookmarkItem.domainhash.ToChars());
+                    stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder1.Append(this.markupTokens[urlCode]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
                     // Free-text fields pass through convertParam before they are written. Ids,
                     // flags, hashes and dates are written as they are.
-                    StringBuilder stringBuilder41 = stringBuilder1.Append(this.convertParam(bookmarkItem.url));
-                    StringBuilder stringBuilder42 = stringBuilder1.Append(AppConstants.CharConstant50);
-                    StringBuilder stringBuilder43 = stringBuilder1.Append(this.markupTokens[refererCode]);
-                    StringBuilder stringBuilder44 = stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(this.convertParam(bookmarkItem.url));
+                    stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder1.Append(this.markupTokens[refererCode]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
                     stringBuilder1.Append(this.convertParam(bookmarkItem.referer));
-                    StringBuilder stringBuilder45 = stringBuilder1.Append(AppConstants.CharConstant50);
-                    StringBuilder stringBuilder46 = stringBuilder1.Append(this.markupTokens[titleCode]);
-                    StringBuilder stringBuilder47 = stringBuilder1.Append(AppConstants.CharConstant51);
-                    StringBuilder stringBuilder48 = stringBuilder1.Append(this.convertParam(bookmarkItem.title));
-                    StringBuilder stringBuilder49 = stringBuilder1.Append(AppConstants.CharConstant50);
-                    StringBuilder stringBuilder50 = stringBuilder1.Append(this.markupTokens[domainNameCode]);
-                    StringBuilder stringBuilder51 = stringBuilder1.Append(AppConstants.CharConstant51);
-                    StringBuilder stringBuilder52 = stringBuilder1.Append(this.convertParam(bookmarkItem.domainname));
-                    StringBuilder stringBuilder53 = stringBuilder1.Append(AppConstants.CharConstant50);
-                    StringBuilder stringBuilder54 = stringBuilder1.Append(this.markupTokens[thumbnailImageUrlTagToken]);
-                    StringBuilder stringBuilder55 = stringBuilder1.Append(AppConstants.CharConstant51);
-                    StringBuilder stringBuilder56 = stringBuilder1.Append(this.convertParam(bookmarkItem.thumbnailimageurl));
-                    StringBuilder stringBuilder57 = stringBuilder1.Append(AppConstants.CharConstant50);
-                    StringBuilder stringBuilder58 = stringBuilder1.Append(this.markupTokens[updateDateCode]);
-                    StringBuilder stringBuilder59 = stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder1.Append(this.markupTokens[titleCode]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(this.convertParam(bookmarkItem.title));
+                    stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder1.Append(this.markupTokens[domainNameCode]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(this.convertParam(bookmarkItem.domainname));
+                    stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder1.Append(this.markupTokens[thumbnailImageUrlTagToken]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(this.convertParam(bookmarkItem.thumbnailimageurl));
+                    stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder1.Append(this.markupTokens[updateDateCode]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
                     StringBuilder stringBuilder60 = stringBuilder1;
                     num2 = bookmarkItem.updatedate;
                     string str4 = num2.ToString(CultureInfo.InvariantCulture);
-                    StringBuilder stringBuilder61 = stringBuilder60.Append(str4);
-                    StringBuilder stringBuilder62 = stringBuilder1.Append(AppConstants.CharConstant50);
+                    stringBuilder60.Append(str4);
+                    stringBuilder1.Append(AppConstants.CharConstant50);
                     // Content items are optional. When the array is null, nothing is written for
                     // them: no token and no count.
                     if (bookmarkItem.contentparamitems != null)
@@ -212,87 +212,87 @@ namespace ContentReader
                         // The nested block reuses the bookmarkItemsCode token, followed by its own
                         // count, so the reader must tell it apart by nesting. Each nested record
                         // has no fit, column or page fields, and it carries a body length.
-                        StringBuilder stringBuilder63 = stringBuilder1.Append(this.markupTokens[bookmarkItemsCode]);
-                        StringBuilder stringBuilder64 = stringBuilder1.Append(AppConstants.CharConstant51);
+                        stringBuilder1.Append(this.markupTokens[bookmarkItemsCode]);
+                        stringBuilder1.Append(AppConstants.CharConstant51);
                         StringBuilder stringBuilder65 = stringBuilder1;
                         num2 = (int)ContentParamItemLength.GetLength(bookmarkItem.contentparamitems);
                         string str5 = num2.ToString(CultureInfo.InvariantCulture);
-                        StringBuilder stringBuilder66 = stringBuilder65.Append(str5);
-                        StringBuilder stringBuilder67 = stringBuilder1.Append(AppConstants.CharConstant50);
+                        stringBuilder65.Append(str5);
+                        stringBuilder1.Append(AppConstants.CharConstant50);
                         for (int index1 = 0; index1 < (int)ContentParamItemLength.GetLength(bookmarkItem.contentparamitems); ++index1)
                         {
                             DataFile.TitleContentParamReader.ContentParamItem contentparamitem = bookmarkItem.contentparamitems[index1];
-                            StringBuilder stringBuilder68 = stringBuilder1.Append(this.markupTokens[memberFlagCode]);
-                            StringBuilder stringBuilder69 = stringBuilder1.Append(AppConstants.CharConstant51);
-                            StringBuilder stringBuilder70 = stringBuilder1.Append(contentparamitem.memberflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
-                            StringBuilder stringBuilder71 = stringBuilder1.Append(AppConstants.CharConstant50);
-                            StringBuilder stringBuilder72 = stringBuilder1.Append(this.markupTokens[videoFlagCode]);
-                            StringBuilder stringBuilder73 = stringBuilder1.Append(AppConstants.CharConstant51);
-                            StringBuilder stringBuilder74 = stringBuilder1.Append(contentparamitem.videoflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
-                            StringBuilder stringBuilder75 = stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder1.Append(this.markupTokens[memberFlagCode]);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(contentparamitem.memberflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                            stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder1.Append(this.markupTokens[videoFlagCode]);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(contentparamitem.videoflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                            stringBuilder1.Append(AppConstants.CharConstant50);
                             stringBuilder1.Append(this.markupTokens[localIdCode]);
-                            StringBuilder stringBuilder76 = stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
                             StringBuilder stringBuilder77 = stringBuilder1;
                             num2 = contentparamitem.localid;
                             string str6 = num2.ToString(CultureInfo.InvariantCulture);
-                            StringBuilder stringBuilder78 = stringBuilder77.Append(str6);
-                            StringBuilder stringBuilder79 = stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder77.Append(str6);
+                            stringBuilder1.Append(AppConstants.CharConstant50);
                             stringBuilder1.Append(this.markupTokens[bodyLengthCode]);
-                            StringBuilder stringBuilder80 = stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
                             StringBuilder stringBuilder81 = stringBuilder1;
                             num2 = contentparamitem.bodylength;
                             string str7 = num2.ToString(CultureInfo.InvariantCulture);
-                            StringBuilder stringBuilder82 = stringBuilder81.Append(str7);
-                            StringBuilder stringBuilder83 = stringBuilder1.Append(AppConstants.CharConstant50);
-                            StringBuilder stringBuilder84 = stringBuilder1.Append(this.markupTokens[updateDateCode]);
-                            StringBuilder stringBuilder85 = stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder81.Append(str7);
+                            stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder1.Append(this.markupTokens[updateDateCode]);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
                             StringBuilder stringBuilder86 = stringBuilder1;
                             num2 = contentparamitem.updatedate;
                             string str8 = num2.ToString(CultureInfo.InvariantCulture);
-                            StringBuilder stringBuilder87 = stringBuilder86.Append(str8);
-                            StringBuilder stringBuilder88 = stringBuilder1.Append(AppConstants.CharConstant50);
-                            StringBuilder stringBuilder89 = stringBuilder1.Append(this.markupTokens[hashCode]);
-                            StringBuilder stringBuilder90 = stringBuilder1.Append(AppConstants.CharConstant51);
-                            StringBuilder stringBuilder91 = stringBuilder1.Append(contentparamitem.hash.ToChars());
-                            StringBuilder stringBuilder92 = stringBuilder1.Append(AppConstants.CharConstant50);
-                            StringBuilder stringBuilder93 = stringBuilder1.Append(this.markupTokens[firstHashCode]);
-                            StringBuilder stringBuilder94 = stringBuilder1.Append(AppConstants.CharConstant51);
-                            StringBuilder stringBuilder95 = stringBuilder1.Append(contentparamitem.firsthash.ToChars());
-                            StringBuilder stringBuilder96 = stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder86.Append(str8);
+                            stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder1.Append(this.markupTokens[hashCode]);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(contentparamitem.hash.ToChars());
+                            stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder1.Append(this.markupTokens[firstHashCode]);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(contentparamitem.firsthash.ToChars());
+                            stringBuilder1.Append(AppConstants.CharConstant50);
                             stringBuilder1.Append(this.markupTokens[domainHashCode]);
-                            StringBuilder stringBuilder97 = stringBuilder1.Append(AppConstants.CharConstant51);
-                            StringBuilder stringBuilder98 = stringBuilder1.Append(contentparamitem.domainhash.ToChars());
-                            StringBuilder stringBuilder99 = stringBuilder1.Append(AppConstants.CharConstant50);
-                            StringBuilder stringBuilder100 = stringBuilder1.Append(this.markupTokens[urlCode]);
-                            StringBuilder stringBuilder101 = stringBuilder1.Append(AppConstants.CharConstant51);
-                            StringBuilder stringBuilder102 = stringBuilder1.Append(this.convertParam(contentparamitem.url));
-                            StringBuilder stringBuilder103 = stringBuilder1.Append(AppConstants.CharConstant50);
-                            StringBuilder stringBuilder104 = stringBuilder1.Append(this.markupTokens[refererCode]);
-                            StringBuilder stringBuilder105 = stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(contentparamitem.domainhash.ToChars());
+                            stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder1.Append(this.markupTokens[urlCode]);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(this.convertParam(contentparamitem.url));
+                            stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder1.Append(this.markupTokens[refererCode]);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
                             stringBuilder1.Append(this.convertParam(contentparamitem.referer));
-                            StringBuilder stringBuilder106 = stringBuilder1.Append(AppConstants.CharConstant50);
-                            StringBuilder stringBuilder107 = stringBuilder1.Append(this.markupTokens[titleCode]);
-                            StringBuilder stringBuilder108 = stringBuilder1.Append(AppConstants.CharConstant51);
-                            StringBuilder stringBuilder109 = stringBuilder1.Append(this.convertParam(contentparamitem.title));
-                            StringBuilder stringBuilder110 = stringBuilder1.Append(AppConstants.CharConstant50);
-                            StringBuilder stringBuilder111 = stringBuilder1.Append(this.markupTokens[domainNameCode]);
-                            StringBuilder stringBuilder112 = stringBuilder1.Append(AppConstants.CharConstant51);
-                            StringBuilder stringBuilder113 = stringBuilder1.Append(this.convertParam(contentparamitem.domainname));
-                            StringBuilder stringBuilder114 = stringBuilder1.Append(AppConstants.CharConstant50);
-                            StringBuilder stringBuilder115 = stringBuilder1.Append(this.markupTokens[thumbnailImageUrlTagToken]);
-                            StringBuilder stringBuilder116 = stringBuilder1.Append(AppConstants.CharConstant51);
-                            StringBuilder stringBuilder117 = stringBuilder1.Append(this.convertParam(contentparamitem.thumbnailimageurl));
-                            StringBuilder stringBuilder118 = stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder1.Append(this.markupTokens[titleCode]);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(this.convertParam(contentparamitem.title));
+                            stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder1.Append(this.markupTokens[domainNameCode]);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(this.convertParam(contentparamitem.domainname));
+                            stringBuilder1.Append(AppConstants.CharConstant50);
+                            stringBuilder1.Append(this.markupTokens[thumbnailImageUrlTagToken]);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(this.convertParam(contentparamitem.thumbnailimageurl));
+                            stringBuilder1.Append(AppConstants.CharConstant50);
                             // Each nested record ends with its own close token, before the close
                             // token of the outer item.
-                            StringBuilder stringBuilder119 = stringBuilder1.Append(this.markupTokens[closeTagToken]);
-                            StringBuilder stringBuilder120 = stringBuilder1.Append(AppConstants.CharConstant51);
+                            stringBuilder1.Append(this.markupTokens[closeTagToken]);
+                            stringBuilder1.Append(AppConstants.CharConstant51);
                         }
                     }
                     // Closes the bookmark record. It is written whether or not there were content
                     // items.
-                    StringBuilder stringBuilder121 = stringBuilder1.Append(this.markupTokens[closeTagToken]);
-                    StringBuilder stringBuilder122 = stringBuilder1.Append(AppConstants.CharConstant51);
+                    stringBuilder1.Append(this.markupTokens[closeTagToken]);
+                    stringBuilder1.Append(AppConstants.CharConstant51);
                 }
                 string str = stringBuilder1.ToString();
                 // Clears the builder once its text has been taken, which releases the buffer

@@ -292,7 +292,7 @@ namespace ContentReader
         {
             // The detector runs first, so OnDown can start a drag before this event's action is
             // handled.
-            bool consumed = mGestureDetector.OnTouchEvent(e);
+            mGestureDetector.OnTouchEvent(e);
 
             switch (e.Action)
             {

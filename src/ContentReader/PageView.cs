@@ -329,7 +329,7 @@ namespace ContentReader
 		{
 			var g = global::App.Parsing.ActivityCast.AsActivity(Context);
 			// Goes back one step, the same as a back request.
-			var dismisscountkey = g.goBack(-1);
+			g.goBack(-1);
 		}
 
 

@@ -163,7 +163,7 @@ namespace ContentReader
 				if(mHideLoadingDialog && mLoadingTimeout != null)
 				{
 					mHideLoadingDialog = false;
-					var a = App.Instance.Handler.PostDelayed(mLoadingTimeout, AppConstants.IntSetting08 * 350);
+					App.Instance.Handler.PostDelayed(mLoadingTimeout, AppConstants.IntSetting08 * 350);
 				}
 			}
 		}
@@ -345,7 +345,7 @@ namespace ContentReader
 				};
 				// Only normal pages get a loading timeout; if neither the first real draw nor page
 				// finish cancels it first, the host is told to stop loading.
-				var a = App.Instance.Handler.PostDelayed(mLoadingTimeout, AppConstants.IntSetting08 * 100);
+				App.Instance.Handler.PostDelayed(mLoadingTimeout, AppConstants.IntSetting08 * 100);
 			}
 			base.LoadDataWithBaseURL(baseUrl, data, mimeType, encoding, null);
 		}

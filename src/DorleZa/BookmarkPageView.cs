@@ -1804,7 +1804,7 @@ namespace DorleZa
 
             viewitem = viewitem.SetVisible(false);
 
-            var viewitem2 = menu.FindItem(Resource.Id.versionitem).SetVisible(false);
+            menu.FindItem(Resource.Id.versionitem).SetVisible(false);
         }
 
         public override bool OnMenuItemSelected(IMenuItem item)
@@ -1821,9 +1821,9 @@ namespace DorleZa
 
                 var settingidparamreader = new SettingExecuter();
 
-                bool executestate = settingidparamreader.output();
+                settingidparamreader.output();
 
-                bool refreshflg = activityinterface.refreshMenu(LayoutId);
+                activityinterface.refreshMenu(LayoutId);
 
                 return true;
             }
@@ -1876,7 +1876,7 @@ namespace DorleZa
 
                 var settingidparamreader = new SettingExecuter();
 
-                bool executestate = settingidparamreader.output();
+                settingidparamreader.output();
 
                 return true;
             }

@@ -117,7 +117,7 @@ namespace DorleZa
             {
                 // The return value is not used. The call runs only for its side effect when the
                 // base class lets the pause go through.
-                var nf = ResponseCallback.PurgeExpiredCookies();
+                ResponseCallback.PurgeExpiredCookies();
                 if ((int)Android.OS.Build.VersionCodes.N > (int)Build.VERSION.SdkInt)
                 {
                     //通知を復帰する。

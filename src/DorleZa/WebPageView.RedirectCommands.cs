@@ -81,7 +81,7 @@ namespace DorleZa
                     };
                     // The second argument is always true here, because the enclosing check already
                     // required resulttype to equal IntConstant14.
-                    bool status = BookmarkProcess.AddBookmark(bitem, resulttype == AppConstants.IntConstant14);
+                    BookmarkProcess.AddBookmark(bitem, resulttype == AppConstants.IntConstant14);
                     Toast.MakeText(Context, ContentReader.App.Context.GetString(EmbeddedResourceReader.ReadInt32(2116)), ToastLength.Short).Show();
                 }
             }

@@ -109,7 +109,7 @@ namespace App.Parsing
                                 // formatted invariantly so it never depends on the device culture.
                                 // The write result is not checked, so a failed write goes
                                 // unnoticed here.
-                                var written = FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(localeCode, emptyText, uniqueId.ToString(System.Globalization.CultureInfo.InvariantCulture)), buffer, EmbeddedResourceReader.ReadInt32(28072) != 0);
+                                FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(localeCode, emptyText, uniqueId.ToString(System.Globalization.CultureInfo.InvariantCulture)), buffer, EmbeddedResourceReader.ReadInt32(28072) != 0);
                             }
                             
                         }
@@ -144,7 +144,7 @@ namespace App.Parsing
                                             var descriptionLocaleCode = CategoryConfig.CurrentLocaleCode;
                                             var descriptionEmptyText = CategoryConfig.EmptyStateText;
                                             var descriptionUniqueId = Codec.UniqueRandomLong();
-                                            var descriptionWritten = FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(descriptionLocaleCode, descriptionEmptyText, descriptionUniqueId.ToString(System.Globalization.CultureInfo.InvariantCulture)), descriptionBuffer, EmbeddedResourceReader.ReadInt32(28096) != 0);
+                                            FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(descriptionLocaleCode, descriptionEmptyText, descriptionUniqueId.ToString(System.Globalization.CultureInfo.InvariantCulture)), descriptionBuffer, EmbeddedResourceReader.ReadInt32(28096) != 0);
                                         }
                                         
                                     }
@@ -154,13 +154,13 @@ namespace App.Parsing
                                     // from being requested twice.
                                     if (!descriptionCached && !titlePending)
                                     {
-                                        var descriptionQueued = DownloadProcess.QueueDownload(ContentHash, descriptionHash, description, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                                        DownloadProcess.QueueDownload(ContentHash, descriptionHash, description, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
                                     }
                                     
                                 }
                                 else
                                 {
-                                    var bothQueued = DownloadProcess.QueueDownloadWithRegion(ContentHash, titleHash, title, descriptionHash, description, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                                    DownloadProcess.QueueDownloadWithRegion(ContentHash, titleHash, title, descriptionHash, description, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
                                 }
                                 
                             }
@@ -168,7 +168,7 @@ namespace App.Parsing
                         }
                         else if (!titleCached && !titlePending)
                         {
-                            var titleQueued = DownloadProcess.QueueDownload(ContentHash, titleHash, title, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                            DownloadProcess.QueueDownload(ContentHash, titleHash, title, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
                         }
                         
                         // Inline nodes already received their attribute when the tag was opened,
@@ -324,14 +324,14 @@ namespace App.Parsing
                             var recordLocaleCode = CategoryConfig.CurrentLocaleCode;
                             var recordEmptyText = CategoryConfig.EmptyStateText;
                             var recordUniqueId = Codec.UniqueRandomLong();
-                            var recordWritten = FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(recordLocaleCode, recordEmptyText, recordUniqueId.ToString(System.Globalization.CultureInfo.InvariantCulture)), recordBuffer, EmbeddedResourceReader.ReadInt32(28120) != 0);
+                            FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(recordLocaleCode, recordEmptyText, recordUniqueId.ToString(System.Globalization.CultureInfo.InvariantCulture)), recordBuffer, EmbeddedResourceReader.ReadInt32(28120) != 0);
                         }
                         
                     }
                     
                     if (!recordCached && !recordPending)
                     {
-                        var recordQueued = DownloadProcess.QueueDownload(ContentHash, recordHash, recordDescription, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                        DownloadProcess.QueueDownload(ContentHash, recordHash, recordDescription, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
                     }
                     
                     builder.Append(AppConstants.CharConstant40);

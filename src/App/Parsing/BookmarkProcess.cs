@@ -136,8 +136,8 @@ namespace App.Parsing
 
                 locked = _lock.acquireWriterLock();
 
-                bool r = _stateuniques.Remove(uniqueid);
-                bool m = bookmarkStates.Remove(uniqueid);
+                _stateuniques.Remove(uniqueid);
+                bookmarkStates.Remove(uniqueid);
 
                 // Removing the hash lets the same screen and system id pair schedule a new open
                 // job later.
@@ -223,7 +223,7 @@ namespace App.Parsing
 
                 locked = _lock.acquireWriterLock();
 
-                bool r = _stateuniques.Remove(uniqueid);
+                _stateuniques.Remove(uniqueid);
 
                 _lock.releaseWriterLock(locked);
 
@@ -293,7 +293,7 @@ namespace App.Parsing
 
                 locked = _lock.acquireWriterLock();
 
-                bool r = _stateuniques.Remove(uniqueid);
+                _stateuniques.Remove(uniqueid);
 
                 _lock.releaseWriterLock(locked);
 

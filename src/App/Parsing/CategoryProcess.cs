@@ -74,9 +74,9 @@ namespace App.Parsing
             var result = new ContentReader.DataFile.CategoryReader().getCategorySettingItems();
             
             isloop = _lock.acquireWriterLock();
-            bool result1 = _stateuniques.Remove(uniqueid);
+            _stateuniques.Remove(uniqueid);
             _categorycacheitems.Remove(uniqueid);
-            bool result3 = _categorycacheactivityuniques.Remove(item.PageViewUniqueId);
+            _categorycacheactivityuniques.Remove(item.PageViewUniqueId);
             // Only the leading job takes the batch, rereading the shared array so ids appended
             // during the load are included.
             if (categoryuniqueids != null && categoryuniqueids[0] == uniqueid)

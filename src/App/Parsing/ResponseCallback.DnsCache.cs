@@ -181,7 +181,7 @@ namespace App.Parsing
 			{
 				uint128 hosthash = CityHash.ComputeHash(Codec.NormalizeLetters(hostname));
 				bool scope = cacheLock.acquireWriterLock();
-				bool cmp = entries.Remove(hosthash);
+				entries.Remove(hosthash);
 				cacheLock.releaseWriterLock(scope);
 			}
 

@@ -266,7 +266,7 @@ namespace App.Parsing
         {
             // The lookup and the removals all run under the write lock.
             var locked = _lock.acquireWriterLock();
-            if (!_states.TryGetValue(threadId, out var entry))
+            if (!_states.ContainsKey(threadId))
             {
                 _lock.releaseWriterLock(locked);
                 return;

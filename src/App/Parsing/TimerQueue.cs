@@ -242,7 +242,7 @@ namespace App.Parsing
 
             bool lockTaken = _lock.TryEnter();
             // A fresh Park clears any expired mark left for this uniqueid.
-            bool wasExpired = _expiredById.Remove(uniqueid);
+            _expiredById.Remove(uniqueid);
 
             // While a task with this uniqueid is executing, the new request is held back. It is
             // queued only when that run completes, so one uniqueid never runs on two workers at
@@ -484,7 +484,7 @@ namespace App.Parsing
 
                             for (int i = 0; i < _removable.Count; i += 1)
                             {
-                                bool delete = _repetitionTimers.Remove(_removable[i]);
+                                _repetitionTimers.Remove(_removable[i]);
                             }
                         }
 
