@@ -99,7 +99,7 @@ namespace App.Parsing
 					// file is fresh, the local cached path is emitted instead.
 					cached = FileOperations.IsModifiedWithin(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, hashText), descriptor.Position, EmbeddedResourceReader.ReadInt32(27292) != 0);
 					if (!cached) {
-						DownloadProcess.QueueDownload(ContentHash, hash, descriptor.Name, descriptor.IsValid ? DefaultName : CategoryConfig.PendingStatusText, EmbeddedResourceReader.ReadInt32(27296), ResponseCallback.FlagNoCache | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+						DownloadProcess.QueueDownload(ContentHash, hash, descriptor.Name, descriptor.IsValid ? DefaultName : CategoryConfig.PendingStatusText, EmbeddedResourceReader.ReadInt32(27296), ResponseCallback.FlagNoCache | ResponseCallback.FlagSaveToFile | ResponseCallback.ProtocolVersion);
 						OutputBuffer.Append(descriptor.Name);
 					} else {
 						OutputBuffer.Append(AppConstants.StringConstant22);

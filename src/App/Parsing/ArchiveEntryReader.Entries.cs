@@ -95,7 +95,7 @@ namespace App.Parsing
             relations = null;
             fitExists = false;
 
-            int flags = ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion;
+            int flags = ResponseCallback.FlagForceNetwork | ResponseCallback.FlagSaveToFile | ResponseCallback.ProtocolVersion;
             // A reload asks for the page again before the cached copy is looked at; CheckCache
             // then collects that request instead of rendering the old copy.
             if (stage == 0 && (downloadType & ContentReader.ContentDownloadProcess.DOWNLOADTYPE_REFRESH) != 0)

@@ -71,7 +71,7 @@ namespace App.Parsing
                     !FileOperations.FileExists(sourcePath, EmbeddedResourceReader.ReadInt32(28944) != 0))
                 {
                     var response = PatternMatcher.GetEntry(netBehavior, name, urlHash, url, null,
-                        AppConstants.IntConstant55, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion, null, viewType);
+                        AppConstants.IntConstant55, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagSaveToFile | ResponseCallback.ProtocolVersion, null, viewType);
                     if (response == null)
                     {
                         errorCode = ResultMissing;

@@ -154,13 +154,13 @@ namespace App.Parsing
                                     // from being requested twice.
                                     if (!descriptionCached && !titlePending)
                                     {
-                                        DownloadProcess.QueueDownload(ContentHash, descriptionHash, description, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                                        DownloadProcess.QueueDownload(ContentHash, descriptionHash, description, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagSaveToFile | ResponseCallback.ProtocolVersion);
                                     }
                                     
                                 }
                                 else
                                 {
-                                    DownloadProcess.QueueDownloadWithRegion(ContentHash, titleHash, title, descriptionHash, description, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                                    DownloadProcess.QueueDownloadWithRegion(ContentHash, titleHash, title, descriptionHash, description, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagSaveToFile | ResponseCallback.ProtocolVersion);
                                 }
                                 
                             }
@@ -168,7 +168,7 @@ namespace App.Parsing
                         }
                         else if (!titleCached && !titlePending)
                         {
-                            DownloadProcess.QueueDownload(ContentHash, titleHash, title, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                            DownloadProcess.QueueDownload(ContentHash, titleHash, title, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagSaveToFile | ResponseCallback.ProtocolVersion);
                         }
                         
                         // Inline nodes already received their attribute when the tag was opened,
@@ -331,7 +331,7 @@ namespace App.Parsing
                     
                     if (!recordCached && !recordPending)
                     {
-                        DownloadProcess.QueueDownload(ContentHash, recordHash, recordDescription, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                        DownloadProcess.QueueDownload(ContentHash, recordHash, recordDescription, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagSaveToFile | ResponseCallback.ProtocolVersion);
                     }
                     
                     builder.Append(AppConstants.CharConstant40);

@@ -35,7 +35,7 @@ namespace App.Parsing
         {
             CityHash.uint128 urlhash = CityHash.ComputeHash(RefreshServerUrl);
 
-            int downloadresult = ArchiveEntryReader.CheckCache(uniqueid, ref stateindex, RefreshServerUrl, RefreshServerUrl, urlhash, priority, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+            int downloadresult = ArchiveEntryReader.CheckCache(uniqueid, ref stateindex, RefreshServerUrl, RefreshServerUrl, urlhash, priority, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagSaveToFile | ResponseCallback.ProtocolVersion);
 
             // The request is under way; the job runs again when it has finished.
             if (downloadresult == ArchiveEntryReader.ResultMissing)

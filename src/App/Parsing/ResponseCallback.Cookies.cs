@@ -33,11 +33,11 @@ namespace App.Parsing
                     {
                         bodyText.Append(AppConstants.CharConstant49);
                     }
-                    bodyText.Append(CookiePrefix);
+                    bodyText.Append(DomainAttribute);
                     bodyText.Append(AppConstants.CharConstant57);
                     bodyText.Append(entry.domain);
                     bodyText.Append(AppConstants.CharConstant50);
-                    bodyText.Append(DateHeaderText);
+                    bodyText.Append(PathAttribute);
                     bodyText.Append(AppConstants.CharConstant57);
                     bodyText.Append(entry.path);
                     bodyText.Append(AppConstants.CharConstant50);
@@ -48,10 +48,10 @@ namespace App.Parsing
                     // The extra attribute is written only for entries flagged secureflg.
                     if (entry.secureflg)
                     {
-                        bodyText.Append(ExpiresHeaderText);
+                        bodyText.Append(SecureAttribute);
                         bodyText.Append(AppConstants.CharConstant50);
                     }
-                    bodyText.Append(ExpiryMarker);
+                    bodyText.Append(UpdateDateAttribute);
                     bodyText.Append(AppConstants.CharConstant57);
                     // Uses the invariant culture so the number does not depend on the device
                     // locale.
@@ -114,8 +114,8 @@ namespace App.Parsing
         {
             CacheControl.Builder cacheBuilder = new CacheControl.Builder();
             OkHttpClient.Builder clientBuilder = new OkHttpClient().NewBuilder();
-            connectionState = new MonitorLock();
-            ServerZone = TimeZoneInfo.FindSystemTimeZoneById(FallbackHostText);
+            SharedStateLock = new MonitorLock();
+            ServerZone = TimeZoneInfo.FindSystemTimeZoneById(ServerTimeZoneId);
             NativeCookies = new List<CookieEntry>();
             cacheVersions = new Dictionary<uint128, int>();
             dnsResolver = new DnsCache();
@@ -274,7 +274,7 @@ namespace App.Parsing
                 List<ContentReader.DataFile.CookieExecuter.CookieItem> items = new List<ContentReader.DataFile.CookieExecuter.CookieItem>();
                 // TryEnter waits for the lock and answers false only when this thread already
                 // holds it; Exit gets lockTaken so it releases only a lock that this call took.
-                bool lockTaken = connectionState.TryEnter();
+                bool lockTaken = SharedStateLock.TryEnter();
                 // Walks the list backwards so RemoveAt does not shift entries that are still to be
                 // visited.
                 for (int index = NativeCookies.Count - EmbeddedResourceReader.ReadInt32(34040); index >= EmbeddedResourceReader.ReadInt32(34048); index -= EmbeddedResourceReader.ReadInt32(34044))
@@ -292,7 +292,7 @@ namespace App.Parsing
                         items.Add(item);
                     }
                 }
-                connectionState.Exit(lockTaken);
+                SharedStateLock.Exit(lockTaken);
                 if (items.Count > EmbeddedResourceReader.ReadInt32(34052))
                 {
                     // Copies the items to an array before clearing the list, so output receives a

@@ -13,7 +13,7 @@ namespace App.Parsing
 		private static readonly string UserAgentHeader, RefererHeader, CookieRequestHeader, ExpiresAttribute;
 
 		// Shared by every instance; built by InitializeClients.
-		private static MonitorLock connectionState;
+		private static MonitorLock SharedStateLock;
 		private static TimeZoneInfo ServerZone;
 		private static List<CookieEntry> NativeCookies;
 		private static Dictionary<uint128, int> cacheVersions;
@@ -87,7 +87,7 @@ namespace App.Parsing
 				CachedUserAgent = userAgents[Codec.RandomInRange(0, userAgents.Length)];
 			}
 			// The response handler decodes these two codings itself.
-			Request.Builder builder = new Request.Builder().Url(CachedHost).Header(AcceptEncodingHeader, StringConcat3.Concatenate(TransferEncodingChunked, AppConstants.CharConstant49.ToString(), CharsetUtf8));
+			Request.Builder builder = new Request.Builder().Url(CachedHost).Header(AcceptEncodingHeader, StringConcat3.Concatenate(GzipEncoding, AppConstants.CharConstant49.ToString(), DeflateEncoding));
 			if (CachedUserAgent != null)
 			{
 				builder.Header(UserAgentHeader, CachedUserAgent);
@@ -97,7 +97,7 @@ namespace App.Parsing
 				builder.Header(RefererHeader, CachedQuery);
 			}
 			string matchedValue;
-			string cookies = BuildCookieHeader(CachedHost.StartsWith(Uri.UriSchemeHttps + Uri.SchemeDelimiter, StringComparison.OrdinalIgnoreCase), (Flags & FlagSecure) == FlagSecure, out matchedValue);
+			string cookies = BuildCookieHeader(CachedHost.StartsWith(Uri.UriSchemeHttps + Uri.SchemeDelimiter, StringComparison.OrdinalIgnoreCase), (Flags & FlagPrivateCookies) == FlagPrivateCookies, out matchedValue);
 			if (cookies != null)
 			{
 				builder.Header(CookieRequestHeader, cookies);
@@ -144,7 +144,7 @@ namespace App.Parsing
 			bool lockTaken = false;
 			if (!intoEntries)
 			{
-				lockTaken = connectionState.TryEnter();
+				lockTaken = SharedStateLock.TryEnter();
 			}
 			string[] parts = header.Split(AppConstants.CharConstant49);
 			for (int partIndex = 0; partIndex < parts.Length; partIndex += 1)
@@ -172,20 +172,20 @@ namespace App.Parsing
 					string key = (separator < 0 ? part : part.Substring(0, separator)).Trim();
 					string value = separator < 0 ? string.Empty : part.Substring(separator + 1).Trim();
 					int time;
-					if (key.Equals(CookiePrefix, StringComparison.OrdinalIgnoreCase) && value.Length > 0)
+					if (key.Equals(DomainAttribute, StringComparison.OrdinalIgnoreCase) && value.Length > 0)
 					{
 						// The domain gets the leading marker SplitDomainAndPath gives a request domain.
 						entry.domain = value[0] != AppConstants.CharConstant52 ? StringConcatenator.Concat(AppConstants.StringConstant08, value) : value;
 					}
-					else if (key.Equals(DateHeaderText, StringComparison.OrdinalIgnoreCase) && value.Length > 0)
+					else if (key.Equals(PathAttribute, StringComparison.OrdinalIgnoreCase) && value.Length > 0)
 					{
 						entry.path = value;
 					}
-					else if (key.Equals(ExpiresHeaderText, StringComparison.OrdinalIgnoreCase))
+					else if (key.Equals(SecureAttribute, StringComparison.OrdinalIgnoreCase))
 					{
 						entry.secureflg = true;
 					}
-					else if (key.Equals(ExpiryMarker, StringComparison.OrdinalIgnoreCase))
+					else if (key.Equals(UpdateDateAttribute, StringComparison.OrdinalIgnoreCase))
 					{
 						if (Codec.TryParseInt(value, out time))
 						{
@@ -221,7 +221,7 @@ namespace App.Parsing
 			}
 			if (!intoEntries)
 			{
-				connectionState.Exit(lockTaken);
+				SharedStateLock.Exit(lockTaken);
 			}
 		}
 	}

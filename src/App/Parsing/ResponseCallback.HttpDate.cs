@@ -53,9 +53,9 @@ break;
 }
 }
 if (field == 0) {
-// The weekday token must match an entry in CachedHeaderNames; this index is compared later against
+// The weekday token must match an entry in WeekdayNames; this index is compared later against
 // DateTime.DayOfWeek when the year is checked.
-dayOfWeek = Codec.FindExactIgnoreCaseRange(CachedHeaderNames, value, first, last - first + EmbeddedResourceReader.ReadInt32(34152));
+dayOfWeek = Codec.FindExactIgnoreCaseRange(WeekdayNames, value, first, last - first + EmbeddedResourceReader.ReadInt32(34152));
 if (dayOfWeek < EmbeddedResourceReader.ReadInt32(34156)) {
 return LongestCookieLifetime;
 }
@@ -93,10 +93,10 @@ if (second > EmbeddedResourceReader.ReadInt32(34252)) {
 second = EmbeddedResourceReader.ReadInt32(34256);
 }
 }else if (field == EmbeddedResourceReader.ReadInt32(34260)) {
-// The trailing zone token is compared only when its length equals DefaultPathText; a token of any
+// The trailing zone token is compared only when its length equals HttpDateZoneName; a token of any
 // other length is not checked at all.
-if (last - first + EmbeddedResourceReader.ReadInt32(34264) == DefaultPathText.Length) {
-if (string.Compare(value, first, DefaultPathText, EmbeddedResourceReader.ReadInt32(34268), DefaultPathText.Length, (StringComparison)EmbeddedResourceReader.ReadInt32(34272)) != 0) {
+if (last - first + EmbeddedResourceReader.ReadInt32(34264) == HttpDateZoneName.Length) {
+if (string.Compare(value, first, HttpDateZoneName, EmbeddedResourceReader.ReadInt32(34268), HttpDateZoneName.Length, (StringComparison)EmbeddedResourceReader.ReadInt32(34272)) != 0) {
 return LongestCookieLifetime;
 }
 }
@@ -114,7 +114,7 @@ return LongestCookieLifetime;
 }
 /// <summary>
 /// Builds the Cookie header either from Entries or from NativeCookies; matchedValue is set to the
-/// value of the cookie whose name equals MethodPut, and that cookie is kept out of the header.
+/// value of the cookie whose name equals WithheldCookieName, and that cookie is kept out of the header.
 /// </summary>
 private string BuildCookieHeader(bool includeSecure, bool fromEntries, out string matchedValue) {
 matchedValue = null;
@@ -132,7 +132,7 @@ string header;
 // with items whose validdate has not passed; the flag is then cleared so this load runs once.
 if (UseNativeCookies && !fromEntries) {
 CookieExecuter.CookieItem[] items = new CookieExecuter().getCookieItems();
-lockTaken = connectionState.TryEnter();
+lockTaken = SharedStateLock.TryEnter();
 if (items != null) {
 if (NativeCookies.Count == 0) {
 int index = EmbeddedResourceReader.ReadInt32(34296);
@@ -145,7 +145,7 @@ NativeCookies.Add(entry);
 }
 }
 }
-connectionState.Exit(lockTaken);
+SharedStateLock.Exit(lockTaken);
 UseNativeCookies = EmbeddedResourceReader.ReadInt32(34304) != 0;
 if (NativeCookies.Count == 0) {
 return null;
@@ -155,7 +155,7 @@ return null;
 // matching below.
 requestPath = SplitDomainAndPath(CachedHost, out requestDomain);
 if (!fromEntries) {
-lockTaken = connectionState.TryEnter();
+lockTaken = SharedStateLock.TryEnter();
 }
 // The loop runs backwards so that RemoveAt can drop expired native cookies without skipping the
 // next element.
@@ -166,7 +166,7 @@ NativeCookies.RemoveAt(index);
 }else if (requestDomain.EndsWith(entry.domain, (StringComparison)EmbeddedResourceReader.ReadInt32(34312))) {
 if (requestPath.StartsWith(entry.path, (StringComparison)EmbeddedResourceReader.ReadInt32(34316))) {
 if (!fromEntries) {
-if (entry.key.Equals(MethodPut, (StringComparison)EmbeddedResourceReader.ReadInt32(34320))) {
+if (entry.key.Equals(WithheldCookieName, (StringComparison)EmbeddedResourceReader.ReadInt32(34320))) {
 matchedValue = entry.value;
 continue;
 }
@@ -176,7 +176,7 @@ completedEntries.Add(entry);
 }
 }
 if (!fromEntries) {
-connectionState.Exit(lockTaken);
+SharedStateLock.Exit(lockTaken);
 }
 if (completedEntries.Count == 0) {
 return null;
@@ -215,13 +215,13 @@ if (Hash == 0L) {
 return;
 }
 // Attempts is raised to at least IntConstant15, and the timestamp and offsets are reset along with
-// it; Buffer is reset only when the FlagMask bits are not all set.
+// it; Buffer is reset only when the FlagSaveToFile bits are not all set.
 if (Attempts < AppConstants.IntConstant15) {
 Attempts = AppConstants.IntConstant15;
 Timestamp = EmbeddedResourceReader.ReadInt32(34676);
 Offset = EmbeddedResourceReader.ReadInt32(34680);
 Offset2 = EmbeddedResourceReader.ReadInt32(34684);
-if ((Flags & FlagMask) != FlagMask) {
+if ((Flags & FlagSaveToFile) != FlagSaveToFile) {
 Buffer.Reset();
 }
 }

@@ -311,11 +311,11 @@ namespace App.Parsing
 					// The cache key is the hash of the normalized host, so it has to match how
 					// entries in cacheVersions were keyed.
 					ContentReader.CityHash.uint128 item = ContentReader.CityHash.ComputeHash(Codec.NormalizeLetters(hostKey));
-					// The removal is done under connectionState. Exit takes lockTaken so that
+					// The removal is done under SharedStateLock. Exit takes lockTaken so that
 					// it only releases what TryEnter actually took.
-					bool lockTaken = connectionState.TryEnter();
+					bool lockTaken = SharedStateLock.TryEnter();
 					cacheVersions.Remove(item);
-					connectionState.Exit(lockTaken);
+					SharedStateLock.Exit(lockTaken);
 					try
 					{
 						// Pool eviction errors are swallowed so they cannot stop the retry
@@ -328,13 +328,13 @@ namespace App.Parsing
 				}
 				// Offset bounds the number of retries. Each retry adds to it, so the request
 				// cannot loop forever.
-				if (retryAllowed && Offset < LogLevelDefault)
+				if (retryAllowed && Offset < RetryAttemptLimit)
 				{
 					long ticks = DateTime.UtcNow.Ticks;
 					// A retry is only allowed while the failure is close in time to Timestamp. A
-					// cookie hit uses the wider LogLevelVerbose window; otherwise the narrower
+					// cookie hit uses the wider RetryWindowTicks window; otherwise the narrower
 					// IntConstant52 window must also hold.
-					if (Math.Abs(ticks - Timestamp) < LogLevelVerbose)
+					if (Math.Abs(ticks - Timestamp) < RetryWindowTicks)
 					{
 						if (cookieMatch || Math.Abs(ticks - Timestamp) < AppConstants.IntConstant52)
 						{

@@ -24,17 +24,17 @@ namespace App.Parsing {
 				if (code == EmbeddedResourceReader.ReadInt32 (34836) || code == EmbeddedResourceReader.ReadInt32 (34840)
 				    || code == EmbeddedResourceReader.ReadInt32 (34844) || code == EmbeddedResourceReader.ReadInt32 (34848)) {
 					// The redirect-style codes are followed only while Offset2 is under
-					// ConnectRetryDelay, which bounds the chain. Past the limit, the reply is
+					// RedirectLimit, which bounds the chain. Past the limit, the reply is
 					// handled like any other code.
-					if (Offset2 < ConnectRetryDelay) {
+					if (Offset2 < RedirectLimit) {
 						string disp = null;
-						var linkHeaders = cacheEntryRef.response.Headers ().Values (AcceptHeaderText);
+						var linkHeaders = cacheEntryRef.response.Headers ().Values (SetCookieHeader);
 						HasFooter = EmbeddedResourceReader.ReadInt32 (34852) != 0;
 						Offset2 += 1;
 						// CachedQuery keeps the host before the redirect, so
 						// ApplyCookieHeader can see both the old and new host.
 						CachedQuery = CachedHost;
-						CachedHost = ModifiedUtf7.ExtractFolderName (CachedHost, cacheEntryRef.response.Headers ().Get (SchemeHttp));
+						CachedHost = ModifiedUtf7.ExtractFolderName (CachedHost, cacheEntryRef.response.Headers ().Get (LocationHeader));
 						// The header values are joined with CharConstant49. bodyText is a shared
 						// builder, so it is emptied after use, and disp stays null when no value
 						// arrived.
@@ -49,7 +49,7 @@ namespace App.Parsing {
 							bodyText.Length = 0;
 						}
 						ApplyCookieHeader (disp,
-							(Flags & FlagSecure) == FlagSecure,
+							(Flags & FlagPrivateCookies) == FlagPrivateCookies,
 							CachedQuery);
 						// Everything tied to this exchange is released before Execute starts a new
 						// one. The early return skips the teardown at the end, so nothing from
@@ -87,13 +87,13 @@ namespace App.Parsing {
 					}
 				}
 				// This is a quick retry for one status code, allowed only while Offset is under
-				// LogLevelDefault and less than LogLevelVerbose ticks have passed since Timestamp.
-				if ((Flags & DefaultPort) != DefaultPort
+				// RetryAttemptLimit and less than RetryWindowTicks ticks have passed since Timestamp.
+				if ((Flags & FlagNoAgentRetry) != FlagNoAgentRetry
 				    && HasFooter
 				    && code == EmbeddedResourceReader.ReadInt32 (34884)
-				    && Offset < LogLevelDefault)
+				    && Offset < RetryAttemptLimit)
 				{
-					if (Math.Abs (DateTime.UtcNow.Ticks - Timestamp) < LogLevelVerbose)
+					if (Math.Abs (DateTime.UtcNow.Ticks - Timestamp) < RetryWindowTicks)
 					{
 						Offset += 1;
 						CachedUserAgent = null;
@@ -163,19 +163,19 @@ namespace App.Parsing {
 					while (true) {
 						try {
 							if (encoding == null)
-								encoding = cacheEntryRef.response.Headers ().Get (ContentEncodingGzip);
+								encoding = cacheEntryRef.response.Headers ().Get (ContentEncodingHeader);
 							if (cacheEntryRef.responseStream == null)
 								cacheEntryRef.responseStream = cacheEntryRef.responseBody.ByteStream ();
-							if (CharsetUtf8.Equals (encoding, StringComparison.OrdinalIgnoreCase)) {
+							if (DeflateEncoding.Equals (encoding, StringComparison.OrdinalIgnoreCase)) {
 								if (src == null)
 									src = new DeflateStream (cacheEntryRef.responseStream, CompressionMode.Decompress);
-							} else if (TransferEncodingChunked.Equals (encoding, StringComparison.OrdinalIgnoreCase)) {
+							} else if (GzipEncoding.Equals (encoding, StringComparison.OrdinalIgnoreCase)) {
 								if (src == null)
 									src = new GZipStream (cacheEntryRef.responseStream, CompressionMode.Decompress);
 							} else if (src == null) {
 								src = cacheEntryRef.responseStream;
 							}
-							if ((Flags & FlagMask) == FlagMask) {
+							if ((Flags & FlagSaveToFile) == FlagSaveToFile) {
 								if (fullPath == null)
 									fullPath = StringConcat3.Concatenate (CategoryConfig.CurrentCategoryName,
 										CategoryConfig.PrimaryLabel,
@@ -193,9 +193,9 @@ namespace App.Parsing {
 								fstmp = new FileStream (outputFile, FileMode.Create, FileAccess.Write, FileShare.None);
 							}
 							// Read returns 0 only at end of stream. The body goes either to the
-							// temporary file or to the in-memory Buffer, depending on FlagMask.
+							// temporary file or to the in-memory Buffer, depending on FlagSaveToFile.
 							for (i = src.Read (keyBytes, 0, keyBytes.Length); i > 0 /* End Of Stream */; i = src.Read (keyBytes, 0, keyBytes.Length)) {
-								if ((Flags & FlagMask) == FlagMask) {
+								if ((Flags & FlagSaveToFile) == FlagSaveToFile) {
 									fstmp.Write (keyBytes, 0, i);
 								} else {
 									Buffer.Append (keyBytes, 0, i);
@@ -207,7 +207,7 @@ namespace App.Parsing {
 							} catch {
 							}
 							cacheEntryRef.responseStream = null;
-							if ((Flags & FlagMask) == FlagMask) {
+							if ((Flags & FlagSaveToFile) == FlagSaveToFile) {
 								fstmp.Flush (EmbeddedResourceReader.ReadInt32 (34996) != 0);
 								fstmp.Close ();
 								// File.Move throws if the destination exists, so the old file is
@@ -225,7 +225,7 @@ namespace App.Parsing {
 							if (Checksum == Hash) {
 								Attempts = AppConstants.IntConstant23;
 							} else {
-								if ((Flags & FlagMask) == FlagMask) {
+								if ((Flags & FlagSaveToFile) == FlagSaveToFile) {
 									// This retries only while one of the file streams failed to
 									// open, up to IntSetting02 times, after a random pause.
 									// Failures once both files are open are recorded as errors.
@@ -278,7 +278,7 @@ namespace App.Parsing {
 						}
 						cacheEntryRef.responseStream = null;
 					}
-					if ((Flags & FlagMask) == FlagMask) {
+					if ((Flags & FlagSaveToFile) == FlagSaveToFile) {
 						if (fstmp != null) {
 							try {
 								fstmp.Dispose ();
@@ -296,12 +296,12 @@ namespace App.Parsing {
 					// headers are stored for the host now in use.
 					if (dataReceived) {
 						string receivedDisp = null;
-						var linkHeaders = cacheEntryRef.response.Headers ().Values (AcceptHeaderText);
+						var linkHeaders = cacheEntryRef.response.Headers ().Values (SetCookieHeader);
 						HasFooter = EmbeddedResourceReader.ReadInt32 (35028) != 0;
 						Timestamp = EmbeddedResourceReader.ReadInt32 (35032);
 						Offset = EmbeddedResourceReader.ReadInt32 (35036);
 						Alias = cacheEntryRef.response.Headers ().Get (CacheControlText);
-						CachedProtocol = ModifiedUtf7.ExtractFolderName (CachedHost, cacheEntryRef.response.Headers ().Get (SchemeHttp));
+						CachedProtocol = ModifiedUtf7.ExtractFolderName (CachedHost, cacheEntryRef.response.Headers ().Get (LocationHeader));
 						for (int h = 0, j = linkHeaders.Count; h < j; h += 1) {
 							if (h > 0) {
 								bodyText.Append (AppConstants.CharConstant49);
@@ -313,7 +313,7 @@ namespace App.Parsing {
 							bodyText.Length = 0;
 						}
 						ApplyCookieHeader (receivedDisp,
-							(Flags & FlagSecure) == FlagSecure,
+							(Flags & FlagPrivateCookies) == FlagPrivateCookies,
 							CachedHost);
 					}
 				}
@@ -406,23 +406,23 @@ namespace App.Parsing {
 						url = ExtractCookieValue (CachedHost, EmbeddedResourceReader.ReadInt32 (35140) != 0);
 					}
 					ContentReader.CityHash.uint128 hash = ContentReader.CityHash.ComputeHash (Codec.NormalizeLetters (url));
-					// cacheVersions is shared, so its removal happens under connectionState. The
+					// cacheVersions is shared, so its removal happens under SharedStateLock. The
 					// lockTaken result is passed back to Exit.
-					bool lockTaken = connectionState.TryEnter ();
+					bool lockTaken = SharedStateLock.TryEnter ();
 					cacheVersions.Remove (hash);
-					connectionState.Exit (lockTaken);
+					SharedStateLock.Exit (lockTaken);
 					try {
 						httpClient.ConnectionPool ().EvictAll (url);
 					} catch {
 					}
 				}
 				// A failure soon after Timestamp is retried while Offset stays under
-				// LogLevelDefault. Attempts is set to IntConstant15 and the thread's registry
+				// RetryAttemptLimit. Attempts is set to IntConstant15 and the thread's registry
 				// entry is removed before re-running, so the new attempt starts clean.
-				if (updateOnError && Offset < LogLevelDefault) {
+				if (updateOnError && Offset < RetryAttemptLimit) {
 					long now = DateTime.UtcNow.Ticks;
-					if (Math.Abs (now - Timestamp) < LogLevelVerbose) {
-						// Errors matched by CookieNames may retry within the wider LogLevelVerbose
+					if (Math.Abs (now - Timestamp) < RetryWindowTicks) {
+						// Errors matched by CookieNames may retry within the wider RetryWindowTicks
 						// window. Other errors must fall within IntConstant52 ticks.
 						if (updateOnException || Math.Abs (now - Timestamp) < AppConstants.IntConstant52) {
 							Offset += 1;

@@ -4,7 +4,7 @@ namespace App.Parsing {
 	internal sealed partial class ResponseCallback : Java.Lang.Object,Square.OkHttp3.ICallback {
 		/// <summary>
 		/// Returns null on the call that uses up the attempts, otherwise the body bytes. The fixed
-		/// default is returned when every FlagMask bit is set in Flags, else the buffered download.
+		/// default is returned when every FlagSaveToFile bit is set in Flags, else the buffered download.
 		/// </summary>
 		public byte[] ReadBody ()
 		{
@@ -31,8 +31,8 @@ namespace App.Parsing {
 				requestBody = ByteArrayHolder.Value;
 				Entries.Clear ();
 	
-				// Flags was just reloaded; the buffer is kept only when all FlagMask bits are set.
-				if ((Flags & FlagMask) != FlagMask) {
+				// Flags was just reloaded; the buffer is kept only when all FlagSaveToFile bits are set.
+				if ((Flags & FlagSaveToFile) != FlagSaveToFile) {
 					Buffer.Reset ();
 				}
 	
@@ -44,7 +44,7 @@ namespace App.Parsing {
 	
 			byte[] body = ByteArrayHolder.Value;
 	
-			if ((Flags & FlagMask) == FlagMask) {
+			if ((Flags & FlagSaveToFile) == FlagSaveToFile) {
 				body = AppConstants.ByteArrayConstant01;
 			} else {
 				body = Buffer.ToArray ();
@@ -56,7 +56,7 @@ namespace App.Parsing {
 	
 			// ToArray has already copied the bytes, so resetting afterwards leaves the returned
 			// body intact.
-			if ((Flags & FlagMask) != FlagMask) {
+			if ((Flags & FlagSaveToFile) != FlagSaveToFile) {
 				Buffer.Reset ();
 			}
 	

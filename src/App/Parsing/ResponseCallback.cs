@@ -2,17 +2,17 @@ namespace App.Parsing {
   internal sealed partial class ResponseCallback : global::Java.Lang.Object, global::Square.OkHttp3.ICallback {
     // Request flags (the ones other classes combine into the flags of a request are internal) and
     // the remaining hidden values; all of them are assigned in the static constructor below.
-    internal static readonly int FlagNoCache, FlagForceNetwork, FlagMask, FlagFreshnessOverride, ProtocolVersion;
-    private static readonly int StatusCodeServerError, TimeoutMillis, MaxRetries, DefaultPort, BufferSizeBytes, CacheMaxAge,
-      FlagSecure, FlagConditional, ConnectRetryDelay, LogLevelDefault, LogLevelVerbose, HeaderLimit, CookieLimit,
+    internal static readonly int FlagNoCache, FlagForceNetwork, FlagSaveToFile, FlagFreshnessOverride, ProtocolVersion;
+    private static readonly int StatusCodeServerError, TimeoutMillis, MaxRetries, FlagNoAgentRetry, BufferSizeBytes, CacheMaxAge,
+      FlagPrivateCookies, FlagConditional, RedirectLimit, RetryAttemptLimit, RetryWindowTicks, HeaderLimit, CookieLimit,
       LongConnectTimeout, IdleTimeoutSeconds, KeepAliveSeconds, QueueCapacity, EarliestDateYear, LongestCookieLifetime;
-    private static readonly string AcceptLanguageHeader, IfModifiedSinceHeader, AcceptHeaderText, CacheControlText,
-      AuthorizationPrefix, ETagHeaderText, ConnectionHeader, HostSuffix, SchemeHttp, KeepAliveHeader, ContentEncodingGzip,
-      TransferEncodingChunked, CharsetUtf8, MethodGet, MethodPost, MethodPut, AcceptEncodingHeader, CachePrefix,
-      NoCacheValue, MaxAgeZeroValue, ProxyUserText, KeepAliveValue, CloseValue, OriginText, CookiePrefix, DateHeaderText,
-      ExpiresHeaderText, ExpiryMarker, ConnectionHeaderText, HostHeaderText, ChunkedValue, PragmaNoCacheValue,
-      FallbackHostText, DefaultPathText;
-    private static readonly string[] AcceptLanguages, RetryStatusCodes, CachedHeaderNames, MonthNames, PathSegments,
+    private static readonly string AcceptLanguageHeader, IfModifiedSinceHeader, SetCookieHeader, CacheControlText,
+      AuthorizationPrefix, ETagHeaderText, ConnectionHeader, HostSuffix, LocationHeader, KeepAliveHeader, ContentEncodingHeader,
+      GzipEncoding, DeflateEncoding, MethodGet, MethodPost, WithheldCookieName, AcceptEncodingHeader, CachePrefix,
+      NoCacheValue, MaxAgeZeroValue, ProxyUserText, KeepAliveValue, CloseValue, OriginText, DomainAttribute, PathAttribute,
+      SecureAttribute, UpdateDateAttribute, ConnectionHeaderText, HostHeaderText, ChunkedValue, PragmaNoCacheValue,
+      ServerTimeZoneId, HttpDateZoneName;
+    private static readonly string[] AcceptLanguages, RetryStatusCodes, WeekdayNames, MonthNames, PathSegments,
       QueryKeys, HeaderKeys, CookieNames;
     private static readonly char[] UrlSeparators, QuerySeparators;
     /// <summary>
@@ -23,20 +23,20 @@ namespace App.Parsing {
     static ResponseCallback () {
       FlagNoCache = EmbeddedResourceReader.ReadInt32(35416);
       FlagForceNetwork = EmbeddedResourceReader.ReadInt32(35420);
-      FlagMask = EmbeddedResourceReader.ReadInt32(35424);
+      FlagSaveToFile = EmbeddedResourceReader.ReadInt32(35424);
       FlagFreshnessOverride = EmbeddedResourceReader.ReadInt32(35428);
       StatusCodeServerError = EmbeddedResourceReader.ReadInt32(35432);
       TimeoutMillis = EmbeddedResourceReader.ReadInt32(35436);
       MaxRetries = EmbeddedResourceReader.ReadInt32(35440);
-      DefaultPort = EmbeddedResourceReader.ReadInt32(35444);
+      FlagNoAgentRetry = EmbeddedResourceReader.ReadInt32(35444);
       BufferSizeBytes = EmbeddedResourceReader.ReadInt32(35448);
       CacheMaxAge = EmbeddedResourceReader.ReadInt32(35452);
       ProtocolVersion = EmbeddedResourceReader.ReadInt32(35456);
-      FlagSecure = EmbeddedResourceReader.ReadInt32(35460);
+      FlagPrivateCookies = EmbeddedResourceReader.ReadInt32(35460);
       FlagConditional = EmbeddedResourceReader.ReadInt32(35464);
-      ConnectRetryDelay = EmbeddedResourceReader.ReadInt32(35468);
-      LogLevelDefault = EmbeddedResourceReader.ReadInt32(35472);
-      LogLevelVerbose = EmbeddedResourceReader.ReadInt32(35476);
+      RedirectLimit = EmbeddedResourceReader.ReadInt32(35468);
+      RetryAttemptLimit = EmbeddedResourceReader.ReadInt32(35472);
+      RetryWindowTicks = EmbeddedResourceReader.ReadInt32(35476);
       HeaderLimit = EmbeddedResourceReader.ReadInt32(35480);
       CookieLimit = EmbeddedResourceReader.ReadInt32(35484);
       LongConnectTimeout = EmbeddedResourceReader.ReadInt32(35488);
@@ -47,20 +47,20 @@ namespace App.Parsing {
       EarliestDateYear = EmbeddedResourceReader.ReadInt32(35504);
       LongestCookieLifetime = EmbeddedResourceReader.ReadInt32(35508);
       IfModifiedSinceHeader = ResourceStrings.ReadString(24250);
-      AcceptHeaderText = ResourceStrings.ReadString(24263);
+      SetCookieHeader = ResourceStrings.ReadString(24263);
       CacheControlText = ResourceStrings.ReadString(24284);
       AuthorizationPrefix = ResourceStrings.ReadString(24309);
       ETagHeaderText = ResourceStrings.ReadString(24322);
       ConnectionHeader = ResourceStrings.ReadString(24353);
       HostSuffix = ResourceStrings.ReadString(24384);
-      SchemeHttp = ResourceStrings.ReadString(24399);
+      LocationHeader = ResourceStrings.ReadString(24399);
       KeepAliveHeader = ResourceStrings.ReadString(24416);
-      ContentEncodingGzip = ResourceStrings.ReadString(24467);
-      TransferEncodingChunked = ResourceStrings.ReadString(24500);
-      CharsetUtf8 = ResourceStrings.ReadString(24509);
+      ContentEncodingHeader = ResourceStrings.ReadString(24467);
+      GzipEncoding = ResourceStrings.ReadString(24500);
+      DeflateEncoding = ResourceStrings.ReadString(24509);
       MethodGet = ResourceStrings.ReadString(24524);
       MethodPost = ResourceStrings.ReadString(24537);
-      MethodPut = ResourceStrings.ReadString(24558);
+      WithheldCookieName = ResourceStrings.ReadString(24558);
       AcceptEncodingHeader = ResourceStrings.ReadString(24589);
       CachePrefix = ResourceStrings.ReadString(24596);
       // Array lengths and slot indexes come from the resources as well. An index at or past the
@@ -84,10 +84,10 @@ namespace App.Parsing {
       KeepAliveValue = ResourceStrings.ReadString(27937);
       CloseValue = ResourceStrings.ReadString(27942);
       OriginText = ResourceStrings.ReadString(27953);
-      CookiePrefix = ResourceStrings.ReadString(28020);
-      DateHeaderText = ResourceStrings.ReadString(28033);
-      ExpiresHeaderText = ResourceStrings.ReadString(28042);
-      ExpiryMarker = ResourceStrings.ReadString(28055);
+      DomainAttribute = ResourceStrings.ReadString(28020);
+      PathAttribute = ResourceStrings.ReadString(28033);
+      SecureAttribute = ResourceStrings.ReadString(28042);
+      UpdateDateAttribute = ResourceStrings.ReadString(28055);
       ConnectionHeaderText = ResourceStrings.ReadString(28076);
       HostHeaderText = ResourceStrings.ReadString(28091);
       ChunkedValue = ResourceStrings.ReadString(28106);
@@ -98,8 +98,8 @@ namespace App.Parsing {
       retryCodes [EmbeddedResourceReader.ReadInt32(35560)] = ResourceStrings.ReadString(28076);
       retryCodes [EmbeddedResourceReader.ReadInt32(35564)] = ResourceStrings.ReadString(28091);
       RetryStatusCodes = retryCodes;
-      FallbackHostText = ResourceStrings.ReadString(18817);
-      DefaultPathText = ResourceStrings.ReadString(18410);
+      ServerTimeZoneId = ResourceStrings.ReadString(18817);
+      HttpDateZoneName = ResourceStrings.ReadString(18410);
       string[] cachedHeaders = StringArrayFactory.CreateArray(EmbeddedResourceReader.ReadInt32(35568));
       cachedHeaders [EmbeddedResourceReader.ReadInt32(35572)] = ResourceStrings.ReadString(18056);
       cachedHeaders [EmbeddedResourceReader.ReadInt32(35576)] = ResourceStrings.ReadString(18100);
@@ -108,7 +108,7 @@ namespace App.Parsing {
       cachedHeaders [EmbeddedResourceReader.ReadInt32(35588)] = ResourceStrings.ReadString(18256);
       cachedHeaders [EmbeddedResourceReader.ReadInt32(35592)] = ResourceStrings.ReadString(18300);
       cachedHeaders [EmbeddedResourceReader.ReadInt32(35596)] = ResourceStrings.ReadString(18352);
-      CachedHeaderNames = cachedHeaders;
+      WeekdayNames = cachedHeaders;
       string[] months = StringArrayFactory.CreateArray(EmbeddedResourceReader.ReadInt32(35600));
       months [EmbeddedResourceReader.ReadInt32(35604)] = ResourceStrings.ReadString(17540);
       months [EmbeddedResourceReader.ReadInt32(35608)] = ResourceStrings.ReadString(17592);
@@ -155,7 +155,7 @@ namespace App.Parsing {
       // These shared objects come from holder types rather than being built here, so every
       // ResponseCallback instance uses the same client, cache settings, version map and cookie
       // list.
-      connectionState = ExtraHolder.Value;
+      SharedStateLock = ExtraHolder.Value;
       ServerZone = TimeZoneHolder.Value;
       NativeCookies = ItemListHolder.Value;
       cacheVersions = UInt128IntDictionaryHolder.Value;

@@ -121,7 +121,7 @@ namespace App.Parsing
                     string url = item.Url;
                     CityHash.uint128 urlhash = CityHash.ComputeHash(url);
 
-                    int downloadresult = ArchiveEntryReader.CheckCache(uniqueid, ref stateindex, url, url, urlhash, priority, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagMask | ResponseCallback.ProtocolVersion);
+                    int downloadresult = ArchiveEntryReader.CheckCache(uniqueid, ref stateindex, url, url, urlhash, priority, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagSaveToFile | ResponseCallback.ProtocolVersion);
 
                     // The request is under way; the job runs again when it has finished.
                     if (downloadresult == ArchiveEntryReader.ResultMissing)
