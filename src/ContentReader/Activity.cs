@@ -164,7 +164,7 @@ namespace ContentReader
         {
             // Only this result type triggers the save. It is made only if the app is still alive
             // and this is still the instance that issued the request.
-            if (displayresulttype == CategoryConfig.MenuItemWidth)
+            if (displayresulttype == CategoryConfig.SaveCacheResultType)
             {
                 //GCで消えていたときは処理をしない
                 if (!App.Instance.Destroyed)
@@ -816,7 +816,7 @@ namespace ContentReader
         {
             //活動中なので表示結果を無効にしてキャッシュ保存する
             //スマートフォン回転したら使えない
-            App.DisplayResultItem displayresult = new App.DisplayResultItem { displayresulttype = CategoryConfig.MenuItemWidth, activityuniqueid = App.Instance.ActivityUniqueId };
+            App.DisplayResultItem displayresult = new App.DisplayResultItem { displayresulttype = CategoryConfig.SaveCacheResultType, activityuniqueid = App.Instance.ActivityUniqueId };
             App.displayResult(displayresult);
         }
         #region "RowView"

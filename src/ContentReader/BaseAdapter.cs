@@ -75,7 +75,7 @@ namespace ContentReader
 			if (refreshStyle) {
 				// Style is rebuilt only when the row's highlight flag differs from the current
 				// filter setting.
-				if (row.StyleHighlightFlg != CategoryConfig.IsFilterEnabled) {
+				if (row.StyleHighlightFlg != CategoryConfig.IsDarkTheme) {
 					row.refreshStyle();
 					(parent.Context as Activity).refreshStyleChild(row);
 				}

@@ -26,7 +26,7 @@ namespace ContentReader {
 		/// to be present.
 		/// </summary>
 		private void setBackground () {
-			if (CategoryConfig.IsFilterEnabled) {
+			if (CategoryConfig.IsDarkTheme) {
 				// Below API 23 the drawable is loaded through Resources; from 23 on it comes from
 				// Context.GetDrawable.
 				if ((int)Android.OS.Build.VERSION.SdkInt < 23)

@@ -136,7 +136,7 @@ namespace ContentReader
 
 			if (downloadresult == ArchiveEntryReader.ResultSuccess){
 				bool suspended = ThreadCallRegistry.Suspend();
-				FileOperations.TouchFile(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName,CategoryConfig.PrimaryLabel,cs.urlhash.ToString()),out _,EmbeddedResourceReader.ReadInt32(33536) != 0,EmbeddedResourceReader.ReadInt32(33540) != 0);
+				FileOperations.TouchFile(StringConcat3.Concatenate(CategoryConfig.DataDirectory,CategoryConfig.CacheFilePrefix,cs.urlhash.ToString()),out _,EmbeddedResourceReader.ReadInt32(33536) != 0,EmbeddedResourceReader.ReadInt32(33540) != 0);
 				ThreadCallRegistry.Resume(suspended);
 			}
 
@@ -162,7 +162,7 @@ namespace ContentReader
 			}
 
 			//結果表示
-			App.displayResult(new App.DisplayResultItem() {displayresulttype = CategoryConfig.MenuItemHeight,activityuniqueid = cs.activityuniqueid,pageviewuniqueid = cs.pageviewuniqueid,uniqueid = uniqueid,value = new ContentItem() {errorflg=(downloadresult == ArchiveEntryReader.ResultDeferred || downloadresult == ArchiveEntryReader.ResultSuccess),fitexistsflg = fitexistsflg,fitflg = ((cs.downloadtype & DOWNLOADTYPE_FIT) == DOWNLOADTYPE_FIT),videoflg = videoflg,cookie = cookie,title = title,domainname = domainname,domainnameshort = domainnameshort,thumbnailimageurl = thumbnailimageurl,adcookie = adcookie,htmltexts = htmltexts,contentrelationitems = contentrelationitems}});
+			App.displayResult(new App.DisplayResultItem() {displayresulttype = CategoryConfig.ContentLoadedResultType,activityuniqueid = cs.activityuniqueid,pageviewuniqueid = cs.pageviewuniqueid,uniqueid = uniqueid,value = new ContentItem() {errorflg=(downloadresult == ArchiveEntryReader.ResultDeferred || downloadresult == ArchiveEntryReader.ResultSuccess),fitexistsflg = fitexistsflg,fitflg = ((cs.downloadtype & DOWNLOADTYPE_FIT) == DOWNLOADTYPE_FIT),videoflg = videoflg,cookie = cookie,title = title,domainname = domainname,domainnameshort = domainnameshort,thumbnailimageurl = thumbnailimageurl,adcookie = adcookie,htmltexts = htmltexts,contentrelationitems = contentrelationitems}});
 		}
 
 		/// <summary>

@@ -106,7 +106,7 @@ namespace ContentReader
 
 		/// <summary>
 		/// Queues a relation record for the cache job in a file of its own under
-		/// CurrentLocaleCode: the type byte, then hash, then firsthash.
+		/// RelationQueueDirectory: the type byte, then hash, then firsthash.
 		/// </summary>
 		protected internal static void queueRelation(int relationtype, CityHash.uint128 hash, CityHash.uint128 firsthash)
 		{
@@ -118,7 +118,7 @@ namespace ContentReader
 			// Thread calls are suspended around file writes and resumed with the flag returned
 			// here.
 			bool suspended = ThreadCallRegistry.Suspend();
-			FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(CategoryConfig.CurrentLocaleCode, CategoryConfig.EmptyStateText, Codec.UniqueRandomLong().ToString(System.Globalization.CultureInfo.InvariantCulture)), a, EmbeddedResourceReader.ReadInt32(33532) != 0);
+			FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(CategoryConfig.RelationQueueDirectory, CategoryConfig.RelationQueueFilePrefix, Codec.UniqueRandomLong().ToString(System.Globalization.CultureInfo.InvariantCulture)), a, EmbeddedResourceReader.ReadInt32(33532) != 0);
 			ThreadCallRegistry.Resume(suspended);
 		}
 
@@ -128,7 +128,7 @@ namespace ContentReader
 		/// </summary>
 		public static bool load()
 		{
-			if (TimerQueue.Start(CategoryConfig.CachedPageIndex, new TimerQueue.ThreadFactory(createThreadProcess), new TimerQueue.TimeoutHandler(onTimeout), new TimerQueue.CancelHandler(onCancel)))
+			if (TimerQueue.Start(CategoryConfig.WorkerThreadCount, new TimerQueue.ThreadFactory(createThreadProcess), new TimerQueue.TimeoutHandler(onTimeout), new TimerQueue.CancelHandler(onCancel)))
 			{
 				return EmbeddedResourceReader.ReadInt32(33420) != 0;
 			}

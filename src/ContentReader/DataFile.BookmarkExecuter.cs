@@ -77,9 +77,9 @@ namespace ContentReader
                     }
                     // The cap counts the incoming items too. With a cap of 100, 98 stored items
                     // and 5 incoming, 3 of the oldest stored items are dropped.
-                    if (bookmarkItemList.Count + (int)BookmarkItemLength.GetLength(bookmarkitems) > CategoryConfig.PendingItemCount)
+                    if (bookmarkItemList.Count + (int)BookmarkItemLength.GetLength(bookmarkitems) > CategoryConfig.MaxBookmarkCount)
                     {
-                        int num1 = bookmarkItemList.Count + (int)BookmarkItemLength.GetLength(bookmarkitems) - CategoryConfig.PendingItemCount;
+                        int num1 = bookmarkItemList.Count + (int)BookmarkItemLength.GetLength(bookmarkitems) - CategoryConfig.MaxBookmarkCount;
                         for (int index = 0; index < num1; ++index)
                         {
                             // Evicted items come from index 0 upward, the oldest end, because new
@@ -317,7 +317,7 @@ namespace ContentReader
                     }
                     // A random long goes into the file name so that each batch gets its own file
                     // instead of overwriting an earlier one.
-                    FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(CategoryConfig.CurrentLocaleCode, CategoryConfig.EmptyStateText, Codec.UniqueRandomLong().ToString(CultureInfo.InvariantCulture)), numArray, true);
+                    FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(CategoryConfig.RelationQueueDirectory, CategoryConfig.RelationQueueFilePrefix, Codec.UniqueRandomLong().ToString(CultureInfo.InvariantCulture)), numArray, true);
                 }
                 // Copies the list to an array before clearing it, so the caller gets a snapshot
                 // that no longer shares this list.

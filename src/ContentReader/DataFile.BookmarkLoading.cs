@@ -90,12 +90,12 @@ namespace ContentReader
                             titlecontentindex += 1;
 
                             // An article that is not a member article and whose body length
-                            // reaches CategoryConfig.AnchorX marks its bookmark as a column. The
+                            // reaches CategoryConfig.ColumnMinBodyLength marks its bookmark as a column. The
                             // bookmark's own column flag from the file is therefore only ever
                             // widened to true here, never cleared.
                             if (!titlememberflg)
                             {
-                                if (bodylength >= CategoryConfig.AnchorX)
+                                if (bodylength >= CategoryConfig.ColumnMinBodyLength)
                                 {
                                     columnflg = true;
                                 }

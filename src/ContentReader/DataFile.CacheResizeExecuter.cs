@@ -8,12 +8,12 @@ namespace ContentReader {
         public sealed partial class CacheResizeExecuter : ParamReader {
             /// <summary>
             /// Scans the cache directory, collects entries to remove up to
-            /// CategoryConfig.HoverIndex, deletes their files, and when result ends up false stamps
-            /// MarginRight with the start time and saves. A true result means the pass stopped
+            /// CategoryConfig.MaxCacheRemovalsPerPass, deletes their files, and when result ends up false stamps
+            /// LastCacheResizeTime with the start time and saves. A true result means the pass stopped
             /// early or took its early return, so the timestamp is left alone.
             /// </summary>
             public bool resize() {
-                // Sampled once so the listing filter, the age checks and the stored MarginRight
+                // Sampled once so the listing filter, the age checks and the stored LastCacheResizeTime
                 // all use the same instant.
                 int time = Codec.UnixTimeNow();
                 string[] files = StringArrayHolder.Value;
@@ -22,21 +22,21 @@ namespace ContentReader {
                 try {
                     // Any exception while listing is logged and reported, and the method carries
                     // on with whatever files still holds.
-                    file = new Java.IO.File(CategoryConfig.CurrentCategoryName);
+                    file = new Java.IO.File(CategoryConfig.DataDirectory);
                     filter = new RecentFileFilter(time);
                     files = file.List(filter);
                 }
                 catch (UnauthorizedAccessException exc) {
                     ThreadCallRegistry.Record(AppConstants.IntConstant18, AppConstants.IntConstant03, exc.Message);
-                    ThreadCallRegistry.Subscribe(AppConstants.IntConstant05, StringConcatenator.Concat(CategoryConfig.CurrentCategoryName, CategoryConfig.WarningText));
+                    ThreadCallRegistry.Subscribe(AppConstants.IntConstant05, StringConcatenator.Concat(CategoryConfig.DataDirectory, CategoryConfig.WarningText));
                 }
                 catch (System.Security.SecurityException exc) {
                     ThreadCallRegistry.Record(AppConstants.IntConstant36, AppConstants.IntConstant03, exc.Message);
-                    ThreadCallRegistry.Subscribe(AppConstants.IntConstant05, StringConcatenator.Concat(CategoryConfig.CurrentCategoryName, CategoryConfig.WarningText));
+                    ThreadCallRegistry.Subscribe(AppConstants.IntConstant05, StringConcatenator.Concat(CategoryConfig.DataDirectory, CategoryConfig.WarningText));
                 }
                 catch (Exception exc) {
                     ThreadCallRegistry.Record(AppConstants.IntConstant16, AppConstants.IntConstant03, exc.Message);
-                    ThreadCallRegistry.Subscribe(AppConstants.IntConstant05, StringConcatenator.Concat(CategoryConfig.CurrentCategoryName, CategoryConfig.WarningText));
+                    ThreadCallRegistry.Subscribe(AppConstants.IntConstant05, StringConcatenator.Concat(CategoryConfig.DataDirectory, CategoryConfig.WarningText));
                 }
                 // The Java peers are released on every path, including after a failed listing,
                 // because they are only needed for the listing.
@@ -58,9 +58,9 @@ namespace ContentReader {
                 var list = new List<CacheEntry>();
                 try {
                     while (value < fileNum) {
-                        // Once the list reaches HoverIndex the scan stops and the result flag is
+                        // Once the list reaches MaxCacheRemovalsPerPass the scan stops and the result flag is
                         // reread, so a capped pass is not recorded as a full one.
-                        if (list.Count >= CategoryConfig.HoverIndex) {
+                        if (list.Count >= CategoryConfig.MaxCacheRemovalsPerPass) {
                             result = EmbeddedResourceReader.ReadInt32(44468) != 0;
                             break;
                         }
@@ -71,10 +71,10 @@ namespace ContentReader {
                         int index = target.IndexOf(AppConstants.CharConstant62);
                         int doubt = PrefixKinds[Codec.FindExactRange(PrefixKeys, target, EmbeddedResourceReader.ReadInt32(44472), index)];
                         if (doubt == KindFile) {
-                            // A name with the ConfirmLabel suffix is a marker; its key stops
+                            // A name with the CacheMarkerSuffix suffix is a marker; its key stops
                             // before the suffix, so the suffix bytes never reach the hash.
-                            if (target.EndsWith(CategoryConfig.ConfirmLabel, (StringComparison)EmbeddedResourceReader.ReadInt32(44476))) {
-                                var cache = new CacheEntry { Key = new CityHash.uint128(Codec.PackHexBytesRange(target, index + EmbeddedResourceReader.ReadInt32(44480), target.Length - CategoryConfig.ConfirmLabel.Length)), Kind = KindMarker };
+                            if (target.EndsWith(CategoryConfig.CacheMarkerSuffix, (StringComparison)EmbeddedResourceReader.ReadInt32(44476))) {
+                                var cache = new CacheEntry { Key = new CityHash.uint128(Codec.PackHexBytesRange(target, index + EmbeddedResourceReader.ReadInt32(44480), target.Length - CategoryConfig.CacheMarkerSuffix.Length)), Kind = KindMarker };
                                 list.Add(cache);
                                 value += EmbeddedResourceReader.ReadInt32(44484);
                                 continue;
@@ -82,7 +82,7 @@ namespace ContentReader {
                             var hashSource = new CityHash.uint128(Codec.PackHexBytesRange(target, index + EmbeddedResourceReader.ReadInt32(44488), target.Length));
                             // The SecondaryLabel file for this key is read, and its length decides
                             // whether the entry is damaged.
-                            var resultCache = FileOperations.ReadFileBytes(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.SecondaryLabel, hashSource.ToString()), EmbeddedResourceReader.ReadInt32(44492) != 0, EmbeddedResourceReader.ReadInt32(44496) != 0);
+                            var resultCache = FileOperations.ReadFileBytes(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.SecondaryLabel, hashSource.ToString()), EmbeddedResourceReader.ReadInt32(44492) != 0, EmbeddedResourceReader.ReadInt32(44496) != 0);
                             // An entry is queued for removal when the file is missing, empty, or
                             // its length leaves a remainder above the allowed one, treating it as
                             // not a whole number of records.
@@ -102,7 +102,7 @@ namespace ContentReader {
                                     // file whose update value exceeds the threshold forces limit
                                     // to a fixed value and ends the loop; otherwise limit keeps
                                     // the newest creation time seen.
-                                    if (FileOperations.TryGetFileStats(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.TooltipText, Codec.ToHexStringRange(resultCache, citation * EmbeddedResourceReader.ReadInt32(44524), citation * EmbeddedResourceReader.ReadInt32(44528) + EmbeddedResourceReader.ReadInt32(44532))), out int cre, out long update) && update > EmbeddedResourceReader.ReadInt32(44536)) {
+                                    if (FileOperations.TryGetFileStats(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.TooltipText, Codec.ToHexStringRange(resultCache, citation * EmbeddedResourceReader.ReadInt32(44524), citation * EmbeddedResourceReader.ReadInt32(44528) + EmbeddedResourceReader.ReadInt32(44532))), out int cre, out long update) && update > EmbeddedResourceReader.ReadInt32(44536)) {
                                         limit = EmbeddedResourceReader.ReadInt32(44540);
                                         break;
                                     }
@@ -110,8 +110,8 @@ namespace ContentReader {
                                         limit = cre;
                                 }
                                 // The entry is stale only when even its newest related file is at
-                                // least PaddingRight older than now.
-                                if (time - CategoryConfig.PaddingRight >= limit) {
+                                // least CacheMaxAge older than now.
+                                if (time - CategoryConfig.CacheMaxAge >= limit) {
                                     var addCache = new CacheEntry { Key = hashSource, Kind = doubt };
                                     list.Add(addCache);
                                     value += EmbeddedResourceReader.ReadInt32(44548);
@@ -121,9 +121,9 @@ namespace ContentReader {
                         }
                         else if (doubt == FlagCode) {
                             var undeterminedFiledHash = new CityHash.uint128(Codec.PackHexBytesRange(target, index + EmbeddedResourceReader.ReadInt32(44552), target.Length));
-                            // A FlagCode entry is removed when its PrimaryLabel counterpart is
+                            // A FlagCode entry is removed when its CacheFilePrefix counterpart is
                             // missing or invalid.
-                            if (!FileOperations.IsFileValid(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, undeterminedFiledHash.ToString()), EmbeddedResourceReader.ReadInt32(44556) != 0)) {
+                            if (!FileOperations.IsFileValid(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, undeterminedFiledHash.ToString()), EmbeddedResourceReader.ReadInt32(44556) != 0)) {
                                 var addCache = new CacheEntry { Key = undeterminedFiledHash, Kind = doubt };
                                 list.Add(addCache);
                                 value += EmbeddedResourceReader.ReadInt32(44560);
@@ -132,7 +132,7 @@ namespace ContentReader {
                         }
                         else if (doubt == CountCode) {
                             // A CountCode file of zero bytes is treated as damaged.
-                            if (new FileInfo(StringConcatenator.Concat(CategoryConfig.CurrentCategoryName, target)).Length == 0L) {
+                            if (new FileInfo(StringConcatenator.Concat(CategoryConfig.DataDirectory, target)).Length == 0L) {
                                 var addCache = new CacheEntry { Key = new CityHash.uint128(Codec.PackHexBytesRange(target, index + EmbeddedResourceReader.ReadInt32(44564), target.Length)), Kind = doubt };
                                 list.Add(addCache);
                                 value += EmbeddedResourceReader.ReadInt32(44568);
@@ -144,49 +144,49 @@ namespace ContentReader {
                 }
                 catch (UnauthorizedAccessException exc) {
                     ThreadCallRegistry.Record(AppConstants.IntConstant18, AppConstants.IntConstant03, exc.Message);
-                    ThreadCallRegistry.Subscribe(AppConstants.IntConstant05, StringConcatenator.Concat(CategoryConfig.CurrentCategoryName, CategoryConfig.WarningText));
+                    ThreadCallRegistry.Subscribe(AppConstants.IntConstant05, StringConcatenator.Concat(CategoryConfig.DataDirectory, CategoryConfig.WarningText));
                 }
                 catch (System.Security.SecurityException exc) {
                     ThreadCallRegistry.Record(AppConstants.IntConstant36, AppConstants.IntConstant03, exc.Message);
-                    ThreadCallRegistry.Subscribe(AppConstants.IntConstant05, StringConcatenator.Concat(CategoryConfig.CurrentCategoryName, CategoryConfig.WarningText));
+                    ThreadCallRegistry.Subscribe(AppConstants.IntConstant05, StringConcatenator.Concat(CategoryConfig.DataDirectory, CategoryConfig.WarningText));
                 }
                 catch (Exception exc) {
                     ThreadCallRegistry.Record(AppConstants.IntConstant16, AppConstants.IntConstant03, exc.Message);
-                    ThreadCallRegistry.Subscribe(AppConstants.IntConstant05, StringConcatenator.Concat(CategoryConfig.CurrentCategoryName, CategoryConfig.WarningText));
+                    ThreadCallRegistry.Subscribe(AppConstants.IntConstant05, StringConcatenator.Concat(CategoryConfig.DataDirectory, CategoryConfig.WarningText));
                 }
                 int cacheIndex = EmbeddedResourceReader.ReadInt32(44576);
                 int cacheMax = list.Count;
                 while (cacheIndex < cacheMax) {
                     var cache = list[cacheIndex];
-                    // A KindFile entry removes both the PrimaryLabel and SecondaryLabel files for
+                    // A KindFile entry removes both the CacheFilePrefix and SecondaryLabel files for
                     // the key, so no half of a pair is left behind.
                     if (cache.Kind == KindFile) {
                         var delHash = cache.Key.ToString();
-                        FileOperations.DeleteFile(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, delHash), EmbeddedResourceReader.ReadInt32(44580) != 0, EmbeddedResourceReader.ReadInt32(44584) != 0);
-                        FileOperations.DeleteFile(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.SecondaryLabel, delHash), EmbeddedResourceReader.ReadInt32(44588) != 0, EmbeddedResourceReader.ReadInt32(44592) != 0);
+                        FileOperations.DeleteFile(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, delHash), EmbeddedResourceReader.ReadInt32(44580) != 0, EmbeddedResourceReader.ReadInt32(44584) != 0);
+                        FileOperations.DeleteFile(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.SecondaryLabel, delHash), EmbeddedResourceReader.ReadInt32(44588) != 0, EmbeddedResourceReader.ReadInt32(44592) != 0);
                     }
                     else if (cache.Kind == KindMarker) {
-                        // The marker path is built from five parts: directory, PrimaryLabel, key
+                        // The marker path is built from five parts: directory, CacheFilePrefix, key
                         // and two fixed suffix strings.
                         var tmp = StringArrayFactory.CreateArray(EmbeddedResourceReader.ReadInt32(44596));
-                        tmp[EmbeddedResourceReader.ReadInt32(44600)] = CategoryConfig.CurrentCategoryName;
-                        tmp[EmbeddedResourceReader.ReadInt32(44604)] = CategoryConfig.PrimaryLabel;
+                        tmp[EmbeddedResourceReader.ReadInt32(44600)] = CategoryConfig.DataDirectory;
+                        tmp[EmbeddedResourceReader.ReadInt32(44604)] = CategoryConfig.CacheFilePrefix;
                         tmp[EmbeddedResourceReader.ReadInt32(44608)] = cache.Key.ToString();
                         tmp[EmbeddedResourceReader.ReadInt32(44612)] = AppConstants.StringConstant02;
                         tmp[EmbeddedResourceReader.ReadInt32(44616)] = AppConstants.StringConstant25;
                         FileOperations.DeleteFile(StringArrayConcat.JoinStrings(tmp), EmbeddedResourceReader.ReadInt32(44620) != 0, EmbeddedResourceReader.ReadInt32(44624) != 0);
                     }
                     else if (cache.Kind == FlagCode)
-                        FileOperations.DeleteFile(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.SecondaryLabel, cache.Key.ToString()), EmbeddedResourceReader.ReadInt32(44628) != 0, EmbeddedResourceReader.ReadInt32(44632) != 0);
+                        FileOperations.DeleteFile(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.SecondaryLabel, cache.Key.ToString()), EmbeddedResourceReader.ReadInt32(44628) != 0, EmbeddedResourceReader.ReadInt32(44632) != 0);
                     else if (cache.Kind == CountCode)
-                        FileOperations.DeleteFile(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.TooltipText, cache.Key.ToString()), EmbeddedResourceReader.ReadInt32(44636) != 0, EmbeddedResourceReader.ReadInt32(44640) != 0);
+                        FileOperations.DeleteFile(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.TooltipText, cache.Key.ToString()), EmbeddedResourceReader.ReadInt32(44636) != 0, EmbeddedResourceReader.ReadInt32(44640) != 0);
                     cacheIndex += EmbeddedResourceReader.ReadInt32(44644);
                 }
                 list.Clear();
                 // The run time is saved only after a full pass, so an interrupted pass is picked
                 // up again on the next call.
                 if (!result) {
-                    CategoryConfig.MarginRight = time;
+                    CategoryConfig.LastCacheResizeTime = time;
                     SaveCache();
                 }
                 return result;
@@ -207,7 +207,7 @@ namespace ContentReader {
             private static readonly int FlagCode;
             private static readonly int CountCode;
             /// <summary>
-            /// Persists the CategoryConfig settings after resize has stamped MarginRight, through
+            /// Persists the CategoryConfig settings after resize has stamped LastCacheResizeTime, through
             /// the settings file writer.
             /// </summary>
             private static bool SaveCache() {
@@ -215,7 +215,7 @@ namespace ContentReader {
             }
             /// <summary>
             /// Lists the cache directory. Names starting with WarningText are accepted or rejected
-            /// by their last-write age against PaddingRight, and every other name gets a fixed
+            /// by their last-write age against CacheMaxAge, and every other name gets a fixed
             /// answer from the resource table.
             /// </summary>
             private sealed class RecentFileFilter : Java.Lang.Object, Java.IO.IFilenameFilter {
@@ -230,9 +230,9 @@ namespace ContentReader {
                 public bool Accept(Java.IO.File dir, string name) {
                     if (name.StartsWith(CategoryConfig.WarningText, (StringComparison)EmbeddedResourceReader.ReadInt32(52468))) {
                         // The age test compares the time given to the constructor, less
-                        // PaddingRight, with the file's last-write time; whether a newer or an
+                        // CacheMaxAge, with the file's last-write time; whether a newer or an
                         // older file is accepted depends on the stored constant.
-                        return (maxAgeDays - CategoryConfig.PaddingRight < Codec.UnixTimeFrom(File.GetLastWriteTime(StringConcatenator.Concat(CategoryConfig.CurrentCategoryName, name))) ? 1 : 0) == EmbeddedResourceReader.ReadInt32(52472);
+                        return (maxAgeDays - CategoryConfig.CacheMaxAge < Codec.UnixTimeFrom(File.GetLastWriteTime(StringConcatenator.Concat(CategoryConfig.DataDirectory, name))) ? 1 : 0) == EmbeddedResourceReader.ReadInt32(52472);
                     }
                     return EmbeddedResourceReader.ReadInt32(52476) != 0;
                 }

@@ -265,12 +265,12 @@ namespace ContentReader
                 }
 
                 // When the ID is not found, a new visible setting is appended, unless the list
-                // already has DropIndex or more entries.
+                // already has MaxCategoryCount or more entries.
                 if (!flg)
                 {
                     // 追加対象が見つからない場合
 
-                    if (items.Length >= CategoryConfig.DropIndex)
+                    if (items.Length >= CategoryConfig.MaxCategoryCount)
                     {
                         // これ以上カテゴリを追加できない場合
                         return false;

@@ -365,8 +365,8 @@ namespace ContentReader
                 } while (pos < len); 
                 // Both values are applied only after the whole file has been scanned, so a later
                 // duplicate tag overrides an earlier one.
-                CategoryConfig.CurrentSkinName = target_language;
-                CategoryConfig.ScrollOffset = target_length;
+                CategoryConfig.DefaultDomainParams = target_language;
+                CategoryConfig.DefaultDomainVersion = target_length;
                 return true;
             }
         }

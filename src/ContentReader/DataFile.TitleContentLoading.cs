@@ -15,7 +15,7 @@ namespace ContentReader {
                 // it is released on both the early-return path and the normal path.
                 lockflg = DataFile.domainLock.acquireReaderLock();
                 {
-                    if ((CategoryConfig.CurrentSkinName == null) || (DataFile.domainHeaderItems == null) || (DataFile.domainHeaderItems.Count <= 0))
+                    if ((CategoryConfig.DefaultDomainParams == null) || (DataFile.domainHeaderItems == null) || (DataFile.domainHeaderItems.Count <= 0))
                     {
                         DataFile.domainLock.releaseReaderLock(lockflg);
                         return null;
@@ -36,10 +36,10 @@ namespace ContentReader {
                 {
                     if (!FileOperations.TryGetLastWriteTime(path, out updatedate)) { return null; }
                     // The cache counts as stale when its write time is at or before now minus the
-                    // window. The refresh types use QueueDepth as the window and the others use
-                    // LastAccessIndex. For example, with now 1000 and a window of 300, an update
+                    // window. The refresh types use RefreshTitleCacheMaxAge as the window and the others use
+                    // TitleCacheMaxAge. For example, with now 1000 and a window of 300, an update
                     // date of 700 is stale and 701 is still fresh.
-                    if (Codec.UnixTimeNow() - ((intervaltype == INTERVALTYPE_INTERVALREFRESH) || (intervaltype == INTERVALTYPE_INTERVALOFFLINEREFRESH) ? CategoryConfig.QueueDepth : CategoryConfig.LastAccessIndex) >= updatedate) { return null; }
+                    if (Codec.UnixTimeNow() - ((intervaltype == INTERVALTYPE_INTERVALREFRESH) || (intervaltype == INTERVALTYPE_INTERVALOFFLINEREFRESH) ? CategoryConfig.RefreshTitleCacheMaxAge : CategoryConfig.TitleCacheMaxAge) >= updatedate) { return null; }
                     // The offline types only need to know that the cache is fresh. An empty array
                     // means fresh, while null means missing or stale.
                     if ((intervaltype == INTERVALTYPE_INTERVALOFFLINE) || (intervaltype == INTERVALTYPE_INTERVALOFFLINEREFRESH)) { return new TitleContentParamReader.TitleContentItem[0]; }
@@ -120,9 +120,9 @@ namespace ContentReader {
                                 if (!item2.memberflg) { item.memberflg = false; }
                                 if (!item2.memberflg)
                                 {
-                                    // Only non-member entries whose body length reaches AnchorX
+                                    // Only non-member entries whose body length reaches ColumnMinBodyLength
                                     // mark the item as a column.
-                                    if (item2.bodylength >= CategoryConfig.AnchorX) { item.columnflg = true; }
+                                    if (item2.bodylength >= CategoryConfig.ColumnMinBodyLength) { item.columnflg = true; }
                                 }
                                 if (item2.videoflg) { item.videoflg = true; }
                                 if (item.imagesrc == null)

@@ -232,7 +232,7 @@ namespace ContentReader
                             titlecontentitem.memberflg = EmbeddedResourceReader.ReadInt32(46292) != 0;
                             titlecontentitem.contentparamitems = contentparamitems;
                             // The group is a member group only if every item in it is; a column
-                            // group needs a non-member item at least CategoryConfig.AnchorX long,
+                            // group needs a non-member item at least CategoryConfig.ColumnMinBodyLength long,
                             // and any video item marks the group as video.
                             for (int contentitemindex = EmbeddedResourceReader.ReadInt32(46296); contentitemindex < titlecontentitem.contentparamitems.Length; contentitemindex += EmbeddedResourceReader.ReadInt32(46336))
                             {
@@ -241,7 +241,7 @@ namespace ContentReader
                                 {
                                     titlecontentitem.memberflg = EmbeddedResourceReader.ReadInt32(46300) != 0;
                                 }
-                                if (!generatecontentitem.memberflg && generatecontentitem.bodylength >= CategoryConfig.AnchorX)
+                                if (!generatecontentitem.memberflg && generatecontentitem.bodylength >= CategoryConfig.ColumnMinBodyLength)
                                 {
                                     titlecontentitem.columnflg = EmbeddedResourceReader.ReadInt32(46304) != 0;
                                 }
@@ -402,10 +402,10 @@ namespace ContentReader
                 }
                 // The default domain is saved only when its date is newer than the stored one.
                 // Cached archive entries are cleared because they were built with the old value.
-                if (CategoryConfig.ScrollOffset < parambegin)
+                if (CategoryConfig.DefaultDomainVersion < parambegin)
                 {
-                    CategoryConfig.CurrentSkinName = imagereferer;
-                    CategoryConfig.ScrollOffset = parambegin;
+                    CategoryConfig.DefaultDomainParams = imagereferer;
+                    CategoryConfig.DefaultDomainVersion = parambegin;
                     ArchiveEntryReader.ClearEntries();
                     if (FileOperations.SaveTextAtomic(StringConcatenator.Concat(DataFile.dataDirectory, DataFile.DATAFILES_TEXT[DataFile.DATAFILEINDEX_DEFAULTDOMAIN]), valuetext.Substring(defaultdomainstartindex, defaultdomainendindex - defaultdomainstartindex), EmbeddedResourceReader.ReadInt32(46452) != 0))
                     {
@@ -415,10 +415,10 @@ namespace ContentReader
                 }
                 // The user-agent list is split into the in-memory array and its raw slice is saved
                 // only when its date is newer.
-                if (CategoryConfig.VisibleRowCount < paramend)
+                if (CategoryConfig.UserAgentsVersion < paramend)
                 {
-                    CategoryConfig.LastErrorMessage = outputbody;
-                    CategoryConfig.VisibleRowCount = paramend;
+                    CategoryConfig.UserAgentsText = outputbody;
+                    CategoryConfig.UserAgentsVersion = paramend;
                     AppConstants.StringArraySetting02 = new ParamReader().splitParam(outputbody, EmbeddedResourceReader.ReadInt32(46456), outputbody.Length);
                     if (FileOperations.SaveTextAtomic(StringConcatenator.Concat(DataFile.dataDirectory, DataFile.DATAFILES_TEXT[DataFile.DATAFILEINDEX_USERAGENTS]), valuetext.Substring(agentstartindex, agentendindex - agentstartindex), EmbeddedResourceReader.ReadInt32(46460) != 0))
                     {

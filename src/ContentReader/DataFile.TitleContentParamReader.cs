@@ -47,8 +47,8 @@ namespace ContentReader
 				} while (startindex < valuetextlength);
 				// Both results are stored only after the whole text is parsed, so a later
 				// duplicate key overrides an earlier one.
-				CategoryConfig.LastErrorMessage = useragents;
-				CategoryConfig.VisibleRowCount = count;
+				CategoryConfig.UserAgentsText = useragents;
+				CategoryConfig.UserAgentsVersion = count;
 				return true;
 			}
 		}

@@ -79,26 +79,26 @@ namespace ContentReader
 
             // This replaces the directory value set in the static constructor, so every load after
             // this line uses the current category's name.
-            dataDirectory = CategoryConfig.CurrentCategoryName;
+            dataDirectory = CategoryConfig.DataDirectory;
             new DataFile.SettingExecuter().load();
             UserAgentsParam userAgentsParam = new UserAgentsParam();
             bool boolResult = userAgentsParam.readUserAgents();
 
-            // CategoryConfig.LastErrorMessage is only split when it is non-null; otherwise
+            // CategoryConfig.UserAgentsText is only split when it is non-null; otherwise
             // StringArraySetting02 keeps its earlier value.
-            if (CategoryConfig.LastErrorMessage != null)
+            if (CategoryConfig.UserAgentsText != null)
             {
                 ParamReader paramReader = new ParamReader();
-                AppConstants.StringArraySetting02 = paramReader.splitParam(CategoryConfig.LastErrorMessage, EmbeddedResourceReader.ReadInt32(8624), CategoryConfig.LastErrorMessage.Length);
+                AppConstants.StringArraySetting02 = paramReader.splitParam(CategoryConfig.UserAgentsText, EmbeddedResourceReader.ReadInt32(8624), CategoryConfig.UserAgentsText.Length);
             }
 
             refreshServerItem = new RefreshServerExecuter().getRefreshServerItem();
-            // With no refresh-server item, StringArraySetting01 and CacheHitCount are left
+            // With no refresh-server item, StringArraySetting01 and ServerListRefreshDate are left
             // unchanged, so values from a previous load can remain.
             if (refreshServerItem != null)
             {
                 AppConstants.StringArraySetting01 = refreshServerItem.domains;
-                CategoryConfig.CacheHitCount = refreshServerItem.refreshdate;
+                CategoryConfig.ServerListRefreshDate = refreshServerItem.refreshdate;
             }
             new CacheResizeExecuter().resize();
 

@@ -49,22 +49,22 @@ namespace ContentReader
 
 		private void loadStyle()
 		{
-			// Each known view id picks the black variant when CategoryConfig.IsFilterEnabled is
+			// Each known view id picks the black variant when CategoryConfig.IsDarkTheme is
 			// set; other ids keep no resource.
 			if (this.Id == Resource.Id.AppBarIconView)
 			{
 				_disabled = false;
-				this.setBitmapResource(CategoryConfig.IsFilterEnabled ? Resource.Drawable.app_icon_black : Resource.Drawable.icon);
+				this.setBitmapResource(CategoryConfig.IsDarkTheme ? Resource.Drawable.app_icon_black : Resource.Drawable.icon);
 			}
 			else if (this.Id == Resource.Id.DialogCloseView)
 			{
 				_disabled = false;
-				this.setBitmapResource(CategoryConfig.IsFilterEnabled ? Resource.Drawable.button_close_black : Resource.Drawable.button_close);
+				this.setBitmapResource(CategoryConfig.IsDarkTheme ? Resource.Drawable.button_close_black : Resource.Drawable.button_close);
 			}
 			else if (this.Id == Resource.Id.DialogBackView)
 			{
 				_disabled = false;
-				this.setBitmapResource(CategoryConfig.IsFilterEnabled ? Resource.Drawable.button_back_black : Resource.Drawable.back);
+				this.setBitmapResource(CategoryConfig.IsDarkTheme ? Resource.Drawable.button_back_black : Resource.Drawable.back);
 			}
 		}
 

@@ -80,7 +80,7 @@ namespace ContentReader {
 			}
 			
 		private void setBackground () {
-			if (CategoryConfig.IsFilterEnabled) {
+			if (CategoryConfig.IsDarkTheme) {
 				// Below API 23 the drawable is loaded through Resources; from 23 on it comes from
 				// Context.GetDrawable.
 				if ((int)Android.OS.Build.VERSION.SdkInt < 23)

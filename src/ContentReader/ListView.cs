@@ -484,7 +484,7 @@ namespace ContentReader
 
     private void applyStyle()
     {
-      if (CategoryConfig.IsFilterEnabled)
+      if (CategoryConfig.IsDarkTheme)
       {
         SetBackgroundColor(AppConstants.ColorConstant04);
         // Context.GetDrawable is only present from API 23; older versions go through Resources.

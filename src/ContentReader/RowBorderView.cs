@@ -26,7 +26,7 @@ namespace ContentReader {
 			}
 			
 		private void setBackground () {
-			if (CategoryConfig.IsFilterEnabled) {
+			if (CategoryConfig.IsDarkTheme) {
 				if ((int)Android.OS.Build.VERSION.SdkInt < 23)
 					this.Background = this.Context.Resources.GetDrawable (Resource.Drawable.rowback);
 				else

@@ -18,7 +18,7 @@ namespace ContentReader
             : base(context, attrs)
         {
             // The flag is stored now and updated only by refreshStyle, not read live.
-            _styleHighlight = CategoryConfig.IsFilterEnabled;
+            _styleHighlight = CategoryConfig.IsDarkTheme;
         }
 
         public RowView(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyle)
@@ -42,7 +42,7 @@ namespace ContentReader
 
         public void refreshStyle()
         {
-            _styleHighlight = CategoryConfig.IsFilterEnabled;
+            _styleHighlight = CategoryConfig.IsDarkTheme;
         }
     }
 }

@@ -72,7 +72,7 @@ namespace ContentReader
 
         void applyStyle()
         {
-            SetBackgroundColor(CategoryConfig.IsFilterEnabled ? AppConstants.ColorConstant04 : AppConstants.ColorConstant03);
+            SetBackgroundColor(CategoryConfig.IsDarkTheme ? AppConstants.ColorConstant04 : AppConstants.ColorConstant03);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace ContentReader
 {
     /// <summary>
     /// Text view that lays out its own lines for the ids that getInfo recognises, and otherwise
-    /// behaves as the platform text view. Colours follow CategoryConfig.IsFilterEnabled.
+    /// behaves as the platform text view. Colours follow CategoryConfig.IsDarkTheme.
     /// </summary>
     public sealed class TextView : Android.Widget.TextView, IStyleRefreshable
     {
@@ -54,11 +54,11 @@ namespace ContentReader
             // pass.
             if (this.Id == EmbeddedResourceReader.ReadInt32(39068) || this.Id == EmbeddedResourceReader.ReadInt32(39072))
             {
-                SetTextColor(CategoryConfig.IsFilterEnabled ? AppConstants.ColorConstant06 : AppConstants.ColorConstant05);
+                SetTextColor(CategoryConfig.IsDarkTheme ? AppConstants.ColorConstant06 : AppConstants.ColorConstant05);
             }
             else if (this.Id == EmbeddedResourceReader.ReadInt32(39076))
             {
-                if (CategoryConfig.IsFilterEnabled)
+                if (CategoryConfig.IsDarkTheme)
                 {
                     SetTextColor(AppConstants.ColorConstant06);
                     // Below the SDK level read here the drawable comes from Resources; otherwise
@@ -87,7 +87,7 @@ namespace ContentReader
             }
             else
             {
-                SetTextColor(CategoryConfig.IsFilterEnabled ? AppConstants.ColorConstant03 : AppConstants.ColorConstant04);
+                SetTextColor(CategoryConfig.IsDarkTheme ? AppConstants.ColorConstant03 : AppConstants.ColorConstant04);
             }
 
         }
@@ -121,7 +121,7 @@ namespace ContentReader
                 // Line spacing is a fraction of the text size, so both scale together when the
                 // font size changes.
                 ret.LineSpacing = ctrl.TextSize / EmbeddedResourceReader.ReadSingle(39116);
-                ret.HighlightColor = CategoryConfig.IsFilterEnabled ? AppConstants.ColorConstant03 : AppConstants.ColorConstant04;
+                ret.HighlightColor = CategoryConfig.IsDarkTheme ? AppConstants.ColorConstant03 : AppConstants.ColorConstant04;
             }
             else if (ctrl.Id == EmbeddedResourceReader.ReadInt32(39120))
             {
@@ -129,7 +129,7 @@ namespace ContentReader
                 ret.MaxLines = EmbeddedResourceReader.ReadInt32(39128);
                 ret.BaseTextSize = ctrl.TextSize;
                 ret.LineSpacing = ctrl.TextSize / EmbeddedResourceReader.ReadSingle(39132);
-                ret.HighlightColor = CategoryConfig.IsFilterEnabled ? AppConstants.ColorConstant03 : AppConstants.ColorConstant04;
+                ret.HighlightColor = CategoryConfig.IsDarkTheme ? AppConstants.ColorConstant03 : AppConstants.ColorConstant04;
             }
             return ret;
         }

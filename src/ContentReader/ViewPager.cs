@@ -159,11 +159,11 @@ namespace ContentReader
         }
 
         /// <summary>
-        /// Background follows CategoryConfig.IsFilterEnabled, giving the light or dark style.
+        /// Background follows CategoryConfig.IsDarkTheme, giving the light or dark style.
         /// </summary>
         private void init_color()
         {
-            SetBackgroundColor(CategoryConfig.IsFilterEnabled ? AppConstants.ColorConstant04 : AppConstants.ColorConstant03);
+            SetBackgroundColor(CategoryConfig.IsDarkTheme ? AppConstants.ColorConstant04 : AppConstants.ColorConstant03);
         }
 
         public override bool OnInterceptTouchEvent(MotionEvent ev)

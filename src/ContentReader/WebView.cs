@@ -55,8 +55,8 @@ namespace ContentReader
 					return onBuildLoadingView();
 				});
 			mClient = new PageViewClient();
-			SetBackgroundColor(CategoryConfig.IsFilterEnabled ? AppConstants.ColorConstant04 : AppConstants.ColorConstant03);
-			Settings.SetAppCachePath(CategoryConfig.CurrentThemeName + CategoryConfig.CancelLabel);
+			SetBackgroundColor(CategoryConfig.IsDarkTheme ? AppConstants.ColorConstant04 : AppConstants.ColorConstant03);
+			Settings.SetAppCachePath(CategoryConfig.CacheDirectory + CategoryConfig.WebViewAppCacheDirectoryName);
 			Settings.SetAppCacheEnabled(true);
 			Settings.DomStorageEnabled = true;
 			if (mType == TYPE_NORMAL)
@@ -125,8 +125,8 @@ namespace ContentReader
 					return onBuildLoadingView();
 				});
 			mClient = new PageViewClient();
-			SetBackgroundColor(CategoryConfig.IsFilterEnabled ? AppConstants.ColorConstant04 : AppConstants.ColorConstant03);
-			Settings.SetAppCachePath(CategoryConfig.CurrentThemeName + CategoryConfig.CancelLabel);
+			SetBackgroundColor(CategoryConfig.IsDarkTheme ? AppConstants.ColorConstant04 : AppConstants.ColorConstant03);
+			Settings.SetAppCachePath(CategoryConfig.CacheDirectory + CategoryConfig.WebViewAppCacheDirectoryName);
 			Settings.SetAppCacheEnabled(true);
 			Settings.DomStorageEnabled = true;
 			Settings.CacheMode = CacheModes.CacheElseNetwork;
@@ -197,7 +197,7 @@ namespace ContentReader
 			base.OnDraw(canvas);
 			// The first draw at a real height counts as "drawn". Ad slots ignore heights that
 			// match a placeholder size from ColorPalette, normal pages ignore heights below
-			// DisabledOpacity dips, and windows ignore zero height.
+			// MinPageDrawHeight dips, and windows ignore zero height.
 			if(!mScriptExecuted)
 			{
 				if(mType == TYPE_AD)
@@ -213,7 +213,7 @@ namespace ContentReader
 				}
 				else if(mType == TYPE_NORMAL)
 				{
-					if (this.Height < (int)(CategoryConfig.DisabledOpacity * App.Instance.DipUnit))
+					if (this.Height < (int)(CategoryConfig.MinPageDrawHeight * App.Instance.DipUnit))
 					{
 						return;
 					}
@@ -267,11 +267,11 @@ namespace ContentReader
 						{
 							if ((int) Build.VERSION.SdkInt < 19)
 							{
-								base.LoadUrl(CategoryConfig.CopyLabel + CategoryConfig.SummaryLabel);
+								base.LoadUrl(CategoryConfig.JavascriptUrlPrefix + CategoryConfig.AdScript);
 							}
 							else
 							{
-								base.EvaluateJavascript(CategoryConfig.SummaryLabel, null);
+								base.EvaluateJavascript(CategoryConfig.AdScript, null);
 							}
 						}
 					}
@@ -436,7 +436,7 @@ namespace ContentReader
 			}
 			if ((int)Build.VERSION.SdkInt >= 19)
 			{
-				base.EvaluateJavascript(CategoryConfig.PreviousLabel, null);
+				base.EvaluateJavascript(CategoryConfig.EnterFullScreenScript, null);
 			}
 			var client = getClient(this);
 			client?.OnShowFullScreenView(this, view);
@@ -452,7 +452,7 @@ namespace ContentReader
 			client?.OnHideFullScreenView(view);
 			if ((int)Build.VERSION.SdkInt >= 19)
 			{
-				base.EvaluateJavascript(CategoryConfig.NextLabel, null);
+				base.EvaluateJavascript(CategoryConfig.ExitFullScreenScript, null);
 			}
 		}
 
@@ -513,11 +513,11 @@ namespace ContentReader
 						{
 							if ((int) Build.VERSION.SdkInt < 19)
 							{
-								base.LoadUrl(CategoryConfig.CopyLabel + CategoryConfig.SummaryLabel);
+								base.LoadUrl(CategoryConfig.JavascriptUrlPrefix + CategoryConfig.AdScript);
 							}
 							else
 							{
-								base.EvaluateJavascript(CategoryConfig.SummaryLabel, null);
+								base.EvaluateJavascript(CategoryConfig.AdScript, null);
 							}
 						}
 					}
@@ -622,7 +622,7 @@ namespace ContentReader
 				mBridgeUrlRecall = true;
 				// The marker URL ends with mCalledHeight, so onPageFinished can match the finished
 				// load to this teardown and ignore stray loads.
-				base.LoadDataWithBaseURL(AppConstants.StringConstant23 + AppConstants.StringConstant09 + mCalledHeight.ToString(CultureInfo.InvariantCulture),AppConstants.StringConstant28,CategoryConfig.SortLabel,CategoryConfig.UndoLabel,null);
+				base.LoadDataWithBaseURL(AppConstants.StringConstant23 + AppConstants.StringConstant09 + mCalledHeight.ToString(CultureInfo.InvariantCulture),AppConstants.StringConstant28,CategoryConfig.HtmlMimeType,CategoryConfig.HtmlEncoding,null);
 			}
 		}
 

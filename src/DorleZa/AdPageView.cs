@@ -72,7 +72,7 @@ namespace DorleZa
 		{
 			base.beforeShowMenu(menu);
 			IMenuItem menuItemStyle = menu.FindItem(Resource.Id.mnuSetting);
-			if (!CategoryConfig.IsFilterEnabled)
+			if (!CategoryConfig.IsDarkTheme)
 			{
 				menu.FindItem(Resource.Id.stylelightbackground).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.TIME_SWITCH_BACKGROUND, false).Equals("true"));
 			}
@@ -83,7 +83,7 @@ namespace DorleZa
 			menu.FindItem(Resource.Id.auto).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_AUTO_THEME).Equals("true"));
 			menu.FindItem(Resource.Id.discover).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_DISCOVER_FEED).Equals("true"));
 			menuItemStyle = menu.FindItem(Resource.Id.mnuOrientation);
-			(menuItemStyle.SubMenu).GetItem(CategoryConfig.MarginLeft).SetChecked(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_SET_ORIENTATION).Equals("true"));
+			(menuItemStyle.SubMenu).GetItem(CategoryConfig.ScreenOrientationType).SetChecked(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_SET_ORIENTATION).Equals("true"));
 			menuItemStyle.SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SUPPORT_SET_ORIENTATION).Equals("true"));
 			menu.FindItem(Resource.Id.moreapps).SetVisible(AppParamReader.ReadSystemValue(AppParamReader.INSTANCE.SHOW_SETTING_MORE_APPS).Equals("true"));
 		}
@@ -112,7 +112,7 @@ namespace DorleZa
 				Activity activity = Context as Activity;
 				// Dark is stored as true and light as false; the setting is saved before the menu
 				// is rebuilt so the refreshed menu reads the new value.
-				CategoryConfig.IsFilterEnabled = (item.ItemId == Resource.Id.darkbackground);
+				CategoryConfig.IsDarkTheme = (item.ItemId == Resource.Id.darkbackground);
 				activity.refreshStyle();
 				new ContentReader.DataFile.SettingExecuter().output();
 				activity.refreshMenu(LayoutId);
@@ -135,7 +135,7 @@ namespace DorleZa
 			}
 			else if (item.ItemId == Resource.Id.stylelightbackground || item.ItemId == Resource.Id.styledarkbackground || item.ItemId == Resource.Id.auto)
 			{
-				// MarginLeft keeps the position, in the orientation sub-menu, of the orientation
+				// ScreenOrientationType keeps the position, in the orientation sub-menu, of the orientation
 				// the item sets (0 unspecified, 1 portrait, 2 landscape); beforeShowMenu checks it.
 				int orientation = 0;
 				if (item.ItemId == Resource.Id.stylelightbackground)
@@ -153,7 +153,7 @@ namespace DorleZa
 					orientation = 0;
 					(Context as Activity).RequestedOrientation = ScreenOrientation.Sensor;
 				}
-				CategoryConfig.MarginLeft = orientation;
+				CategoryConfig.ScreenOrientationType = orientation;
 				new ContentReader.DataFile.SettingExecuter().output();
 				return true;
 			}
@@ -162,9 +162,9 @@ namespace DorleZa
 				Intent intentExternal = null;
 				try
 				{
-					// The store link is FilterLabel followed by this package name; if no app can
+					// The store link is StoreUrlPrefix followed by this package name; if no app can
 					// open it the exception is swallowed and nothing opens.
-					intentExternal = new Intent(Intent.ActionView, Android.Net.Uri.Parse(string.Concat(CategoryConfig.FilterLabel, Context.PackageName)));
+					intentExternal = new Intent(Intent.ActionView, Android.Net.Uri.Parse(string.Concat(CategoryConfig.StoreUrlPrefix, Context.PackageName)));
 					Context.StartActivity(intentExternal);
 				}
 				catch (ActivityNotFoundException)

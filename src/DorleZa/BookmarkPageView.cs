@@ -84,18 +84,18 @@ namespace DorleZa
         }
 
         /// <summary>
-        /// CornerRadius and ShadowOffset carry a new bookmark list, and ShadowOffset also keeps the
-        /// scroll position. IconPadding carries a finished thumbnail download.
+        /// BookmarksLoadedResultType and BookmarkRemovedResultType carry a new bookmark list, and BookmarkRemovedResultType also keeps the
+        /// scroll position. ThumbnailLoadedResultType carries a finished thumbnail download.
         /// </summary>
         public override bool displayResult(int displayresulttype, long uniqueid, object value)
         {
-            if (displayresulttype == CategoryConfig.CornerRadius || displayresulttype == CategoryConfig.ShadowOffset)
+            if (displayresulttype == CategoryConfig.BookmarksLoadedResultType || displayresulttype == CategoryConfig.BookmarkRemovedResultType)
             {
                 var listview = FindViewById<ListView>(Resource.Id.lstView);
 
                 var pagerview = Activity.FindViewParentById<ViewPager>(this, Resource.Id.vpgView);
 
-                ((BookmarkPageView.BookmarkAdapter)listview.Adapter).ReplaceItems(listview, value as BookmarkExecuter.BookmarkItem[], displayresulttype == CategoryConfig.ShadowOffset);
+                ((BookmarkPageView.BookmarkAdapter)listview.Adapter).ReplaceItems(listview, value as BookmarkExecuter.BookmarkItem[], displayresulttype == CategoryConfig.BookmarkRemovedResultType);
 
                 // The loading view is hidden only for the list view type and only when this page
                 // is current.
@@ -109,7 +109,7 @@ namespace DorleZa
 
                 return true;
             }
-            else if (displayresulttype == CategoryConfig.IconPadding)
+            else if (displayresulttype == CategoryConfig.ThumbnailLoadedResultType)
             {
                 var listview = FindViewById<ListView>(Resource.Id.lstView);
 
@@ -625,11 +625,11 @@ namespace DorleZa
                 int positionoffset;
 
                 // The row-to-item mapping depends on whether screenwidth lies in the range
-                // DefaultRowCount..GridSpacing, where a banner row is placed in the list. Rows
+                // AdRowMinSystemId..AdRowMaxSystemId, where a banner row is placed in the list. Rows
                 // past that point are shifted by a different offset than rows before it. The same
                 // test and offsets recur in getCount, showItem and the thumbnail methods, so they
                 // must all be changed together.
-                if ((CategoryConfig.DefaultRowCount <= screenwidth) && (screenwidth <= CategoryConfig.GridSpacing) && (position >= (CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(40620))))
+                if ((CategoryConfig.AdRowMinSystemId <= screenwidth) && (screenwidth <= CategoryConfig.AdRowMaxSystemId) && (position >= (CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(40620))))
                 {
                     positionoffset = EmbeddedResourceReader.ReadInt32(40628);
                 }
@@ -644,7 +644,7 @@ namespace DorleZa
             /// <summary>
             /// The row count is the item count plus extra rows. The extra rows are the header at
             /// position 0, plus the banner row when screenwidth is in range and there are at least
-            /// SelectionAnchor items. An empty but non-null list still returns a fixed row count so
+            /// AdRowPosition items. An empty but non-null list still returns a fixed row count so
             /// that the header can show.
             /// </summary>
             protected override int getCount()
@@ -659,7 +659,7 @@ namespace DorleZa
                     return EmbeddedResourceReader.ReadInt32(40636);
                 }
 
-                if ((CategoryConfig.DefaultRowCount > screenwidth) || (screenwidth > CategoryConfig.GridSpacing) || (mldataitems.Length < CategoryConfig.SelectionAnchor))
+                if ((CategoryConfig.AdRowMinSystemId > screenwidth) || (screenwidth > CategoryConfig.AdRowMaxSystemId) || (mldataitems.Length < CategoryConfig.AdRowPosition))
                 {
                     return (mldataitems.Length + EmbeddedResourceReader.ReadInt32(40640));
                 }
@@ -1032,12 +1032,12 @@ namespace DorleZa
 
                     for (int position = firstitemposition; position <= lastitemposition; position += 1)
                     {
-                        if ((CategoryConfig.DefaultRowCount <= screenwidth) && (screenwidth <= CategoryConfig.GridSpacing) && (position == CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(40680)))
+                        if ((CategoryConfig.AdRowMinSystemId <= screenwidth) && (screenwidth <= CategoryConfig.AdRowMaxSystemId) && (position == CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(40680)))
                         {
                             continue;
                         }
 
-                        var positionoffset = ((CategoryConfig.DefaultRowCount <= screenwidth) && (screenwidth <= CategoryConfig.GridSpacing) && (position >= CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(40684))) ? EmbeddedResourceReader.ReadInt32(40692) : EmbeddedResourceReader.ReadInt32(40688);
+                        var positionoffset = ((CategoryConfig.AdRowMinSystemId <= screenwidth) && (screenwidth <= CategoryConfig.AdRowMaxSystemId) && (position >= CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(40684))) ? EmbeddedResourceReader.ReadInt32(40692) : EmbeddedResourceReader.ReadInt32(40688);
 
                         var mldataitem = mldataitems[position - (positionoffset)];
 
@@ -1264,7 +1264,7 @@ namespace DorleZa
                     // When the cache is full, entries are evicted from both ends of the
                     // position-sorted list. Items above the first visible row are removed from the
                     // head, and items below the last visible row from the tail. Eviction stops
-                    // once MaxCacheEntries minus IdleTimeout entries are gathered, or when both
+                    // once MaxCacheEntries minus ThumbnailCacheKeepCount entries are gathered, or when both
                     // ends reach the visible range.
                     if (cachehashs.Count >= CategoryConfig.MaxCacheEntries)
                     {
@@ -1307,7 +1307,7 @@ namespace DorleZa
                             {
                                 HashPosition head = cacheitems[n];
 
-                                int headoffset = ((CategoryConfig.DefaultRowCount <= screenwidth) && (screenwidth <= CategoryConfig.GridSpacing) && (head.Position >= CategoryConfig.SelectionAnchor)) ? EmbeddedResourceReader.ReadInt32(40832) : EmbeddedResourceReader.ReadInt32(40828);
+                                int headoffset = ((CategoryConfig.AdRowMinSystemId <= screenwidth) && (screenwidth <= CategoryConfig.AdRowMaxSystemId) && (head.Position >= CategoryConfig.AdRowPosition)) ? EmbeddedResourceReader.ReadInt32(40832) : EmbeddedResourceReader.ReadInt32(40828);
 
                                 if ((head.Position + headoffset) >= firstindex)
                                 {
@@ -1324,7 +1324,7 @@ namespace DorleZa
                                 {
                                     removehashs.Add(head.Hash);
 
-                                    if ((removehashs.Count) >= (CategoryConfig.MaxCacheEntries - CategoryConfig.IdleTimeout))
+                                    if ((removehashs.Count) >= (CategoryConfig.MaxCacheEntries - CategoryConfig.ThumbnailCacheKeepCount))
                                     {
                                         break;
                                     }
@@ -1337,7 +1337,7 @@ namespace DorleZa
                             {
                                 HashPosition tail = cacheitems[k];
 
-                                int tailoffset = ((CategoryConfig.DefaultRowCount <= screenwidth) && (screenwidth <= CategoryConfig.GridSpacing) && (tail.Position >= CategoryConfig.SelectionAnchor)) ? EmbeddedResourceReader.ReadInt32(40852) : EmbeddedResourceReader.ReadInt32(40848);
+                                int tailoffset = ((CategoryConfig.AdRowMinSystemId <= screenwidth) && (screenwidth <= CategoryConfig.AdRowMaxSystemId) && (tail.Position >= CategoryConfig.AdRowPosition)) ? EmbeddedResourceReader.ReadInt32(40852) : EmbeddedResourceReader.ReadInt32(40848);
 
                                 if ((tail.Position + tailoffset) <= lastindex)
                                 {
@@ -1356,7 +1356,7 @@ namespace DorleZa
 
                                 removehashs.Add(tail.Hash);
 
-                                if ((removehashs.Count) >= (CategoryConfig.MaxCacheEntries - CategoryConfig.IdleTimeout))
+                                if ((removehashs.Count) >= (CategoryConfig.MaxCacheEntries - CategoryConfig.ThumbnailCacheKeepCount))
                                 {
                                     break;
                                 }
@@ -1397,7 +1397,7 @@ namespace DorleZa
                     newcacheitem.Thumbnail = result.Image;
                 }
 
-                int positionoffset = ((CategoryConfig.DefaultRowCount <= screenwidth) && (screenwidth <= CategoryConfig.GridSpacing) && (result.DisplayIndex >= CategoryConfig.SelectionAnchor)) ? EmbeddedResourceReader.ReadInt32(40880) : EmbeddedResourceReader.ReadInt32(40876);
+                int positionoffset = ((CategoryConfig.AdRowMinSystemId <= screenwidth) && (screenwidth <= CategoryConfig.AdRowMaxSystemId) && (result.DisplayIndex >= CategoryConfig.AdRowPosition)) ? EmbeddedResourceReader.ReadInt32(40880) : EmbeddedResourceReader.ReadInt32(40876);
 
                 // Only a row that is on screen is updated. Its child index is the row position
                 // minus FirstVisiblePosition.
@@ -1446,9 +1446,9 @@ namespace DorleZa
 
                         for (int position = firstitemposition; position <= lastitemposition; position += 1)
                         {
-                            if ((CategoryConfig.DefaultRowCount > screenwidth) || (screenwidth > CategoryConfig.GridSpacing) || (position != CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(40904)))
+                            if ((CategoryConfig.AdRowMinSystemId > screenwidth) || (screenwidth > CategoryConfig.AdRowMaxSystemId) || (position != CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(40904)))
                             {
-                                var positionoffset = ((CategoryConfig.DefaultRowCount <= screenwidth) && (screenwidth <= CategoryConfig.GridSpacing) && (position >= CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(40908))) ? EmbeddedResourceReader.ReadInt32(40916) : EmbeddedResourceReader.ReadInt32(40912);
+                                var positionoffset = ((CategoryConfig.AdRowMinSystemId <= screenwidth) && (screenwidth <= CategoryConfig.AdRowMaxSystemId) && (position >= CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(40908))) ? EmbeddedResourceReader.ReadInt32(40916) : EmbeddedResourceReader.ReadInt32(40912);
 
                                 var mldataitem = mldataitems[position - (positionoffset)];
 
@@ -1507,7 +1507,7 @@ namespace DorleZa
                     return Resource.Layout.HeaderRowView;
                 }
 
-                if ((CategoryConfig.DefaultRowCount <= screenwidth) && (screenwidth <= CategoryConfig.GridSpacing) && (position == CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(40940)))
+                if ((CategoryConfig.AdRowMinSystemId <= screenwidth) && (screenwidth <= CategoryConfig.AdRowMaxSystemId) && (position == CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(40940)))
                 {
                     return Resource.Layout.AdRowView;
                 }
@@ -1525,7 +1525,7 @@ namespace DorleZa
                 {
                     return EmbeddedResourceReader.ReadInt32(40952);
                 }
-                else if ((CategoryConfig.DefaultRowCount <= screenwidth) && (screenwidth <= CategoryConfig.GridSpacing) && (position == CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(40956)))
+                else if ((CategoryConfig.AdRowMinSystemId <= screenwidth) && (screenwidth <= CategoryConfig.AdRowMaxSystemId) && (position == CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(40956)))
                 {
                     return EmbeddedResourceReader.ReadInt32(40960);
                 }
@@ -1553,11 +1553,11 @@ namespace DorleZa
 
                     RowHolder rowholder;
 
-                    if ((CategoryConfig.DefaultRowCount > screenwidth) || (screenwidth > CategoryConfig.GridSpacing) || (position != CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(40976)))
+                    if ((CategoryConfig.AdRowMinSystemId > screenwidth) || (screenwidth > CategoryConfig.AdRowMaxSystemId) || (position != CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(40976)))
                     {
                         int positionoffset;
 
-                        if ((CategoryConfig.DefaultRowCount > screenwidth) || (screenwidth > CategoryConfig.GridSpacing) || (position < CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(40980)))
+                        if ((CategoryConfig.AdRowMinSystemId > screenwidth) || (screenwidth > CategoryConfig.AdRowMaxSystemId) || (position < CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(40980)))
                         {
                             positionoffset = EmbeddedResourceReader.ReadInt32(40984);
                         }
@@ -1784,8 +1784,8 @@ namespace DorleZa
 
             var viewitem = menu.FindItem(Resource.Id.mnuRefresh);
 
-            // Only one of the two back items is adjusted, chosen by IsFilterEnabled.
-            if (!CategoryConfig.IsFilterEnabled)
+            // Only one of the two back items is adjusted, chosen by IsDarkTheme.
+            if (!CategoryConfig.IsDarkTheme)
             {
                 menu.FindItem(Resource.Id.blankbackitem).SetVisible(EmbeddedResourceReader.ReadInt32(136) != 0);
             }
@@ -1800,7 +1800,7 @@ namespace DorleZa
 
             viewitem = menu.FindItem(Resource.Id.mnuOrientation);
 
-            viewitem.SubMenu.GetItem(CategoryConfig.MarginLeft).SetChecked(EmbeddedResourceReader.ReadInt32(168) != 0);
+            viewitem.SubMenu.GetItem(CategoryConfig.ScreenOrientationType).SetChecked(EmbeddedResourceReader.ReadInt32(168) != 0);
 
             viewitem = viewitem.SetVisible(false);
 
@@ -1815,7 +1815,7 @@ namespace DorleZa
 
                 // After the new value is stored, styles are refreshed and settings are written so
                 // that the choice persists.
-                CategoryConfig.IsFilterEnabled = ((item.ItemId == Resource.Id.blankbackitem) ? EmbeddedResourceReader.ReadInt32(200) : EmbeddedResourceReader.ReadInt32(196)) != 0;
+                CategoryConfig.IsDarkTheme = ((item.ItemId == Resource.Id.blankbackitem) ? EmbeddedResourceReader.ReadInt32(200) : EmbeddedResourceReader.ReadInt32(196)) != 0;
 
                 activityinterface.refreshStyle();
 
@@ -1849,7 +1849,7 @@ namespace DorleZa
             else if ((item.ItemId == Resource.Id.mnuUnspecified) || (item.ItemId == Resource.Id.mnuPortrait) || (item.ItemId == Resource.Id.mnuLandscape))
             {
                 // Each orientation item sets both the requested orientation and a stored type. The
-                // type is saved in MarginLeft, and beforeShowMenu uses it to pick the checked
+                // type is saved in ScreenOrientationType, and beforeShowMenu uses it to pick the checked
                 // submenu item.
                 var orientationtype = EmbeddedResourceReader.ReadInt32(244);
 
@@ -1872,7 +1872,7 @@ namespace DorleZa
                     ((Activity)Context).RequestedOrientation = ScreenOrientation.ReverseLandscape;
                 }
 
-                CategoryConfig.MarginLeft = orientationtype;
+                CategoryConfig.ScreenOrientationType = orientationtype;
 
                 var settingidparamreader = new SettingExecuter();
 
@@ -1886,10 +1886,10 @@ namespace DorleZa
 
                 try
                 {
-                    // Opens the store page by appending the package name to FilterLabel. If no
+                    // Opens the store page by appending the package name to StoreUrlPrefix. If no
                     // activity can handle the intent, the exception is swallowed and nothing
                     // happens.
-                    intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(CategoryConfig.FilterLabel + Context.PackageName));
+                    intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(CategoryConfig.StoreUrlPrefix + Context.PackageName));
 
                     Context.StartActivity(intent);
                 }

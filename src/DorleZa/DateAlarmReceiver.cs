@@ -7,7 +7,7 @@ using static ContentReader.DataFile;
 namespace DorleZa
 {
 	/// <summary>
-	/// MainActivity.OnPause arms this alarm (below API 24) to go off CategoryConfig.AnchorY
+	/// MainActivity.OnPause arms this alarm (below API 24) to go off CategoryConfig.HeadlineRefreshInterval
 	/// seconds after the screen was left, the age after which the top page refreshes every
 	/// headline list on resume. With no screen showing, the lists and the server list are brought
 	/// up to date in the background, so they are fresh when the user comes back. The jobs belong

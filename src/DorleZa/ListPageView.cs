@@ -326,10 +326,10 @@ namespace DorleZa
             public TitleContentParamReader.ContentParamItem[] GetContentParams(int position)
             {
                 TitleContentParamReader.TitleContentItem[] itemparam = resultvalue.Items;
-                // For types between DefaultRowCount and GridSpacing, rows at or after the ad slot
+                // For types between AdRowMinSystemId and AdRowMaxSystemId, rows at or after the ad slot
                 // are shifted by an extra offset, so the list position is turned into an item
                 // index with a different subtraction there.
-                int i = (CategoryConfig.DefaultRowCount <= type && type <= CategoryConfig.GridSpacing && position >= CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(41264)) ? EmbeddedResourceReader.ReadInt32(41272) : EmbeddedResourceReader.ReadInt32(41268);
+                int i = (CategoryConfig.AdRowMinSystemId <= type && type <= CategoryConfig.AdRowMaxSystemId && position >= CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(41264)) ? EmbeddedResourceReader.ReadInt32(41272) : EmbeddedResourceReader.ReadInt32(41268);
                 return itemparam[position - i].contentparamitems;
             }
             protected override int getCount()
@@ -345,9 +345,9 @@ namespace DorleZa
                     if (resultvalue.Items.Length == 0)
                         return EmbeddedResourceReader.ReadInt32(41280);
                     // The ad row is added to the count only when the type is in the ad range and
-                    // there are at least SelectionAnchor items; otherwise only the fixed extra
+                    // there are at least AdRowPosition items; otherwise only the fixed extra
                     // rows are counted.
-                    if (CategoryConfig.DefaultRowCount > type || type > CategoryConfig.GridSpacing || resultvalue.Items.Length < CategoryConfig.SelectionAnchor)
+                    if (CategoryConfig.AdRowMinSystemId > type || type > CategoryConfig.AdRowMaxSystemId || resultvalue.Items.Length < CategoryConfig.AdRowPosition)
                         return resultvalue.Items.Length + EmbeddedResourceReader.ReadInt32(41284);
                     return resultvalue.Items.Length + EmbeddedResourceReader.ReadInt32(41288);
                 }
@@ -558,9 +558,9 @@ namespace DorleZa
                         {
                             // The ad row has no item, so it is skipped before item indexes are
                             // worked out.
-                            if (CategoryConfig.DefaultRowCount <= type && type <= CategoryConfig.GridSpacing && i == CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(41336))
+                            if (CategoryConfig.AdRowMinSystemId <= type && type <= CategoryConfig.AdRowMaxSystemId && i == CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(41336))
                                 continue;
-                            int k = (CategoryConfig.DefaultRowCount <= type && type <= CategoryConfig.GridSpacing && i >= CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(41340)) ? EmbeddedResourceReader.ReadInt32(41348) : EmbeddedResourceReader.ReadInt32(41344);
+                            int k = (CategoryConfig.AdRowMinSystemId <= type && type <= CategoryConfig.AdRowMaxSystemId && i >= CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(41340)) ? EmbeddedResourceReader.ReadInt32(41348) : EmbeddedResourceReader.ReadInt32(41344);
                             var itemparam = resultvalue.Items[i - k];
                             if (itemparam.imagesrc != null)
                             {
@@ -659,7 +659,7 @@ namespace DorleZa
                             if (front < num)
                             {
                                 var bitmapinfoitem = bitmapinfoitems[front];
-                                int position = (CategoryConfig.DefaultRowCount <= type && type <= CategoryConfig.GridSpacing && bitmapinfoitem.Position >= CategoryConfig.SelectionAnchor) ? EmbeddedResourceReader.ReadInt32(41400) : EmbeddedResourceReader.ReadInt32(41396);
+                                int position = (CategoryConfig.AdRowMinSystemId <= type && type <= CategoryConfig.AdRowMaxSystemId && bitmapinfoitem.Position >= CategoryConfig.AdRowPosition) ? EmbeddedResourceReader.ReadInt32(41400) : EmbeddedResourceReader.ReadInt32(41396);
                                 // Stored positions are item indexes, so the same row offset used
                                 // elsewhere is added before comparing them with list view
                                 // positions; the first entry at or past the first visible row ends
@@ -675,17 +675,17 @@ namespace DorleZa
                                 else
                                 {
                                     removehashs.Add(bitmapinfoitem.Hash);
-                                    // Eviction stops once MaxCacheEntries minus IdleTimeout
+                                    // Eviction stops once MaxCacheEntries minus ThumbnailCacheKeepCount
                                     // entries are marked, so a single over-full insert frees a
                                     // batch of slots rather than one at a time.
-                                    if (removehashs.Count >= CategoryConfig.MaxCacheEntries - CategoryConfig.IdleTimeout) break;
+                                    if (removehashs.Count >= CategoryConfig.MaxCacheEntries - CategoryConfig.ThumbnailCacheKeepCount) break;
                                     front++;
                                 }
                             }
                             if (back >= EmbeddedResourceReader.ReadInt32(41412))
                             {
                                 var bitmapinfoitem = bitmapinfoitems[back];
-                                int position = (CategoryConfig.DefaultRowCount <= type && type <= CategoryConfig.GridSpacing && bitmapinfoitem.Position >= CategoryConfig.SelectionAnchor) ? EmbeddedResourceReader.ReadInt32(41420) : EmbeddedResourceReader.ReadInt32(41416);
+                                int position = (CategoryConfig.AdRowMinSystemId <= type && type <= CategoryConfig.AdRowMaxSystemId && bitmapinfoitem.Position >= CategoryConfig.AdRowPosition) ? EmbeddedResourceReader.ReadInt32(41420) : EmbeddedResourceReader.ReadInt32(41416);
                                 // The first entry from the back that falls inside the visible
                                 // window ends the back scan, because every entry before it in
                                 // sorted order is at or above it.
@@ -700,7 +700,7 @@ namespace DorleZa
                                 else
                                 {
                                     removehashs.Add(bitmapinfoitem.Hash);
-                                    if (removehashs.Count >= CategoryConfig.MaxCacheEntries - CategoryConfig.IdleTimeout) break;
+                                    if (removehashs.Count >= CategoryConfig.MaxCacheEntries - CategoryConfig.ThumbnailCacheKeepCount) break;
                                     back--;
                                 }
                             }
@@ -732,7 +732,7 @@ namespace DorleZa
                 }
                 // Item indexes are turned back into list positions with the same offset rule used
                 // by showItem, which takes the ad row into account when the type is in range.
-                k = ((CategoryConfig.DefaultRowCount <= type && type <= CategoryConfig.GridSpacing && result.DisplayIndex >= CategoryConfig.SelectionAnchor) ? EmbeddedResourceReader.ReadInt32(41448) : EmbeddedResourceReader.ReadInt32(41444));
+                k = ((CategoryConfig.AdRowMinSystemId <= type && type <= CategoryConfig.AdRowMaxSystemId && result.DisplayIndex >= CategoryConfig.AdRowPosition) ? EmbeddedResourceReader.ReadInt32(41448) : EmbeddedResourceReader.ReadInt32(41444));
                 if (listview.FirstVisiblePosition <= result.DisplayIndex + k)
                 {
                     if (result.DisplayIndex + k <= listview.LastVisiblePosition)
@@ -810,9 +810,9 @@ namespace DorleZa
                         {
                             // This condition is the negation of the ad-slot test, so the else
                             // branch handles only the ad row.
-                            if (CategoryConfig.DefaultRowCount > type || type > CategoryConfig.GridSpacing || i != CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(41472))
+                            if (CategoryConfig.AdRowMinSystemId > type || type > CategoryConfig.AdRowMaxSystemId || i != CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(41472))
                             {
-                                int k = (CategoryConfig.DefaultRowCount > type || type > CategoryConfig.GridSpacing || i < CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(41476)) ? EmbeddedResourceReader.ReadInt32(41480) : EmbeddedResourceReader.ReadInt32(41484);
+                                int k = (CategoryConfig.AdRowMinSystemId > type || type > CategoryConfig.AdRowMaxSystemId || i < CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(41476)) ? EmbeddedResourceReader.ReadInt32(41480) : EmbeddedResourceReader.ReadInt32(41484);
                                 var itemparam = resultvalue.Items[i - k];
                                 if (itemparam.imagesrc != null)
                                 {
@@ -867,9 +867,9 @@ namespace DorleZa
                 {
                     return EmbeddedResourceReader.ReadInt32(41508);
                 }
-                else if (CategoryConfig.DefaultRowCount <= type && type <= CategoryConfig.GridSpacing && resultvalue != null && resultvalue.Items != null)
+                else if (CategoryConfig.AdRowMinSystemId <= type && type <= CategoryConfig.AdRowMaxSystemId && resultvalue != null && resultvalue.Items != null)
                 {
-                    if (position == CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(41512))
+                    if (position == CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(41512))
                     {
                         return EmbeddedResourceReader.ReadInt32(41516);
                     }
@@ -890,9 +890,9 @@ namespace DorleZa
                 {
                     return EmbeddedResourceReader.ReadInt32(41528);
                 }
-                else if (CategoryConfig.DefaultRowCount <= type && type <= CategoryConfig.GridSpacing && resultvalue != null && resultvalue.Items != null)
+                else if (CategoryConfig.AdRowMinSystemId <= type && type <= CategoryConfig.AdRowMaxSystemId && resultvalue != null && resultvalue.Items != null)
                 {
-                    if (position == CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(41532))
+                    if (position == CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(41532))
                     {
                         return EmbeddedResourceReader.ReadInt32(41536);
                     }
@@ -924,9 +924,9 @@ namespace DorleZa
                         }
                         viewholder.MessageView.Text = resultvalue.Message;
                     }
-                    else if (CategoryConfig.DefaultRowCount > type || type > CategoryConfig.GridSpacing || position != CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(41556))
+                    else if (CategoryConfig.AdRowMinSystemId > type || type > CategoryConfig.AdRowMaxSystemId || position != CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(41556))
                     {
-                        int k = (CategoryConfig.DefaultRowCount > type || type > CategoryConfig.GridSpacing || position < CategoryConfig.SelectionAnchor + EmbeddedResourceReader.ReadInt32(41560)) ? EmbeddedResourceReader.ReadInt32(41564) : EmbeddedResourceReader.ReadInt32(41568);
+                        int k = (CategoryConfig.AdRowMinSystemId > type || type > CategoryConfig.AdRowMaxSystemId || position < CategoryConfig.AdRowPosition + EmbeddedResourceReader.ReadInt32(41560)) ? EmbeddedResourceReader.ReadInt32(41564) : EmbeddedResourceReader.ReadInt32(41568);
                         TitleContentParamReader.TitleContentItem itemparam = resultvalue.Items[position - k];
                         // A title row shows one chosen content item as its headline and counts the
                         // rest below.
@@ -1081,7 +1081,7 @@ namespace DorleZa
         {
             // A page result replaces the list data and hides the loading view only when the list
             // layout is shown and this page is current.
-            if (displayresulttype == CategoryConfig.IconSize)
+            if (displayresulttype == CategoryConfig.HeadlinesLoadedResultType)
             {
                 ContentReader.ListView listview = FindViewById<ContentReader.ListView>(EmbeddedResourceReader.ReadInt32(1308));
                 ContentReader.ViewPager viewpager = ContentReader.Activity.FindViewParentById<ContentReader.ViewPager>(this, EmbeddedResourceReader.ReadInt32(1312));
@@ -1095,7 +1095,7 @@ namespace DorleZa
                 }
                 return true;
             }
-            else if (displayresulttype == CategoryConfig.IconPadding)
+            else if (displayresulttype == CategoryConfig.ThumbnailLoadedResultType)
             {
                 ContentReader.ListView listview = FindViewById<ContentReader.ListView>(EmbeddedResourceReader.ReadInt32(1324));
                 return (listview.Adapter as ListAdapter).ApplyImageResult(listview, value as ImageDownloadProcess.DownloadResult);
@@ -1141,7 +1141,7 @@ namespace DorleZa
         {
             base.beforeShowMenu(menu);
             var modemenuitem = menu.FindItem(EmbeddedResourceReader.ReadInt32(1352));
-            if (!CategoryConfig.IsFilterEnabled)
+            if (!CategoryConfig.IsDarkTheme)
             {
                 menu.FindItem(EmbeddedResourceReader.ReadInt32(1356)).SetVisible(true);
             }
@@ -1152,9 +1152,9 @@ namespace DorleZa
             menu.FindItem(EmbeddedResourceReader.ReadInt32(1372)).SetVisible(true);
             menu.FindItem(EmbeddedResourceReader.ReadInt32(1380)).SetVisible(true);
             modemenuitem = menu.FindItem(EmbeddedResourceReader.ReadInt32(1388));
-            // The checked display mode item follows the saved MarginLeft value, so each mode must
+            // The checked display mode item follows the saved ScreenOrientationType value, so each mode must
             // keep its sub-menu index.
-            modemenuitem.SubMenu.GetItem(CategoryConfig.MarginLeft).SetChecked(true);
+            modemenuitem.SubMenu.GetItem(CategoryConfig.ScreenOrientationType).SetChecked(true);
             modemenuitem.SetVisible(true);
             menu.FindItem(EmbeddedResourceReader.ReadInt32(1400)).SetVisible(true);
         }
@@ -1165,7 +1165,7 @@ namespace DorleZa
                 ContentReader.Activity activity = ActivityCast.AsActivity(base.Context);
                 // Both filter items land here; the flag is set by which one was chosen, then saved
                 // and the menu rebuilt to show the other item.
-                CategoryConfig.IsFilterEnabled = (item.ItemId == EmbeddedResourceReader.ReadInt32(1416)) ? EmbeddedResourceReader.ReadInt32(1424) != 0 : EmbeddedResourceReader.ReadInt32(1420) != 0;
+                CategoryConfig.IsDarkTheme = (item.ItemId == EmbeddedResourceReader.ReadInt32(1416)) ? EmbeddedResourceReader.ReadInt32(1424) != 0 : EmbeddedResourceReader.ReadInt32(1420) != 0;
                 activity.refreshStyle();
                 bool ret = new SettingExecuter().output();
                 activity.refreshMenu(LayoutId);
@@ -1207,7 +1207,7 @@ namespace DorleZa
                     ActivityCast.AsActivity(base.Context).RequestedOrientation = (ScreenOrientation)EmbeddedResourceReader.ReadInt32(1504);
                 }
 
-                CategoryConfig.MarginLeft = readcontenttype;
+                CategoryConfig.ScreenOrientationType = readcontenttype;
                 bool ret = new SettingExecuter().output();
                 return true;
             }
@@ -1216,8 +1216,8 @@ namespace DorleZa
                 Intent newIntent = null;
                 try
                 {
-                    // The store page address is built from FilterLabel plus the package name.
-                    newIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(CategoryConfig.FilterLabel + base.Context.PackageName));
+                    // The store page address is built from StoreUrlPrefix plus the package name.
+                    newIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(CategoryConfig.StoreUrlPrefix + base.Context.PackageName));
                     base.Context.StartActivity(newIntent);
                 }
                 catch (ActivityNotFoundException)

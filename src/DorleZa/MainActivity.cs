@@ -28,7 +28,7 @@ namespace DorleZa
         protected override int ActivityLayoutId => Resource.Layout.MainActivity;
         protected override int TopPageLayoutId => Resource.Layout.TopPageView;
         protected override int MenuId => Resource.Menu.main;
-        protected override int ApplicationVersion => CategoryConfig.DefaultColumnCount;
+        protected override int ApplicationVersion => CategoryConfig.ApplicationVersion;
         /// <summary>
         /// Each read of this property creates a new ApplicationExecuter.
         /// </summary>
@@ -39,9 +39,9 @@ namespace DorleZa
 
         public override bool displayResult(int displayresulttype, long uniqueid, object value)
         {
-            // A ScrollStep result reloads both banners and is consumed here. The base never sees
+            // A AdsInitializedResultType result reloads both banners and is consumed here. The base never sees
             // it. Both fields must already be set by initialize().
-            if (displayresulttype == CategoryConfig.ScrollStep)
+            if (displayresulttype == CategoryConfig.AdsInitializedResultType)
             {
                 adViewSampleSmall.load();
                 adViewSampleBig.load();
@@ -79,25 +79,25 @@ namespace DorleZa
             // Both banners must exist before refreshAd() and base.initialize(). The base reads
             // them through AdViewSmall and AdViewBig, which return null until this point.
             adViewSampleSmall = inflater.Inflate(Resource.Layout.AdView, null).JavaCast<AdView>();
-            adViewSampleSmall.initialize(CategoryConfig.StartLabel, AdView.TYPE_SMALL);
+            adViewSampleSmall.initialize(CategoryConfig.SmallAdUnitId, AdView.TYPE_SMALL);
             adViewSampleBig = inflater.Inflate(Resource.Layout.AdViewFill, null).JavaCast<AdView>();
-            adViewSampleBig.initialize(CategoryConfig.StopLabel, AdView.TYPE_FILL);
+            adViewSampleBig.initialize(CategoryConfig.FillAdUnitId, AdView.TYPE_FILL);
             refreshAd();
 
             //共通処理。
             base.initialize();
 
-            // MarginLeft works as an orientation code here: 0 no sensor, 1 portrait, 2 landscape.
+            // ScreenOrientationType works as an orientation code here: 0 no sensor, 1 portrait, 2 landscape.
             // Any other value leaves the orientation as it is.
-            if (CategoryConfig.MarginLeft == 0)
+            if (CategoryConfig.ScreenOrientationType == 0)
             {
                 RequestedOrientation = ScreenOrientation.Nosensor;
             }
-            else if(CategoryConfig.MarginLeft == 1)
+            else if(CategoryConfig.ScreenOrientationType == 1)
             { 
                 RequestedOrientation = ScreenOrientation.Portrait;
             }
-            else if(CategoryConfig.MarginLeft == 2)
+            else if(CategoryConfig.ScreenOrientationType == 2)
             { 
                 RequestedOrientation = ScreenOrientation.Landscape;
             }
@@ -125,10 +125,10 @@ namespace DorleZa
                     PendingIntent p_sw = PendingIntent.GetBroadcast(this, 1525, pendingSwitchIntent, PendingIntentFlags.UpdateCurrent);
                     AlarmManager alarmManager = (AlarmManager)GetSystemService(AlarmService);
                     alarmManager.Cancel(p_sw);
-                    // Cancel first, so only one alarm is pending. It fires CategoryConfig.AnchorY
-                    // seconds from now, so an AnchorY of 60 means 60000 ms later. The 1000L keeps
+                    // Cancel first, so only one alarm is pending. It fires CategoryConfig.HeadlineRefreshInterval
+                    // seconds from now, so a HeadlineRefreshInterval of 60 means 60000 ms later. The 1000L keeps
                     // the multiplication in long.
-                    alarmManager.Set(AlarmType.RtcWakeup, Java.Lang.JavaSystem.CurrentTimeMillis() + CategoryConfig.AnchorY * 1000L, p_sw);
+                    alarmManager.Set(AlarmType.RtcWakeup, Java.Lang.JavaSystem.CurrentTimeMillis() + CategoryConfig.HeadlineRefreshInterval * 1000L, p_sw);
                     p_sw.Dispose();
                     pendingSwitchIntent.Dispose();
                 }
@@ -189,7 +189,7 @@ namespace DorleZa
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)
         {
             base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
-            if(requestCode == CategoryConfig.PressedOpacity)
+            if(requestCode == CategoryConfig.SaveImagePermissionRequestCode)
             {
                 // An empty or null result array counts as not granted. Only the first permission
                 // in the request is checked.

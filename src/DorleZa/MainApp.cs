@@ -24,7 +24,7 @@ namespace DorleZa
 
         public override bool displayResult(int displayresulttype, long uniqueid, object value)
         {
-			if (displayresulttype == App.Parsing.CategoryConfig.FadeDelay)
+			if (displayresulttype == App.Parsing.CategoryConfig.ImageSavedResultType)
 			{
 				// value is expected to be a string array holding the saved file path at index 0
 				// and its MIME type at index 1.

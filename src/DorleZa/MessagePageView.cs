@@ -122,7 +122,7 @@ namespace DorleZa
 
             // The filter setting picks between two button themes; each one sets backgrounds and
             // text colour together.
-            if (CategoryConfig.IsFilterEnabled)
+            if (CategoryConfig.IsDarkTheme)
             {
                 // Context.GetDrawable exists only from a certain SDK level, so older devices go
                 // through Resources.GetDrawable.

@@ -232,10 +232,10 @@ namespace DorleZa
                     // categoryPosition, not the pager position.
                     initposition = categoryPosition < POSITION_AD ? categoryPosition : categoryPosition - 1;
                 }
-                if (currentViewType == VIEWTYPE_WEB) view.TouchEnabled = CategoryConfig.IsSortEnabled;
+                if (currentViewType == VIEWTYPE_WEB) view.TouchEnabled = CategoryConfig.IsPagerSwipeEnabled;
 
                 // A restore counts as a fresh update, so resume does not start another full update
-                // until CategoryConfig.AnchorY seconds have passed.
+                // until CategoryConfig.HeadlineRefreshInterval seconds have passed.
                 if (paramreader != null && valuetext != null) lastUpdate = Codec.UnixTimeNow();
 
                 long categoryid = (view.Context as Activity).UniqueId;
@@ -537,10 +537,10 @@ namespace DorleZa
                     }
                 }
 
-                // Headlines are fully refreshed at most once every CategoryConfig.AnchorY seconds,
+                // Headlines are fully refreshed at most once every CategoryConfig.HeadlineRefreshInterval seconds,
                 // counted from the last load. With a value of 600, a resume 500 seconds after a
                 // load skips this step.
-                if (now - CategoryConfig.AnchorY >= lastUpdate)
+                if (now - CategoryConfig.HeadlineRefreshInterval >= lastUpdate)
                 {
                     int offtop = 0;
 
@@ -619,7 +619,7 @@ namespace DorleZa
                     {
                         // The rule for swiping while a web page is open is set before the mode
                         // changes, and it is restored to true when going back to the list.
-                        view.TouchEnabled = CategoryConfig.IsSortEnabled;
+                        view.TouchEnabled = CategoryConfig.IsPagerSwipeEnabled;
                         setViewType(view, VIEWTYPE_WEB, true);
                         // setViewType records the current tab as categoryPosition and moves the
                         // pager onto the web page after it.
@@ -640,7 +640,7 @@ namespace DorleZa
                 {
                     if (view.CurrentItem != POSITION_AD)
                     {
-                        view.TouchEnabled = CategoryConfig.IsSortEnabled;
+                        view.TouchEnabled = CategoryConfig.IsPagerSwipeEnabled;
                         setViewType(view, VIEWTYPE_WEB, true);
                         getPagerPageView<WebPageView>(view, view.CurrentItem).initialize(url, referer, memberflg, columnflg, videoflg, localid, pageno, hash, firsthash, domainhash, updatedate, downloadtype, contentparamitems);
                         Activity.saveCacheAsync();

@@ -32,7 +32,7 @@ namespace DorleZa
 						secondaryWebView = new WebView(Context, AttributeSetHolder.Value);
 						secondaryWebView.initialize(WebView.TYPE_AD);
 						secondaryWebView.LoadDataWithBaseURL(param_m.Url, param_m.Source,
-							CategoryConfig.SortLabel, CategoryConfig.UndoLabel,
+							CategoryConfig.HtmlMimeType, CategoryConfig.HtmlEncoding,
 							param_m.Language);
 						secondaryWebView.LayoutParameters =
 							new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent,
@@ -264,7 +264,7 @@ namespace DorleZa
 			// off when sorting is enabled, so drags go to the page instead.
 			ViewPager pager = ContentReader.Activity.FindViewParentById<ViewPager>(this, Resource.Id.vpgView);
 			scroll.TouchEnabled = false;
-			if(CategoryConfig.IsSortEnabled)
+			if(CategoryConfig.IsPagerSwipeEnabled)
 			{
 				if(pager != null)
 					pager.TouchEnabled = false;
@@ -320,10 +320,10 @@ namespace DorleZa
 			if((view == pageList))
 			{
 				// Pinned entries are never marked as short. Otherwise an entry counts as short
-				// when its bodylength is below CategoryConfig.AnchorX.
+				// when its bodylength is below CategoryConfig.ColumnMinBodyLength.
 				ContentParamItem param = (pageList.Adapter as PageListAdapter).GetItem2(position);
 				QueueContentRequest(param.url, param.referer, null, param.memberflg,
-					param.memberflg ? false : (param.bodylength < CategoryConfig.AnchorX ? true : false),
+					param.memberflg ? false : (param.bodylength < CategoryConfig.ColumnMinBodyLength ? true : false),
 					param.videoflg, param.localid, EmbeddedResourceReader.ReadInt32(2068),
 					param.hash, param.firsthash, param.domainhash,
 					param.updatedate, ContentDownloadProcess.DOWNLOADTYPE_NORMAL);

@@ -49,7 +49,7 @@ namespace DorleZa {
 				// invariant culture keeps the stored string free of locale digits or separators,
 				// so it parses back the same on any device.
 				CategoryConfig.RowSpan = defSort;
-				ApplyPageSetting(CategoryConfig.ScrollSpeed, defSort.ToString(CultureInfo.InvariantCulture));
+				ApplyPageSetting(CategoryConfig.PageSettingChangedResultType, defSort.ToString(CultureInfo.InvariantCulture));
 				(new ContentReader.DataFile.SettingExecuter()).output();
 				return true;
 			} else if (item.ItemId == EmbeddedResourceReader.ReadInt32(2748)) {
@@ -85,8 +85,8 @@ namespace DorleZa {
 				if (url != null) {
 					Intent intent = new Intent();
 					intent.SetAction(ResourceStrings.ReadString(179));
-					intent.SetPackage(CategoryConfig.RedoLabel);
-					intent.SetType(CategoryConfig.RefreshLabel);
+					intent.SetPackage(CategoryConfig.ShareTargetPackage);
+					intent.SetType(CategoryConfig.ShareMimeType);
 					intent.PutExtra(ResourceStrings.ReadString(232), url);
 					try {
 						this.Context.StartActivity(intent);
@@ -117,7 +117,7 @@ namespace DorleZa {
 					// MIME type must land inside the array.
 					string[] mimeTypes = new string[EmbeddedResourceReader.ReadInt32(2800)];
 					mimeTypes[EmbeddedResourceReader.ReadInt32(2804)] = ResourceStrings.ReadString(283);
-					Android.Content.ClipData clipData = new global::Android.Content.ClipData(new global::Android.Content.ClipDescription(CategoryConfig.FirstLabel, mimeTypes), clipItem);
+					Android.Content.ClipData clipData = new global::Android.Content.ClipData(new global::Android.Content.ClipDescription(CategoryConfig.ClipboardLabel, mimeTypes), clipItem);
 					ClipboardManagerCaster.AsClipboardManager(this.Context.GetSystemService(ResourceStrings.ReadString(310))).PrimaryClip = clipData;
 					global::Android.Widget.Toast.MakeText(this.Context, ContentReader.App.Context.GetString(EmbeddedResourceReader.ReadInt32(2808)), (global::Android.Widget.ToastLength)EmbeddedResourceReader.ReadInt32(2812)).Show();
 					// The clip is already set on the clipboard before its managed wrappers are
@@ -131,7 +131,7 @@ namespace DorleZa {
 				if (url != null) {
 					Intent intent = new Intent();
 					intent.SetAction(ResourceStrings.ReadString(179));
-					intent.SetType(CategoryConfig.RefreshLabel);
+					intent.SetType(CategoryConfig.ShareMimeType);
 					intent.PutExtra(ResourceStrings.ReadString(232), url);
 					try {
 						// A chooser lets the user pick any app that accepts the share type.
@@ -154,7 +154,7 @@ namespace DorleZa {
 					screentype = EmbeddedResourceReader.ReadInt32(2876);
 					ActivityCast.AsActivity(this.Context).RequestedOrientation = (ScreenOrientation)EmbeddedResourceReader.ReadInt32(2880);
 				}
-				CategoryConfig.MarginLeft = screentype;
+				CategoryConfig.ScreenOrientationType = screentype;
 				(new ContentReader.DataFile.SettingExecuter()).output();
 				return true;
 			} else if (item.ItemId == EmbeddedResourceReader.ReadInt32(2888)) {
@@ -227,7 +227,7 @@ namespace DorleZa {
 				// label.
 				bool ret = (new CategoryReader()).addCategory(domainsitecontentid, ((r.ThumbnailUrl != null) ? r.ThumbnailUrl : r.DomainName), out readItems);
 				// The domain name replaces the placeholder token in whichever message applies.
-				global::Android.Widget.Toast.MakeText(this.Context, ContentReader.App.Context.GetString(ret ? EmbeddedResourceReader.ReadInt32(2968) : EmbeddedResourceReader.ReadInt32(2972)).Replace(CategoryConfig.LastLabel, r.DomainName), (global::Android.Widget.ToastLength)EmbeddedResourceReader.ReadInt32(2976)).Show();
+				global::Android.Widget.Toast.MakeText(this.Context, ContentReader.App.Context.GetString(ret ? EmbeddedResourceReader.ReadInt32(2968) : EmbeddedResourceReader.ReadInt32(2972)).Replace(CategoryConfig.DomainNamePlaceholder, r.DomainName), (global::Android.Widget.ToastLength)EmbeddedResourceReader.ReadInt32(2976)).Show();
 				// The category list from addCategory is stored whether or not the add succeeded.
 				CategoryConfig.CategorySettingItems = readItems;
 			} else if (item.ItemId == EmbeddedResourceReader.ReadInt32(2980)) {
@@ -240,10 +240,10 @@ namespace DorleZa {
 				// The view pager is looked up among this view's parents. It may be null, in which
 				// case only the setting changes.
 				var v = ContentReader.Activity.FindViewParentById<ContentReader.ViewPager>(this, EmbeddedResourceReader.ReadInt32(2996));
-				CategoryConfig.IsSortEnabled = (CategoryConfig.IsSortEnabled ? 1 : 0) == EmbeddedResourceReader.ReadInt32(3000);
+				CategoryConfig.IsPagerSwipeEnabled = (CategoryConfig.IsPagerSwipeEnabled ? 1 : 0) == EmbeddedResourceReader.ReadInt32(3000);
 				if (v != null) {
 					// Swiping in the pager follows the saved setting immediately.
-					v.TouchEnabled = CategoryConfig.IsSortEnabled;
+					v.TouchEnabled = CategoryConfig.IsPagerSwipeEnabled;
 				}
 				(new ContentReader.DataFile.SettingExecuter()).output();
 				return true;

@@ -58,11 +58,11 @@ namespace DorleZa
 				openmenu.SubMenu.FindItem(EmbeddedResourceReader.ReadInt32(3108)).
 					SetChecked((CategoryConfig.IsCategoryEnabled ? 1 : 0) == EmbeddedResourceReader.ReadInt32(3112));
 				openmenu.SubMenu.FindItem(EmbeddedResourceReader.ReadInt32(3116)).
-					SetChecked((CategoryConfig.IsSortEnabled ? 1 : 0) == EmbeddedResourceReader.ReadInt32(3120));
+					SetChecked((CategoryConfig.IsPagerSwipeEnabled ? 1 : 0) == EmbeddedResourceReader.ReadInt32(3120));
 				openmenu.SetVisible(EmbeddedResourceReader.ReadInt32(3124) != 0);
 			}
 			openmenu = menu.FindItem(EmbeddedResourceReader.ReadInt32(3128));
-			openmenu.SubMenu.GetItem(CategoryConfig.MarginLeft).
+			openmenu.SubMenu.GetItem(CategoryConfig.ScreenOrientationType).
 				SetChecked(EmbeddedResourceReader.ReadInt32(3132) != 0);
 			openmenu.SetVisible(EmbeddedResourceReader.ReadInt32(3136) != 0);
 		}

@@ -292,9 +292,9 @@ namespace DorleZa
                 holder.TitleView.Text = item.title;
                 holder.FirstImageRow.Visibility = (ViewStates)(item.memberflg ? EmbeddedResourceReader.ReadInt32(41988) : EmbeddedResourceReader.ReadInt32(41984));
                 // The second badge depends on the member flag or on a body shorter than
-                // CategoryConfig.AnchorX, so short free articles share the member badge's
+                // CategoryConfig.ColumnMinBodyLength, so short free articles share the member badge's
                 // visibility.
-                holder.SecondImageRow.Visibility = (ViewStates)(item.memberflg || item.bodylength < CategoryConfig.AnchorX ? EmbeddedResourceReader.ReadInt32(41992) : EmbeddedResourceReader.ReadInt32(41996));
+                holder.SecondImageRow.Visibility = (ViewStates)(item.memberflg || item.bodylength < CategoryConfig.ColumnMinBodyLength ? EmbeddedResourceReader.ReadInt32(41992) : EmbeddedResourceReader.ReadInt32(41996));
                 holder.ThirdImageRow.Visibility = (ViewStates)(item.videoflg ? EmbeddedResourceReader.ReadInt32(42004) : EmbeddedResourceReader.ReadInt32(42000));
                 holder.SubtitleView.Text = item.domainname;
                 holder.FooterView.Text = ModifiedUtf7.FormatRelativeTime(item.updatedate);

@@ -120,7 +120,7 @@ namespace DorleZa
 				FindViewById<ViewGroup>(Resource.Id.pager_page_view_webview_root).AddView(mainWebView);
 			}
 			OnPageStart();
-			mainWebView.LoadDataWithBaseURL(entry.Url, entry.Category, CategoryConfig.SortLabel, CategoryConfig.UndoLabel, entry.Author);
+			mainWebView.LoadDataWithBaseURL(entry.Url, entry.Category, CategoryConfig.HtmlMimeType, CategoryConfig.HtmlEncoding, entry.Author);
 		}
 
 		/// <summary>
@@ -135,7 +135,7 @@ namespace DorleZa
 
 		public override bool displayResult(int displayresulttype, long uniqueid, object value)
 		{
-			if(displayresulttype == CategoryConfig.MenuItemHeight)
+			if(displayresulttype == CategoryConfig.ContentLoadedResultType)
 			{
 				// The article of a request: the entry stamped with its id takes the downloaded
 				// text and details and is shown; a result whose entry was superseded is dropped.
@@ -170,7 +170,7 @@ namespace DorleZa
 				}
 				return true;
 			}
-			else if(displayresulttype == CategoryConfig.IconPadding)
+			else if(displayresulttype == CategoryConfig.ThumbnailLoadedResultType)
 			{
 				if(pageList.Adapter != null)
 				{
@@ -178,7 +178,7 @@ namespace DorleZa
 				}
 				return false;
 			}
-			else if(displayresulttype == CategoryConfig.ScrollSpeed)
+			else if(displayresulttype == CategoryConfig.PageSettingChangedResultType)
 			{
 				// A setting changed again before this result ran is left to its own result. The
 				// page shown is rendered again from its cached copy so the setting takes effect;

@@ -92,7 +92,7 @@ namespace DorleZa
         {
             // Each command is matched against a label. The first match handles it and returns
             // true; an unmatched url returns false.
-            if (url.Equals(CategoryConfig.ExportLabel, StringComparison.OrdinalIgnoreCase))
+            if (url.Equals(CategoryConfig.ReloadCommand, StringComparison.OrdinalIgnoreCase))
             {
                 // Reloading while a download is running would leave two requests for one page, so
                 // only one is allowed at a time. An empty history has nothing to reload.
@@ -118,7 +118,7 @@ namespace DorleZa
                 return true;
             }
 
-            if (url.Equals(CategoryConfig.ImportLabel, StringComparison.OrdinalIgnoreCase))
+            if (url.Equals(CategoryConfig.OpenPageExternallyCommand, StringComparison.OrdinalIgnoreCase))
             {
                 if (activeDownloadId != 0 || pageEntries.Count == 0)
                 {
@@ -144,8 +144,8 @@ namespace DorleZa
             }
 
             // Lock and unlock only toggle touch on the scroll view, and on the pager when
-            // IsSortEnabled, so the page can keep horizontal swipes to itself.
-            if (url.StartsWith(CategoryConfig.OpenLabel, StringComparison.OrdinalIgnoreCase))
+            // IsPagerSwipeEnabled, so the page can keep horizontal swipes to itself.
+            if (url.StartsWith(CategoryConfig.UnlockScrollCommandPrefix, StringComparison.OrdinalIgnoreCase))
             {
                 if (mainWebView == null)
                 {
@@ -157,14 +157,14 @@ namespace DorleZa
 
                 scrollview.TouchEnabled = true;
 
-                if (CategoryConfig.IsSortEnabled && viewpager != null)
+                if (CategoryConfig.IsPagerSwipeEnabled && viewpager != null)
                 {
                     viewpager.TouchEnabled = true;
                 }
                 return true;
             }
 
-            if (url.StartsWith(CategoryConfig.CloseLabel, StringComparison.OrdinalIgnoreCase))
+            if (url.StartsWith(CategoryConfig.LockScrollCommandPrefix, StringComparison.OrdinalIgnoreCase))
             {
                 if (mainWebView == null)
                 {
@@ -176,7 +176,7 @@ namespace DorleZa
 
                 scrollview.TouchEnabled = false;
 
-                if (CategoryConfig.IsSortEnabled && viewpager != null)
+                if (CategoryConfig.IsPagerSwipeEnabled && viewpager != null)
                 {
                     viewpager.TouchEnabled = false;
                 }
@@ -184,7 +184,7 @@ namespace DorleZa
                 return true;
             }
 
-            if (url.StartsWith(CategoryConfig.HelpLabel, StringComparison.OrdinalIgnoreCase))
+            if (url.StartsWith(CategoryConfig.PageHeightCommandPrefix, StringComparison.OrdinalIgnoreCase))
             {
                 if (mainWebView == null)
                 {
@@ -192,19 +192,19 @@ namespace DorleZa
                 }
                 // The size after the label is in dip and is multiplied by DipUnit to get pixels;
                 // for example, 100 at a DipUnit of 2.0 gives 200.
-                mainWebView.setSize((int)(Codec.ParseIntRange(url, CategoryConfig.HelpLabel.Length, url.Length) * ContentReader.App.Instance.DipUnit));
+                mainWebView.setSize((int)(Codec.ParseIntRange(url, CategoryConfig.PageHeightCommandPrefix.Length, url.Length) * ContentReader.App.Instance.DipUnit));
 
                 return true;
             }
 
-            if (url.StartsWith(CategoryConfig.SettingsLabel, StringComparison.OrdinalIgnoreCase))
+            if (url.StartsWith(CategoryConfig.SecondaryViewHeightCommandPrefix, StringComparison.OrdinalIgnoreCase))
             {
                 if (secondaryWebView == null)
                 {
                     return true;
                 }
 
-                int height = (int)(Codec.ParseIntRange(url, CategoryConfig.SettingsLabel.Length, url.Length) * ContentReader.App.Instance.DipUnit);
+                int height = (int)(Codec.ParseIntRange(url, CategoryConfig.SecondaryViewHeightCommandPrefix.Length, url.Length) * ContentReader.App.Instance.DipUnit);
 
                 // ColorPalette is read as pairs and only the even entries are compared. A height
                 // that matches one of them is ignored and the layout is left as it is.
@@ -224,7 +224,7 @@ namespace DorleZa
                 return true;
             }
 
-            if (url.StartsWith(CategoryConfig.ProfileLabel, StringComparison.OrdinalIgnoreCase))
+            if (url.StartsWith(CategoryConfig.SaveImageCommandPrefix, StringComparison.OrdinalIgnoreCase))
             {
                 if (mainWebView == null)
                 {
@@ -233,7 +233,7 @@ namespace DorleZa
 
                 // The image url starts after the separator that follows the label; a command
                 // without the separator is dropped.
-                int tp = url.IndexOf(AppConstants.StringConstant22, CategoryConfig.ProfileLabel.Length);
+                int tp = url.IndexOf(AppConstants.StringConstant22, CategoryConfig.SaveImageCommandPrefix.Length);
                 if (tp < 0)
                 {
                     return true;
@@ -246,7 +246,7 @@ namespace DorleZa
                 {
                     if (!ActivityCompat.ShouldShowRequestPermissionRationale((ContentReader.Activity)Context, ResourceStrings.ReadString(96)))
                     {
-                        ActivityCompat.RequestPermissions((ContentReader.Activity)Context, new string[] { ResourceStrings.ReadString(96) }, CategoryConfig.PressedOpacity);
+                        ActivityCompat.RequestPermissions((ContentReader.Activity)Context, new string[] { ResourceStrings.ReadString(96) }, CategoryConfig.SaveImagePermissionRequestCode);
                     }
                     else
                     {
@@ -255,17 +255,17 @@ namespace DorleZa
                     return true;
                 }
 
-                // The file name is the layout name plus the current time in ResetLabel format. The
+                // The file name is the layout name plus the current time in SavedImageNameFormat format. The
                 // success toast needs both a started copy and ThreadCallRegistry showing
                 // IntConstant19.
-                if (FileOperations.BeginImageCopy(url.Substring(tp + AppConstants.StringConstant22.Length), CategoryConfig.CurrentLayoutName + DateTime.Now.ToString(CategoryConfig.ResetLabel), true, false) && ThreadCallRegistry.CurrentValue == AppConstants.IntConstant19)
+                if (FileOperations.BeginImageCopy(url.Substring(tp + AppConstants.StringConstant22.Length), CategoryConfig.DownloadsDirectory + DateTime.Now.ToString(CategoryConfig.SavedImageNameFormat), true, false) && ThreadCallRegistry.CurrentValue == AppConstants.IntConstant19)
                 {
                     Toast.MakeText(Context, ContentReader.App.Context.GetString(EmbeddedResourceReader.ReadInt32(2300)), ToastLength.Short).Show();
                 }
                 return true;
             }
 
-            if (url.StartsWith(CategoryConfig.DeleteLabel, StringComparison.OrdinalIgnoreCase))
+            if (url.StartsWith(CategoryConfig.NextPageCommandPrefix, StringComparison.OrdinalIgnoreCase))
             {
                 if (activeDownloadId != 0)
                 {
@@ -273,12 +273,12 @@ namespace DorleZa
                 }
                 // The format is label, request id, separator, next page url. The id picks the
                 // entry whose page requested the next one.
-                int tp = url.IndexOf(AppConstants.CharConstant51, CategoryConfig.DeleteLabel.Length);
+                int tp = url.IndexOf(AppConstants.CharConstant51, CategoryConfig.NextPageCommandPrefix.Length);
                 if (tp < 0)
                 {
                     return true;
                 }
-                long requestno1 = Codec.ParseLongRange(url, CategoryConfig.DeleteLabel.Length, tp);
+                long requestno1 = Codec.ParseLongRange(url, CategoryConfig.NextPageCommandPrefix.Length, tp);
                 PageEntry pitem;
                 for (var i = pageEntries.Count - 1; i >= 0; i--)
                 {
@@ -297,14 +297,14 @@ namespace DorleZa
                 return true;
             }
 
-            if (url.StartsWith(CategoryConfig.RenameLabel, StringComparison.OrdinalIgnoreCase))
+            if (url.StartsWith(CategoryConfig.OpenUrlExternallyCommandPrefix, StringComparison.OrdinalIgnoreCase))
             {
                 if (activeDownloadId != 0)
                 {
                     return true;
                 }
                 // Only the text after the separator is opened, as a url in an external viewer.
-                int tp = url.IndexOf(AppConstants.CharConstant51, CategoryConfig.RenameLabel.Length);
+                int tp = url.IndexOf(AppConstants.CharConstant51, CategoryConfig.OpenUrlExternallyCommandPrefix.Length);
                 if (tp < 0)
                 {
                     return true;

@@ -275,11 +275,11 @@ namespace DorleZa
       
       string url=item.url,referer=item.referer;
       // For member items the open flag is a fixed value. For the rest it depends on whether the
-      // body length is below CategoryConfig.AnchorX, with the comparison result turned into 1 or 0
+      // body length is below CategoryConfig.ColumnMinBodyLength, with the comparison result turned into 1 or 0
       // and checked against a stored value.
       bool memberflg=item.memberflg,els_openflg=item.memberflg
         ? EmbeddedResourceReader.ReadInt32(1704)!=0
-        : ((item.bodylength<CategoryConfig.AnchorX)?1:0)==EmbeddedResourceReader.ReadInt32(1700);
+        : ((item.bodylength<CategoryConfig.ColumnMinBodyLength)?1:0)==EmbeddedResourceReader.ReadInt32(1700);
       // Unlike the packed-text path, this one queues a normal-type download request directly and
       // passes no cookie.
       QueueContentRequest(url,referer,null,memberflg,els_openflg,item.videoflg,item.localid,EmbeddedResourceReader.ReadInt32(1708),item.hash,item.firsthash,item.domainhash,item.updatedate

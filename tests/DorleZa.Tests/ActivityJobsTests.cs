@@ -108,7 +108,7 @@ namespace DorleZa.Tests
             {
                 Intent started = HostContext.StartedActivities.Last();
                 Assert.Equal(Intent.ActionView, started.Action);
-                Assert.Equal(CategoryConfig.FilterLabel + app.PackageName, started.Data.ToString());
+                Assert.Equal(CategoryConfig.StoreUrlPrefix + app.PackageName, started.Data.ToString());
             }
         }
 
@@ -131,7 +131,7 @@ namespace DorleZa.Tests
             Looper.MainLooper.RunPending();
             string path = "/saved/" + Guid.NewGuid().ToString("N") + ".jpg";
             int toasts = Toast.Shown.Count;
-            var result = new ProbeResult { activityuniqueid = activityId, displayresulttype = CategoryConfig.FadeDelay + typeOffset, value = withPath ? new[] { path, "image/jpeg" } : null };
+            var result = new ProbeResult { activityuniqueid = activityId, displayresulttype = CategoryConfig.ImageSavedResultType + typeOffset, value = withPath ? new[] { path, "image/jpeg" } : null };
             ContentReader.App.displayResult(result);
             Assert.Equal(0, result.Destroyed);
             Looper.MainLooper.RunPending();

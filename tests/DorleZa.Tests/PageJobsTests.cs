@@ -49,7 +49,7 @@ namespace DorleZa.Tests
         {
             var app = StartApp();
             var result = new TitleContentProcess.ResultValue { Message = "none" };
-            StopsAt(() => new ListPageView(app, null).displayResult(CategoryConfig.IconSize, 1, result), 1308,
+            StopsAt(() => new ListPageView(app, null).displayResult(CategoryConfig.HeadlinesLoadedResultType, 1, result), 1308,
                 "ListPageView.displayResult");
         }
 

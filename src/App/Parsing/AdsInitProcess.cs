@@ -23,8 +23,8 @@ namespace App.Parsing
         {
             long activityuniqueid = 0;
 
-            Android.Gms.Ads.MobileAds.Initialize(App.Context, CategoryConfig.StartLabel);
-            Android.Gms.Ads.MobileAds.Initialize(App.Context, CategoryConfig.StopLabel);
+            Android.Gms.Ads.MobileAds.Initialize(App.Context, CategoryConfig.SmallAdUnitId);
+            Android.Gms.Ads.MobileAds.Initialize(App.Context, CategoryConfig.FillAdUnitId);
 
             bool locked = _lock.acquireWriterLock();
 
@@ -40,7 +40,7 @@ namespace App.Parsing
             App.DisplayResultItem displayresultitem = new App.DisplayResultItem();
 
             {
-                displayresultitem.displayresulttype = CategoryConfig.ScrollStep;
+                displayresultitem.displayresulttype = CategoryConfig.AdsInitializedResultType;
                 displayresultitem.activityuniqueid = activityuniqueid;
             }
 

@@ -97,14 +97,14 @@ namespace App.Parsing
 					// If the cached copy is stale or missing, the remote name is emitted and a
 					// download is queued, so the page still loads the resource this time. Once the
 					// file is fresh, the local cached path is emitted instead.
-					cached = FileOperations.IsModifiedWithin(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, hashText), descriptor.Position, EmbeddedResourceReader.ReadInt32(27292) != 0);
+					cached = FileOperations.IsModifiedWithin(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, hashText), descriptor.Position, EmbeddedResourceReader.ReadInt32(27292) != 0);
 					if (!cached) {
 						DownloadProcess.QueueDownload(ContentHash, hash, descriptor.Name, descriptor.IsValid ? DefaultName : CategoryConfig.PendingStatusText, EmbeddedResourceReader.ReadInt32(27296), ResponseCallback.FlagNoCache | ResponseCallback.FlagSaveToFile | ResponseCallback.ProtocolVersion);
 						OutputBuffer.Append(descriptor.Name);
 					} else {
 						OutputBuffer.Append(AppConstants.StringConstant22);
-						OutputBuffer.Append(CategoryConfig.CurrentCategoryName);
-						OutputBuffer.Append(CategoryConfig.PrimaryLabel);
+						OutputBuffer.Append(CategoryConfig.DataDirectory);
+						OutputBuffer.Append(CategoryConfig.CacheFilePrefix);
 						OutputBuffer.Append(hashText);
 					}
 					if (descriptor.Length == PatternMatcher.IntTable122) {
@@ -227,7 +227,7 @@ namespace App.Parsing
 					if (state == KindFirst) {
 						OutputBuffer.Append(DocumentStart);
 						OutputBuffer.Append(Separator);
-						OutputBuffer.Append(FindNestedText(CategoryConfig.IsFilterEnabled ? PositiveIndex : NegativeIndex));
+						OutputBuffer.Append(FindNestedText(CategoryConfig.IsDarkTheme ? PositiveIndex : NegativeIndex));
 						OutputBuffer.Append(FindNestedText(FooterIndex));
 						OutputBuffer.Append(CodeLabel);
 						OutputBuffer.Append(CodeAttribute);
@@ -240,7 +240,7 @@ namespace App.Parsing
 						OutputBuffer.Append(BodyOpen);
 						OutputBuffer.Append(ClassAttribute);
 						OutputBuffer.Append(BodyStart);
-						OutputBuffer.Append(CategoryConfig.IsFilterEnabled ? SignedTextOn : SignedTextOff);
+						OutputBuffer.Append(CategoryConfig.IsDarkTheme ? SignedTextOn : SignedTextOff);
 						if (wideLayout)
 						{
 							OutputBuffer.Append(WideClass);
@@ -290,7 +290,7 @@ namespace App.Parsing
 							OutputBuffer.Append(ActionLinkAttribute);
 							OutputBuffer.Append(AppConstants.CharConstant57);
 							OutputBuffer.Append(AppConstants.CharConstant43);
-							OutputBuffer.Append(HasHeader || Title == null ? CategoryConfig.RenameLabel : CategoryConfig.DeleteLabel);
+							OutputBuffer.Append(HasHeader || Title == null ? CategoryConfig.OpenUrlExternallyCommandPrefix : CategoryConfig.NextPageCommandPrefix);
 							OutputBuffer.Append(Offset.ToString(CultureInfo.InvariantCulture));
 							OutputBuffer.Append(AppConstants.CharConstant51);
 							OutputBuffer.Append(Title ?? DefaultName);
@@ -361,7 +361,7 @@ namespace App.Parsing
 								if (extraClass) {
 									body.Append(WrapperExtraClass);
 								}
-								body.Append(CategoryConfig.IsFilterEnabled ? WrapperFilteredClass : WrapperDefaultClass);
+								body.Append(CategoryConfig.IsDarkTheme ? WrapperFilteredClass : WrapperDefaultClass);
 								body.Append(ContentReader.App.Context.GetString(EmbeddedResourceReader.ReadInt32(27372)));
 								body.Append(WrapperContentOpen);
 								if (showNotice) {
@@ -471,7 +471,7 @@ namespace App.Parsing
 								if (extraClass) {
 									body.Append(WrapperExtraClass);
 								}
-								body.Append(CategoryConfig.IsFilterEnabled ? WrapperFilteredClass : WrapperDefaultClass);
+								body.Append(CategoryConfig.IsDarkTheme ? WrapperFilteredClass : WrapperDefaultClass);
 								body.Append(ContentReader.App.Context.GetString(EmbeddedResourceReader.ReadInt32(27388)));
 								body.Append(WrapperContentOpen);
 								if (showNotice) {

@@ -117,7 +117,7 @@ namespace App.Parsing
             fitExists = Headers.Length != 0;
             // The page number is the Version that ResolveEntity counts from, and firstHash links
             // the files this page queues to the content.
-            if (result == ResultComplete && !Initialize(uniqueId, url, StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, urlHash.ToString()), firstHash, localId, pageNo))
+            if (result == ResultComplete && !Initialize(uniqueId, url, StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, urlHash.ToString()), firstHash, localId, pageNo))
             {
                 result = ResultDeferred;
             }

@@ -196,7 +196,7 @@ namespace App.Parsing {
             // Only the domain-aware messages get the placeholder replaced. If domain is null
             // there, string.Replace removes the placeholder instead of failing, so the text loses
             // that part.
-            return usesDomain ? text.Replace(CategoryConfig.LastLabel, domain) : text;
+            return usesDomain ? text.Replace(CategoryConfig.DomainNamePlaceholder, domain) : text;
         }
 
     /// <summary>
@@ -221,12 +221,12 @@ namespace App.Parsing {
 
         // The header fragment depends on the same flag as the body text below, so both halves of
         // the page follow one setting.
-        this.OutputBuffer.Append(this.FindNestedText(CategoryConfig.IsFilterEnabled ? PositiveIndex : NegativeIndex));
+        this.OutputBuffer.Append(this.FindNestedText(CategoryConfig.IsDarkTheme ? PositiveIndex : NegativeIndex));
         this.OutputBuffer.Append(this.FindNestedText(FooterIndex));
 
         this.OutputBuffer.Append(CodeLabel);
         this.OutputBuffer.Append(BodyStart);
-        this.OutputBuffer.Append(CategoryConfig.IsFilterEnabled ? SignedTextOn : SignedTextOff);
+        this.OutputBuffer.Append(CategoryConfig.IsDarkTheme ? SignedTextOn : SignedTextOff);
         this.OutputBuffer.Append(ErrorSuffix);
         // The theme flag comes from the resource table at 29312 on every call. Any nonzero value
         // selects the be positions.

@@ -126,7 +126,7 @@ namespace App.Parsing
                 TextEntries = new List<ArchiveEntryReader.ParameterPart>();
                 // The parameters come from whatever skin is current at construction; a later skin
                 // change is not picked up.
-                ReadParams(CategoryConfig.CurrentSkinName);
+                ReadParams(CategoryConfig.DefaultDomainParams);
                 // Copying and then clearing IndexedValues leaves the shared buffer empty for the
                 // next read while Items keeps this snapshot.
                 Items = IndexedValues.ToArray();

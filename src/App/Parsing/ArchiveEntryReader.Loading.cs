@@ -51,18 +51,18 @@ namespace App.Parsing
           string url, ContentReader.CityHash.uint128 urlHash, int viewType, out int errorCode)
         {
             string sourcePath = StringHolder.Value;
-            string folder = CategoryConfig.CurrentCategoryName;
-            string label = CategoryConfig.PrimaryLabel;
+            string folder = CategoryConfig.DataDirectory;
+            string label = CategoryConfig.CacheFilePrefix;
             // The scaled copy is keyed by a hash of the name plus a suffix, so it never shares a
             // cache file with the source, which is keyed by urlHash.
-            ContentReader.CityHash.uint128 resizedHash = ContentReader.CityHash.ComputeHash(StringConcatenator.Concat(name, CategoryConfig.PauseLabel));
+            ContentReader.CityHash.uint128 resizedHash = ContentReader.CityHash.ComputeHash(StringConcatenator.Concat(name, CategoryConfig.ResizedImageKeySuffix));
             string resizedPath = StringConcat3.Concatenate(folder, label, resizedHash.ToString());
 
             errorCode = EmbeddedResourceReader.ReadInt32(28936);
 
             if (stage == 0)
             {
-                sourcePath = StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, urlHash.ToString());
+                sourcePath = StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, urlHash.ToString());
 
                 // The source is fetched when a refresh is requested, or when neither the scaled
                 // copy nor the source is on disk.
@@ -107,10 +107,10 @@ namespace App.Parsing
             {
                 // sourcePath holds the holder's value unless stage zero ran in this call, so the
                 // path is rebuilt from urlHash when it is null.
-                string path = sourcePath ?? StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, urlHash.ToString());
+                string path = sourcePath ?? StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, urlHash.ToString());
                 bool isResized = EmbeddedResourceReader.ReadInt32(28960) != 0;
-                float requiredWidth = CategoryConfig.MaxItemsPerPage * ContentReader.App.Instance.DipUnit;
-                float requiredHeight = CategoryConfig.WarmupFrames * ContentReader.App.Instance.DipUnit;
+                float requiredWidth = CategoryConfig.ThumbnailWidth * ContentReader.App.Instance.DipUnit;
+                float requiredHeight = CategoryConfig.ThumbnailHeight * ContentReader.App.Instance.DipUnit;
                 var options = new BitmapFactory.Options();
                 Bitmap bitmap2 = AndroidBitmapHolder.Value;
                 Matrix matrix2 = MatrixHolder.Value;
@@ -293,7 +293,7 @@ namespace App.Parsing
             {
                 var exist = EmbeddedResourceReader.ReadInt32(29164) != 0;
                 if (PatternMatcher.IsRefreshRequested(netBehavior) ||
-                  !FileOperations.CheckFileState(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, urlHash.ToString()),
+                  !FileOperations.CheckFileState(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, urlHash.ToString()),
                     out exist, EmbeddedResourceReader.ReadInt32(29168) != 0))
                 {
                     // exist is filled by CheckFileState. When it is set, the check counts as
@@ -333,7 +333,7 @@ namespace App.Parsing
                 bool isJsonGone;
                 // On later stages the file is checked again. The out flag decides which state is
                 // recorded and whether the call returns ResultSuccess or ResultDeferred.
-                if (!FileOperations.CheckFileState(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, urlHash.ToString()),
+                if (!FileOperations.CheckFileState(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, urlHash.ToString()),
                   out isJsonGone, EmbeddedResourceReader.ReadInt32(29184) != 0))
                 {
                     ThreadCallRegistry.Record(!isJsonGone ? AppConstants.IntConstant21 : AppConstants.IntConstant31,

@@ -79,11 +79,11 @@ namespace App.Parsing
                         // Description is non-null, so this default value never reaches them.
                         var descriptionHashText = StringHolder.Value;
                         bool titlePending;
-                        // The cache file name is the category name, then PrimaryLabel, then the
+                        // The cache file name is the category name, then CacheFilePrefix, then the
                         // hash text. The markup path attributes below repeat the same three parts,
                         // so any change to one must be matched in the other. The out flag reports
                         // a file that is pending rather than present.
-                        bool titleCached = FileOperations.CheckFileExists(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, titleHashText), out titlePending, EmbeddedResourceReader.ReadInt32(28048) != 0);
+                        bool titleCached = FileOperations.CheckFileExists(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, titleHashText), out titlePending, EmbeddedResourceReader.ReadInt32(28048) != 0);
                         // This initial value comes from embedded data and holds unless the
                         // description branch below checks the file again. It still affects the
                         // cached attribute and the choice of path.
@@ -102,8 +102,8 @@ namespace App.Parsing
                                 buffer[EmbeddedResourceReader.ReadInt32(28060)] = (byte)ContentReader.DataFile.CacheRefreshExecuter.RELATONTYPE_NORMAL;
                                 titleHash.CopyBinary(buffer, EmbeddedResourceReader.ReadInt32(28064));
                                 ContentHash.CopyBinary(buffer, EmbeddedResourceReader.ReadInt32(28068));
-                                var localeCode = CategoryConfig.CurrentLocaleCode;
-                                var emptyText = CategoryConfig.EmptyStateText;
+                                var localeCode = CategoryConfig.RelationQueueDirectory;
+                                var emptyText = CategoryConfig.RelationQueueFilePrefix;
                                 var uniqueId = Codec.UniqueRandomLong();
                                 // Each index entry gets a file name made unique by a random long,
                                 // formatted invariantly so it never depends on the device culture.
@@ -132,7 +132,7 @@ namespace App.Parsing
                                     // This call reuses titlePending as its out parameter, so after
                                     // it the flag reflects the description file, not the title
                                     // file. The later tests depend on that overwrite.
-                                    descriptionCached = FileOperations.CheckFileExists(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, descriptionHashText), out titlePending, EmbeddedResourceReader.ReadInt32(28076) != 0);
+                                    descriptionCached = FileOperations.CheckFileExists(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, descriptionHashText), out titlePending, EmbeddedResourceReader.ReadInt32(28076) != 0);
                                     if (descriptionCached || titlePending)
                                     {
                                         if (!ContentHash.Equals(default(ContentReader.CityHash.uint128)))
@@ -141,8 +141,8 @@ namespace App.Parsing
                                             descriptionBuffer[EmbeddedResourceReader.ReadInt32(28084)] = (byte)ContentReader.DataFile.CacheRefreshExecuter.RELATONTYPE_NORMAL;
                                             descriptionHash.CopyBinary(descriptionBuffer, EmbeddedResourceReader.ReadInt32(28088));
                                             ContentHash.CopyBinary(descriptionBuffer, EmbeddedResourceReader.ReadInt32(28092));
-                                            var descriptionLocaleCode = CategoryConfig.CurrentLocaleCode;
-                                            var descriptionEmptyText = CategoryConfig.EmptyStateText;
+                                            var descriptionLocaleCode = CategoryConfig.RelationQueueDirectory;
+                                            var descriptionEmptyText = CategoryConfig.RelationQueueFilePrefix;
                                             var descriptionUniqueId = Codec.UniqueRandomLong();
                                             FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(descriptionLocaleCode, descriptionEmptyText, descriptionUniqueId.ToString(System.Globalization.CultureInfo.InvariantCulture)), descriptionBuffer, EmbeddedResourceReader.ReadInt32(28096) != 0);
                                         }
@@ -195,8 +195,8 @@ namespace App.Parsing
                             builder.Append(AppConstants.CharConstant57);
                             builder.Append(AppConstants.CharConstant43);
                             builder.Append(AppConstants.StringConstant22);
-                            builder.Append(CategoryConfig.CurrentCategoryName);
-                            builder.Append(CategoryConfig.PrimaryLabel);
+                            builder.Append(CategoryConfig.DataDirectory);
+                            builder.Append(CategoryConfig.CacheFilePrefix);
                             builder.Append(titleHashText);
                             builder.Append(AppConstants.CharConstant43);
                         }
@@ -207,8 +207,8 @@ namespace App.Parsing
                             builder.Append(AppConstants.CharConstant57);
                             builder.Append(AppConstants.CharConstant43);
                             builder.Append(AppConstants.StringConstant22);
-                            builder.Append(CategoryConfig.CurrentCategoryName);
-                            builder.Append(CategoryConfig.PrimaryLabel);
+                            builder.Append(CategoryConfig.DataDirectory);
+                            builder.Append(CategoryConfig.CacheFilePrefix);
                             builder.Append(descriptionHashText);
                             builder.Append(AppConstants.CharConstant43);
                         }
@@ -222,7 +222,7 @@ namespace App.Parsing
                                 builder.Append(TitleAttributeName);
                                 builder.Append(AppConstants.CharConstant57);
                                 builder.Append(AppConstants.CharConstant43);
-                                builder.Append(CategoryConfig.IsFilterEnabled ? FilterOnValue : FilterOffValue);
+                                builder.Append(CategoryConfig.IsDarkTheme ? FilterOnValue : FilterOffValue);
                                 builder.Append(AppConstants.CharConstant43);
                             }
                             
@@ -237,8 +237,8 @@ namespace App.Parsing
                             builder.Append(AppConstants.CharConstant57);
                             builder.Append(AppConstants.CharConstant43);
                             builder.Append(AppConstants.StringConstant22);
-                            builder.Append(CategoryConfig.CurrentCategoryName);
-                            builder.Append(CategoryConfig.PrimaryLabel);
+                            builder.Append(CategoryConfig.DataDirectory);
+                            builder.Append(CategoryConfig.CacheFilePrefix);
                             builder.Append(titleHashText);
                             builder.Append(AppConstants.CharConstant43);
                             if (element.Description != null)
@@ -254,8 +254,8 @@ namespace App.Parsing
                                 builder.Append(AppConstants.CharConstant57);
                                 builder.Append(AppConstants.CharConstant43);
                                 builder.Append(AppConstants.StringConstant22);
-                                builder.Append(CategoryConfig.CurrentCategoryName);
-                                builder.Append(CategoryConfig.PrimaryLabel);
+                                builder.Append(CategoryConfig.DataDirectory);
+                                builder.Append(CategoryConfig.CacheFilePrefix);
                                 builder.Append(descriptionHashText);
                                 builder.Append(AppConstants.CharConstant43);
                             }
@@ -312,7 +312,7 @@ namespace App.Parsing
                     bool recordPending;
                     // Unlike the element path, recordPending is never reused for another file, so
                     // both flags refer to this record's file throughout.
-                    recordCached = FileOperations.CheckFileExists(StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, recordHashText), out recordPending, EmbeddedResourceReader.ReadInt32(28100) != 0);
+                    recordCached = FileOperations.CheckFileExists(StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, recordHashText), out recordPending, EmbeddedResourceReader.ReadInt32(28100) != 0);
                     if (recordCached || recordPending)
                     {
                         if (!ContentHash.Equals(default(ContentReader.CityHash.uint128)))
@@ -321,8 +321,8 @@ namespace App.Parsing
                             recordBuffer[EmbeddedResourceReader.ReadInt32(28108)] = (byte)ContentReader.DataFile.CacheRefreshExecuter.RELATONTYPE_NORMAL;
                             recordHash.CopyBinary(recordBuffer, EmbeddedResourceReader.ReadInt32(28112));
                             ContentHash.CopyBinary(recordBuffer, EmbeddedResourceReader.ReadInt32(28116));
-                            var recordLocaleCode = CategoryConfig.CurrentLocaleCode;
-                            var recordEmptyText = CategoryConfig.EmptyStateText;
+                            var recordLocaleCode = CategoryConfig.RelationQueueDirectory;
+                            var recordEmptyText = CategoryConfig.RelationQueueFilePrefix;
                             var recordUniqueId = Codec.UniqueRandomLong();
                             FileOperations.WriteBytesAtomically(StringConcat3.Concatenate(recordLocaleCode, recordEmptyText, recordUniqueId.ToString(System.Globalization.CultureInfo.InvariantCulture)), recordBuffer, EmbeddedResourceReader.ReadInt32(28120) != 0);
                         }
@@ -348,8 +348,8 @@ namespace App.Parsing
                         builder.Append(AppConstants.CharConstant57);
                         builder.Append(AppConstants.CharConstant43);
                         builder.Append(AppConstants.StringConstant22);
-                        builder.Append(CategoryConfig.CurrentCategoryName);
-                        builder.Append(CategoryConfig.PrimaryLabel);
+                        builder.Append(CategoryConfig.DataDirectory);
+                        builder.Append(CategoryConfig.CacheFilePrefix);
                         builder.Append(recordHashText);
                         builder.Append(AppConstants.CharConstant43);
                     }
@@ -359,7 +359,7 @@ namespace App.Parsing
                         builder.Append(RecordPathAttributeName);
                         builder.Append(AppConstants.CharConstant57);
                         builder.Append(AppConstants.CharConstant43);
-                        builder.Append(CategoryConfig.IsFilterEnabled ? FilterOnValue : FilterOffValue);
+                        builder.Append(CategoryConfig.IsDarkTheme ? FilterOnValue : FilterOffValue);
                         builder.Append(AppConstants.CharConstant43);
                         builder.Append(AppConstants.CharConstant40);
                         builder.Append(HashAttributeName);
@@ -372,8 +372,8 @@ namespace App.Parsing
                         builder.Append(AppConstants.CharConstant57);
                         builder.Append(AppConstants.CharConstant43);
                         builder.Append(AppConstants.StringConstant22);
-                        builder.Append(CategoryConfig.CurrentCategoryName);
-                        builder.Append(CategoryConfig.PrimaryLabel);
+                        builder.Append(CategoryConfig.DataDirectory);
+                        builder.Append(CategoryConfig.CacheFilePrefix);
                         builder.Append(recordHashText);
                         builder.Append(AppConstants.CharConstant43);
                     }

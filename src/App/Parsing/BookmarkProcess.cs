@@ -164,7 +164,7 @@ namespace App.Parsing
                 App.DisplayResultItem displayresultitem = new App.DisplayResultItem();
 
                 {
-                    displayresultitem.displayresulttype = CategoryConfig.CornerRadius;
+                    displayresultitem.displayresulttype = CategoryConfig.BookmarksLoadedResultType;
                     displayresultitem.activityuniqueid = item.ActivityUniqueId;
                     displayresultitem.systeimid = item.SystemId;
                     displayresultitem.value = items;
@@ -305,7 +305,7 @@ namespace App.Parsing
                 App.DisplayResultItem displayresultitem = new App.DisplayResultItem();
 
                 {
-                    displayresultitem.displayresulttype = CategoryConfig.ShadowOffset;
+                    displayresultitem.displayresulttype = CategoryConfig.BookmarkRemovedResultType;
                     displayresultitem.activityuniqueid = k;
                     displayresultitem.systeimid = o;
                     displayresultitem.value = result;
@@ -326,7 +326,7 @@ namespace App.Parsing
             // With b false, the add is refused when stored plus pending bookmarks already reach
             // the limit. With b true the limit is skipped, but the pending queue is still trimmed
             // below.
-            if (!b && pendingAddCount + count >= CategoryConfig.PendingItemCount)
+            if (!b && pendingAddCount + count >= CategoryConfig.MaxBookmarkCount)
             {
                 _lock.releaseWriterLock(locked);
 
@@ -373,7 +373,7 @@ namespace App.Parsing
 
             // When pending adds reach the limit, the oldest queued add is dropped to make room,
             // keeping pendingAddCount at or below the limit after this call.
-            if (pendingAddCount >= CategoryConfig.PendingItemCount)
+            if (pendingAddCount >= CategoryConfig.MaxBookmarkCount)
             {
                 for (int i = 0, tmpsize = pendingItems.Count; i < tmpsize; ++i)
                 {
@@ -436,7 +436,7 @@ namespace App.Parsing
             {
                 // Open jobs are delayed, unlike adds and removes, which are queued at once. The
                 // delay is the product of two values, widened to long so it cannot overflow int.
-                TimerQueue.EnqueueAfter(THREADPROCESSID_BOOKMARK, TimerQueue.NormalPriority, uniqueid, CategoryConfig.ColumnSpan * (long)EmbeddedResourceReader.ReadInt32(36700));
+                TimerQueue.EnqueueAfter(THREADPROCESSID_BOOKMARK, TimerQueue.NormalPriority, uniqueid, CategoryConfig.BookmarkOpenDelay * (long)EmbeddedResourceReader.ReadInt32(36700));
             }
         }
 

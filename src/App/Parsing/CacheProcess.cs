@@ -7,7 +7,7 @@ namespace App.Parsing
 
     /// <summary>
     /// Cache pruning: CacheResizeExecuter.resize runs on a worker. A full pass stamps its start in
-    /// CategoryConfig.MarginRight; the next pass is due once that is PaddingRight old, the age
+    /// CategoryConfig.LastCacheResizeTime; the next pass is due once that is CacheMaxAge old, the age
     /// after which resize treats cache files as stale. An interrupted pass leaves the stamp, so
     /// the next call picks it up again.
     /// </summary>
@@ -44,7 +44,7 @@ namespace App.Parsing
         {
             long uniqueid = 0;
 
-            if (Codec.UnixTimeNow() - CategoryConfig.PaddingRight < CategoryConfig.MarginRight)
+            if (Codec.UnixTimeNow() - CategoryConfig.CacheMaxAge < CategoryConfig.LastCacheResizeTime)
             {
                 return;
             }

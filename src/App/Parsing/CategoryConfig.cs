@@ -13,8 +13,8 @@ namespace App.Parsing
         public static readonly int RetryLimit;
         public static readonly int BufferSize;
         public static readonly int ColumnWidth;
-        public static readonly string TitleText;
-        public static readonly string FooterText;
+        public static readonly string DataDirectoryName;
+        public static readonly string RelationQueueDirectoryName;
         public static readonly string HeaderText;
 
         private static readonly string[] lookupNames;
@@ -41,69 +41,69 @@ namespace App.Parsing
 
         private static int pendingItemCount;
 
-        public static readonly int MenuItemWidth;
-        public static readonly int MenuItemHeight;
-        public static readonly int IconSize;
-        public static readonly int IconPadding;
+        public static readonly int SaveCacheResultType;
+        public static readonly int ContentLoadedResultType;
+        public static readonly int HeadlinesLoadedResultType;
+        public static readonly int ThumbnailLoadedResultType;
         public static readonly int BorderThickness;
-        public static readonly int CornerRadius;
-        public static readonly int ShadowOffset;
+        public static readonly int BookmarksLoadedResultType;
+        public static readonly int BookmarkRemovedResultType;
         public static readonly int AnimationDuration;
-        public static readonly int FadeDelay;
-        public static readonly int ScrollStep;
-        public static readonly int ScrollSpeed;
+        public static readonly int ImageSavedResultType;
+        public static readonly int AdsInitializedResultType;
+        public static readonly int PageSettingChangedResultType;
         public static readonly int HoverOpacity;
-        public static readonly int PressedOpacity;
-        public static readonly int DisabledOpacity;
+        public static readonly int SaveImagePermissionRequestCode;
+        public static readonly int MinPageDrawHeight;
         public static readonly int[] ColorPalette;
-        public static readonly int DefaultColumnCount;
-        public static readonly int DefaultRowCount;
-        public static readonly int GridSpacing;
-        public static readonly string PrimaryLabel;
+        public static readonly int ApplicationVersion;
+        public static readonly int AdRowMinSystemId;
+        public static readonly int AdRowMaxSystemId;
+        public static readonly string CacheFilePrefix;
         public static readonly string SecondaryLabel;
         public static readonly string TooltipText;
-        public static readonly string EmptyStateText;
+        public static readonly string RelationQueueFilePrefix;
         public static readonly string ErrorText;
         public static readonly string WarningText;
         public static readonly string InfoText;
         public static readonly string SuccessText;
-        public static readonly string CancelLabel;
-        public static readonly string ConfirmLabel;
-        public static readonly string ApplyLabel;
-        public static readonly string ResetLabel;
+        public static readonly string WebViewAppCacheDirectoryName;
+        public static readonly string CacheMarkerSuffix;
+        public static readonly string AbsoluteDateFormat;
+        public static readonly string SavedImageNameFormat;
         public static readonly string SaveLabel;
         public static readonly string LoadLabel;
-        public static readonly string ExportLabel;
-        public static readonly string ImportLabel;
-        public static readonly string DeleteLabel;
-        public static readonly string RenameLabel;
-        public static readonly string OpenLabel;
-        public static readonly string CloseLabel;
-        public static readonly string HelpLabel;
-        public static readonly string SettingsLabel;
-        public static readonly string ProfileLabel;
+        public static readonly string ReloadCommand;
+        public static readonly string OpenPageExternallyCommand;
+        public static readonly string NextPageCommandPrefix;
+        public static readonly string OpenUrlExternallyCommandPrefix;
+        public static readonly string UnlockScrollCommandPrefix;
+        public static readonly string LockScrollCommandPrefix;
+        public static readonly string PageHeightCommandPrefix;
+        public static readonly string SecondaryViewHeightCommandPrefix;
+        public static readonly string SaveImageCommandPrefix;
         public static readonly string NotificationLabel;
         public static readonly string SearchLabel;
-        public static readonly string FilterLabel;
-        public static readonly string SortLabel;
-        public static readonly string RefreshLabel;
-        public static readonly string UndoLabel;
-        public static readonly string RedoLabel;
-        public static readonly string CopyLabel;
+        public static readonly string StoreUrlPrefix;
+        public static readonly string HtmlMimeType;
+        public static readonly string ShareMimeType;
+        public static readonly string HtmlEncoding;
+        public static readonly string ShareTargetPackage;
+        public static readonly string JavascriptUrlPrefix;
         public static readonly string PasteLabel;
         public static readonly string CutLabel;
         public static readonly string SelectAllLabel;
         public static readonly string DetailsLabel;
-        public static readonly string SummaryLabel;
-        public static readonly string NextLabel;
-        public static readonly string PreviousLabel;
-        public static readonly string FirstLabel;
-        public static readonly string LastLabel;
-        public static readonly string StartLabel;
-        public static readonly string StopLabel;
-        public static readonly string PauseLabel;
-        public static readonly string[] OptionNames;
-        public static readonly string[] GroupNames;
+        public static readonly string AdScript;
+        public static readonly string ExitFullScreenScript;
+        public static readonly string EnterFullScreenScript;
+        public static readonly string ClipboardLabel;
+        public static readonly string DomainNamePlaceholder;
+        public static readonly string SmallAdUnitId;
+        public static readonly string FillAdUnitId;
+        public static readonly string ResizedImageKeySuffix;
+        public static readonly string[] SavedImageMimeTypes;
+        public static readonly string[] SavedImageExtensions;
         
         private static bool isCategoryEnabled;
         
@@ -175,7 +175,7 @@ namespace App.Parsing
         
         private static int selectionCount;
 
-        public static int CachedPageIndex
+        public static int WorkerThreadCount
         {
             get
             {
@@ -199,7 +199,7 @@ namespace App.Parsing
             }
         }
 
-        public static int CachedColumnCount
+        public static int MaxConcurrentRequests
         {
             get
             {
@@ -235,7 +235,7 @@ namespace App.Parsing
             }
         }
 
-        public static string CurrentCategoryName
+        public static string DataDirectory
         {
             get
             {
@@ -247,7 +247,7 @@ namespace App.Parsing
             }
         }
 
-        public static string CurrentLocaleCode
+        public static string RelationQueueDirectory
         {
             get
             {
@@ -259,7 +259,7 @@ namespace App.Parsing
             }
         }
 
-        public static string CurrentThemeName
+        public static string CacheDirectory
         {
             get
             {
@@ -271,7 +271,7 @@ namespace App.Parsing
             }
         }
 
-        public static string CurrentLayoutName
+        public static string DownloadsDirectory
         {
             get
             {
@@ -283,7 +283,7 @@ namespace App.Parsing
             }
         }
 
-        public static string CurrentSkinName
+        public static string DefaultDomainParams
         {
             get
             {
@@ -295,7 +295,7 @@ namespace App.Parsing
             }
         }
 
-        public static int ScrollOffset
+        public static int DefaultDomainVersion
         {
             get
             {
@@ -343,7 +343,7 @@ namespace App.Parsing
             }
         }
 
-        public static string LastErrorMessage
+        public static string UserAgentsText
         {
             get
             {
@@ -355,7 +355,7 @@ namespace App.Parsing
             }
         }
 
-        public static int VisibleRowCount
+        public static int UserAgentsVersion
         {
             get
             {
@@ -367,7 +367,7 @@ namespace App.Parsing
             }
         }
 
-        public static int PendingItemCount
+        public static int MaxBookmarkCount
         {
             get
             {
@@ -379,7 +379,7 @@ namespace App.Parsing
             }
         }
 
-        public static global::System.Collections.Generic.Dictionary<string, char> LabelLookup
+        public static global::System.Collections.Generic.Dictionary<string, char> NamedCharacterLookup
         {
             get
             {
@@ -399,7 +399,7 @@ namespace App.Parsing
             }
         }
 
-        public static bool IsFilterEnabled
+        public static bool IsDarkTheme
         {
             get
             {
@@ -411,7 +411,7 @@ namespace App.Parsing
             }
         }
 
-        public static bool IsSortEnabled
+        public static bool IsPagerSwipeEnabled
         {
             get
             {
@@ -423,7 +423,7 @@ namespace App.Parsing
             }
         }
 
-        public static int MaxItemsPerPage
+        public static int ThumbnailWidth
         {
             get
             {
@@ -435,7 +435,7 @@ namespace App.Parsing
             }
         }
 
-        public static int WarmupFrames
+        public static int ThumbnailHeight
         {
             get
             {
@@ -447,7 +447,7 @@ namespace App.Parsing
             }
         }
 
-        public static int IdleTimeout
+        public static int ThumbnailCacheKeepCount
         {
             get
             {
@@ -471,7 +471,7 @@ namespace App.Parsing
             }
         }
 
-        public static int CacheHitCount
+        public static int ServerListRefreshDate
         {
             get
             {
@@ -507,7 +507,7 @@ namespace App.Parsing
             }
         }
 
-        public static int LastAccessIndex
+        public static int TitleCacheMaxAge
         {
             get
             {
@@ -531,7 +531,7 @@ namespace App.Parsing
             }
         }
 
-        public static int QueueDepth
+        public static int RefreshTitleCacheMaxAge
         {
             get
             {
@@ -591,7 +591,7 @@ namespace App.Parsing
             }
         }
 
-        public static int ColumnSpan
+        public static int BookmarkOpenDelay
         {
             get
             {
@@ -615,7 +615,7 @@ namespace App.Parsing
             }
         }
 
-        public static int MarginLeft
+        public static int ScreenOrientationType
         {
             get
             {
@@ -639,7 +639,7 @@ namespace App.Parsing
             }
         }
 
-        public static int MarginRight
+        public static int LastCacheResizeTime
         {
             get
             {
@@ -687,7 +687,7 @@ namespace App.Parsing
             }
         }
 
-        public static int PaddingRight
+        public static int CacheMaxAge
         {
             get
             {
@@ -723,7 +723,7 @@ namespace App.Parsing
             }
         }
 
-        public static int HoverIndex
+        public static int MaxCacheRemovalsPerPass
         {
             get
             {
@@ -747,7 +747,7 @@ namespace App.Parsing
             }
         }
 
-        public static int DropIndex
+        public static int MaxCategoryCount
         {
             get
             {
@@ -759,7 +759,7 @@ namespace App.Parsing
             }
         }
 
-        public static int AnchorX
+        public static int ColumnMinBodyLength
         {
             get
             {
@@ -771,7 +771,7 @@ namespace App.Parsing
             }
         }
 
-        public static int AnchorY
+        public static int HeadlineRefreshInterval
         {
             get
             {
@@ -783,7 +783,7 @@ namespace App.Parsing
             }
         }
 
-        public static int SelectionAnchor
+        public static int AdRowPosition
         {
             get
             {

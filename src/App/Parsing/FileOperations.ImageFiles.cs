@@ -65,17 +65,17 @@ namespace App.Parsing
                                 return false;
                             }
                             options.Dispose();
-                            // OptionNames and GroupNames are matched by index, so both arrays must
+                            // SavedImageMimeTypes and SavedImageExtensions are matched by index, so both arrays must
                             // keep the same order and length. The matched group name becomes the
                             // suffix of the destination path.
-                            int mimeIndex = Codec.FindExactIgnoreCase(CategoryConfig.OptionNames, mimeType);
+                            int mimeIndex = Codec.FindExactIgnoreCase(CategoryConfig.SavedImageMimeTypes, mimeType);
                             if (mimeIndex < 0)
                             {
                                 ThreadCallRegistry.Record(AppConstants.IntConstant19, AppConstants.IntConstant06, sourcePath);
                                 ThreadCallRegistry.Subscribe(AppConstants.IntConstant07, destinationBase);
                                 return false;
                             }
-                            destinationPath = StringConcatenator.Concat(destinationBase, CategoryConfig.GroupNames[mimeIndex]);
+                            destinationPath = StringConcatenator.Concat(destinationBase, CategoryConfig.SavedImageExtensions[mimeIndex]);
                         }
                         sourceStream = new FileStream(sourcePath, FileMode.Open, FileAccess.Read, FileShare.Read, AppConstants.IntSetting05);
                     }
@@ -235,7 +235,7 @@ namespace App.Parsing
                 destinationStream.Flush(false);
                 destinationStream.Close();
                 sourceStream.Close();
-                resultItem.displayresulttype = CategoryConfig.FadeDelay;
+                resultItem.displayresulttype = CategoryConfig.ImageSavedResultType;
                 resultItem.value = new string[2] { null, null };
                 ((string[])resultItem.value)[0] = destinationPath;
                 ((string[])resultItem.value)[1] = mimeType;

@@ -9,7 +9,7 @@ namespace App.Parsing
 
     /// <summary>
     /// Thumbnails for the rows of list, bookmark and page lists: ArchiveEntryReader.LoadBitmap
-    /// downloads and scales the image, and the bitmap goes with CategoryConfig.IconPadding to the
+    /// downloads and scales the image, and the bitmap goes with CategoryConfig.ThumbnailLoadedResultType to the
     /// page that asked, found by its system id or, failing that, by its page id.
     /// </summary>
     public sealed class ImageDownloadProcess : ContentProcess
@@ -117,7 +117,7 @@ namespace App.Parsing
             DownloadResultItem displayresultitem = new DownloadResultItem();
 
             {
-                displayresultitem.displayresulttype = CategoryConfig.IconPadding;
+                displayresultitem.displayresulttype = CategoryConfig.ThumbnailLoadedResultType;
                 displayresultitem.activityuniqueid = item.ActivityUniqueId;
                 displayresultitem.pageviewuniqueid = item.PageViewUniqueId;
                 displayresultitem.systeimid = item.SystemId;

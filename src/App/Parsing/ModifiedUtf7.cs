@@ -462,7 +462,7 @@ namespace App.Parsing
                             {
                                 // Unknown names, or names without a proper terminator, are written
                                 // back unchanged together with the char that ended them.
-                                if (CategoryConfig.LabelLookup.TryGetValue(name, out replacement))
+                                if (CategoryConfig.NamedCharacterLookup.TryGetValue(name, out replacement))
                                 {
                                     buffer.Append(replacement);
                                     continue;
@@ -497,13 +497,13 @@ namespace App.Parsing
             {
                 path = StringConcatenator.Concat(path, AppConstants.StringConstant01);
             }
-            CategoryConfig.CurrentCategoryName = StringConcat3.Concatenate(path, CategoryConfig.TitleText, AppConstants.StringConstant01);
-            if (!FileOperations.EnsureDirectory(CategoryConfig.CurrentCategoryName, EmbeddedResourceReader.ReadInt32(9180) != 0))
+            CategoryConfig.DataDirectory = StringConcat3.Concatenate(path, CategoryConfig.DataDirectoryName, AppConstants.StringConstant01);
+            if (!FileOperations.EnsureDirectory(CategoryConfig.DataDirectory, EmbeddedResourceReader.ReadInt32(9180) != 0))
             {
                 return EmbeddedResourceReader.ReadInt32(9184) != 0;
             }
-            CategoryConfig.CurrentLocaleCode = StringConcat3.Concatenate(path, CategoryConfig.FooterText, AppConstants.StringConstant01);
-            if (!FileOperations.EnsureDirectory(CategoryConfig.CurrentLocaleCode, EmbeddedResourceReader.ReadInt32(9188) != 0))
+            CategoryConfig.RelationQueueDirectory = StringConcat3.Concatenate(path, CategoryConfig.RelationQueueDirectoryName, AppConstants.StringConstant01);
+            if (!FileOperations.EnsureDirectory(CategoryConfig.RelationQueueDirectory, EmbeddedResourceReader.ReadInt32(9188) != 0))
             {
                 return EmbeddedResourceReader.ReadInt32(9192) != 0;
             }
@@ -512,13 +512,13 @@ namespace App.Parsing
             {
                 path = StringConcatenator.Concat(path, AppConstants.StringConstant01);
             }
-            CategoryConfig.CurrentLayoutName = path;
+            CategoryConfig.DownloadsDirectory = path;
             path = ContentReader.App.Context.CacheDir.AbsolutePath;
             if (path[path.Length - EmbeddedResourceReader.ReadInt32(9200)] != AppConstants.CharConstant01)
             {
                 path = StringConcatenator.Concat(path, AppConstants.StringConstant01);
             }
-            CategoryConfig.CurrentThemeName = path;
+            CategoryConfig.CacheDirectory = path;
             // Data loading runs only after every folder path above is set, since it may rely on
             // them.
             if (ContentReader.DataFile.load())
@@ -582,7 +582,7 @@ namespace App.Parsing
             }
             // The timestamp is read as UTC and converted to the device zone before formatting with
             // the configured pattern.
-            return TimeZoneInfo.ConvertTime(Codec.FromUnixTime(timestamp), TimeZoneInfo.Utc, TimeZoneInfo.Local).ToString(CategoryConfig.ApplyLabel);
+            return TimeZoneInfo.ConvertTime(Codec.FromUnixTime(timestamp), TimeZoneInfo.Utc, TimeZoneInfo.Local).ToString(CategoryConfig.AbsoluteDateFormat);
         }
         /// <summary>
         /// Replaces numbered placeholders with the values, mapping placeholder n to values[n-1]. No

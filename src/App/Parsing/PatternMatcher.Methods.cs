@@ -306,7 +306,7 @@ namespace App.Parsing
 		/// Returns the finished request of id for url, or null while it waits or runs. hash keys
 		/// the cache file the body goes to, referer is sent as the page it is asked from, and
 		/// started, when given, receives the time the request starts. The first call for
-		/// an id queues it in PendingRequests; when fewer than CategoryConfig.CachedColumnCount
+		/// an id queues it in PendingRequests; when fewer than CategoryConfig.MaxConcurrentRequests
 		/// requests run, an idle callback is handed over through Retire, which starts the best
 		/// queued request. A finished request is given back with Retire after its body is read.
 		/// The job of id is woken through TimerQueue.CancelExpiry when the request ends.
@@ -339,7 +339,7 @@ namespace App.Parsing
 			entry.Description = cookie;
 			PendingRequests.Add(id, entry);
 			ResponseCallback idle = ItemHolder.Value;
-			if (EntriesById.Count < CategoryConfig.CachedColumnCount)
+			if (EntriesById.Count < CategoryConfig.MaxConcurrentRequests)
 			{
 				idle = FreeEntries.Count > 0 ? FreeEntries.Dequeue() : new ResponseCallback();
 			}

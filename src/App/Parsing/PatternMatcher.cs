@@ -284,8 +284,8 @@ internal partial class PatternMatcher
           if (ch5 <= AppConstants.CharConstant40 || ch5 == AppConstants.CharConstant50)
           {
             // A name counts only when it is followed by a valid terminator and found in
-            // LabelLookup.
-            if (CategoryConfig.LabelLookup.TryGetValue(str, out ch6))
+            // NamedCharacterLookup.
+            if (CategoryConfig.NamedCharacterLookup.TryGetValue(str, out ch6))
             {
               this.ErrorBuffer.Append(ch6);
               // On a hit the terminator is consumed and not appended.

@@ -43,7 +43,7 @@ namespace App.Parsing
                 return;
             }
 
-            string path = StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, urlhash.ToString());
+            string path = StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, urlhash.ToString());
             string content = (downloadresult == ArchiveEntryReader.ResultComplete) ? FileOperations.ReadTextFile(path) : null;
 
             bool suspended = ThreadCallRegistry.Suspend();
@@ -53,7 +53,7 @@ namespace App.Parsing
             // back through RefreshServerExecuter; a failed download leaves the old list in force.
             if (content != null && content.Length > 0)
             {
-                FileOperations.SaveTextAtomic(StringConcatenator.Concat(CategoryConfig.CurrentCategoryName, DATAFILES_TEXT[DATAFILEINDEX_REFRESHSERVER]), content);
+                FileOperations.SaveTextAtomic(StringConcatenator.Concat(CategoryConfig.DataDirectory, DATAFILES_TEXT[DATAFILEINDEX_REFRESHSERVER]), content);
             }
             ThreadCallRegistry.Resume(suspended);
 
@@ -62,7 +62,7 @@ namespace App.Parsing
             if (refreshserveritem != null)
             {
                 AppConstants.StringArraySetting01 = refreshserveritem.domains;
-                CategoryConfig.CacheHitCount = refreshserveritem.refreshdate;
+                CategoryConfig.ServerListRefreshDate = refreshserveritem.refreshdate;
             }
 
             bool locked = _lock.acquireWriterLock();
@@ -74,14 +74,14 @@ namespace App.Parsing
         }
 
         /// <summary>
-        /// Schedules a download of the server list when its refresh date (CacheHitCount) has come
+        /// Schedules a download of the server list when its refresh date (ServerListRefreshDate) has come
         /// and none is pending.
         /// </summary>
         public static void ScheduleRefresh()
         {
             long uniqueid = 0;
 
-            if (Codec.UnixTimeNow() < CategoryConfig.CacheHitCount)
+            if (Codec.UnixTimeNow() < CategoryConfig.ServerListRefreshDate)
             {
                 return;
             }

@@ -177,8 +177,8 @@ namespace App.Parsing {
 							}
 							if ((Flags & FlagSaveToFile) == FlagSaveToFile) {
 								if (fullPath == null)
-									fullPath = StringConcat3.Concatenate (CategoryConfig.CurrentCategoryName,
-										CategoryConfig.PrimaryLabel,
+									fullPath = StringConcat3.Concatenate (CategoryConfig.DataDirectory,
+										CategoryConfig.CacheFilePrefix,
 										Checksum2.ToString ());
 								if (outputFile == null)
 									outputFile = StringConcat3.Concatenate (fullPath,

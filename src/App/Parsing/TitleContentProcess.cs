@@ -9,7 +9,7 @@ namespace App.Parsing
 
     /// <summary>
     /// Headline lists per site. An online job (THREADPROCESSID_TITLECONTENTDOWNLOADS) serves a
-    /// list page that waits for its headlines and delivers them with CategoryConfig.IconSize to
+    /// list page that waits for its headlines and delivers them with CategoryConfig.HeadlinesLoadedResultType to
     /// the page of that site; an offline job (THREADPROCESSID_TITLECONTENTDOWNLOADSOFFLINE) only
     /// brings the site's cached list up to date. Both read the cache of TitleContentExecuter
     /// first and download the list only when that cache is missing or stale.
@@ -131,7 +131,7 @@ namespace App.Parsing
 
                     // The download is only a carrier for the text: TitleContentExecuter keeps its
                     // own cache, so the file is removed once it has been read.
-                    string path = StringConcat3.Concatenate(CategoryConfig.CurrentCategoryName, CategoryConfig.PrimaryLabel, urlhash.ToString());
+                    string path = StringConcat3.Concatenate(CategoryConfig.DataDirectory, CategoryConfig.CacheFilePrefix, urlhash.ToString());
                     string valuetext = (downloadresult == ArchiveEntryReader.ResultComplete) ? FileOperations.ReadTextFile(path) : null;
 
                     bool suspended = ThreadCallRegistry.Suspend();
@@ -182,7 +182,7 @@ namespace App.Parsing
             App.DisplayResultItem displayresultitem = new App.DisplayResultItem();
 
             {
-                displayresultitem.displayresulttype = CategoryConfig.IconSize;
+                displayresultitem.displayresulttype = CategoryConfig.HeadlinesLoadedResultType;
                 displayresultitem.activityuniqueid = item.ActivityUniqueId;
                 displayresultitem.systeimid = item.SystemId;
                 displayresultitem.uniqueid = uniqueid;
