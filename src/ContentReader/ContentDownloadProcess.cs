@@ -185,7 +185,7 @@ namespace ContentReader
 
 			// Requests are merged by URL plus page view id: the same URL from two page views gives
 			// two jobs, while a repeat from one page view reuses the existing id.
-			UInt128 urlhash = CityHash.ComputeHash(StringConcat3.Concatenate(url,AppConstants.StringConstant05,pageviewuniqueid.ToString(CultureInfo.InvariantCulture)));
+			UInt128 urlhash = CityHash.ComputeHash(StringConcat3.Concatenate(url,AppConstants.HashKeySeparator,pageviewuniqueid.ToString(CultureInfo.InvariantCulture)));
 
 			bool alc = _lock.acquireWriterLock();
 			long uniqueid;

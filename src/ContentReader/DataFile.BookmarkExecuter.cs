@@ -133,19 +133,19 @@ namespace ContentReader
                     stringBuilder1.Append(AppConstants.CharConstant51);
                     // Flags are stored as one of two constant characters, not as "true" or
                     // "false".
-                    stringBuilder1.Append(bookmarkItem.fitflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                    stringBuilder1.Append(bookmarkItem.fitflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                     stringBuilder1.Append(AppConstants.CharConstant50);
                     stringBuilder1.Append(this.markupTokens[memberFlagCode]);
                     stringBuilder1.Append(AppConstants.CharConstant51);
-                    stringBuilder1.Append(bookmarkItem.memberflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                    stringBuilder1.Append(bookmarkItem.memberflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                     stringBuilder1.Append(AppConstants.CharConstant50);
                     stringBuilder1.Append(this.markupTokens[columnFlagCode]);
                     stringBuilder1.Append(AppConstants.CharConstant51);
-                    stringBuilder1.Append(bookmarkItem.columnflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                    stringBuilder1.Append(bookmarkItem.columnflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                     stringBuilder1.Append(AppConstants.CharConstant50);
                     stringBuilder1.Append(this.markupTokens[videoFlagCode]);
                     stringBuilder1.Append(AppConstants.CharConstant51);
-                    stringBuilder1.Append(bookmarkItem.videoflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                    stringBuilder1.Append(bookmarkItem.videoflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                     stringBuilder1.Append(AppConstants.CharConstant50);
                     stringBuilder1.Append(this.markupTokens[localIdCode]);
                     stringBuilder1.Append(AppConstants.CharConstant51);
@@ -224,11 +224,11 @@ namespace ContentReader
                             DataFile.TitleContentParamReader.ContentParamItem contentparamitem = bookmarkItem.contentparamitems[index1];
                             stringBuilder1.Append(this.markupTokens[memberFlagCode]);
                             stringBuilder1.Append(AppConstants.CharConstant51);
-                            stringBuilder1.Append(contentparamitem.memberflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                            stringBuilder1.Append(contentparamitem.memberflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                             stringBuilder1.Append(AppConstants.CharConstant50);
                             stringBuilder1.Append(this.markupTokens[videoFlagCode]);
                             stringBuilder1.Append(AppConstants.CharConstant51);
-                            stringBuilder1.Append(contentparamitem.videoflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                            stringBuilder1.Append(contentparamitem.videoflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                             stringBuilder1.Append(AppConstants.CharConstant50);
                             stringBuilder1.Append(this.markupTokens[localIdCode]);
                             stringBuilder1.Append(AppConstants.CharConstant51);

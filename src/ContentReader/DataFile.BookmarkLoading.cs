@@ -162,7 +162,7 @@ namespace ContentReader
                                 // and the last uses 0. This means the result depends on the total
                                 // count read from the file, not only on the bookmark.
                                 bookmarkitem.thumbnailimagehash = CityHash.ComputeHash(StringArrayConcat.JoinStrings(new string[]
-                                    {bookmarkitem.thumbnailimageurl,AppConstants.StringConstant05,(bookmarkitems.Length - bookmark_length - 1).ToString(CultureInfo.InvariantCulture), AppConstants.StringConstant05,uniqueid.ToString(CultureInfo.InvariantCulture)}));
+                                    {bookmarkitem.thumbnailimageurl,AppConstants.HashKeySeparator,(bookmarkitems.Length - bookmark_length - 1).ToString(CultureInfo.InvariantCulture), AppConstants.HashKeySeparator,uniqueid.ToString(CultureInfo.InvariantCulture)}));
                                
                             }
                             bookmarkitems[bookmark_length] = bookmarkitem;
@@ -340,32 +340,32 @@ namespace ContentReader
                         {
                             // The fit flag and column flag are bookmark fields. They are set even
                             // when they appear inside an article block.
-                            fitflg = text[ptr] == AppConstants.CharConstant08;
+                            fitflg = text[ptr] == AppConstants.FlagTrueChar;
                         }
                         else if (paramindex == memberFlagCode)
                         {
                             if (!titlecontentflg)
                             {
-                                memberflg = text[ptr] == AppConstants.CharConstant08;
+                                memberflg = text[ptr] == AppConstants.FlagTrueChar;
                             }
                             else
                             {
-                                titlememberflg = text[ptr] == AppConstants.CharConstant08;
+                                titlememberflg = text[ptr] == AppConstants.FlagTrueChar;
                             }
                         }
                         else if (paramindex == columnFlagCode)
                         {
-                            columnflg = text[ptr] == AppConstants.CharConstant08;
+                            columnflg = text[ptr] == AppConstants.FlagTrueChar;
                         }
                         else if (paramindex == videoFlagCode)
                         {
                             if (!titlecontentflg)
                             {
-                                videoflg = text[ptr] == AppConstants.CharConstant08;
+                                videoflg = text[ptr] == AppConstants.FlagTrueChar;
                             }
                             else
                             {
-                                titlevideoflg = text[ptr] == AppConstants.CharConstant08;
+                                titlevideoflg = text[ptr] == AppConstants.FlagTrueChar;
                             }
                         }
                         else if (paramindex == bodyLengthCode)

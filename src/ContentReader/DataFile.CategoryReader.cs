@@ -98,7 +98,7 @@ namespace ContentReader
                     // it reads Alpha, using the Gamma and Beta values read before it, so this
                     // order must not change.
                     buffer.Append(AppConstants.CharConstant51);
-                    buffer.Append(item.visibleflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                    buffer.Append(item.visibleflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                     buffer.Append(AppConstants.CharConstant50);
                     buffer.Append(tagNames[CodeBeta]);
                     buffer.Append(AppConstants.CharConstant51);
@@ -308,7 +308,7 @@ namespace ContentReader
                     // カテゴリ
                     buffer.Append(tagNames[CodeGamma]);
                     buffer.Append(AppConstants.CharConstant51);
-                    buffer.Append(item.visibleflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                    buffer.Append(item.visibleflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                     buffer.Append(AppConstants.CharConstant50);
                     buffer.Append(tagNames[CodeBeta]);
                     buffer.Append(AppConstants.CharConstant51);
@@ -396,7 +396,7 @@ namespace ContentReader
                     if (id == CodeGamma)
                     {
                         // v(visibleflg)
-                        visibleflg = value[index] == AppConstants.CharConstant08;
+                        visibleflg = value[index] == AppConstants.FlagTrueChar;
                     }
                     else if (id == CodeBeta)
                     {

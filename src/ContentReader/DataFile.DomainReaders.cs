@@ -36,7 +36,7 @@ namespace ContentReader
                 {
                     // The default list is written in the same tag/separator layout that the parser
                     // below reads back. Each record starts with the Gamma tag set to
-                    // CharConstant08, so the defaults parse as active entries next time.
+                    // FlagTrueChar, so the defaults parse as active entries next time.
                     StringBuilder str_build = new StringBuilder();
                     hottitles = new CategoryItem[CategoryCount];
                     for (int i = 0, size = hottitles.Length; i < size; ++i)
@@ -45,7 +45,7 @@ namespace ContentReader
                         item.sitecontentid = ResolveCategory(i, out item.category);
                         str_build.Append(tagNames[CodeGamma])
                                  .Append(AppConstants.CharConstant51)
-                                 .Append(AppConstants.CharConstant08)
+                                 .Append(AppConstants.FlagTrueChar)
                                  .Append(AppConstants.CharConstant50)
                                  .Append(tagNames[CodeBeta])
                                  .Append(AppConstants.CharConstant51)
@@ -84,7 +84,7 @@ namespace ContentReader
                     if (t == CodeGamma)
                     {
                         // Only the first character of the Gamma value is compared.
-                        param = cache[pos] == AppConstants.CharConstant08;
+                        param = cache[pos] == AppConstants.FlagTrueChar;
                     }
                     else if (t == CodeBeta)
                     {
@@ -155,9 +155,9 @@ namespace ContentReader
                 }
                 accessfile.Close();
                 domainLock.releaseReaderLock(locked);
-                // The record bytes are decoded with the code page in AppConstants.IntConstant58.
+                // The record bytes are decoded with the code page in AppConstants.BinaryRecordCodePage.
                 // The header offsets count bytes, not characters.
-                return System.Text.Encoding.GetEncoding(AppConstants.IntConstant58).GetString(buffer);
+                return System.Text.Encoding.GetEncoding(AppConstants.BinaryRecordCodePage).GetString(buffer);
             }
         }
 
@@ -206,7 +206,7 @@ namespace ContentReader
                 bool found_index = false;
                 int pos = 0;
                 int target_pos = 0;
-                string s = System.Text.Encoding.GetEncoding(AppConstants.IntConstant58).GetString(buffer);
+                string s = System.Text.Encoding.GetEncoding(AppConstants.BinaryRecordCodePage).GetString(buffer);
                 do
                 {
                     target_pos = indexofParam(s, AppConstants.CharConstant51, pos);
@@ -224,13 +224,13 @@ namespace ContentReader
                     }
                     if (found_index)
                     {
-                        // Inside the matched value, pairs have the form name CharConstant57 number
+                        // Inside the matched value, pairs have the form name KeyValueSeparator number
                         // CharConstant51. The last pair has no trailing CharConstant51, so it ends
                         // at the outer CharConstant50.
                         int sup = pos;
                         do
                         {
-                            sup = indexofParam(s, AppConstants.CharConstant57, pos);
+                            sup = indexofParam(s, AppConstants.KeyValueSeparator, pos);
                             if (sup < 0)
                             {
                                 break;
@@ -347,7 +347,7 @@ namespace ContentReader
                 string target_language = StringHolder.Value;
                 do
                 {
-                    int next = indexofParam(cache, AppConstants.CharConstant57, pos);
+                    int next = indexofParam(cache, AppConstants.KeyValueSeparator, pos);
                     int t = tagIds[Codec.FindExactRange(tagNames, cache, pos, next - pos)];
                     pos = next + 1;
                     // This search is bounded by len, so the last value without a trailing

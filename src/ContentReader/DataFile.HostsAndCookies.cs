@@ -109,7 +109,7 @@ namespace ContentReader
             )
             {
                 //  書き出すファイルのバイナリデータを作る
-                ChunkAccumulator        fstream     = new ChunkAccumulator(AppConstants.IntSetting05);
+                ChunkAccumulator        fstream     = new ChunkAccumulator(AppConstants.FileBufferSize);
                 Byte[]                  writebyte   = null;
 
                 // Fields are written in the order hash, address count, addresses and update date,
@@ -201,22 +201,22 @@ namespace ContentReader
                     readary_pos += EmbeddedResourceReader.ReadInt32(46600);
                     // The same encoding must be used here and in output, or stored strings will
                     // not round-trip.
-                    setvalitem.domain   = Encoding.GetEncoding(AppConstants.IntConstant58).GetString(readbyte, readary_pos, byte_len);
+                    setvalitem.domain   = Encoding.GetEncoding(AppConstants.BinaryRecordCodePage).GetString(readbyte, readary_pos, byte_len);
                     readary_pos += byte_len;
 
                     byte_len    = BitConverter.ToInt32(readbyte, readary_pos);
                     readary_pos += EmbeddedResourceReader.ReadInt32(46604);
-                    setvalitem.path     = Encoding.GetEncoding(AppConstants.IntConstant58).GetString(readbyte, readary_pos, byte_len);
+                    setvalitem.path     = Encoding.GetEncoding(AppConstants.BinaryRecordCodePage).GetString(readbyte, readary_pos, byte_len);
                     readary_pos += byte_len;
 
                     byte_len    = BitConverter.ToInt32(readbyte, readary_pos);
                     readary_pos += EmbeddedResourceReader.ReadInt32(46608);
-                    setvalitem.key      = Encoding.GetEncoding(AppConstants.IntConstant58).GetString(readbyte, readary_pos, byte_len);
+                    setvalitem.key      = Encoding.GetEncoding(AppConstants.BinaryRecordCodePage).GetString(readbyte, readary_pos, byte_len);
                     readary_pos += byte_len;
 
                     byte_len    = BitConverter.ToInt32(readbyte, readary_pos);
                     readary_pos += EmbeddedResourceReader.ReadInt32(46612);
-                    setvalitem.value    = Encoding.GetEncoding(AppConstants.IntConstant58).GetString(readbyte, readary_pos, byte_len);
+                    setvalitem.value    = Encoding.GetEncoding(AppConstants.BinaryRecordCodePage).GetString(readbyte, readary_pos, byte_len);
                     readary_pos += byte_len;
 
                     // BitConverter stores a bool as one byte, read back as true for any non-zero
@@ -248,7 +248,7 @@ namespace ContentReader
 
                 //  書き出すファイルのバイナリデータを作る
                 Byte[]                  writebyte   = null;
-                ChunkAccumulator        fstream     = new ChunkAccumulator(AppConstants.IntSetting05);
+                ChunkAccumulator        fstream     = new ChunkAccumulator(AppConstants.FileBufferSize);
 
                 for(int i = EmbeddedResourceReader.ReadInt32(46628), j = cookieitems.Length; i < j; i += EmbeddedResourceReader.ReadInt32(46704))
                 {
@@ -256,19 +256,19 @@ namespace ContentReader
 
                     // A null domain, path, key or value makes GetBytes throw, so every cookie
                     // string must be set before output, though an empty string is allowed.
-                    writebyte   = Encoding.GetEncoding(AppConstants.IntConstant58).GetBytes(cookiedata.domain);
+                    writebyte   = Encoding.GetEncoding(AppConstants.BinaryRecordCodePage).GetBytes(cookiedata.domain);
                     fstream.Append(BitConverter.GetBytes(writebyte.Length), EmbeddedResourceReader.ReadInt32(46632), EmbeddedResourceReader.ReadInt32(46636));
                     fstream.Append(writebyte, EmbeddedResourceReader.ReadInt32(46640), writebyte.Length);
 
-                    writebyte   = Encoding.GetEncoding(AppConstants.IntConstant58).GetBytes(cookiedata.path);
+                    writebyte   = Encoding.GetEncoding(AppConstants.BinaryRecordCodePage).GetBytes(cookiedata.path);
                     fstream.Append(BitConverter.GetBytes(writebyte.Length), EmbeddedResourceReader.ReadInt32(46644), EmbeddedResourceReader.ReadInt32(46648));
                     fstream.Append(writebyte, EmbeddedResourceReader.ReadInt32(46652), writebyte.Length);
 
-                    writebyte   = Encoding.GetEncoding(AppConstants.IntConstant58).GetBytes(cookiedata.key);
+                    writebyte   = Encoding.GetEncoding(AppConstants.BinaryRecordCodePage).GetBytes(cookiedata.key);
                     fstream.Append(BitConverter.GetBytes(writebyte.Length), EmbeddedResourceReader.ReadInt32(46656), EmbeddedResourceReader.ReadInt32(46660));
                     fstream.Append(writebyte, EmbeddedResourceReader.ReadInt32(46664), writebyte.Length);
 
-                    writebyte   = Encoding.GetEncoding(AppConstants.IntConstant58).GetBytes(cookiedata.value);
+                    writebyte   = Encoding.GetEncoding(AppConstants.BinaryRecordCodePage).GetBytes(cookiedata.value);
                     fstream.Append(BitConverter.GetBytes(writebyte.Length), EmbeddedResourceReader.ReadInt32(46668), EmbeddedResourceReader.ReadInt32(46672));
                     fstream.Append(writebyte, EmbeddedResourceReader.ReadInt32(46676), writebyte.Length);
 

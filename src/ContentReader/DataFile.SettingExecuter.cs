@@ -160,9 +160,9 @@ namespace ContentReader
 					// they still must be present in keyNames for the lookup to succeed.
 					if(t1 == IntSettingKeyId1){ CategoryConfig.RowSpan = Codec.ParseIntRange(content, pos, t); }
 					else if(t1 == IntSettingKeyId2){ CategoryConfig.ScreenOrientationType = Codec.ParseIntRange(content, pos, t); }
-					else if(t1 == BoolSettingKeyId3){ CategoryConfig.IsDarkTheme = content[pos] == AppConstants.CharConstant08; }
-					else if(t1 == BoolSettingKeyId1){ CategoryConfig.IsCategoryEnabled = content[pos] == AppConstants.CharConstant08; }
-					else if(t1 == BoolSettingKeyId2){ CategoryConfig.IsPagerSwipeEnabled = content[pos] == AppConstants.CharConstant08; }
+					else if(t1 == BoolSettingKeyId3){ CategoryConfig.IsDarkTheme = content[pos] == AppConstants.FlagTrueChar; }
+					else if(t1 == BoolSettingKeyId1){ CategoryConfig.IsCategoryEnabled = content[pos] == AppConstants.FlagTrueChar; }
+					else if(t1 == BoolSettingKeyId2){ CategoryConfig.IsPagerSwipeEnabled = content[pos] == AppConstants.FlagTrueChar; }
 					pos = t + EmbeddedResourceReader.ReadInt32(45420);
 				} while(pos < num);
 				// Both the empty-file path and a full parse return a value read the same way, so
@@ -176,9 +176,9 @@ namespace ContentReader
 				// layout load expects.
 				sb.Append(keyNames[IntSettingKeyId1]).Append(AppConstants.CharConstant51).Append(CategoryConfig.RowSpan.ToString(CultureInfo.InvariantCulture)).Append(AppConstants.CharConstant50);
 				sb.Append(keyNames[IntSettingKeyId2]).Append(AppConstants.CharConstant51).Append(CategoryConfig.ScreenOrientationType.ToString(CultureInfo.InvariantCulture)).Append(AppConstants.CharConstant50);
-				sb.Append(keyNames[BoolSettingKeyId3]).Append(AppConstants.CharConstant51).Append(CategoryConfig.IsDarkTheme ? AppConstants.CharConstant08 : AppConstants.CharConstant07).Append(AppConstants.CharConstant50);
-				sb.Append(keyNames[BoolSettingKeyId1]).Append(AppConstants.CharConstant51).Append(CategoryConfig.IsCategoryEnabled ? AppConstants.CharConstant08 : AppConstants.CharConstant07).Append(AppConstants.CharConstant50);
-				sb.Append(keyNames[BoolSettingKeyId2]).Append(AppConstants.CharConstant51).Append(CategoryConfig.IsPagerSwipeEnabled ? AppConstants.CharConstant08 : AppConstants.CharConstant07).Append(AppConstants.CharConstant50);
+				sb.Append(keyNames[BoolSettingKeyId3]).Append(AppConstants.CharConstant51).Append(CategoryConfig.IsDarkTheme ? AppConstants.FlagTrueChar : AppConstants.CharConstant07).Append(AppConstants.CharConstant50);
+				sb.Append(keyNames[BoolSettingKeyId1]).Append(AppConstants.CharConstant51).Append(CategoryConfig.IsCategoryEnabled ? AppConstants.FlagTrueChar : AppConstants.CharConstant07).Append(AppConstants.CharConstant50);
+				sb.Append(keyNames[BoolSettingKeyId2]).Append(AppConstants.CharConstant51).Append(CategoryConfig.IsPagerSwipeEnabled ? AppConstants.FlagTrueChar : AppConstants.CharConstant07).Append(AppConstants.CharConstant50);
 				string _contents = sb.ToString();sb.Length = EmbeddedResourceReader.ReadInt32(45428);
 				return (FileOperations.SaveTextAtomicAsync(dataDirectory + DATAFILES_TEXT[DATAFILEINDEX_SETTING], _contents, EmbeddedResourceReader.ReadInt32(45432) != 0));
 			}

@@ -140,7 +140,7 @@ namespace ContentReader {
                                             // The image hash mixes the image URL, the item's
                                             // position in the result and uniqueid, so the same
                                             // image gets distinct hashes at different positions.
-                                            item.imagehash = CityHash.ComputeHash(item.imagesrc + AppConstants.StringConstant05 + list4.Count.ToString(CultureInfo.InvariantCulture) + AppConstants.StringConstant05 + uniqueid.ToString(CultureInfo.InvariantCulture));
+                                            item.imagehash = CityHash.ComputeHash(item.imagesrc + AppConstants.HashKeySeparator + list4.Count.ToString(CultureInfo.InvariantCulture) + AppConstants.HashKeySeparator + uniqueid.ToString(CultureInfo.InvariantCulture));
                                         }
                                     }
                                 }

@@ -102,7 +102,7 @@ namespace ContentReader
                             // stored.
                             do
                             {
-                                int paramendindex = indexofParam(valuetext, AppConstants.CharConstant57, settingstartindex);
+                                int paramendindex = indexofParam(valuetext, AppConstants.KeyValueSeparator, settingstartindex);
                                 int paramitemtype = PARAMITEMTYPES_INDEX[Codec.BinarySearchRange(PARAMITEMTYPES_TEXT, valuetext, settingstartindex, paramendindex - settingstartindex)];
                                 settingstartindex = paramendindex + EmbeddedResourceReader.ReadInt32(46236);
                                 paramendindex = indexofParam(valuetext, AppConstants.CharConstant51, settingstartindex, newsettingstartindex);
@@ -112,7 +112,7 @@ namespace ContentReader
                                 }
                                 else if (paramitemtype == TitleContentParamReader.PARAMITEMTYPE_DOMAINPARAM)
                                 {
-                                    domainitem.domainparam = Encoding.GetEncoding(AppConstants.IntConstant58).GetBytes(substringParam(valuetext, settingstartindex, paramendindex));
+                                    domainitem.domainparam = Encoding.GetEncoding(AppConstants.BinaryRecordCodePage).GetBytes(substringParam(valuetext, settingstartindex, paramendindex));
                                 }
                                 else if (paramitemtype == TitleContentParamReader.PARAMITEMTYPE_UPDATEDATE)
                                 {
@@ -142,7 +142,7 @@ namespace ContentReader
                             defaultdomainendindex = newsettingstartindex;
                             do
                             {
-                                int paramendindex = indexofParam(valuetext, AppConstants.CharConstant57, settingstartindex);
+                                int paramendindex = indexofParam(valuetext, AppConstants.KeyValueSeparator, settingstartindex);
                                 int paramitemtype = PARAMITEMTYPES_INDEX[Codec.BinarySearchRange(PARAMITEMTYPES_TEXT, valuetext, settingstartindex, paramendindex - settingstartindex)];
                                 settingstartindex = paramendindex + EmbeddedResourceReader.ReadInt32(46248);
                                 paramendindex = indexofParam(valuetext, AppConstants.CharConstant51, settingstartindex, newsettingstartindex);
@@ -173,7 +173,7 @@ namespace ContentReader
                             agentendindex = newsettingstartindex;
                             do
                             {
-                                int paramendindex = indexofParam(valuetext, AppConstants.CharConstant57, settingstartindex);
+                                int paramendindex = indexofParam(valuetext, AppConstants.KeyValueSeparator, settingstartindex);
                                 int paramitemtype = PARAMITEMTYPES_INDEX[Codec.BinarySearchRange(PARAMITEMTYPES_TEXT, valuetext, settingstartindex, paramendindex - settingstartindex)];
                                 settingstartindex = paramendindex + EmbeddedResourceReader.ReadInt32(46260);
                                 paramendindex = indexofParam(valuetext, AppConstants.CharConstant51, settingstartindex, newsettingstartindex);
@@ -263,12 +263,12 @@ namespace ContentReader
                                             titlecontentitem.imagereferer = generatecontentitem.url;
                                             string[] hashfilepath = StringArrayFactory.CreateArray(EmbeddedResourceReader.ReadInt32(46312));
                                             hashfilepath[EmbeddedResourceReader.ReadInt32(46316)] = titlecontentitem.imagesrc;
-                                            hashfilepath[EmbeddedResourceReader.ReadInt32(46320)] = AppConstants.StringConstant05;
+                                            hashfilepath[EmbeddedResourceReader.ReadInt32(46320)] = AppConstants.HashKeySeparator;
                                             // The image hash mixes the thumbnail url, the group's
                                             // position and the unique id, so equal urls in
                                             // different groups or requests give different hashes.
                                             hashfilepath[EmbeddedResourceReader.ReadInt32(46324)] = titlecontentitems.Count.ToString(System.Globalization.CultureInfo.InvariantCulture);
-                                            hashfilepath[EmbeddedResourceReader.ReadInt32(46328)] = AppConstants.StringConstant05;
+                                            hashfilepath[EmbeddedResourceReader.ReadInt32(46328)] = AppConstants.HashKeySeparator;
                                             hashfilepath[EmbeddedResourceReader.ReadInt32(46332)] = uniqueid.ToString(System.Globalization.CultureInfo.InvariantCulture);
                                             titlecontentitem.imagehash = CityHash.ComputeHash(StringArrayConcat.JoinStrings(hashfilepath));
                                         }
@@ -353,7 +353,7 @@ namespace ContentReader
                     // the two match.
                     if (domainflg)
                     {
-                        ChunkAccumulator sb = new ChunkAccumulator(AppConstants.IntSetting05);
+                        ChunkAccumulator sb = new ChunkAccumulator(AppConstants.FileBufferSize);
                         if (DataFile.domainHeaderItems == null)
                         {
                             DataFile.domainHeaderItems = new Dictionary<CityHash.uint128, DomainInitializeParam.DomainHeaderItem>();
@@ -419,7 +419,7 @@ namespace ContentReader
                 {
                     CategoryConfig.UserAgentsText = outputbody;
                     CategoryConfig.UserAgentsVersion = paramend;
-                    AppConstants.StringArraySetting02 = new ParamReader().splitParam(outputbody, EmbeddedResourceReader.ReadInt32(46456), outputbody.Length);
+                    AppConstants.UserAgents = new ParamReader().splitParam(outputbody, EmbeddedResourceReader.ReadInt32(46456), outputbody.Length);
                     if (FileOperations.SaveTextAtomic(StringConcatenator.Concat(DataFile.dataDirectory, DataFile.DATAFILES_TEXT[DataFile.DATAFILEINDEX_USERAGENTS]), valuetext.Substring(agentstartindex, agentendindex - agentstartindex), EmbeddedResourceReader.ReadInt32(46460) != 0))
                     {
                         DataFile.domainLock.releaseWriterLock(writelockflg);

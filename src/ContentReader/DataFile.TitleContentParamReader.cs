@@ -25,7 +25,7 @@ namespace ContentReader
                 int i;
 				do
 				{
-					i = indexofParam(valuetext, AppConstants.CharConstant57, startindex);
+					i = indexofParam(valuetext, AppConstants.KeyValueSeparator, startindex);
 					// The name between startindex and the separator is matched exactly against
 					// ParamNames; the match position then selects the type from ParamNameIndexes.
 					int types = ParamNameIndexes[Codec.FindExactRange(ParamNames, valuetext, startindex, i - startindex)];
@@ -161,7 +161,7 @@ namespace ContentReader
 				int i;
 				do
 				{
-					i = indexofParam(valuetext, AppConstants.CharConstant57, startindex);
+					i = indexofParam(valuetext, AppConstants.KeyValueSeparator, startindex);
 					// The key is looked up by binary search, so PARAMITEMTYPES_TEXT must stay in
 					// ordinal sorted order ("body" through "video"); adding a name out of order
 					// breaks the lookup for later keys.
@@ -178,12 +178,12 @@ namespace ContentReader
 					else if (types == PARAMITEMTYPE_MEMBERFLG)
 					{
 						// Only the first character of the value is tested, so a flag is true only
-						// when it starts with CharConstant08; any other value leaves it false.
-						temp.memberflg = (valuetext[startindex] == AppConstants.CharConstant08);
+						// when it starts with FlagTrueChar; any other value leaves it false.
+						temp.memberflg = (valuetext[startindex] == AppConstants.FlagTrueChar);
 					}
 					else if (types == PARAMITEMTYPE_VIDEOFLG)
 					{
-						temp.videoflg = (valuetext[startindex] == AppConstants.CharConstant08);
+						temp.videoflg = (valuetext[startindex] == AppConstants.FlagTrueChar);
 					}
 					else if (types == PARAMITEMTYPE_LOCALID)
 					{

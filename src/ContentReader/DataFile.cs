@@ -85,19 +85,19 @@ namespace ContentReader
             bool boolResult = userAgentsParam.readUserAgents();
 
             // CategoryConfig.UserAgentsText is only split when it is non-null; otherwise
-            // StringArraySetting02 keeps its earlier value.
+            // UserAgents keeps its earlier value.
             if (CategoryConfig.UserAgentsText != null)
             {
                 ParamReader paramReader = new ParamReader();
-                AppConstants.StringArraySetting02 = paramReader.splitParam(CategoryConfig.UserAgentsText, EmbeddedResourceReader.ReadInt32(8624), CategoryConfig.UserAgentsText.Length);
+                AppConstants.UserAgents = paramReader.splitParam(CategoryConfig.UserAgentsText, EmbeddedResourceReader.ReadInt32(8624), CategoryConfig.UserAgentsText.Length);
             }
 
             refreshServerItem = new RefreshServerExecuter().getRefreshServerItem();
-            // With no refresh-server item, StringArraySetting01 and ServerListRefreshDate are left
+            // With no refresh-server item, RefreshServerDomains and ServerListRefreshDate are left
             // unchanged, so values from a previous load can remain.
             if (refreshServerItem != null)
             {
-                AppConstants.StringArraySetting01 = refreshServerItem.domains;
+                AppConstants.RefreshServerDomains = refreshServerItem.domains;
                 CategoryConfig.ServerListRefreshDate = refreshServerItem.refreshdate;
             }
             new CacheResizeExecuter().resize();

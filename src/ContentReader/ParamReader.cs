@@ -21,7 +21,7 @@ namespace ContentReader
             for (int I = index, N = valuetext.Length; I < N; I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35760))
             {
                 var Read = valuetext[I];
-                if (Read == global::App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.EscapeChar)
                 {
                     escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35736);
                     continue;
@@ -55,7 +55,7 @@ namespace ContentReader
             for (int I = index, N = valuetext.Length; I < N; I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35800))
             {
                 var Read = valuetext[I];
-                if (Read == global::App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.EscapeChar)
                 {
                     escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35772);
                     continue;
@@ -90,7 +90,7 @@ namespace ContentReader
             for (int I = index; I < endindex; I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35836))
             {
                 var Read = valuetext[I];
-                if (Read == global::App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.EscapeChar)
                 {
                     escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35812);
                     continue;
@@ -124,7 +124,7 @@ namespace ContentReader
             for (int I = index; I < endindex; I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35872))
             {
                 var Read = valuetext[I];
-                if (Read == global::App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.EscapeChar)
                 {
                     escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35844);
                     continue;
@@ -159,7 +159,7 @@ namespace ContentReader
             for (int I = index; I < endindex; I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35928))
             {
                 var Read = valuetext[I];
-                if (Read == global::App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.EscapeChar)
                 {
                     escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35900);
                     continue;
@@ -169,7 +169,7 @@ namespace ContentReader
                     // doubled escapes shrink in the output.
                     for (int J = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35904), M = (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35908) ? escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35916) : escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35912)); J < M; J += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35920))
                     {
-                        textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
+                        textBuilder.Append(global::App.Parsing.AppConstants.EscapeChar);
                     }
                     escapeNum = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35924);
                     textBuilder.Append(Read);
@@ -179,7 +179,7 @@ namespace ContentReader
             // would be lost.
             for (int J = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35880), M = (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35884) ? escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35892) : escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35888)); J < M; J += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35896))
             {
-                textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
+                textBuilder.Append(global::App.Parsing.AppConstants.EscapeChar);
             }
             // An empty range, or one that reduces to nothing, gives null rather than an empty
             // string, so callers must handle null.
@@ -210,13 +210,13 @@ namespace ContentReader
                 {
                     for (int J = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35940), M = (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35944) ? escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35952) : escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35948)); J < M; J += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35956))
                     {
-                        textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
+                        textBuilder.Append(global::App.Parsing.AppConstants.EscapeChar);
                     }
                     index2 = endindex;
                     break;
                 }
                 var Read = valuetext[I];
-                if (Read == global::App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.EscapeChar)
                 {
                     escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35960);
                 }
@@ -228,7 +228,7 @@ namespace ContentReader
                     {
                         for (int J = global::App.Parsing.EmbeddedResourceReader.ReadInt32(35968), M = (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(35972) ? escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35980) : escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(35976)); J < M; J += global::App.Parsing.EmbeddedResourceReader.ReadInt32(35984))
                         {
-                            textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
+                            textBuilder.Append(global::App.Parsing.AppConstants.EscapeChar);
                         }
                     }
                     else if (Read == value && escapeNum == 0)
@@ -266,13 +266,13 @@ namespace ContentReader
                 {
                     for (int J = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36004), M = (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(36008) ? escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(36016) : escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(36012)); J < M; J += global::App.Parsing.EmbeddedResourceReader.ReadInt32(36020))
                     {
-                        textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
+                        textBuilder.Append(global::App.Parsing.AppConstants.EscapeChar);
                     }
                     index2 = endindex;
                     break;
                 }
                 var Read = valuetext[I];
-                if (Read == global::App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.EscapeChar)
                 {
                     escapeNum += global::App.Parsing.EmbeddedResourceReader.ReadInt32(36024);
                 }
@@ -282,7 +282,7 @@ namespace ContentReader
                     {
                         for (int J = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36032), M = (escapeNum > global::App.Parsing.EmbeddedResourceReader.ReadInt32(36036) ? escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(36044) : escapeNum - global::App.Parsing.EmbeddedResourceReader.ReadInt32(36040)); J < M; J += global::App.Parsing.EmbeddedResourceReader.ReadInt32(36048))
                         {
-                            textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
+                            textBuilder.Append(global::App.Parsing.AppConstants.EscapeChar);
                         }
                     }
                     else if (escapeNum == 0)
@@ -322,15 +322,15 @@ namespace ContentReader
             for (int I = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36072), N = valuetext.Length; I < N; I += global::App.Parsing.EmbeddedResourceReader.ReadInt32(36084))
             {
                 var Read = valuetext[I];
-                if (Read == global::App.Parsing.AppConstants.CharConstant55)
+                if (Read == global::App.Parsing.AppConstants.EscapeChar)
                 {
                     // The scape flag tracks whether an escape run is in progress, so its handling
                     // changes for the character that follows.
                     if (!scape)
                     {
                         scape = global::App.Parsing.EmbeddedResourceReader.ReadInt32(36076) != 0;
-                        textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
-                        textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
+                        textBuilder.Append(global::App.Parsing.AppConstants.EscapeChar);
+                        textBuilder.Append(global::App.Parsing.AppConstants.EscapeChar);
                     }
                 }
                 else if(scape)
@@ -341,7 +341,7 @@ namespace ContentReader
                     Read == global::App.Parsing.AppConstants.CharConstant50 || Read == global::App.Parsing.AppConstants.CharConstant54 ||
                     Read == global::App.Parsing.AppConstants.CharConstant53 || Read == global::App.Parsing.AppConstants.CharConstant61)
                 {
-                    textBuilder.Append(global::App.Parsing.AppConstants.CharConstant55);
+                    textBuilder.Append(global::App.Parsing.AppConstants.EscapeChar);
                 }
                 textBuilder.Append(Read);
             }

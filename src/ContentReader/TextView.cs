@@ -159,7 +159,7 @@ namespace ContentReader
             // Each line advances by the text size plus the extra spacing.
             float textLineHeight = info.BaseTextSize + info.LineSpacing;
             float runningTextHeight = this.TopPaddingOffset + this.Baseline;
-            char lastChar = AppConstants.CharConstant03;
+            char lastChar = AppConstants.NoCharSentinel;
             // A leading '@' shifts every index by one, which is why startIdx begins at 1 for the
             // first paragraph and at 0 for later ones.
             string myText = '@' + this.Text;
@@ -171,7 +171,7 @@ namespace ContentReader
 
                 // Splits the text into paragraphs at the separator character; each one starts on a
                 // new line.
-                textLengthCounter = myText.IndexOf(AppConstants.CharConstant06, keepTextLengthCounter);
+                textLengthCounter = myText.IndexOf(AppConstants.LineBreakChar, keepTextLengthCounter);
                 if (textLengthCounter < 0)
                     textLengthCounter = myTextLength;
                 if (textLengthCounter - keepTextLengthCounter > 0)
@@ -221,7 +221,7 @@ namespace ContentReader
                                     lastChar = myText[keepTextLengthCounter + startIdx + lineLength - 1];
                                     // Characters inside the two ranges here do not pull the break
                                     // back.
-                                    if (!((lastChar >= AppConstants.CharConstant07 && lastChar <= AppConstants.CharConstant09) || (lastChar >= AppConstants.CharConstant33 && lastChar <= AppConstants.CharConstant34)))
+                                    if (!((lastChar >= AppConstants.CharConstant07 && lastChar <= AppConstants.LastDigitChar) || (lastChar >= AppConstants.CharConstant33 && lastChar <= AppConstants.CharConstant34)))
                                     {
                                         delIdx = lineLength - 1;
                                         if (System.Array.BinarySearch(AppConstants.CharArrayConstant05, lastChar) >= 0)
@@ -310,7 +310,7 @@ namespace ContentReader
             int width = Width;
             float textLineHeight = info.BaseTextSize + info.LineSpacing;
             float runningTextHeight = this.TopPaddingOffset + this.Baseline;
-            char lastChar = AppConstants.CharConstant03;
+            char lastChar = AppConstants.NoCharSentinel;
             string myText = '@' + this.Text;
             int textLength = myText.Length;
             int myTextLength = textLength;
@@ -320,7 +320,7 @@ namespace ContentReader
             textPaint.Color = info.HighlightColor;
             while (true)
             {
-                textLengthCounter = myText.IndexOf(AppConstants.CharConstant06, keepTextLengthCounter);
+                textLengthCounter = myText.IndexOf(AppConstants.LineBreakChar, keepTextLengthCounter);
                 if (textLengthCounter < 0)
                     textLengthCounter = myTextLength;
                 if (textLengthCounter - keepTextLengthCounter > 0)
@@ -368,7 +368,7 @@ namespace ContentReader
                                 if (System.Array.BinarySearch(AppConstants.CharArrayConstant05, lastChar) >= 0)
                                 {
                                     lastChar = myText[keepTextLengthCounter + startIdx + lineLength - 1];
-                                    if (!((lastChar >= AppConstants.CharConstant07 && lastChar <= AppConstants.CharConstant09) || (lastChar >= AppConstants.CharConstant33 && lastChar <= AppConstants.CharConstant34)))
+                                    if (!((lastChar >= AppConstants.CharConstant07 && lastChar <= AppConstants.LastDigitChar) || (lastChar >= AppConstants.CharConstant33 && lastChar <= AppConstants.CharConstant34)))
                                     {
                                         delIdx = lineLength - 1;
                                         if (System.Array.BinarySearch(AppConstants.CharArrayConstant05, lastChar) >= 0)

@@ -284,15 +284,15 @@ namespace ContentReader
 		{
 			if (cookie != null)
 			{
-				// Extracts the host part of baseUrl: it starts after StringConstant17 and ends at
-				// the first of CharConstant58, CharConstant54 or CharConstant51, or at the end of
-				// the string. A host not starting with CharConstant52 gets StringConstant08
+				// Extracts the host part of baseUrl: it starts after UrlSchemeSeparator and ends at
+				// the first of UrlQueryMarker, CharConstant54 or CharConstant51, or at the end of
+				// the string. A host not starting with CharConstant52 gets CookieDomainPrefix
 				// prepended.
-				var left = baseUrl.IndexOf(AppConstants.StringConstant17,StringComparison.Ordinal);
+				var left = baseUrl.IndexOf(AppConstants.UrlSchemeSeparator,StringComparison.Ordinal);
 				if (left >= 0)
 				{
-					left += AppConstants.StringConstant17.Length;
-					var length = baseUrl.IndexOf(AppConstants.CharConstant58, left);
+					left += AppConstants.UrlSchemeSeparator.Length;
+					var length = baseUrl.IndexOf(AppConstants.UrlQueryMarker, left);
 					var l = baseUrl.IndexOf(AppConstants.CharConstant54, left);
 					if (length < 0)
 						length = baseUrl.Length;
@@ -303,7 +303,7 @@ namespace ContentReader
 						length = l;
 					var length1 = cookie.Length;
 					var b = left >= baseUrl.Length || baseUrl[left] != AppConstants.CharConstant52
-						? AppConstants.StringConstant08 + baseUrl.Substring(left, length - left)
+						? AppConstants.CookieDomainPrefix + baseUrl.Substring(left, length - left)
 						: baseUrl.Substring(left, length - left);
 					var cookieManager = CookieManager.Instance;
 					left = 0;
@@ -532,7 +532,7 @@ namespace ContentReader
 			{
 				if(mBridgeUrlRecall)
 				{
-					var index = url.IndexOf(AppConstants.CharConstant58);
+					var index = url.IndexOf(AppConstants.UrlQueryMarker);
 					if (index > -1)
 					{
 						long cally;
@@ -622,7 +622,7 @@ namespace ContentReader
 				mBridgeUrlRecall = true;
 				// The marker URL ends with mCalledHeight, so onPageFinished can match the finished
 				// load to this teardown and ignore stray loads.
-				base.LoadDataWithBaseURL(AppConstants.StringConstant23 + AppConstants.StringConstant09 + mCalledHeight.ToString(CultureInfo.InvariantCulture),AppConstants.StringConstant28,CategoryConfig.HtmlMimeType,CategoryConfig.HtmlEncoding,null);
+				base.LoadDataWithBaseURL(AppConstants.InternalBaseUrlPrefix + AppConstants.StringConstant09 + mCalledHeight.ToString(CultureInfo.InvariantCulture),AppConstants.StringConstant28,CategoryConfig.HtmlMimeType,CategoryConfig.HtmlEncoding,null);
 			}
 		}
 
@@ -904,9 +904,9 @@ namespace ContentReader
 				{
 					if (webview.tagRedirectUrl)
 					{
-						// URLs with the StringConstant23 prefix stay inside the view; others open
+						// URLs with the InternalBaseUrlPrefix prefix stay inside the view; others open
 						// externally.
-						if (!request.Url.ToString().StartsWith(AppConstants.StringConstant23, StringComparison.Ordinal))
+						if (!request.Url.ToString().StartsWith(AppConstants.InternalBaseUrlPrefix, StringComparison.Ordinal))
 						{
 							Intent intent = null;
 							try
@@ -925,7 +925,7 @@ namespace ContentReader
 				{
 					if (webview.tagRedirectUrl)
 					{
-						if (!request.Url.ToString().StartsWith(AppConstants.StringConstant23, StringComparison.Ordinal))
+						if (!request.Url.ToString().StartsWith(AppConstants.InternalBaseUrlPrefix, StringComparison.Ordinal))
 						{
 							Intent intent = null;
 							try
@@ -967,7 +967,7 @@ namespace ContentReader
 				{
 					if (webview.tagRedirectUrl)
 					{
-						if (!url.StartsWith(AppConstants.StringConstant23, StringComparison.Ordinal))
+						if (!url.StartsWith(AppConstants.InternalBaseUrlPrefix, StringComparison.Ordinal))
 						{
 							Intent intent = null;
 							try
@@ -986,7 +986,7 @@ namespace ContentReader
 				{
 					if (webview.tagRedirectUrl)
 					{
-						if (!url.StartsWith(AppConstants.StringConstant23, StringComparison.Ordinal))
+						if (!url.StartsWith(AppConstants.InternalBaseUrlPrefix, StringComparison.Ordinal))
 						{
 							Intent intent = null;
 							try

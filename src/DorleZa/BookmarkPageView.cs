@@ -404,10 +404,10 @@ namespace DorleZa
 
                             if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_LOADINGFLG)
                             {
-                                // Flags are a single character: CharConstant08 means true and any
+                                // Flags are a single character: FlagTrueChar means true and any
                                 // other character means false. WriteState writes CharConstant07
                                 // for false.
-                                loadingflg = (valuetext[index] == AppConstants.CharConstant08);
+                                loadingflg = (valuetext[index] == AppConstants.FlagTrueChar);
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_COUNT)
                             {
@@ -552,32 +552,32 @@ namespace DorleZa
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_FITFLG)
                             {
-                                fitflg = (valuetext[index] == AppConstants.CharConstant08);
+                                fitflg = (valuetext[index] == AppConstants.FlagTrueChar);
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_MEMBERFLG)
                             {
                                 if (!titleflg)
                                 {
-                                    memberflg = (valuetext[index] == AppConstants.CharConstant08);
+                                    memberflg = (valuetext[index] == AppConstants.FlagTrueChar);
                                 }
                                 else
                                 {
-                                    titlememberflg = (valuetext[index] == AppConstants.CharConstant08);
+                                    titlememberflg = (valuetext[index] == AppConstants.FlagTrueChar);
                                 }
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_COLUMNFLG)
                             {
-                                columnflg = (valuetext[index] == AppConstants.CharConstant08);
+                                columnflg = (valuetext[index] == AppConstants.FlagTrueChar);
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_VIDEOFLG)
                             {
                                 if (!titleflg)
                                 {
-                                    videoflg = (valuetext[index] == AppConstants.CharConstant08);
+                                    videoflg = (valuetext[index] == AppConstants.FlagTrueChar);
                                 }
                                 else
                                 {
-                                    titlevideoflg = (valuetext[index] == AppConstants.CharConstant08);
+                                    titlevideoflg = (valuetext[index] == AppConstants.FlagTrueChar);
                                 }
                             }
                             else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_BODYLENGTH)
@@ -694,7 +694,7 @@ namespace DorleZa
 
                 // When not pausing, the loading flag is always written as true, so the page reads
                 // back as loading. Only a pause keeps the current flag.
-                paramreader.append((this.loadingflg || (!pauseflg)) ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                paramreader.append((this.loadingflg || (!pauseflg)) ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
 
                 paramreader.append(AppConstants.CharConstant50);
 
@@ -720,7 +720,7 @@ namespace DorleZa
 
                             paramreader.append(AppConstants.CharConstant51);
 
-                            paramreader.append(mldataitem.fitflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                            paramreader.append(mldataitem.fitflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
 
                             paramreader.append(AppConstants.CharConstant50);
 
@@ -728,7 +728,7 @@ namespace DorleZa
 
                             paramreader.append(AppConstants.CharConstant51);
 
-                            paramreader.append(mldataitem.memberflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                            paramreader.append(mldataitem.memberflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
 
                             paramreader.append(AppConstants.CharConstant50);
 
@@ -736,7 +736,7 @@ namespace DorleZa
 
                             paramreader.append(AppConstants.CharConstant51);
 
-                            paramreader.append(mldataitem.columnflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                            paramreader.append(mldataitem.columnflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
 
                             paramreader.append(AppConstants.CharConstant50);
 
@@ -744,7 +744,7 @@ namespace DorleZa
 
                             paramreader.append(AppConstants.CharConstant51);
 
-                            paramreader.append(mldataitem.videoflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                            paramreader.append(mldataitem.videoflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
 
                             paramreader.append(AppConstants.CharConstant50);
 
@@ -870,7 +870,7 @@ namespace DorleZa
 
                                     paramreader.append(AppConstants.CharConstant51);
 
-                                    paramreader.append(contentparamitem.memberflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                                    paramreader.append(contentparamitem.memberflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
 
                                     paramreader.append(AppConstants.CharConstant50);
 
@@ -878,7 +878,7 @@ namespace DorleZa
 
                                     paramreader.append(AppConstants.CharConstant51);
 
-                                    paramreader.append(contentparamitem.videoflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                                    paramreader.append(contentparamitem.videoflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
 
                                     paramreader.append(AppConstants.CharConstant50);
 

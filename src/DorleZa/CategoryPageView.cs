@@ -145,7 +145,7 @@ namespace DorleZa
                                 {
                                     // Only the exact "true" character sets the flag, and any other
                                     // character clears it.
-                                    visibleflg = (valuetext[textindex] == AppConstants.CharConstant08);
+                                    visibleflg = (valuetext[textindex] == AppConstants.FlagTrueChar);
                                 }
                                 else if (paramitemtype == ApplicationExecuter.PARAMITEMTYPE_SITECONTENTID)
                                 {
@@ -195,7 +195,7 @@ namespace DorleZa
                             var categorysettingitem = categorysettingitems[i];
                             paramreader.append(executer.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_VISIBLEFLG]);
                             paramreader.append(AppConstants.CharConstant51);
-                            paramreader.append(categorysettingitem.visibleflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                            paramreader.append(categorysettingitem.visibleflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                             paramreader.append(AppConstants.CharConstant50);
                             paramreader.append(executer.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_SITECONTENTID]);
                             paramreader.append(AppConstants.CharConstant51);

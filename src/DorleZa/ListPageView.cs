@@ -203,9 +203,9 @@ namespace DorleZa
                             int dataendpos = paramreader.indexofParam(valuetext, AppConstants.CharConstant50, startpos);
                             if (paramindex == ApplicationExecuter.PARAMITEMTYPE_LOADINGFLG)
                             {
-                                // CharConstant08 stands for true in every flag field, and any
+                                // FlagTrueChar stands for true in every flag field, and any
                                 // other character reads as false.
-                                this.loadingflg = (valuetext[startpos] == AppConstants.CharConstant08);
+                                this.loadingflg = (valuetext[startpos] == AppConstants.FlagTrueChar);
                             }
                             else if (paramindex == ApplicationExecuter.PARAMITEMTYPE_COUNT)
                             {
@@ -240,20 +240,20 @@ namespace DorleZa
                                 // content array is open and to the current content item after one
                                 // is opened, so the order of fields in the saved text matters.
                                 if (!contentitemtypeflg)
-                                    titlememberflg = valuetext[startpos] == AppConstants.CharConstant08;
+                                    titlememberflg = valuetext[startpos] == AppConstants.FlagTrueChar;
                                 else
-                                    memberflg = valuetext[startpos] == AppConstants.CharConstant08;
+                                    memberflg = valuetext[startpos] == AppConstants.FlagTrueChar;
                             }
                             else if (paramindex == ApplicationExecuter.PARAMITEMTYPE_COLUMNFLG)
                             {
-                                columnflg = valuetext[startpos] == AppConstants.CharConstant08;
+                                columnflg = valuetext[startpos] == AppConstants.FlagTrueChar;
                             }
                             else if (paramindex == ApplicationExecuter.PARAMITEMTYPE_VIDEOFLG)
                             {
                                 if (!contentitemtypeflg)
-                                    titlevideoflg = valuetext[startpos] == AppConstants.CharConstant08;
+                                    titlevideoflg = valuetext[startpos] == AppConstants.FlagTrueChar;
                                 else
-                                    videoflg = valuetext[startpos] == AppConstants.CharConstant08;
+                                    videoflg = valuetext[startpos] == AppConstants.FlagTrueChar;
                             }
                             else if (paramindex == ApplicationExecuter.PARAMITEMTYPE_LOCALID)
                             {
@@ -389,7 +389,7 @@ namespace DorleZa
                 paramreader.append(AppConstants.CharConstant51);
                 // The loading flag is saved as false only for a pause while loading is done; any
                 // other save stores true, so a page restored from it loads again.
-                paramreader.append((!this.loadingflg && pauseflg ? AppConstants.CharConstant07 : AppConstants.CharConstant08));
+                paramreader.append((!this.loadingflg && pauseflg ? AppConstants.CharConstant07 : AppConstants.FlagTrueChar));
                 paramreader.append(AppConstants.CharConstant50);
                 // Items, the message and the scroll position are written only on pause, and only
                 // then are the cached bitmaps released.
@@ -408,15 +408,15 @@ namespace DorleZa
                                 TitleContentParamReader.TitleContentItem itemparam = this.resultvalue.Items[i];
                                 paramreader.append(executer.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_MEMBERFLG]);
                                 paramreader.append(AppConstants.CharConstant51);
-                                paramreader.append(itemparam.memberflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                                paramreader.append(itemparam.memberflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                                 paramreader.append(AppConstants.CharConstant50);
                                 paramreader.append(executer.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_COLUMNFLG]);
                                 paramreader.append(AppConstants.CharConstant51);
-                                paramreader.append(itemparam.columnflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                                paramreader.append(itemparam.columnflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                                 paramreader.append(AppConstants.CharConstant50);
                                 paramreader.append(executer.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_VIDEOFLG]);
                                 paramreader.append(AppConstants.CharConstant51);
-                                paramreader.append(itemparam.videoflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                                paramreader.append(itemparam.videoflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                                 paramreader.append(AppConstants.CharConstant50);
                                 // Image fields are written only when imagesrc is set, because
                                 // LoadVisibleImages and showItem treat a null imagesrc as a row
@@ -452,11 +452,11 @@ namespace DorleZa
                                     TitleContentParamReader.ContentParamItem contentitem = itemparam.contentparamitems[k];
                                     paramreader.append(executer.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_MEMBERFLG]);
                                     paramreader.append(AppConstants.CharConstant51);
-                                    paramreader.append(contentitem.memberflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                                    paramreader.append(contentitem.memberflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                                     paramreader.append(AppConstants.CharConstant50);
                                     paramreader.append(executer.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_VIDEOFLG]);
                                     paramreader.append(AppConstants.CharConstant51);
-                                    paramreader.append(contentitem.videoflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                                    paramreader.append(contentitem.videoflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                                     paramreader.append(AppConstants.CharConstant50);
                                     paramreader.append(executer.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_LOCALID]);
                                     paramreader.append(AppConstants.CharConstant51);

@@ -114,7 +114,7 @@ namespace DorleZa
 		/// <summary>
 		/// Writes the page history as tag/value pairs after any bytes already in paramreader. Each
 		/// field is the item-type text, CharConstant51, the value, then CharConstant50. Boolean
-		/// flags are written as CharConstant08 for true and CharConstant07 for false.
+		/// flags are written as FlagTrueChar for true and CharConstant07 for false.
 		/// </summary>
 		public override void saveCache(AppParamReader paramreader, bool pauseflg)
 		{
@@ -148,23 +148,23 @@ namespace DorleZa
 				PageEntry param_m = pageEntries[i];
 				paramreader.append(appexecuter.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_FITEXISTSFLG]);
 				paramreader.append(AppConstants.CharConstant51);
-				paramreader.append(param_m.ShowNext ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+				paramreader.append(param_m.ShowNext ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
 				paramreader.append(AppConstants.CharConstant50);
 				paramreader.append(appexecuter.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_FITFLG]);
 				paramreader.append(AppConstants.CharConstant51);
-				paramreader.append(param_m.IsPinned ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+				paramreader.append(param_m.IsPinned ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
 				paramreader.append(AppConstants.CharConstant50);
 				paramreader.append(appexecuter.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_MEMBERFLG]);
 				paramreader.append(AppConstants.CharConstant51);
-				paramreader.append(param_m.IsRead ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+				paramreader.append(param_m.IsRead ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
 				paramreader.append(AppConstants.CharConstant50);
 				paramreader.append(appexecuter.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_COLUMNFLG]);
 				paramreader.append(AppConstants.CharConstant51);
-				paramreader.append(param_m.IsFavorite ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+				paramreader.append(param_m.IsFavorite ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
 				paramreader.append(AppConstants.CharConstant50);
 				paramreader.append(appexecuter.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_VIDEOFLG]);
 				paramreader.append(AppConstants.CharConstant51);
-				paramreader.append(param_m.IsHidden ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+				paramreader.append(param_m.IsHidden ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
 				paramreader.append(AppConstants.CharConstant50);
 				paramreader.append(appexecuter.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_LOCALID]);
 				paramreader.append(AppConstants.CharConstant51);
@@ -251,7 +251,7 @@ namespace DorleZa
 			{
 				paramreader.append(appexecuter.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_CHANGECATEGORYFLG]);
 				paramreader.append(AppConstants.CharConstant51);
-				paramreader.append(AppConstants.CharConstant08);
+				paramreader.append(AppConstants.FlagTrueChar);
 				paramreader.append(AppConstants.CharConstant50);
 			}
 		}

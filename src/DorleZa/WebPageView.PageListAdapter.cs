@@ -210,16 +210,16 @@ namespace DorleZa
 											PARAMITEMTYPE_MEMBERFLG)
 						{
 							// The flag is true only when the first character of the value is
-							// CharConstant08; any other text makes it false.
+							// FlagTrueChar; any other text makes it false.
 							memberflg =
 								(appparamstr[i] ==
-									AppConstants.CharConstant08);
+									AppConstants.FlagTrueChar);
 						} else if (paramtype == ApplicationExecuter.
 									PARAMITEMTYPE_VIDEOFLG)
 						{
 							videoflg =
 								(appparamstr[i] ==
-									AppConstants.CharConstant08);
+									AppConstants.FlagTrueChar);
 						} else if (paramtype == ApplicationExecuter.
 									PARAMITEMTYPE_LOCALID)
 						{

@@ -38,11 +38,11 @@ namespace DorleZa
                     var item = items[index];
                     appExecuter.append(executer.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_MEMBERFLG]);
                     appExecuter.append(AppConstants.CharConstant51);
-                    appExecuter.append(item.memberflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                    appExecuter.append(item.memberflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                     appExecuter.append(AppConstants.CharConstant50);
                     appExecuter.append(executer.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_VIDEOFLG]);
                     appExecuter.append(AppConstants.CharConstant51);
-                    appExecuter.append(item.videoflg ? AppConstants.CharConstant08 : AppConstants.CharConstant07);
+                    appExecuter.append(item.videoflg ? AppConstants.FlagTrueChar : AppConstants.CharConstant07);
                     appExecuter.append(AppConstants.CharConstant50);
                     appExecuter.append(executer.PARAMITEMTYPES_TEXT[ApplicationExecuter.PARAMITEMTYPE_LOCALID]);
                     appExecuter.append(AppConstants.CharConstant51);
@@ -134,9 +134,9 @@ namespace DorleZa
                         // and must stay identical in all three places.
                         string[] data = StringArrayFactory.CreateArray(EmbeddedResourceReader.ReadInt32(41840));
                         data[EmbeddedResourceReader.ReadInt32(41844)] = item.thumbnailimageurl;
-                        data[EmbeddedResourceReader.ReadInt32(41848)] = AppConstants.StringConstant05;
+                        data[EmbeddedResourceReader.ReadInt32(41848)] = AppConstants.HashKeySeparator;
                         data[EmbeddedResourceReader.ReadInt32(41852)] = index_.ToString(CultureInfo.InvariantCulture);
-                        data[EmbeddedResourceReader.ReadInt32(41856)] = AppConstants.StringConstant05;
+                        data[EmbeddedResourceReader.ReadInt32(41856)] = AppConstants.HashKeySeparator;
                         data[EmbeddedResourceReader.ReadInt32(41860)] = endId.ToString(CultureInfo.InvariantCulture);
                         CityHash.uint128 cyhkey = CityHash.ComputeHash(StringArrayConcat.JoinStrings(data));
                         // A download is queued only on a cache miss. Rows whose image is already
@@ -166,9 +166,9 @@ namespace DorleZa
                 TitleContentParamReader.ContentParamItem item = items[bean.DisplayIndex];
                 string[] data = StringArrayFactory.CreateArray(EmbeddedResourceReader.ReadInt32(41876));
                 data[EmbeddedResourceReader.ReadInt32(41880)] = item.thumbnailimageurl;
-                data[EmbeddedResourceReader.ReadInt32(41884)] = AppConstants.StringConstant05;
+                data[EmbeddedResourceReader.ReadInt32(41884)] = AppConstants.HashKeySeparator;
                 data[EmbeddedResourceReader.ReadInt32(41888)] = bean.DisplayIndex.ToString(CultureInfo.InvariantCulture);
-                data[EmbeddedResourceReader.ReadInt32(41892)] = AppConstants.StringConstant05;
+                data[EmbeddedResourceReader.ReadInt32(41892)] = AppConstants.HashKeySeparator;
                 data[EmbeddedResourceReader.ReadInt32(41896)] = endId.ToString(CultureInfo.InvariantCulture);
                 CityHash.uint128 key = CityHash.ComputeHash(StringArrayConcat.JoinStrings(data));
                 // The key is rebuilt from the current item and endId. A mismatch means the item at
@@ -266,9 +266,9 @@ namespace DorleZa
                 {
                     string[] data = StringArrayFactory.CreateArray(EmbeddedResourceReader.ReadInt32(41932));
                     data[EmbeddedResourceReader.ReadInt32(41936)] = item.thumbnailimageurl;
-                    data[EmbeddedResourceReader.ReadInt32(41940)] = AppConstants.StringConstant05;
+                    data[EmbeddedResourceReader.ReadInt32(41940)] = AppConstants.HashKeySeparator;
                     data[EmbeddedResourceReader.ReadInt32(41944)] = index.ToString(CultureInfo.InvariantCulture);
-                    data[EmbeddedResourceReader.ReadInt32(41948)] = AppConstants.StringConstant05;
+                    data[EmbeddedResourceReader.ReadInt32(41948)] = AppConstants.HashKeySeparator;
                     data[EmbeddedResourceReader.ReadInt32(41952)] = endId.ToString(CultureInfo.InvariantCulture);
                     cyhkey = CityHash.ComputeHash(StringArrayConcat.JoinStrings(data));
                 }

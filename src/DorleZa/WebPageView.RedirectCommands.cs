@@ -233,7 +233,7 @@ namespace DorleZa
 
                 // The image url starts after the separator that follows the label; a command
                 // without the separator is dropped.
-                int tp = url.IndexOf(AppConstants.StringConstant22, CategoryConfig.SaveImageCommandPrefix.Length);
+                int tp = url.IndexOf(AppConstants.LocalFileUrlPrefix, CategoryConfig.SaveImageCommandPrefix.Length);
                 if (tp < 0)
                 {
                     return true;
@@ -258,7 +258,7 @@ namespace DorleZa
                 // The file name is the layout name plus the current time in SavedImageNameFormat format. The
                 // success toast needs both a started copy and ThreadCallRegistry showing
                 // IntConstant19.
-                if (FileOperations.BeginImageCopy(url.Substring(tp + AppConstants.StringConstant22.Length), CategoryConfig.DownloadsDirectory + DateTime.Now.ToString(CategoryConfig.SavedImageNameFormat), true, false) && ThreadCallRegistry.CurrentValue == AppConstants.IntConstant19)
+                if (FileOperations.BeginImageCopy(url.Substring(tp + AppConstants.LocalFileUrlPrefix.Length), CategoryConfig.DownloadsDirectory + DateTime.Now.ToString(CategoryConfig.SavedImageNameFormat), true, false) && ThreadCallRegistry.CurrentValue == AppConstants.IntConstant19)
                 {
                     Toast.MakeText(Context, ContentReader.App.Context.GetString(EmbeddedResourceReader.ReadInt32(2300)), ToastLength.Short).Show();
                 }

@@ -154,17 +154,17 @@ namespace DorleZa
               additemdatas=new PageEntry[Codec.ParseIntRange(valuetext,breakindex,nextbreakindex)];
             }else if(paramitemtype==ContentReader.DataFile.ApplicationExecuter.PARAMITEMTYPE_FITEXISTSFLG){
               // A flag counts as set only when the first character of its value matches
-              // CharConstant08. Any other character clears it, and characters after the first are
+              // FlagTrueChar. Any other character clears it, and characters after the first are
               // never read.
-              fit_existsflg=valuetext[breakindex]==AppConstants.CharConstant08;
+              fit_existsflg=valuetext[breakindex]==AppConstants.FlagTrueChar;
             }else if(paramitemtype==ContentReader.DataFile.ApplicationExecuter.PARAMITEMTYPE_FITFLG){
-              fitflg=valuetext[breakindex]==AppConstants.CharConstant08;
+              fitflg=valuetext[breakindex]==AppConstants.FlagTrueChar;
             }else if(paramitemtype==ContentReader.DataFile.ApplicationExecuter.PARAMITEMTYPE_MEMBERFLG){
-              memberflg=valuetext[breakindex]==AppConstants.CharConstant08;
+              memberflg=valuetext[breakindex]==AppConstants.FlagTrueChar;
             }else if(paramitemtype==ContentReader.DataFile.ApplicationExecuter.PARAMITEMTYPE_COLUMNFLG){
-              columnflg=valuetext[breakindex]==AppConstants.CharConstant08;
+              columnflg=valuetext[breakindex]==AppConstants.FlagTrueChar;
             }else if(paramitemtype==ContentReader.DataFile.ApplicationExecuter.PARAMITEMTYPE_VIDEOFLG){
-              videoflg=valuetext[breakindex]==AppConstants.CharConstant08;
+              videoflg=valuetext[breakindex]==AppConstants.FlagTrueChar;
             }else if(paramitemtype==ContentReader.DataFile.ApplicationExecuter.PARAMITEMTYPE_LOCALID){
               localid=Codec.ParseIntRange(valuetext,breakindex,nextbreakindex);
             }else if(paramitemtype==ContentReader.DataFile.ApplicationExecuter.PARAMITEMTYPE_PAGENO){
@@ -194,7 +194,7 @@ namespace DorleZa
             }else if(paramitemtype==ContentReader.DataFile.ApplicationExecuter.PARAMITEMTYPE_UPDATEDATE){
               updatedate=Codec.ParseIntRange(valuetext,breakindex,nextbreakindex);
             }else if(paramitemtype==ContentReader.DataFile.ApplicationExecuter.PARAMITEMTYPE_CHANGECATEGORYFLG){
-              changecategoryflg=valuetext[breakindex]==AppConstants.CharConstant08;
+              changecategoryflg=valuetext[breakindex]==AppConstants.FlagTrueChar;
             }else if(paramitemtype==ContentReader.DataFile.ApplicationExecuter.PARAMITEMTYPE_PARAM){
               // The parameter value is not tied to a single entry. Later occurrences overwrite
               // earlier ones, and breaks do not reset it, so the last value in the text is the one

@@ -183,7 +183,7 @@ namespace DorleZa.Tests
             };
             var writer = new StringBuilder();
             new PM().WriteEntries(tokens, 0, 0, PM.ShortTable05, parts, writer);
-            char sp = AppConstants.CharConstant40, eq = AppConstants.CharConstant57, q = AppConstants.CharConstant43, q2 = AppConstants.CharConstant44;
+            char sp = AppConstants.SpaceChar, eq = AppConstants.KeyValueSeparator, q = AppConstants.PrimaryQuoteChar, q2 = AppConstants.AlternateQuoteChar;
             string expected = sp + "alt" + eq + q + "v1" + q
                 + sp + "list" + eq + q2 + "a" + sp + "b" + q2
                 + sp + "alt"

@@ -31,7 +31,7 @@ namespace App.Parsing
         public static readonly int IntConstant20;
         public static readonly int IntConstant21;
         public static readonly int IntConstant22;
-        public static readonly int IntConstant23;
+        public static readonly int RequestCancelledCode;
         public static readonly int IntConstant24;
         public static readonly int IntConstant25;
         public static readonly int IntConstant26;
@@ -66,7 +66,7 @@ namespace App.Parsing
         /// These four are ushort, so each value lies between 0 and 65535. Widening one into an int
         /// is lossless, but narrowing an int into one truncates any value outside that range.
         /// </summary>
-        public static readonly ushort UnsignedConstant01;
+        public static readonly ushort DigitCharBase;
         public static readonly ushort UnsignedConstant02;
         public static readonly ushort UnsignedConstant03;
         public static readonly ushort UnsignedConstant04;
@@ -75,20 +75,20 @@ namespace App.Parsing
         /// it.
         /// </summary>
         public static readonly DateTime DateConstant;
-        public static readonly string StringConstant01;
+        public static readonly string FolderSeparator;
         public static readonly string StringConstant02;
         /// <summary>
         /// Being readonly chars, these cannot change after type initialisation. Code that compares
         /// against them may rely on that.
         /// </summary>
-        public static readonly char CharConstant01;
+        public static readonly char FolderSeparatorChar;
         public static readonly char CharConstant02;
         public static readonly string StringConstant03;
         public static readonly string StringConstant04;
-        public static readonly string StringConstant05;
+        public static readonly string HashKeySeparator;
         public static readonly string StringConstant06;
         public static readonly string StringConstant07;
-        public static readonly string StringConstant08;
+        public static readonly string CookieDomainPrefix;
         public static readonly string StringConstant09;
         public static readonly string StringConstant10;
         public static readonly string StringConstant11;
@@ -97,13 +97,13 @@ namespace App.Parsing
         public static readonly string StringConstant14;
         public static readonly string StringConstant15;
         public static readonly string StringConstant16;
-        public static readonly char CharConstant03;
+        public static readonly char NoCharSentinel;
         public static readonly char CharConstant04;
         public static readonly char CharConstant05;
-        public static readonly char CharConstant06;
+        public static readonly char LineBreakChar;
         public static readonly char CharConstant07;
-        public static readonly char CharConstant08;
-        public static readonly char CharConstant09;
+        public static readonly char FlagTrueChar;
+        public static readonly char LastDigitChar;
         public static readonly char CharConstant10;
         public static readonly char CharConstant11;
         public static readonly char CharConstant12;
@@ -125,7 +125,7 @@ namespace App.Parsing
         public static readonly char CharConstant28;
         public static readonly char CharConstant29;
         public static readonly char CharConstant30;
-        public static readonly char CharConstant31;
+        public static readonly char CaseFoldOffset;
         public static readonly char CharConstant32;
         public static readonly char CharConstant33;
         public static readonly char CharConstant34;
@@ -134,25 +134,25 @@ namespace App.Parsing
         public static readonly char CharConstant37;
         public static readonly char CharConstant38;
         public static readonly char CharConstant39;
-        public static readonly char CharConstant40;
+        public static readonly char SpaceChar;
         public static readonly char CharConstant41;
         public static readonly char CharConstant42;
-        public static readonly char CharConstant43;
-        public static readonly char CharConstant44;
+        public static readonly char PrimaryQuoteChar;
+        public static readonly char AlternateQuoteChar;
         public static readonly char CharConstant45;
         public static readonly char CharConstant46;
-        public static readonly char CharConstant47;
-        public static readonly char CharConstant48;
+        public static readonly char TagCloseChar;
+        public static readonly char TagOpenChar;
         public static readonly char CharConstant49;
         public static readonly char CharConstant50;
         public static readonly char CharConstant51;
         public static readonly char CharConstant52;
         public static readonly char CharConstant53;
         public static readonly char CharConstant54;
-        public static readonly char CharConstant55;
+        public static readonly char EscapeChar;
         public static readonly char CharConstant56;
-        public static readonly char CharConstant57;
-        public static readonly char CharConstant58;
+        public static readonly char KeyValueSeparator;
+        public static readonly char UrlQueryMarker;
         public static readonly char CharConstant59;
         public static readonly char CharConstant60;
         public static readonly char CharConstant61;
@@ -204,13 +204,13 @@ namespace App.Parsing
         public static readonly char[] CharArrayConstant04;
         public static readonly char[] CharArrayConstant05;
         public static readonly char[] CharArrayConstant06;
-        public static readonly string StringConstant17;
+        public static readonly string UrlSchemeSeparator;
         public static readonly string StringConstant18;
         public static readonly string StringConstant19;
         public static readonly string StringConstant20;
         public static readonly string StringConstant21;
-        public static readonly string StringConstant22;
-        public static readonly string StringConstant23;
+        public static readonly string LocalFileUrlPrefix;
+        public static readonly string InternalBaseUrlPrefix;
         public static readonly string StringConstant24;
         public static readonly string StringConstant25;
         public static readonly string StringConstant26;
@@ -223,9 +223,9 @@ namespace App.Parsing
         public static readonly string[] StringArrayConstant02;
         public static readonly int IntConstant54;
         public static readonly int IntConstant55;
-        public static readonly int IntConstant56;
-        public static readonly int IntConstant57;
-        public static readonly int IntConstant58;
+        public static readonly int UrlEscapedCodePage;
+        public static readonly int TextCodePage;
+        public static readonly int BinaryRecordCodePage;
         public static readonly int IntConstant59;
         public static readonly string StringConstant29;
         public static readonly string[] StringArrayConstant03;
@@ -296,29 +296,29 @@ namespace App.Parsing
         /// process.
         /// </summary>
         public static int IntSetting01 { get { return intSetting01; } set { intSetting01 = value; } }
-        public static int IntSetting02 { get { return intSetting02; } set { intSetting02 = value; } }
-        public static int IntSetting03 { get { return intSetting03; } set { intSetting03 = value; } }
-        public static int IntSetting04 { get { return intSetting04; } set { intSetting04 = value; } }
-        public static int IntSetting05 { get { return intSetting05; } set { intSetting05 = value; } }
+        public static int FileRetryLimit { get { return intSetting02; } set { intSetting02 = value; } }
+        public static int FileRetryPauseMin { get { return intSetting03; } set { intSetting03 = value; } }
+        public static int FileRetryPauseMax { get { return intSetting04; } set { intSetting04 = value; } }
+        public static int FileBufferSize { get { return intSetting05; } set { intSetting05 = value; } }
         public static int IntSetting06 { get { return intSetting06; } set { intSetting06 = value; } }
         public static int IntSetting07 { get { return intSetting07; } set { intSetting07 = value; } }
         public static int IntSetting08 { get { return intSetting08; } set { intSetting08 = value; } }
         public static int IntSetting09 { get { return intSetting09; } set { intSetting09 = value; } }
-        public static int IntSetting10 { get { return intSetting10; } set { intSetting10 = value; } }
-        public static int IntSetting11 { get { return intSetting11; } set { intSetting11 = value; } }
-        public static int IntSetting12 { get { return intSetting12; } set { intSetting12 = value; } }
-        public static int IntSetting13 { get { return intSetting13; } set { intSetting13 = value; } }
+        public static int DnsCacheCapacity { get { return intSetting10; } set { intSetting10 = value; } }
+        public static int DnsLookupTimeout { get { return intSetting11; } set { intSetting11 = value; } }
+        public static int DnsCacheLifetime { get { return intSetting12; } set { intSetting12 = value; } }
+        public static int DnsRetryLimit { get { return intSetting13; } set { intSetting13 = value; } }
         public static int IntSetting14 { get { return intSetting14; } set { intSetting14 = value; } }
         public static int IntSetting15 { get { return intSetting15; } set { intSetting15 = value; } }
         /// <summary>
         /// The getter hands out the stored array itself, not a copy. Editing elements through the
         /// returned reference changes the setting for every reader.
         /// </summary>
-        public static string[] StringArraySetting01 { get { return stringArraySetting01; } set { stringArraySetting01 = value; } }
+        public static string[] RefreshServerDomains { get { return stringArraySetting01; } set { stringArraySetting01 = value; } }
         /// <summary>
         /// The setter stores whatever reference it is given, null included, and keeps no copy. If
         /// the caller later edits the array it passed in, the setting changes with it.
         /// </summary>
-        public static string[] StringArraySetting02 { get { return stringArraySetting02; } set { stringArraySetting02 = value; } }
+        public static string[] UserAgents { get { return stringArraySetting02; } set { stringArraySetting02 = value; } }
     }
 }

@@ -57,7 +57,7 @@ namespace App.Parsing {
                 int signIndex = EmbeddedResourceReader.ReadInt32(21036);
                 int previousSignIndex = EmbeddedResourceReader.ReadInt32(21040);
                 int wordClass = CharClassNone;
-                char ch = AppConstants.CharConstant03;
+                char ch = AppConstants.NoCharSentinel;
                 if (pass == 0) {
                     position = EmbeddedResourceReader.ReadInt32(21044);
                 }
@@ -77,13 +77,13 @@ namespace App.Parsing {
                         // separate tokens.
                         if (ch == AppConstants.CharConstant12 && wordClass == CharClassDigit && buffer.Length > EmbeddedResourceReader.ReadInt32(21064)) {
                             isoFormat = (byte)EmbeddedResourceReader.ReadInt32(21068) != 0;
-                            ch = AppConstants.CharConstant40;
+                            ch = AppConstants.SpaceChar;
                         }
                         else if (ch == AppConstants.CharConstant15 && position == length - EmbeddedResourceReader.ReadInt32(21072)) {
-                            ch = AppConstants.CharConstant40;
+                            ch = AppConstants.SpaceChar;
                         }
                         else if (ch >= AppConstants.CharConstant10 && ch <= AppConstants.CharConstant15) {
-                            ch += AppConstants.CharConstant31;
+                            ch += AppConstants.CaseFoldOffset;
                         }
                         else if (ch >= AppConstants.CharConstant35 && ch <= AppConstants.CharConstant36) {
                             ch += AppConstants.CharConstant32;
@@ -91,11 +91,11 @@ namespace App.Parsing {
                         else if (ch >= AppConstants.CharConstant33 && ch <= AppConstants.CharConstant34 || ch >= AppConstants.CharConstant37 && ch <= AppConstants.CharConstant38) {
                             ch += AppConstants.CharConstant39;
                         }
-                        if (ch < AppConstants.CharConstant07 || ch > AppConstants.CharConstant09) {
+                        if (ch < AppConstants.CharConstant07 || ch > AppConstants.LastDigitChar) {
                             if (ch < AppConstants.CharConstant16 || ch > AppConstants.CharConstant30) {
                                 // Blanks and the two listed characters end the current word. No
                                 // symbol token is produced for them.
-                                boundary = (ch <= AppConstants.CharConstant40 || ch == AppConstants.CharConstant41 ? EmbeddedResourceReader.ReadInt32(21076) : ch == AppConstants.CharConstant42 ? 1 : 0) != 0;
+                                boundary = (ch <= AppConstants.SpaceChar || ch == AppConstants.CharConstant41 ? EmbeddedResourceReader.ReadInt32(21076) : ch == AppConstants.CharConstant42 ? 1 : 0) != 0;
                                 if (!boundary) {
                                     // A sign character is remembered as pending. Its position is
                                     // only known once the current word is flushed. On the backward
@@ -213,8 +213,8 @@ namespace App.Parsing {
                                                             // Blanks and the two extra boundary characters are
                                                             // stepped over. The first other character alone
                                                             // decides whether the symbol counts.
-                                                            if (previous > AppConstants.CharConstant40 && previous != AppConstants.CharConstant41 && previous != AppConstants.CharConstant42) {
-                                                                if ((previous < AppConstants.CharConstant07 || previous > AppConstants.CharConstant09) && (previous < AppConstants.CharConstant33 || previous > AppConstants.CharConstant34)) {
+                                                            if (previous > AppConstants.SpaceChar && previous != AppConstants.CharConstant41 && previous != AppConstants.CharConstant42) {
+                                                                if ((previous < AppConstants.CharConstant07 || previous > AppConstants.LastDigitChar) && (previous < AppConstants.CharConstant33 || previous > AppConstants.CharConstant34)) {
                                                                     break;
                                                                 }
                                                                 symbolKind = symbolKinds[index];
@@ -288,7 +288,7 @@ namespace App.Parsing {
                                 wordText = new string(chars);
                                 chars = CharArrayHolder.Value;
                                 char firstChar = wordText[EmbeddedResourceReader.ReadInt32(21224)];
-                                if (firstChar >= AppConstants.CharConstant07 && firstChar <= AppConstants.CharConstant09) {
+                                if (firstChar >= AppConstants.CharConstant07 && firstChar <= AppConstants.LastDigitChar) {
                                     wordClass = CharClassDigit;
                                 }
                                 else if (firstChar >= AppConstants.CharConstant16 && firstChar <= AppConstants.CharConstant30) {
@@ -325,7 +325,7 @@ namespace App.Parsing {
                                 // parsed. Third records that part's digit count, which later rules
                                 // use to tell years, packed times and offsets apart.
                                 char lastChar = wordText[wordText.Length - EmbeddedResourceReader.ReadInt32(21236)];
-                                if (lastChar < AppConstants.CharConstant07 || lastChar > AppConstants.CharConstant09) {
+                                if (lastChar < AppConstants.CharConstant07 || lastChar > AppConstants.LastDigitChar) {
                                     bool matched = (byte)EmbeddedResourceReader.ReadInt32(21240) != 0;
                                     if (daySuffixes != null) {
                                         bool suffixFailed = (byte)EmbeddedResourceReader.ReadInt32(21244) != 0;
@@ -434,7 +434,7 @@ namespace App.Parsing {
                                 if (!known) {
                                     int trailingClass;
                                     char trailingChar = wordText[wordText.Length - EmbeddedResourceReader.ReadInt32(21344)];
-                                    if (trailingChar >= AppConstants.CharConstant07 && trailingChar <= AppConstants.CharConstant09) {
+                                    if (trailingChar >= AppConstants.CharConstant07 && trailingChar <= AppConstants.LastDigitChar) {
                                         trailingClass = CharClassDigit;
                                     }
                                     else if (trailingChar >= AppConstants.CharConstant16 && trailingChar <= AppConstants.CharConstant30) {
@@ -541,7 +541,7 @@ namespace App.Parsing {
                         // bracketed prefix before the date contributes no tokens.
                         if (!boundary && (leadingBrackets == null || leadingBrackets.Count == 0)) {
                             if (pass == 0 && wordClass == CharClassNone) {
-                                if (ch >= AppConstants.CharConstant07 && ch <= AppConstants.CharConstant09) {
+                                if (ch >= AppConstants.CharConstant07 && ch <= AppConstants.LastDigitChar) {
                                     wordClass = CharClassDigit;
                                 }
                                 else if (ch >= AppConstants.CharConstant16 && ch <= AppConstants.CharConstant30) {

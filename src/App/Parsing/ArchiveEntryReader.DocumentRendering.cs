@@ -102,7 +102,7 @@ namespace App.Parsing
 						DownloadProcess.QueueDownload(ContentHash, hash, descriptor.Name, descriptor.IsValid ? DefaultName : CategoryConfig.PendingStatusText, EmbeddedResourceReader.ReadInt32(27296), ResponseCallback.FlagNoCache | ResponseCallback.FlagSaveToFile | ResponseCallback.ProtocolVersion);
 						OutputBuffer.Append(descriptor.Name);
 					} else {
-						OutputBuffer.Append(AppConstants.StringConstant22);
+						OutputBuffer.Append(AppConstants.LocalFileUrlPrefix);
 						OutputBuffer.Append(CategoryConfig.DataDirectory);
 						OutputBuffer.Append(CategoryConfig.CacheFilePrefix);
 						OutputBuffer.Append(hashText);
@@ -165,7 +165,7 @@ namespace App.Parsing
 										if (tagKind == PatternMatcher.ShortTable05) {
 											tagKind = Blocks[pendingChunk.Order].Flags;
 										}
-										OutputBuffer.Append(AppConstants.CharConstant48);
+										OutputBuffer.Append(AppConstants.TagOpenChar);
 										OutputBuffer.Append(AppConstants.CharConstant54);
 										if (tagKind > PatternMatcher.ShortTable05) {
 											// Kinds above ShortTable05 are found by binary search
@@ -181,7 +181,7 @@ namespace App.Parsing
 										} else {
 											OutputBuffer.Append(DefaultTagName);
 										}
-										OutputBuffer.Append(AppConstants.CharConstant47);
+										OutputBuffer.Append(AppConstants.TagCloseChar);
 										openTags.Remove(pendingChunk.Order);
 									}
 									// After the last chunk has been consumed, chunkIndex is reset
@@ -286,16 +286,16 @@ namespace App.Parsing
 						// in the link target.
 						if (IsEncrypted || Title != null) {
 							OutputBuffer.Append(ActionLinkOpen);
-							OutputBuffer.Append(AppConstants.CharConstant40);
+							OutputBuffer.Append(AppConstants.SpaceChar);
 							OutputBuffer.Append(ActionLinkAttribute);
-							OutputBuffer.Append(AppConstants.CharConstant57);
-							OutputBuffer.Append(AppConstants.CharConstant43);
+							OutputBuffer.Append(AppConstants.KeyValueSeparator);
+							OutputBuffer.Append(AppConstants.PrimaryQuoteChar);
 							OutputBuffer.Append(HasHeader || Title == null ? CategoryConfig.OpenUrlExternallyCommandPrefix : CategoryConfig.NextPageCommandPrefix);
 							OutputBuffer.Append(Offset.ToString(CultureInfo.InvariantCulture));
 							OutputBuffer.Append(AppConstants.CharConstant51);
 							OutputBuffer.Append(Title ?? DefaultName);
-							OutputBuffer.Append(AppConstants.CharConstant43);
-							OutputBuffer.Append(AppConstants.CharConstant47);
+							OutputBuffer.Append(AppConstants.PrimaryQuoteChar);
+							OutputBuffer.Append(AppConstants.TagCloseChar);
 							OutputBuffer.Append(ContentReader.App.Context.GetString(HasHeader || Title == null ? EmbeddedResourceReader.ReadInt32(27344) : EmbeddedResourceReader.ReadInt32(27340)));
 							OutputBuffer.Append(ActionLinkClose);
 						}
@@ -418,7 +418,7 @@ namespace App.Parsing
 					// derived from the block's Flags.
 					NamedEntryHeader header = node as NamedEntryHeader;
 					writer = node.Width == KindSecond ? OutputBuffer : body;
-					writer.Append(AppConstants.CharConstant48);
+					writer.Append(AppConstants.TagOpenChar);
 					if (header.Name != null) {
 						writer.Append(header.Name);
 					} else if (block.Flags > PatternMatcher.ShortTable05) {
@@ -431,8 +431,8 @@ namespace App.Parsing
 					if (block.Children != null) {
 						WriteEntries(block.Children, state, EmbeddedResourceReader.ReadInt32(27376), PatternMatcher.ShortTable05, header.Entries, writer);
 					}
-					writer.Append(AppConstants.CharConstant47);
-					writer.Append(AppConstants.CharConstant48);
+					writer.Append(AppConstants.TagCloseChar);
+					writer.Append(AppConstants.TagOpenChar);
 					writer.Append(AppConstants.CharConstant54);
 					if (header.Name != null) {
 						writer.Append(header.Name);
@@ -443,7 +443,7 @@ namespace App.Parsing
 					} else {
 						writer.Append(DefaultTagName);
 					}
-					writer.Append(AppConstants.CharConstant47);
+					writer.Append(AppConstants.TagCloseChar);
 				} else {
 					// Structural open and close nodes keep the current writer. Every other node
 					// chooses its writer from the section and aside state at this point.
@@ -744,7 +744,7 @@ namespace App.Parsing
 																						missing = (byte)EmbeddedResourceReader.ReadInt32(27608) != 0;
 																						for (int back = first - EmbeddedResourceReader.ReadInt32(27612); back >= EmbeddedResourceReader.ReadInt32(27624); back -= EmbeddedResourceReader.ReadInt32(27620)) {
 																							char before = scanned.Label[back];
-																							if (before > AppConstants.CharConstant40 && before != AppConstants.CharConstant41 && before != AppConstants.CharConstant42) {
+																							if (before > AppConstants.SpaceChar && before != AppConstants.CharConstant41 && before != AppConstants.CharConstant42) {
 																								if (before < AppConstants.CharConstant67 || before > AppConstants.CharConstant68) {
 																									if (before < AppConstants.CharConstant69 || before > AppConstants.CharConstant70) {
 																										if (before < AppConstants.CharConstant71 || before > AppConstants.CharConstant72) {
@@ -780,7 +780,7 @@ namespace App.Parsing
 																						if (!missing) {
 																							for (int ahead = found, length = scanned.Label.Length; ahead < length; ahead += EmbeddedResourceReader.ReadInt32(27632)) {
 																								char after = scanned.Label[ahead];
-																								if (after > AppConstants.CharConstant40 && after != AppConstants.CharConstant41 && after != AppConstants.CharConstant42) {
+																								if (after > AppConstants.SpaceChar && after != AppConstants.CharConstant41 && after != AppConstants.CharConstant42) {
 																									if (after < AppConstants.CharConstant67 || after > AppConstants.CharConstant68) {
 																										if (after < AppConstants.CharConstant69 || after > AppConstants.CharConstant70) {
 																											if (after < AppConstants.CharConstant71 || after > AppConstants.CharConstant72) {
@@ -875,7 +875,7 @@ namespace App.Parsing
 													int charIndex = EmbeddedResourceReader.ReadInt32(27688);
 													for (int charCount = scanned.Label.Length; charIndex < charCount; charIndex += EmbeddedResourceReader.ReadInt32(27696)) {
 														char character = scanned.Label[charIndex];
-														if (character > AppConstants.CharConstant40 && character != AppConstants.CharConstant41 && character != AppConstants.CharConstant42) {
+														if (character > AppConstants.SpaceChar && character != AppConstants.CharConstant41 && character != AppConstants.CharConstant42) {
 															if (character < AppConstants.CharConstant67 || character > AppConstants.CharConstant68) {
 																if (character < AppConstants.CharConstant69 || character > AppConstants.CharConstant70) {
 																	if (character < AppConstants.CharConstant71 || character > AppConstants.CharConstant72) {
@@ -982,7 +982,7 @@ namespace App.Parsing
 															}
 														}
 													}
-													if (character > AppConstants.CharConstant40 && character != AppConstants.CharConstant41 && character != AppConstants.CharConstant42) {
+													if (character > AppConstants.SpaceChar && character != AppConstants.CharConstant41 && character != AppConstants.CharConstant42) {
 														hasContent = EmbeddedResourceReader.ReadInt32(27784) != 0;
 														break;
 													}
@@ -1049,7 +1049,7 @@ namespace App.Parsing
 									// records it, so the closing pass can match it and no
 									// duplicate is written on a repeat visit.
 									if (current.Height < EmbeddedResourceReader.ReadInt32(27892) && !openTags.ContainsKey(blockPosition)) {
-										writer.Append(AppConstants.CharConstant48);
+										writer.Append(AppConstants.TagOpenChar);
 										if (kind > PatternMatcher.ShortTable05) {
 											writer.Append(PatternMatcher.StringArray01[Array.BinarySearch(PatternMatcher.ShortArray01, kind)]);
 										} else if (kind == LinkKind || kind == MarkedKind) {
@@ -1071,10 +1071,10 @@ namespace App.Parsing
 											}
 										}
 										if (kind == PatternMatcher.ShortTable66) {
-											writer.Append(AppConstants.CharConstant40);
+											writer.Append(AppConstants.SpaceChar);
 											writer.Append(ExtraAttribute);
 										}
-										writer.Append(AppConstants.CharConstant47);
+										writer.Append(AppConstants.TagCloseChar);
 										openTags.Add(blockPosition, node.Width == NodeMarked);
 									}
 									if ((kindFlags & PatternMatcher.Flag01) != PatternMatcher.Flag01 || kind == MarkedKind) {
@@ -1092,7 +1092,7 @@ namespace App.Parsing
 											// marked-end node. This keeps marked tags open until
 											// their matching end node is reached.
 											if (openTags.TryGetValue(current.Height < EmbeddedResourceReader.ReadInt32(27912) ? blockPosition : current.Height, out closing) && closing == (node.Width == NodeMarkedEnd)) {
-												writer.Append(AppConstants.CharConstant48);
+												writer.Append(AppConstants.TagOpenChar);
 												writer.Append(AppConstants.CharConstant54);
 												if (kind > PatternMatcher.ShortTable05) {
 													writer.Append(PatternMatcher.StringArray01[Array.BinarySearch(PatternMatcher.ShortArray01, kind)]);
@@ -1105,7 +1105,7 @@ namespace App.Parsing
 												} else {
 													writer.Append(DefaultTagName);
 												}
-												writer.Append(AppConstants.CharConstant47);
+												writer.Append(AppConstants.TagCloseChar);
 												openTags.Remove(current.Height < EmbeddedResourceReader.ReadInt32(27916) ? blockPosition : current.Height);
 											}
 										}
@@ -1149,7 +1149,7 @@ namespace App.Parsing
 										if (tagKind == PatternMatcher.ShortTable05) {
 											tagKind = Blocks[pendingChunk.Order].Flags;
 										}
-										writer.Append(AppConstants.CharConstant48);
+										writer.Append(AppConstants.TagOpenChar);
 										writer.Append(AppConstants.CharConstant54);
 										if (tagKind > PatternMatcher.ShortTable05) {
 											writer.Append(PatternMatcher.StringArray01[Array.BinarySearch(PatternMatcher.ShortArray01, tagKind)]);
@@ -1160,7 +1160,7 @@ namespace App.Parsing
 										} else {
 											writer.Append(DefaultTagName);
 										}
-										writer.Append(AppConstants.CharConstant47);
+										writer.Append(AppConstants.TagCloseChar);
 										openTags.Remove(pendingChunk.Order);
 									}
 									if (chunkIndex >= (int)ReportRecordLength.GetLength(Chunks)) {

@@ -116,7 +116,7 @@ namespace App.Parsing {
                     index = 29256;
                 }
             }
-            else if (value == AppConstants.IntConstant23 || value == AppConstants.IntConstant26)
+            else if (value == AppConstants.RequestCancelledCode || value == AppConstants.IntConstant26)
             {
                 if (be)
                 {

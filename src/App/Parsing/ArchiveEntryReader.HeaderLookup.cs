@@ -197,7 +197,7 @@ namespace App.Parsing {
 			if (id == PatternMatcher.IntTable99) {
 				// When the character is found, the value is cut at a length derived from its
 				// position. Otherwise a fixed suffix is appended.
-				int index = value.IndexOf (AppConstants.CharConstant58);
+				int index = value.IndexOf (AppConstants.UrlQueryMarker);
 				return (index >= EmbeddedResourceReader.ReadInt32 (22908)) ? value.Substring (EmbeddedResourceReader.ReadInt32 (22912), index + EmbeddedResourceReader.ReadInt32 (22916)) : StringConcatenator.Concat (value, AppConstants.StringConstant09);
 			}
 			return base.ResolveEntity (id, value);

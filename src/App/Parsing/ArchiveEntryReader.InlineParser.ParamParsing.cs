@@ -61,7 +61,7 @@ namespace App.Parsing
             /// <summary>
             /// Reads the attributes a rendered tag keeps, split by CharConstant49: the attribute
             /// name (Level; an unknown one is KindSeparator with its hash in Number) and, after
-            /// CharConstant57, the name it is written under (Description). A leading CharConstant56
+            /// KeyValueSeparator, the name it is written under (Description). A leading CharConstant56
             /// drops the attribute (IsEnabled false).
             /// </summary>
             private ArchiveEntryReader.ParameterPart[] ParseValueParts(string text, int start, int end)
@@ -76,7 +76,7 @@ namespace App.Parsing
                         part.IsEnabled = false;
                         start++;
                     }
-                    int nameEnd = indexofParam(text, AppConstants.CharConstant57, start, pos);
+                    int nameEnd = indexofParam(text, AppConstants.KeyValueSeparator, start, pos);
                     string name = substringParam(text, start, nameEnd) ?? string.Empty;
                     if (!PatternMatcher.SByteByNameMap.TryGetValue(name, out part.Level))
                     {

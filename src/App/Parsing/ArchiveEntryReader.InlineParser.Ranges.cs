@@ -6,7 +6,7 @@ private ArchiveEntryReader.RangeState ParseRangeState(string text, int start, in
 int pos = EmbeddedResourceReader.ReadInt32(50828);
 ArchiveEntryReader.RangeState result = new ArchiveEntryReader.RangeState();
 do {
-pos = indexofParam(text, AppConstants.CharConstant57, start);
+pos = indexofParam(text, AppConstants.KeyValueSeparator, start);
 // Keys must stay sorted for the binary search, and a negative result means the key is unknown, so
 // kind falls back to a value that no branch below handles and the segment is ignored.
 int keyIndex = Codec.BinarySearchRange(Keys, text, start, pos - start);
@@ -30,7 +30,7 @@ result.Entries = ParseValueParts(text, start, pos);
 } else if (kind == PatternMatcher.ParamTableReader.TagCode30) {
 // Only the first character of the value is tested, so a value of any length counts as open when it
 // starts with that character.
-result.IsOpen = text[start] == AppConstants.CharConstant08;
+result.IsOpen = text[start] == AppConstants.FlagTrueChar;
 }
 start = pos + EmbeddedResourceReader.ReadInt32(50852);
 } while (end >= start);
@@ -40,7 +40,7 @@ private ArchiveEntryReader.RangeSearchState ParseRangeSearch(string text, int st
 int pos = EmbeddedResourceReader.ReadInt32(50856);
 ArchiveEntryReader.RangeSearchState result = new ArchiveEntryReader.RangeSearchState();
 do {
-pos = indexofParam(text, AppConstants.CharConstant57, start);
+pos = indexofParam(text, AppConstants.KeyValueSeparator, start);
 int keyIndex = Codec.BinarySearchRange(Keys, text, start, pos - start);
 int kind = keyIndex >= EmbeddedResourceReader.ReadInt32(50860) ? KeyKinds[keyIndex] : EmbeddedResourceReader.ReadInt32(50864);
 start = pos + EmbeddedResourceReader.ReadInt32(50868);
@@ -63,7 +63,7 @@ private ArchiveEntryReader.RecordListState ParseRecordList(string text, int star
 int pos = EmbeddedResourceReader.ReadInt32(50884);
 ArchiveEntryReader.RecordListState result = new ArchiveEntryReader.RecordListState();
 do {
-pos = indexofParam(text, AppConstants.CharConstant57, start);
+pos = indexofParam(text, AppConstants.KeyValueSeparator, start);
 int keyIndex = Codec.BinarySearchRange(Keys, text, start, pos - start);
 int kind = keyIndex >= EmbeddedResourceReader.ReadInt32(50888) ? KeyKinds[keyIndex] : EmbeddedResourceReader.ReadInt32(50892);
 start = pos + EmbeddedResourceReader.ReadInt32(50896);
@@ -80,13 +80,13 @@ int pos = EmbeddedResourceReader.ReadInt32(50904);
 ArchiveEntryReader.IndexedText[] items;
 do {
 int itemIndex = EmbeddedResourceReader.ReadInt32(50908);
-char lastChar = AppConstants.CharConstant03;
-pos = indexofParam(text, AppConstants.CharConstant57, start);
+char lastChar = AppConstants.NoCharSentinel;
+pos = indexofParam(text, AppConstants.KeyValueSeparator, start);
 // The character just before the key separator is read, so a key is assumed to be at least one
 // character long.
 lastChar = text[pos - EmbeddedResourceReader.ReadInt32(50912)];
 // A key ending in a character within this range bypasses the name lookup entirely.
-itemIndex = lastChar >= AppConstants.CharConstant07 && lastChar <= AppConstants.CharConstant09 ? EmbeddedResourceReader.ReadInt32(50916) : Codec.BinarySearchRange(ItemNames, text, start, pos - start);
+itemIndex = lastChar >= AppConstants.CharConstant07 && lastChar <= AppConstants.LastDigitChar ? EmbeddedResourceReader.ReadInt32(50916) : Codec.BinarySearchRange(ItemNames, text, start, pos - start);
 if (itemIndex >= EmbeddedResourceReader.ReadInt32(50920)) {
 ArchiveEntryReader.IndexedText item = new ArchiveEntryReader.IndexedText() { Index = ItemCodes[itemIndex] };
 start = pos + EmbeddedResourceReader.ReadInt32(50924);

@@ -2,7 +2,7 @@ namespace App.Parsing {
     internal sealed partial class ArchiveEntryReader : PatternMatcher {
         /// <summary>
         /// Strips each segment whose name exactly matches an ignored name, working on the part
-        /// after the first CharConstant58 separator; returns null for null text and the text
+        /// after the first UrlQueryMarker separator; returns null for null text and the text
         /// unchanged when that separator is absent.
         /// </summary>
         private static string RemoveIgnoredSegments(string text, string[] ignoredNames) {
@@ -10,7 +10,7 @@ namespace App.Parsing {
                 return null;
             }
 
-            int start = text.IndexOf(AppConstants.CharConstant58);
+            int start = text.IndexOf(AppConstants.UrlQueryMarker);
             if (start < EmbeddedResourceReader.ReadInt32(22148)) {
                 return text;
             }
@@ -22,7 +22,7 @@ namespace App.Parsing {
             int length = text.Length;
             start += EmbeddedResourceReader.ReadInt32(22156);
             do {
-                int end = text.IndexOf(AppConstants.CharConstant57, start);
+                int end = text.IndexOf(AppConstants.KeyValueSeparator, start);
                 if (end < EmbeddedResourceReader.ReadInt32(22160)) {
                     break;
                 }

@@ -213,7 +213,7 @@ namespace App.Parsing
                 int text_end_ofs = EmbeddedResourceReader.ReadInt32(51692);
                 do
                 {
-                    param_end_ofs = indexofParam(text, AppConstants.CharConstant57, start);
+                    param_end_ofs = indexofParam(text, AppConstants.KeyValueSeparator, start);
                     // Keys must be sorted for the binary search. A negative index means the key is
                     // unknown and gets the default kind on the next line.
                     int keyIndex = Codec.BinarySearchRange(Keys, text, start, param_end_ofs - start);

@@ -21,7 +21,7 @@ namespace App.Parsing
                 if (node.Width == ElementKind1 || node.Width == ElementKind2 || node.Width == ElementKind3)
                 {
                     element = node as ArchiveEntryReader.ElementNode;
-                    builder.Append(AppConstants.CharConstant48);
+                    builder.Append(AppConstants.TagOpenChar);
                     // CountSpecial swaps the tag name for both element and record nodes. For
                     // element nodes it also skips all hashing, caching and downloads further down.
                     if (node.Count == CountSpecial)
@@ -35,7 +35,7 @@ namespace App.Parsing
                     
                     if (node.Count == CountInline)
                     {
-                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(AppConstants.SpaceChar);
                         builder.Append(InlineAttributeText);
                     }
                     
@@ -43,7 +43,7 @@ namespace App.Parsing
                 else
                 {
                     record = node as ArchiveEntryReader.FlaggedRecordHeader;
-                    builder.Append(AppConstants.CharConstant48);
+                    builder.Append(AppConstants.TagOpenChar);
                     if (node.Count == CountSpecial)
                     {
                         builder.Append(SpecialTagText);
@@ -175,11 +175,11 @@ namespace App.Parsing
                         // so the download marker and cached marker are left out for them.
                         if (node.Count != CountInline)
                         {
-                            builder.Append(AppConstants.CharConstant40);
+                            builder.Append(AppConstants.SpaceChar);
                             builder.Append(DownloadAttributeText);
                             if (titleCached || descriptionCached)
                             {
-                                builder.Append(AppConstants.CharConstant40);
+                                builder.Append(AppConstants.SpaceChar);
                                 builder.Append(CachedAttributeText);
                             }
                             
@@ -190,27 +190,27 @@ namespace App.Parsing
                         // paths so the files can be matched once they download.
                         if (titleCached)
                         {
-                            builder.Append(AppConstants.CharConstant40);
+                            builder.Append(AppConstants.SpaceChar);
                             builder.Append(TitleAttributeName);
-                            builder.Append(AppConstants.CharConstant57);
-                            builder.Append(AppConstants.CharConstant43);
-                            builder.Append(AppConstants.StringConstant22);
+                            builder.Append(AppConstants.KeyValueSeparator);
+                            builder.Append(AppConstants.PrimaryQuoteChar);
+                            builder.Append(AppConstants.LocalFileUrlPrefix);
                             builder.Append(CategoryConfig.DataDirectory);
                             builder.Append(CategoryConfig.CacheFilePrefix);
                             builder.Append(titleHashText);
-                            builder.Append(AppConstants.CharConstant43);
+                            builder.Append(AppConstants.PrimaryQuoteChar);
                         }
                         else if (descriptionCached)
                         {
-                            builder.Append(AppConstants.CharConstant40);
+                            builder.Append(AppConstants.SpaceChar);
                             builder.Append(TitleAttributeName);
-                            builder.Append(AppConstants.CharConstant57);
-                            builder.Append(AppConstants.CharConstant43);
-                            builder.Append(AppConstants.StringConstant22);
+                            builder.Append(AppConstants.KeyValueSeparator);
+                            builder.Append(AppConstants.PrimaryQuoteChar);
+                            builder.Append(AppConstants.LocalFileUrlPrefix);
                             builder.Append(CategoryConfig.DataDirectory);
                             builder.Append(CategoryConfig.CacheFilePrefix);
                             builder.Append(descriptionHashText);
-                            builder.Append(AppConstants.CharConstant43);
+                            builder.Append(AppConstants.PrimaryQuoteChar);
                         }
                         else
                         {
@@ -218,46 +218,46 @@ namespace App.Parsing
                             // asks for it, whereas in the cached branches it holds a path.
                             if (includeFilter)
                             {
-                                builder.Append(AppConstants.CharConstant40);
+                                builder.Append(AppConstants.SpaceChar);
                                 builder.Append(TitleAttributeName);
-                                builder.Append(AppConstants.CharConstant57);
-                                builder.Append(AppConstants.CharConstant43);
+                                builder.Append(AppConstants.KeyValueSeparator);
+                                builder.Append(AppConstants.PrimaryQuoteChar);
                                 builder.Append(CategoryConfig.IsDarkTheme ? FilterOnValue : FilterOffValue);
-                                builder.Append(AppConstants.CharConstant43);
+                                builder.Append(AppConstants.PrimaryQuoteChar);
                             }
                             
-                            builder.Append(AppConstants.CharConstant40);
+                            builder.Append(AppConstants.SpaceChar);
                             builder.Append(HashAttributeName);
-                            builder.Append(AppConstants.CharConstant57);
-                            builder.Append(AppConstants.CharConstant43);
+                            builder.Append(AppConstants.KeyValueSeparator);
+                            builder.Append(AppConstants.PrimaryQuoteChar);
                             builder.Append(titleHashText);
-                            builder.Append(AppConstants.CharConstant43);
-                            builder.Append(AppConstants.CharConstant40);
+                            builder.Append(AppConstants.PrimaryQuoteChar);
+                            builder.Append(AppConstants.SpaceChar);
                             builder.Append(PathAttributeName);
-                            builder.Append(AppConstants.CharConstant57);
-                            builder.Append(AppConstants.CharConstant43);
-                            builder.Append(AppConstants.StringConstant22);
+                            builder.Append(AppConstants.KeyValueSeparator);
+                            builder.Append(AppConstants.PrimaryQuoteChar);
+                            builder.Append(AppConstants.LocalFileUrlPrefix);
                             builder.Append(CategoryConfig.DataDirectory);
                             builder.Append(CategoryConfig.CacheFilePrefix);
                             builder.Append(titleHashText);
-                            builder.Append(AppConstants.CharConstant43);
+                            builder.Append(AppConstants.PrimaryQuoteChar);
                             if (element.Description != null)
                             {
-                                builder.Append(AppConstants.CharConstant40);
+                                builder.Append(AppConstants.SpaceChar);
                                 builder.Append(DescriptionHashAttributeName);
-                                builder.Append(AppConstants.CharConstant57);
-                                builder.Append(AppConstants.CharConstant43);
+                                builder.Append(AppConstants.KeyValueSeparator);
+                                builder.Append(AppConstants.PrimaryQuoteChar);
                                 builder.Append(descriptionHashText);
-                                builder.Append(AppConstants.CharConstant43);
-                                builder.Append(AppConstants.CharConstant40);
+                                builder.Append(AppConstants.PrimaryQuoteChar);
+                                builder.Append(AppConstants.SpaceChar);
                                 builder.Append(DescriptionPathAttributeName);
-                                builder.Append(AppConstants.CharConstant57);
-                                builder.Append(AppConstants.CharConstant43);
-                                builder.Append(AppConstants.StringConstant22);
+                                builder.Append(AppConstants.KeyValueSeparator);
+                                builder.Append(AppConstants.PrimaryQuoteChar);
+                                builder.Append(AppConstants.LocalFileUrlPrefix);
                                 builder.Append(CategoryConfig.DataDirectory);
                                 builder.Append(CategoryConfig.CacheFilePrefix);
                                 builder.Append(descriptionHashText);
-                                builder.Append(AppConstants.CharConstant43);
+                                builder.Append(AppConstants.PrimaryQuoteChar);
                             }
                             
                         }
@@ -265,27 +265,27 @@ namespace App.Parsing
                     }
                     else
                     {
-                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(AppConstants.SpaceChar);
                         builder.Append(TitleAttributeName);
-                        builder.Append(AppConstants.CharConstant57);
-                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(AppConstants.KeyValueSeparator);
+                        builder.Append(AppConstants.PrimaryQuoteChar);
                         builder.Append(element.Title);
-                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(AppConstants.PrimaryQuoteChar);
                     }
                     
                     // Special element nodes get a close attribute plus a matching closing tag for
                     // the special tag name, written before the final character.
                     if (node.Count == CountSpecial)
                     {
-                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(AppConstants.SpaceChar);
                         builder.Append(CloseAttributeText);
-                        builder.Append(AppConstants.CharConstant47);
-                        builder.Append(AppConstants.CharConstant48);
+                        builder.Append(AppConstants.TagCloseChar);
+                        builder.Append(AppConstants.TagOpenChar);
                         builder.Append(AppConstants.CharConstant54);
                         builder.Append(SpecialTagText);
                     }
                     
-                    builder.Append(AppConstants.CharConstant47);
+                    builder.Append(AppConstants.TagCloseChar);
                     return;
                 }
                 
@@ -293,12 +293,12 @@ namespace App.Parsing
                 // raw, without DecodeString.
                 if (node.Count != CountUntitled)
                 {
-                    builder.Append(AppConstants.CharConstant40);
+                    builder.Append(AppConstants.SpaceChar);
                     builder.Append(TitleAttributeName);
-                    builder.Append(AppConstants.CharConstant57);
-                    builder.Append(AppConstants.CharConstant43);
+                    builder.Append(AppConstants.KeyValueSeparator);
+                    builder.Append(AppConstants.PrimaryQuoteChar);
                     builder.Append(record.Title);
-                    builder.Append(AppConstants.CharConstant43);
+                    builder.Append(AppConstants.PrimaryQuoteChar);
                 }
                 
                 // Records are cached by their description alone. A record with no description gets
@@ -334,65 +334,65 @@ namespace App.Parsing
                         DownloadProcess.QueueDownload(ContentHash, recordHash, recordDescription, DefaultName, Offset, ResponseCallback.FlagForceNetwork | ResponseCallback.FlagSaveToFile | ResponseCallback.ProtocolVersion);
                     }
                     
-                    builder.Append(AppConstants.CharConstant40);
+                    builder.Append(AppConstants.SpaceChar);
                     builder.Append(DownloadAttributeText);
                     // The record path attribute holds the cache path when the file is present.
                     // Otherwise it holds the filter value, followed by the hash and the expected
                     // path. A pending file therefore takes the uncached form.
                     if (recordCached)
                     {
-                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(AppConstants.SpaceChar);
                         builder.Append(CachedAttributeText);
-                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(AppConstants.SpaceChar);
                         builder.Append(RecordPathAttributeName);
-                        builder.Append(AppConstants.CharConstant57);
-                        builder.Append(AppConstants.CharConstant43);
-                        builder.Append(AppConstants.StringConstant22);
+                        builder.Append(AppConstants.KeyValueSeparator);
+                        builder.Append(AppConstants.PrimaryQuoteChar);
+                        builder.Append(AppConstants.LocalFileUrlPrefix);
                         builder.Append(CategoryConfig.DataDirectory);
                         builder.Append(CategoryConfig.CacheFilePrefix);
                         builder.Append(recordHashText);
-                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(AppConstants.PrimaryQuoteChar);
                     }
                     else
                     {
-                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(AppConstants.SpaceChar);
                         builder.Append(RecordPathAttributeName);
-                        builder.Append(AppConstants.CharConstant57);
-                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(AppConstants.KeyValueSeparator);
+                        builder.Append(AppConstants.PrimaryQuoteChar);
                         builder.Append(CategoryConfig.IsDarkTheme ? FilterOnValue : FilterOffValue);
-                        builder.Append(AppConstants.CharConstant43);
-                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(AppConstants.PrimaryQuoteChar);
+                        builder.Append(AppConstants.SpaceChar);
                         builder.Append(HashAttributeName);
-                        builder.Append(AppConstants.CharConstant57);
-                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(AppConstants.KeyValueSeparator);
+                        builder.Append(AppConstants.PrimaryQuoteChar);
                         builder.Append(recordHashText);
-                        builder.Append(AppConstants.CharConstant43);
-                        builder.Append(AppConstants.CharConstant40);
+                        builder.Append(AppConstants.PrimaryQuoteChar);
+                        builder.Append(AppConstants.SpaceChar);
                         builder.Append(PathAttributeName);
-                        builder.Append(AppConstants.CharConstant57);
-                        builder.Append(AppConstants.CharConstant43);
-                        builder.Append(AppConstants.StringConstant22);
+                        builder.Append(AppConstants.KeyValueSeparator);
+                        builder.Append(AppConstants.PrimaryQuoteChar);
+                        builder.Append(AppConstants.LocalFileUrlPrefix);
                         builder.Append(CategoryConfig.DataDirectory);
                         builder.Append(CategoryConfig.CacheFilePrefix);
                         builder.Append(recordHashText);
-                        builder.Append(AppConstants.CharConstant43);
+                        builder.Append(AppConstants.PrimaryQuoteChar);
                     }
                     
                 }
                 
                 if (node.Count == CountExtra)
                 {
-                    builder.Append(AppConstants.CharConstant40);
+                    builder.Append(AppConstants.SpaceChar);
                     builder.Append(ExtraAttributeText);
                 }
                 
                 // This separator is always written. Special records then get the close attribute
                 // and SpecialCloseText, and all other records get RecordCloseText.
-                builder.Append(AppConstants.CharConstant40);
+                builder.Append(AppConstants.SpaceChar);
                 if (node.Count == CountSpecial)
                 {
                     builder.Append(CloseAttributeText);
-                    builder.Append(AppConstants.CharConstant40);
+                    builder.Append(AppConstants.SpaceChar);
                     builder.Append(SpecialCloseText);
                 }
                 else
@@ -402,8 +402,8 @@ namespace App.Parsing
                 
                 // The record's closing tag must name the same tag that was opened, so it uses the
                 // same CountSpecial test as the opening.
-                builder.Append(AppConstants.CharConstant47);
-                builder.Append(AppConstants.CharConstant48);
+                builder.Append(AppConstants.TagCloseChar);
+                builder.Append(AppConstants.TagOpenChar);
                 builder.Append(AppConstants.CharConstant54);
                 if (node.Count == CountSpecial)
                 {
@@ -414,7 +414,7 @@ namespace App.Parsing
                     builder.Append(RecordTagText);
                 }
                 
-                builder.Append(AppConstants.CharConstant47);
+                builder.Append(AppConstants.TagCloseChar);
             }
 	}
 }

@@ -70,12 +70,12 @@ namespace App.Parsing {
         return EmbeddedResourceReader.ReadInt32 (20940) ;
       int length = text.Length ;
       int digitEnd = length ;
-      char ch = AppConstants.CharConstant03 ;
+      char ch = AppConstants.NoCharSentinel ;
       for (int i = EmbeddedResourceReader.ReadInt32 (20944), end = length ; i < end ; i += EmbeddedResourceReader.ReadInt32 (20948)) {
         ch = text [i] ;
         // Finds where the leading run of characters within the range ends; digitEnd stays at the
         // length when every character is in range.
-        if (ch < AppConstants.CharConstant07 || ch > AppConstants.CharConstant09) {
+        if (ch < AppConstants.CharConstant07 || ch > AppConstants.LastDigitChar) {
           digitEnd = i ;
           break ;
         }
@@ -89,14 +89,14 @@ namespace App.Parsing {
         int stop = digitEnd ;
         for (int i = digitEnd, end = length ; i < end ; i += EmbeddedResourceReader.ReadInt32 (20964)) {
           ch = text [i] ;
-          if (ch > AppConstants.CharConstant40) {
+          if (ch > AppConstants.SpaceChar) {
             start = i ;
             break ;
           }
         }
         for (int i = length - EmbeddedResourceReader.ReadInt32 (20968) ; i >= digitEnd ; i -= EmbeddedResourceReader.ReadInt32 (20972)) {
           ch = text [i] ;
-          if (ch > AppConstants.CharConstant40) {
+          if (ch > AppConstants.SpaceChar) {
             stop = i ;
             break ;
           }

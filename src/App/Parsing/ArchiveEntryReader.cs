@@ -68,7 +68,7 @@ namespace App.Parsing
         private static readonly int IntConstant21;
         private static readonly int IntConstant22;
         private static readonly int[] IntTable1;
-        private static readonly int IntConstant23;
+        private static readonly int RequestCancelledCode;
         private static readonly int IntConstant24;
         private static readonly int IntConstant25;
         private static readonly int IntConstant26;
@@ -110,9 +110,9 @@ namespace App.Parsing
         private static readonly int IntConstant53;
         private static readonly int IntConstant54;
         private static readonly int IntConstant55;
-        private static readonly int IntConstant56;
-        private static readonly int IntConstant57;
-        private static readonly int IntConstant58;
+        private static readonly int UrlEscapedCodePage;
+        private static readonly int TextCodePage;
+        private static readonly int BinaryRecordCodePage;
         private static readonly int IntConstant59;
         private static readonly int IntConstant60;
         private static readonly int IntConstant61;

@@ -406,7 +406,7 @@ namespace App.Parsing
 
             // The hash of system id, separator and screen id blocks duplicate open jobs for the
             // same pair while one is still outstanding.
-            CityHash.uint128 hash = CityHash.ComputeHash(string.Concat(systeimid.ToString(CultureInfo.InvariantCulture), AppConstants.StringConstant05, activityuniqueid.ToString(CultureInfo.InvariantCulture)));
+            CityHash.uint128 hash = CityHash.ComputeHash(string.Concat(systeimid.ToString(CultureInfo.InvariantCulture), AppConstants.HashKeySeparator, activityuniqueid.ToString(CultureInfo.InvariantCulture)));
 
             bool locked = _lock.acquireWriterLock();
 

@@ -14,7 +14,7 @@ namespace App.Parsing
 		private int bufferLength;
 		private string filePath;
 		private FileStream stream;
-		private byte[] buffer = ByteArrayFactory.CreateArray(AppConstants.IntSetting05);
+		private byte[] buffer = ByteArrayFactory.CreateArray(AppConstants.FileBufferSize);
 
 		public bool TryOpen(string path, bool mustBeFile = true, bool retry = false)
 		{
@@ -44,12 +44,12 @@ namespace App.Parsing
 					if (retry)
 					{
 						// Each retry adds 100, so the retry count depends on how far the starting
-						// 10 is below IntSetting02.
-						if (attempts < AppConstants.IntSetting02)
+						// 10 is below FileRetryLimit.
+						if (attempts < AppConstants.FileRetryLimit)
 						{
 							attempts += 100;
 							// The random delay spreads out retries while access is briefly denied.
-							System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 + 50));
+							System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax + 50));
 							continue;
 						}
 					}
@@ -62,10 +62,10 @@ namespace App.Parsing
 				{
 					if (retry)
 					{
-						if (attempts < AppConstants.IntSetting02)
+						if (attempts < AppConstants.FileRetryLimit)
 						{
 							attempts += 100;
-							System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 + 50));
+							System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax + 50));
 							continue;
 						}
 					}
@@ -78,10 +78,10 @@ namespace App.Parsing
 				{
 					if (retry)
 					{
-						if (attempts < AppConstants.IntSetting02)
+						if (attempts < AppConstants.FileRetryLimit)
 						{
 							attempts += 100;
-							System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 + 50));
+							System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax + 50));
 							continue;
 						}
 					}

@@ -335,7 +335,7 @@ namespace App.Parsing
 
         /// <summary>
         /// Decodes hex text into bytes, two chars per byte with the high nibble first. A null or
-        /// empty input returns null rather than an empty array. Chars between UnsignedConstant01
+        /// empty input returns null rather than an empty array. Chars between DigitCharBase
         /// and UnsignedConstant02 are read as digits; every other char goes through the letter
         /// formula and is not checked.
         /// </summary>
@@ -354,9 +354,9 @@ namespace App.Parsing
                 // The digit test must run before the letter formula, because applying the letter
                 // offset to a digit would give the wrong nibble.
                 ushort ch = hex[i];
-                if (ch >= AppConstants.UnsignedConstant01 && ch <= AppConstants.UnsignedConstant02)
+                if (ch >= AppConstants.DigitCharBase && ch <= AppConstants.UnsignedConstant02)
                 {
-                    current = (byte)((ch - AppConstants.UnsignedConstant01) << EmbeddedResourceReader.ReadInt32(4392));
+                    current = (byte)((ch - AppConstants.DigitCharBase) << EmbeddedResourceReader.ReadInt32(4392));
                 }
                 else
                 {
@@ -365,9 +365,9 @@ namespace App.Parsing
                 // Reads the char that pairs with hex[i] to supply the low nibble. It is indexed
                 // past i, so the input needs complete pairs.
                 ch = hex[i + EmbeddedResourceReader.ReadInt32(4404)];
-                if (ch >= AppConstants.UnsignedConstant01 && ch <= AppConstants.UnsignedConstant02)
+                if (ch >= AppConstants.DigitCharBase && ch <= AppConstants.UnsignedConstant02)
                 {
-                    current += (byte)(ch - AppConstants.UnsignedConstant01);
+                    current += (byte)(ch - AppConstants.DigitCharBase);
                 }
                 else
                 {
@@ -395,18 +395,18 @@ namespace App.Parsing
             for (int i = start; i < end; i += EmbeddedResourceReader.ReadInt32(4456))
             {
                 ushort ch = hex[i];
-                if (ch >= AppConstants.UnsignedConstant01 && ch <= AppConstants.UnsignedConstant02)
+                if (ch >= AppConstants.DigitCharBase && ch <= AppConstants.UnsignedConstant02)
                 {
-                    current = (byte)((ch - AppConstants.UnsignedConstant01) << EmbeddedResourceReader.ReadInt32(4432));
+                    current = (byte)((ch - AppConstants.DigitCharBase) << EmbeddedResourceReader.ReadInt32(4432));
                 }
                 else
                 {
                     current = (byte)((ch - AppConstants.UnsignedConstant04 + EmbeddedResourceReader.ReadInt32(4436)) << EmbeddedResourceReader.ReadInt32(4440));
                 }
                 ch = hex[i + EmbeddedResourceReader.ReadInt32(4444)];
-                if (ch >= AppConstants.UnsignedConstant01 && ch <= AppConstants.UnsignedConstant02)
+                if (ch >= AppConstants.DigitCharBase && ch <= AppConstants.UnsignedConstant02)
                 {
-                    current += (byte)(ch - AppConstants.UnsignedConstant01);
+                    current += (byte)(ch - AppConstants.DigitCharBase);
                 }
                 else
                 {
@@ -436,7 +436,7 @@ namespace App.Parsing
                 byte nibble = (byte)(value >> EmbeddedResourceReader.ReadInt32(4468));
                 if (nibble >= EmbeddedResourceReader.ReadInt32(4472) && nibble <= EmbeddedResourceReader.ReadInt32(4476))
                 {
-                    chars[i * EmbeddedResourceReader.ReadInt32(4480)] = (char)(nibble + AppConstants.UnsignedConstant01);
+                    chars[i * EmbeddedResourceReader.ReadInt32(4480)] = (char)(nibble + AppConstants.DigitCharBase);
                 }
                 else
                 {
@@ -445,7 +445,7 @@ namespace App.Parsing
                 nibble = (byte)(value & EmbeddedResourceReader.ReadInt32(4492));
                 if (nibble >= EmbeddedResourceReader.ReadInt32(4496) && nibble <= EmbeddedResourceReader.ReadInt32(4500))
                 {
-                    chars[i * EmbeddedResourceReader.ReadInt32(4504) + EmbeddedResourceReader.ReadInt32(4508)] = (char)(nibble + AppConstants.UnsignedConstant01);
+                    chars[i * EmbeddedResourceReader.ReadInt32(4504) + EmbeddedResourceReader.ReadInt32(4508)] = (char)(nibble + AppConstants.DigitCharBase);
                 }
                 else
                 {
@@ -473,7 +473,7 @@ namespace App.Parsing
                 byte nibble = (byte)(value >> EmbeddedResourceReader.ReadInt32(4536));
                 if (nibble >= EmbeddedResourceReader.ReadInt32(4540) && nibble <= EmbeddedResourceReader.ReadInt32(4544))
                 {
-                    chars[i * EmbeddedResourceReader.ReadInt32(4548)] = (char)(nibble + AppConstants.UnsignedConstant01);
+                    chars[i * EmbeddedResourceReader.ReadInt32(4548)] = (char)(nibble + AppConstants.DigitCharBase);
                 }
                 else
                 {
@@ -482,7 +482,7 @@ namespace App.Parsing
                 nibble = (byte)(value & EmbeddedResourceReader.ReadInt32(4560));
                 if (nibble >= EmbeddedResourceReader.ReadInt32(4564) && nibble <= EmbeddedResourceReader.ReadInt32(4568))
                 {
-                    chars[i * EmbeddedResourceReader.ReadInt32(4572) + EmbeddedResourceReader.ReadInt32(4576)] = (char)(nibble + AppConstants.UnsignedConstant01);
+                    chars[i * EmbeddedResourceReader.ReadInt32(4572) + EmbeddedResourceReader.ReadInt32(4576)] = (char)(nibble + AppConstants.DigitCharBase);
                 }
                 else
                 {
@@ -510,7 +510,7 @@ namespace App.Parsing
                 byte nibble = (byte)(value >> EmbeddedResourceReader.ReadInt32(4604));
                 if (nibble >= EmbeddedResourceReader.ReadInt32(4608) && nibble <= EmbeddedResourceReader.ReadInt32(4612))
                 {
-                    chars[outIndex * EmbeddedResourceReader.ReadInt32(4616)] = (char)(nibble + AppConstants.UnsignedConstant01);
+                    chars[outIndex * EmbeddedResourceReader.ReadInt32(4616)] = (char)(nibble + AppConstants.DigitCharBase);
                 }
                 else
                 {
@@ -519,7 +519,7 @@ namespace App.Parsing
                 nibble = (byte)(value & EmbeddedResourceReader.ReadInt32(4628));
                 if (nibble >= EmbeddedResourceReader.ReadInt32(4632) && nibble <= EmbeddedResourceReader.ReadInt32(4636))
                 {
-                    chars[outIndex * EmbeddedResourceReader.ReadInt32(4640) + EmbeddedResourceReader.ReadInt32(4644)] = (char)(nibble + AppConstants.UnsignedConstant01);
+                    chars[outIndex * EmbeddedResourceReader.ReadInt32(4640) + EmbeddedResourceReader.ReadInt32(4644)] = (char)(nibble + AppConstants.DigitCharBase);
                 }
                 else
                 {
@@ -665,11 +665,11 @@ namespace App.Parsing
                 {
                     return -result;
                 }
-                if (ch < AppConstants.CharConstant07 || ch > AppConstants.CharConstant09)
+                if (ch < AppConstants.CharConstant07 || ch > AppConstants.LastDigitChar)
                 {
                     throw new FormatException();
                 }
-                int digit = ch - AppConstants.UnsignedConstant01;
+                int digit = ch - AppConstants.DigitCharBase;
                 // When the multiplier reaches the top place, one more step would overflow. The
                 // code checks this digit against the limit, requires every remaining char to the
                 // left to be a leading zero or a sign, and returns without growing the multiplier
@@ -719,9 +719,9 @@ namespace App.Parsing
             {
                 char ch = text[i];
                 int digit = EmbeddedResourceReader.ReadInt32(4876);
-                if (ch >= AppConstants.CharConstant07 && ch <= AppConstants.CharConstant09)
+                if (ch >= AppConstants.CharConstant07 && ch <= AppConstants.LastDigitChar)
                 {
-                    digit = ch - AppConstants.UnsignedConstant01;
+                    digit = ch - AppConstants.DigitCharBase;
                 }
                 else if (ch >= AppConstants.CharConstant10 && ch <= AppConstants.CharConstant11)
                 {
@@ -755,11 +755,11 @@ namespace App.Parsing
                 {
                     return -result;
                 }
-                if (ch < AppConstants.CharConstant07 || ch > AppConstants.CharConstant09)
+                if (ch < AppConstants.CharConstant07 || ch > AppConstants.LastDigitChar)
                 {
                     throw new FormatException();
                 }
-                int digit = ch - AppConstants.UnsignedConstant01;
+                int digit = ch - AppConstants.DigitCharBase;
                 if (multiplier >= EmbeddedResourceReader.ReadInt32(4908))
                 {
                     if (digit > EmbeddedResourceReader.ReadInt32(4912) || digit >= EmbeddedResourceReader.ReadInt32(4916) && result > EmbeddedResourceReader.ReadInt32(4920))
@@ -806,12 +806,12 @@ namespace App.Parsing
                     value = -value;
                     return EmbeddedResourceReader.ReadInt32(4960) != 0;
                 }
-                if (ch < AppConstants.CharConstant07 || ch > AppConstants.CharConstant09)
+                if (ch < AppConstants.CharConstant07 || ch > AppConstants.LastDigitChar)
                 {
                     value = EmbeddedResourceReader.ReadInt32(4964);
                     return EmbeddedResourceReader.ReadInt32(4968) != 0;
                 }
-                int digit = ch - AppConstants.UnsignedConstant01;
+                int digit = ch - AppConstants.DigitCharBase;
                 if (multiplier >= EmbeddedResourceReader.ReadInt32(4972))
                 {
                     if (digit > EmbeddedResourceReader.ReadInt32(4976) || digit >= EmbeddedResourceReader.ReadInt32(4980) && value > EmbeddedResourceReader.ReadInt32(4984))
@@ -863,12 +863,12 @@ namespace App.Parsing
                     value = -value;
                     return EmbeddedResourceReader.ReadInt32(5060) != 0;
                 }
-                if (ch < AppConstants.CharConstant07 || ch > AppConstants.CharConstant09)
+                if (ch < AppConstants.CharConstant07 || ch > AppConstants.LastDigitChar)
                 {
                     value = EmbeddedResourceReader.ReadInt32(5064);
                     return EmbeddedResourceReader.ReadInt32(5068) != 0;
                 }
-                int digit = ch - AppConstants.UnsignedConstant01;
+                int digit = ch - AppConstants.DigitCharBase;
                 if (multiplier >= EmbeddedResourceReader.ReadInt32(5072))
                 {
                     if (digit > EmbeddedResourceReader.ReadInt32(5076) || digit >= EmbeddedResourceReader.ReadInt32(5080) && value > EmbeddedResourceReader.ReadInt32(5084))
@@ -919,11 +919,11 @@ namespace App.Parsing
                 {
                     return -result;
                 }
-                if (ch < AppConstants.CharConstant07 || ch > AppConstants.CharConstant09)
+                if (ch < AppConstants.CharConstant07 || ch > AppConstants.LastDigitChar)
                 {
                     throw new FormatException();
                 }
-                long digit = ch - AppConstants.UnsignedConstant01;
+                long digit = ch - AppConstants.DigitCharBase;
                 if (multiplier >= EmbeddedResourceReader.ReadInt64(5168))
                 {
                     if (digit >= EmbeddedResourceReader.ReadInt32(5176))
@@ -972,12 +972,12 @@ namespace App.Parsing
                     value = -value;
                     return EmbeddedResourceReader.ReadInt32(5228) != 0;
                 }
-                if (ch < AppConstants.CharConstant07 || ch > AppConstants.CharConstant09)
+                if (ch < AppConstants.CharConstant07 || ch > AppConstants.LastDigitChar)
                 {
                     value = EmbeddedResourceReader.ReadInt32(5232);
                     return EmbeddedResourceReader.ReadInt32(5236) != 0;
                 }
-                long digit = ch - AppConstants.UnsignedConstant01;
+                long digit = ch - AppConstants.DigitCharBase;
                 if (multiplier >= EmbeddedResourceReader.ReadInt64(5240))
                 {
                     if (digit >= EmbeddedResourceReader.ReadInt32(5248))
@@ -1020,7 +1020,7 @@ namespace App.Parsing
         }
 
         /// <summary>
-        /// Shifts every char between CharConstant10 and CharConstant15 by CharConstant31; other
+        /// Shifts every char between CharConstant10 and CharConstant15 by CaseFoldOffset; other
         /// chars stay as they are. When nothing changes, the same string instance comes back, so no
         /// new string is allocated.
         /// </summary>
@@ -1035,7 +1035,7 @@ namespace App.Parsing
                 if (ch >= AppConstants.CharConstant10 && ch <= AppConstants.CharConstant15)
                 {
                     changed = EmbeddedResourceReader.ReadInt32(5332) != 0;
-                    chars[i] += AppConstants.CharConstant31;
+                    chars[i] += AppConstants.CaseFoldOffset;
                 }
             }
             if (!changed)
@@ -1087,7 +1087,7 @@ namespace App.Parsing
             }
             // The text is escaped byte by byte after encoding, so multi-byte chars are escaped one
             // byte at a time.
-            byte[] source = Encoding.GetEncoding(AppConstants.IntConstant57).GetBytes(text);
+            byte[] source = Encoding.GetEncoding(AppConstants.TextCodePage).GetBytes(text);
             int length = (int)ByteArrayLength.GetLength(source);
             int replacedCount = EmbeddedResourceReader.ReadInt32(5360);
             int escapedCount = EmbeddedResourceReader.ReadInt32(5364);
@@ -1096,7 +1096,7 @@ namespace App.Parsing
             for (int i = EmbeddedResourceReader.ReadInt32(5368); i < length; i += EmbeddedResourceReader.ReadInt32(5392))
             {
                 char ch = (char)source[i];
-                if (ch == AppConstants.CharConstant40)
+                if (ch == AppConstants.SpaceChar)
                 {
                     replacedCount += EmbeddedResourceReader.ReadInt32(5372);
                 }
@@ -1109,7 +1109,7 @@ namespace App.Parsing
             // buffer is built.
             if (replacedCount == 0 && escapedCount == 0)
             {
-                return Encoding.GetEncoding(AppConstants.IntConstant56).GetString(source);
+                return Encoding.GetEncoding(AppConstants.UrlEscapedCodePage).GetString(source);
             }
             encoded = ByteArrayFactory.CreateArray(length + escapedCount * EmbeddedResourceReader.ReadInt32(5396));
             outIndex = EmbeddedResourceReader.ReadInt32(5400);
@@ -1117,7 +1117,7 @@ namespace App.Parsing
             {
                 byte value = source[i];
                 char ch = (char)value;
-                if (ch == AppConstants.CharConstant40)
+                if (ch == AppConstants.SpaceChar)
                 {
                     encoded[outIndex] = (byte)AppConstants.CharConstant45;
                     outIndex += EmbeddedResourceReader.ReadInt32(5408);
@@ -1138,7 +1138,7 @@ namespace App.Parsing
                     outIndex += EmbeddedResourceReader.ReadInt32(5448);
                 }
             }
-            return Encoding.GetEncoding(AppConstants.IntConstant56).GetString(encoded);
+            return Encoding.GetEncoding(AppConstants.UrlEscapedCodePage).GetString(encoded);
         }
 
         /// <summary>
@@ -1149,7 +1149,7 @@ namespace App.Parsing
         {
             if (value <= EmbeddedResourceReader.ReadInt32(5456))
             {
-                return (byte)(value + AppConstants.UnsignedConstant01);
+                return (byte)(value + AppConstants.DigitCharBase);
             }
             return (byte)(value - EmbeddedResourceReader.ReadInt32(5460) + AppConstants.UnsignedConstant04);
         }

@@ -22,7 +22,7 @@ namespace App.Parsing
             // directory as the target.
             string tempPath = StringConcat3.Concatenate(path, AppConstants.StringConstant02, AppConstants.StringConstant25);
             // The text is encoded once, before the loop, so retries write the same bytes.
-            byte[] bytes = Encoding.GetEncoding(AppConstants.IntConstant57).GetBytes(content);
+            byte[] bytes = Encoding.GetEncoding(AppConstants.TextCodePage).GetBytes(content);
             FileStream original = FileStreamHolder.Value;
             FileStream temp = FileStreamHolder.Value;
             while (true)
@@ -56,14 +56,14 @@ namespace App.Parsing
                 {
                     // A retry needs the option, a free attempt, and a failure while opening a
                     // stream. Once both streams exist, a failure falls through to recording.
-                    if (retryOnFailure && attempts < AppConstants.IntSetting02)
+                    if (retryOnFailure && attempts < AppConstants.FileRetryLimit)
                     {
                         if (original == null || temp == null)
                         {
                             attempts += EmbeddedResourceReader.ReadInt32(7204);
                             // A random delay between the configured bounds spreads out retries
                             // that compete for the same file.
-                            Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 + EmbeddedResourceReader.ReadInt32(7208)));
+                            Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax + EmbeddedResourceReader.ReadInt32(7208)));
                             continue;
                         }
                     }
@@ -74,12 +74,12 @@ namespace App.Parsing
                 }
                 catch (SecurityException ex)
                 {
-                    if (retryOnFailure && attempts < AppConstants.IntSetting02)
+                    if (retryOnFailure && attempts < AppConstants.FileRetryLimit)
                     {
                         if (original == null || temp == null)
                         {
                             attempts += EmbeddedResourceReader.ReadInt32(7212);
-                            Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 + EmbeddedResourceReader.ReadInt32(7216)));
+                            Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax + EmbeddedResourceReader.ReadInt32(7216)));
                             continue;
                         }
                     }
@@ -88,12 +88,12 @@ namespace App.Parsing
                 }
                 catch (IOException ex)
                 {
-                    if (retryOnFailure && attempts < AppConstants.IntSetting02)
+                    if (retryOnFailure && attempts < AppConstants.FileRetryLimit)
                     {
                         if (original == null || temp == null)
                         {
                             attempts += EmbeddedResourceReader.ReadInt32(7220);
-                            Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 + EmbeddedResourceReader.ReadInt32(7224)));
+                            Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax + EmbeddedResourceReader.ReadInt32(7224)));
                             continue;
                         }
                     }
@@ -144,7 +144,7 @@ namespace App.Parsing
             bool started = EmbeddedResourceReader.ReadInt32(7232) != 0;
             int attempts = EmbeddedResourceReader.ReadInt32(7236);
             string tempPath = StringConcat3.Concatenate(path, AppConstants.StringConstant02, AppConstants.StringConstant25);
-            byte[] bytes = Encoding.GetEncoding(AppConstants.IntConstant57).GetBytes(content);
+            byte[] bytes = Encoding.GetEncoding(AppConstants.TextCodePage).GetBytes(content);
             FileStream original = FileStreamHolder.Value;
             FileStream temp = FileStreamHolder.Value;
             while (true)
@@ -156,7 +156,7 @@ namespace App.Parsing
                         original = new FileStream(path, (FileMode)EmbeddedResourceReader.ReadInt32(7240), (FileAccess)EmbeddedResourceReader.ReadInt32(7244), (FileShare)EmbeddedResourceReader.ReadInt32(7248));
                     }
                     // The extra argument sets the buffer size of the temporary stream.
-                    temp = new FileStream(tempPath, (FileMode)EmbeddedResourceReader.ReadInt32(7252), (FileAccess)EmbeddedResourceReader.ReadInt32(7256), (FileShare)EmbeddedResourceReader.ReadInt32(7260), AppConstants.IntSetting05);
+                    temp = new FileStream(tempPath, (FileMode)EmbeddedResourceReader.ReadInt32(7252), (FileAccess)EmbeddedResourceReader.ReadInt32(7256), (FileShare)EmbeddedResourceReader.ReadInt32(7260), AppConstants.FileBufferSize);
                     // The order of the slots must match the indices read in OnWriteCompleted,
                     // because the callback recovers path, temporary path and both streams from
                     // them.
@@ -175,12 +175,12 @@ namespace App.Parsing
                 {
                     // Same retry rule as the synchronous version: retry only while a stream is
                     // still unopened.
-                    if (retryOnFailure && attempts < AppConstants.IntSetting02)
+                    if (retryOnFailure && attempts < AppConstants.FileRetryLimit)
                     {
                         if (original == null || temp == null)
                         {
                             attempts += EmbeddedResourceReader.ReadInt32(7292);
-                            Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 + EmbeddedResourceReader.ReadInt32(7296)));
+                            Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax + EmbeddedResourceReader.ReadInt32(7296)));
                             continue;
                         }
                     }
@@ -189,12 +189,12 @@ namespace App.Parsing
                 }
                 catch (SecurityException ex)
                 {
-                    if (retryOnFailure && attempts < AppConstants.IntSetting02)
+                    if (retryOnFailure && attempts < AppConstants.FileRetryLimit)
                     {
                         if (original == null || temp == null)
                         {
                             attempts += EmbeddedResourceReader.ReadInt32(7300);
-                            Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 + EmbeddedResourceReader.ReadInt32(7304)));
+                            Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax + EmbeddedResourceReader.ReadInt32(7304)));
                             continue;
                         }
                     }
@@ -203,12 +203,12 @@ namespace App.Parsing
                 }
                 catch (IOException ex)
                 {
-                    if (retryOnFailure && attempts < AppConstants.IntSetting02)
+                    if (retryOnFailure && attempts < AppConstants.FileRetryLimit)
                     {
                         if (original == null || temp == null)
                         {
                             attempts += EmbeddedResourceReader.ReadInt32(7308);
-                            Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 + EmbeddedResourceReader.ReadInt32(7312)));
+                            Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax + EmbeddedResourceReader.ReadInt32(7312)));
                             continue;
                         }
                     }

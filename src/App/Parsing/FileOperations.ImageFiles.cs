@@ -14,7 +14,7 @@ namespace App.Parsing
             int retryCount = 0;
             string destinationPath = null;
             string mimeType = null;
-            byte[] buffer = new byte[AppConstants.IntSetting05];
+            byte[] buffer = new byte[AppConstants.FileBufferSize];
             FileStream sourceStream = null;
             FileStream destinationStream = null;
             BitmapFactory.Options options = null;
@@ -77,11 +77,11 @@ namespace App.Parsing
                             }
                             destinationPath = StringConcatenator.Concat(destinationBase, CategoryConfig.SavedImageExtensions[mimeIndex]);
                         }
-                        sourceStream = new FileStream(sourcePath, FileMode.Open, FileAccess.Read, FileShare.Read, AppConstants.IntSetting05);
+                        sourceStream = new FileStream(sourcePath, FileMode.Open, FileAccess.Read, FileShare.Read, AppConstants.FileBufferSize);
                     }
                     // FileMode.Create truncates an existing file. FileShare.None keeps others from
                     // opening the destination until the copy is closed.
-                    destinationStream = new FileStream(destinationPath, FileMode.Create, FileAccess.Write, FileShare.None, AppConstants.IntSetting05);
+                    destinationStream = new FileStream(destinationPath, FileMode.Create, FileAccess.Write, FileShare.None, AppConstants.FileBufferSize);
                     FileStream readStream = sourceStream;
                     byte[] readBuffer = buffer;
                     int offset = 0;
@@ -112,7 +112,7 @@ namespace App.Parsing
                 {
                     if (retry)
                     {
-                        if (retryCount < AppConstants.IntSetting02)
+                        if (retryCount < AppConstants.FileRetryLimit)
                         {
                             // A retry happens only while one of the streams is still unopened. A
                             // failure after both are open, such as in BeginRead, is logged and not
@@ -122,9 +122,9 @@ namespace App.Parsing
                             {
                                 retryCount++;
                                 // The upper bound of the wait grows with each attempt. If
-                                // IntSetting04 were 100, the bound would be 100 on the first retry
-                                // and 300 on the third. The lower bound stays at IntSetting03.
-                                Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 * retryCount));
+                                // FileRetryPauseMax were 100, the bound would be 100 on the first retry
+                                // and 300 on the third. The lower bound stays at FileRetryPauseMin.
+                                Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax * retryCount));
                                 continue;
                             }
                         }
@@ -137,12 +137,12 @@ namespace App.Parsing
                 {
                     if (retry)
                     {
-                        if (retryCount < AppConstants.IntSetting02)
+                        if (retryCount < AppConstants.FileRetryLimit)
                         {
                             if (sourceStream == null || destinationStream == null)
                             {
                                 retryCount++;
-                                Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 * retryCount));
+                                Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax * retryCount));
                                 continue;
                             }
                         }
@@ -155,12 +155,12 @@ namespace App.Parsing
                 {
                     if (retry)
                     {
-                        if (retryCount < AppConstants.IntSetting02)
+                        if (retryCount < AppConstants.FileRetryLimit)
                         {
                             if (sourceStream == null || destinationStream == null)
                             {
                                 retryCount++;
-                                Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 * retryCount));
+                                Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax * retryCount));
                                 continue;
                             }
                         }
@@ -333,14 +333,14 @@ namespace App.Parsing
                 {
                     if (retry)
                     {
-                        if (retryCount < AppConstants.IntSetting02)
+                        if (retryCount < AppConstants.FileRetryLimit)
                         {
                             // Only a failure to open the file is retried. Once the file exists, an
                             // error while compressing or closing is logged and not retried.
                             if (fileStream == null)
                             {
                                 retryCount++;
-                                Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 * retryCount));
+                                Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax * retryCount));
                                 continue;
                             }
                         }
@@ -352,12 +352,12 @@ namespace App.Parsing
                 {
                     if (retry)
                     {
-                        if (retryCount < AppConstants.IntSetting02)
+                        if (retryCount < AppConstants.FileRetryLimit)
                         {
                             if (fileStream == null)
                             {
                                 retryCount++;
-                                Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 * retryCount));
+                                Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax * retryCount));
                                 continue;
                             }
                         }
@@ -369,12 +369,12 @@ namespace App.Parsing
                 {
                     if (retry)
                     {
-                        if (retryCount < AppConstants.IntSetting02)
+                        if (retryCount < AppConstants.FileRetryLimit)
                         {
                             if (fileStream == null)
                             {
                                 retryCount++;
-                                Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 * retryCount));
+                                Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax * retryCount));
                                 continue;
                             }
                         }

@@ -82,7 +82,7 @@ namespace App.Parsing
 		}
 
 		/// <summary>
-		/// Reads the file as text in the encoding the text writers use (IntConstant57). Null means
+		/// Reads the file as text in the encoding the text writers use (TextCodePage). Null means
 		/// missing or unreadable; an empty file gives an empty string.
 		/// </summary>
 		public static string ReadTextFile(
@@ -93,7 +93,7 @@ namespace App.Parsing
 		{
 			byte[] data = ReadFileBytes(path, skipExistenceCheck, retry);
 			if (data == null) return null;
-			return Encoding.GetEncoding(AppConstants.IntConstant57).GetString(data);
+			return Encoding.GetEncoding(AppConstants.TextCodePage).GetString(data);
 		}
 
 		/// <summary>

@@ -25,7 +25,7 @@ namespace App.Parsing
             int retryCounter = 0;
             string backupFilePath = filePath + AppConstants.TempFilePrefix + AppConstants.TempFileSuffix;
             // The whole string is encoded once and the same buffer is reused on every retry.
-            byte[] byteArray = System.Text.Encoding.GetEncoding(AppConstants.IntConstant57).GetBytes(dataStr);
+            byte[] byteArray = System.Text.Encoding.GetEncoding(AppConstants.TextCodePage).GetBytes(dataStr);
             FileStream fsRead = null;
             FileStream fsWrite = null;
 
@@ -205,7 +205,7 @@ namespace App.Parsing
                 int retryCounter = 0;
                 // Invariant culture keeps the number free of group separators or localized digits,
                 // so 1234 is always written as "1234".
-                byte[] bufProgress = System.Text.Encoding.GetEncoding(AppConstants.IntConstant57).GetBytes(
+                byte[] bufProgress = System.Text.Encoding.GetEncoding(AppConstants.TextCodePage).GetBytes(
                     _progress.ToString(System.Globalization.CultureInfo.InvariantCulture));
         
 

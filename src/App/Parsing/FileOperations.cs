@@ -227,7 +227,7 @@ namespace App.Parsing
 
 		public static bool TouchFile(string path, out int lastWriteTime, bool create = true, bool retry = false)
 		{
-			// num counts the retries already made and is bounded by IntSetting02.
+			// num counts the retries already made and is bounded by FileRetryLimit.
 			int num = 0;
 			System.IO.FileInfo fileInfo = null;
 			lastWriteTime = 0;
@@ -268,13 +268,13 @@ namespace App.Parsing
 				}
 				catch (System.UnauthorizedAccessException ex2)
 				{
-					if (retry && num < AppConstants.IntSetting02)
+					if (retry && num < AppConstants.FileRetryLimit)
 					{
 						num++;
-						// The pause is randomised between IntSetting03 and IntSetting04 + 10 so
+						// The pause is randomised between FileRetryPauseMin and FileRetryPauseMax + 10 so
 						// competing writers do not retry in step. Only access, security and IO
 						// errors take this path.
-						System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 + 10));
+						System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax + 10));
 						continue;
 					}
 					ThreadCallRegistry.Record(AppConstants.IntConstant18, AppConstants.IntConstant03, ex2.Message);
@@ -282,10 +282,10 @@ namespace App.Parsing
 				}
 				catch (System.Security.SecurityException ex3)
 				{
-					if (retry && num < AppConstants.IntSetting02)
+					if (retry && num < AppConstants.FileRetryLimit)
 					{
 						num++;
-						System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 + 10));
+						System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax + 10));
 						continue;
 					}
 					ThreadCallRegistry.Record(AppConstants.IntConstant36, AppConstants.IntConstant03, ex3.Message);
@@ -293,10 +293,10 @@ namespace App.Parsing
 				}
 				catch (System.IO.IOException ex4)
 				{
-					if (retry && num < AppConstants.IntSetting02)
+					if (retry && num < AppConstants.FileRetryLimit)
 					{
 						num++;
-						System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.IntSetting03, AppConstants.IntSetting04 + 10));
+						System.Threading.Thread.Sleep(Codec.RandomInRange(AppConstants.FileRetryPauseMin, AppConstants.FileRetryPauseMax + 10));
 						continue;
 					}
 					ThreadCallRegistry.Record(AppConstants.IntConstant16, AppConstants.IntConstant03, ex4.Message);

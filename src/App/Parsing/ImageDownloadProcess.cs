@@ -137,7 +137,7 @@ namespace App.Parsing
         {
             long uniqueid = 0;
 
-            CityHash.uint128 hash = CityHash.ComputeHash(string.Concat(key.ToString(), AppConstants.StringConstant05, activityuniqueid.ToString(CultureInfo.InvariantCulture), AppConstants.StringConstant05, pageviewuniqueid.ToString(CultureInfo.InvariantCulture), AppConstants.StringConstant05, systeimid.ToString(CultureInfo.InvariantCulture)));
+            CityHash.uint128 hash = CityHash.ComputeHash(string.Concat(key.ToString(), AppConstants.HashKeySeparator, activityuniqueid.ToString(CultureInfo.InvariantCulture), AppConstants.HashKeySeparator, pageviewuniqueid.ToString(CultureInfo.InvariantCulture), AppConstants.HashKeySeparator, systeimid.ToString(CultureInfo.InvariantCulture)));
 
             bool locked = _lock.acquireWriterLock();
 

@@ -9,7 +9,7 @@ namespace App.Parsing
         /// <summary>
         /// Resolves a link against a base address. Returns the link itself when it already holds
         /// CharConstant17-style text, and returns null for an empty link or when the base lacks
-        /// StringConstant17 where it is needed.
+        /// UrlSchemeSeparator where it is needed.
         /// </summary>
         public static string ExtractFolderName(string baseUrl, string link)
         {
@@ -17,43 +17,43 @@ namespace App.Parsing
             {
                 return null;
             }
-            // A link that contains StringConstant17 after its first position counts as complete
+            // A link that contains UrlSchemeSeparator after its first position counts as complete
             // and is returned unchanged.
-            if (link.IndexOf(AppConstants.StringConstant17, (StringComparison)EmbeddedResourceReader.ReadInt32(8732)) > EmbeddedResourceReader.ReadInt32(8736))
+            if (link.IndexOf(AppConstants.UrlSchemeSeparator, (StringComparison)EmbeddedResourceReader.ReadInt32(8732)) > EmbeddedResourceReader.ReadInt32(8736))
             {
                 return link;
             }
             // A link starting with StringConstant18 keeps only the base's prefix up to and
-            // including StringConstant17, followed by the rest of the link.
+            // including UrlSchemeSeparator, followed by the rest of the link.
             if (link.StartsWith(AppConstants.StringConstant18, (StringComparison)EmbeddedResourceReader.ReadInt32(8740)))
             {
                 int schemeIndex;
-                schemeIndex = baseUrl.IndexOf(AppConstants.StringConstant17, (StringComparison)EmbeddedResourceReader.ReadInt32(8744));
+                schemeIndex = baseUrl.IndexOf(AppConstants.UrlSchemeSeparator, (StringComparison)EmbeddedResourceReader.ReadInt32(8744));
                 if (schemeIndex < EmbeddedResourceReader.ReadInt32(8748))
                 {
                     return null;
                 }
-                return StringConcatenator.Concat(baseUrl.Substring(EmbeddedResourceReader.ReadInt32(8752), schemeIndex + AppConstants.StringConstant17.Length), link.Substring(AppConstants.StringConstant18.Length));
+                return StringConcatenator.Concat(baseUrl.Substring(EmbeddedResourceReader.ReadInt32(8752), schemeIndex + AppConstants.UrlSchemeSeparator.Length), link.Substring(AppConstants.StringConstant18.Length));
             }
             Char firstChar = link[EmbeddedResourceReader.ReadInt32(8756)];
             if (firstChar == AppConstants.CharConstant54)
             {
                 int start;
-                start = baseUrl.IndexOf(AppConstants.StringConstant17, (StringComparison)EmbeddedResourceReader.ReadInt32(8760));
+                start = baseUrl.IndexOf(AppConstants.UrlSchemeSeparator, (StringComparison)EmbeddedResourceReader.ReadInt32(8760));
                 if (start < EmbeddedResourceReader.ReadInt32(8764))
                 {
                     return null;
                 }
                 // Host search starts after the separator. Both searches below run from this same
                 // offset, so the first must read start before the second overwrites it.
-                start += AppConstants.StringConstant17.Length;
-                int end = baseUrl.IndexOf(AppConstants.CharConstant58, start);
+                start += AppConstants.UrlSchemeSeparator.Length;
+                int end = baseUrl.IndexOf(AppConstants.UrlQueryMarker, start);
                 start = baseUrl.IndexOf(AppConstants.CharConstant54, start);
                 if (end < EmbeddedResourceReader.ReadInt32(8768))
                 {
                     end = baseUrl.Length;
                 }
-                // Whichever of CharConstant54 and CharConstant58 comes first ends the host part.
+                // Whichever of CharConstant54 and UrlQueryMarker comes first ends the host part.
                 // If neither exists, the whole base is used.
                 if (start >= EmbeddedResourceReader.ReadInt32(8772) && start < end)
                 {
@@ -70,12 +70,12 @@ namespace App.Parsing
                 if (string.Compare(link, EmbeddedResourceReader.ReadInt32(8784), AppConstants.StringConstant20, EmbeddedResourceReader.ReadInt32(8788), AppConstants.StringConstant20.Length, (StringComparison)EmbeddedResourceReader.ReadInt32(8792)) == 0)
                 {
                     int start;
-                    start = baseUrl.IndexOf(AppConstants.StringConstant17, (StringComparison)EmbeddedResourceReader.ReadInt32(8796));
+                    start = baseUrl.IndexOf(AppConstants.UrlSchemeSeparator, (StringComparison)EmbeddedResourceReader.ReadInt32(8796));
                     if (start < EmbeddedResourceReader.ReadInt32(8800))
                     {
                         return null;
                     }
-                    start += AppConstants.StringConstant17.Length;
+                    start += AppConstants.UrlSchemeSeparator.Length;
                     int position;
                     int parentCount;
                     position = EmbeddedResourceReader.ReadInt32(8804);
@@ -93,7 +93,7 @@ namespace App.Parsing
                         position += AppConstants.StringConstant19.Length;
                         parentCount += EmbeddedResourceReader.ReadInt32(8820);
                     }
-                    position = baseUrl.IndexOf(AppConstants.CharConstant58, start);
+                    position = baseUrl.IndexOf(AppConstants.UrlQueryMarker, start);
                     start = baseUrl.IndexOf(AppConstants.CharConstant54, start);
                     if (position < EmbeddedResourceReader.ReadInt32(8824))
                     {
@@ -124,14 +124,14 @@ namespace App.Parsing
                 if (link[EmbeddedResourceReader.ReadInt32(8852)] == AppConstants.CharConstant54)
                 {
                     int start;
-                    start = baseUrl.IndexOf(AppConstants.StringConstant17, (StringComparison)EmbeddedResourceReader.ReadInt32(8856));
+                    start = baseUrl.IndexOf(AppConstants.UrlSchemeSeparator, (StringComparison)EmbeddedResourceReader.ReadInt32(8856));
                     if (start < EmbeddedResourceReader.ReadInt32(8860))
                     {
                         return null;
                     }
-                    start += AppConstants.StringConstant17.Length;
+                    start += AppConstants.UrlSchemeSeparator.Length;
                     int end;
-                    end = baseUrl.IndexOf(AppConstants.CharConstant58, start);
+                    end = baseUrl.IndexOf(AppConstants.UrlQueryMarker, start);
                     start = baseUrl.IndexOf(AppConstants.CharConstant54, start);
                     if (end < EmbeddedResourceReader.ReadInt32(8864))
                     {
@@ -147,26 +147,26 @@ namespace App.Parsing
                     return StringConcat3.Concatenate(baseUrl.Substring(EmbeddedResourceReader.ReadInt32(8876), end < start ? start : end), AppConstants.StringConstant07, link.Substring(EmbeddedResourceReader.ReadInt32(8880)));
                 }
             }
-            // A link starting with CharConstant58 replaces only the base's part from its first
-            // CharConstant58 on. A base without one, or with one at the very start, gets the link
+            // A link starting with UrlQueryMarker replaces only the base's part from its first
+            // UrlQueryMarker on. A base without one, or with one at the very start, gets the link
             // appended as is.
-            if (firstChar == AppConstants.CharConstant58)
+            if (firstChar == AppConstants.UrlQueryMarker)
             {
                 int queryIndex;
-                queryIndex = baseUrl.IndexOf(AppConstants.CharConstant58);
+                queryIndex = baseUrl.IndexOf(AppConstants.UrlQueryMarker);
                 if (queryIndex <= EmbeddedResourceReader.ReadInt32(8884))
                 {
                     return StringConcatenator.Concat(baseUrl, link);
                 }
                 return StringConcatenator.Concat(baseUrl.Substring(EmbeddedResourceReader.ReadInt32(8888), queryIndex), link);
             }
-            int hostStart = baseUrl.IndexOf(AppConstants.StringConstant17, (StringComparison)EmbeddedResourceReader.ReadInt32(8892));
+            int hostStart = baseUrl.IndexOf(AppConstants.UrlSchemeSeparator, (StringComparison)EmbeddedResourceReader.ReadInt32(8892));
             if (hostStart < EmbeddedResourceReader.ReadInt32(8896))
             {
                 return null;
             }
-            hostStart += AppConstants.StringConstant17.Length;
-            int pathEnd = baseUrl.IndexOf(AppConstants.CharConstant58, hostStart);
+            hostStart += AppConstants.UrlSchemeSeparator.Length;
+            int pathEnd = baseUrl.IndexOf(AppConstants.UrlQueryMarker, hostStart);
             hostStart = baseUrl.IndexOf(AppConstants.CharConstant54, hostStart);
             if (pathEnd < EmbeddedResourceReader.ReadInt32(8900))
             {
@@ -189,13 +189,13 @@ namespace App.Parsing
             }
             // The writer's capacity is the input length. Decoding only shrinks or keeps the
             // length, so the arrays never need to grow.
-            Utf7Writer writer = new Utf7Writer(text.Length, Encoding.GetEncoding(AppConstants.IntConstant57));
+            Utf7Writer writer = new Utf7Writer(text.Length, Encoding.GetEncoding(AppConstants.TextCodePage));
             for (int index = EmbeddedResourceReader.ReadInt32(8916), length = text.Length; index < length; index += EmbeddedResourceReader.ReadInt32(9008))
             {
                 char current = text[index];
                 if (current == AppConstants.CharConstant45)
                 {
-                    current = AppConstants.CharConstant40;
+                    current = AppConstants.SpaceChar;
                 }
                 else if (current == AppConstants.CharConstant66 && index < length - EmbeddedResourceReader.ReadInt32(8920))
                 {
@@ -249,9 +249,9 @@ namespace App.Parsing
         }
         private static int HexDigitValue(char value)
         {
-            if ((value >= AppConstants.CharConstant07 && value <= AppConstants.CharConstant09))
+            if ((value >= AppConstants.CharConstant07 && value <= AppConstants.LastDigitChar))
             {
-                return value - AppConstants.UnsignedConstant01;
+                return value - AppConstants.DigitCharBase;
             }
             if ((value >= AppConstants.CharConstant10 && value <= AppConstants.CharConstant11))
             {
@@ -267,7 +267,7 @@ namespace App.Parsing
         }
         /// <summary>
         /// Returns null for null input. Text without CharConstant64 is returned with leading chars
-        /// at or below CharConstant40 removed, yet all-whitespace text comes back whole.
+        /// at or below SpaceChar removed, yet all-whitespace text comes back whole.
         /// </summary>
         public static string EncodeModifiedUtf7(string text)
         {
@@ -279,7 +279,7 @@ namespace App.Parsing
             {
                 for (int index = EmbeddedResourceReader.ReadInt32(9024), length = text.Length; index < length; index += EmbeddedResourceReader.ReadInt32(9028))
                 {
-                    if (text[index] > AppConstants.CharConstant40)
+                    if (text[index] > AppConstants.SpaceChar)
                     {
                         if (index == 0)
                         {
@@ -292,7 +292,7 @@ namespace App.Parsing
             }
             else
             {
-                // Leading chars at or below CharConstant40 are dropped until the first other char
+                // Leading chars at or below SpaceChar are dropped until the first other char
                 // is seen. After that, every char is kept.
                 bool started;
                 started = EmbeddedResourceReader.ReadInt32(9032) != 0;
@@ -305,7 +305,7 @@ namespace App.Parsing
                     Char current = text[index];
                     if (!started)
                     {
-                        if (current <= AppConstants.CharConstant40)
+                        if (current <= AppConstants.SpaceChar)
                         {
                             continue;
                         }
@@ -324,16 +324,16 @@ namespace App.Parsing
                             if (kind == AppConstants.CharConstant14 || kind == AppConstants.CharConstant29)
                             {
                                 int code = EmbeddedResourceReader.ReadInt32(9068);
-                                Char next = AppConstants.CharConstant03;
+                                Char next = AppConstants.NoCharSentinel;
                                 int scan = index + EmbeddedResourceReader.ReadInt32(9072);
                                 while (true)
                                 {
-                                    // Reaching the end of the text leaves next as CharConstant03,
+                                    // Reaching the end of the text leaves next as NoCharSentinel,
                                     // which counts as an acceptable terminator and is not copied
                                     // back.
                                     if (scan >= length)
                                     {
-                                        next = AppConstants.CharConstant03;
+                                        next = AppConstants.NoCharSentinel;
                                         break;
                                     }
                                     next = text[scan];
@@ -344,14 +344,14 @@ namespace App.Parsing
                                     // Stops adding digits once code passes the limit, so a long
                                     // digit run cannot overflow int. The oversized value then
                                     // fails the range check below and the text is kept literally.
-                                    if (EmbeddedResourceReader.ReadInt32(9080) < code || (next < AppConstants.CharConstant07 || next > AppConstants.CharConstant09) && (next < AppConstants.CharConstant10 || next > AppConstants.CharConstant11) && (next < AppConstants.CharConstant16 || next > AppConstants.CharConstant19))
+                                    if (EmbeddedResourceReader.ReadInt32(9080) < code || (next < AppConstants.CharConstant07 || next > AppConstants.LastDigitChar) && (next < AppConstants.CharConstant10 || next > AppConstants.CharConstant11) && (next < AppConstants.CharConstant16 || next > AppConstants.CharConstant19))
                                     {
                                         break;
                                     }
                                     digits.Append(next);
-                                    if (next >= AppConstants.CharConstant07 && next <= AppConstants.CharConstant09)
+                                    if (next >= AppConstants.CharConstant07 && next <= AppConstants.LastDigitChar)
                                     {
-                                        code = code * EmbeddedResourceReader.ReadInt32(9084) + (next - AppConstants.UnsignedConstant01);
+                                        code = code * EmbeddedResourceReader.ReadInt32(9084) + (next - AppConstants.DigitCharBase);
                                     }
                                     else if (next >= AppConstants.CharConstant10 && next <= AppConstants.CharConstant11)
                                     {
@@ -364,10 +364,10 @@ namespace App.Parsing
                                     scan += EmbeddedResourceReader.ReadInt32(9104);
                                 }
                                 // A reference counts only when followed by a char at or below
-                                // CharConstant40, CharConstant50, or end of text, and only when
+                                // SpaceChar, CharConstant50, or end of text, and only when
                                 // its value fits the limit. Otherwise the original chars are
                                 // restored in full.
-                                if ((next <= AppConstants.CharConstant40 || next == AppConstants.CharConstant50) && EmbeddedResourceReader.ReadInt32(9108) >= code)
+                                if ((next <= AppConstants.SpaceChar || next == AppConstants.CharConstant50) && EmbeddedResourceReader.ReadInt32(9108) >= code)
                                 {
                                     buffer.Append((char)code);
                                 }
@@ -377,7 +377,7 @@ namespace App.Parsing
                                     buffer.Append(marker);
                                     buffer.Append(kind);
                                     buffer.Append(digits.ToString());
-                                    if (next != AppConstants.CharConstant03)
+                                    if (next != AppConstants.NoCharSentinel)
                                     {
                                         buffer.Append(next);
                                     }
@@ -386,31 +386,31 @@ namespace App.Parsing
                                 // starts empty.
                                 digits.Length = EmbeddedResourceReader.ReadInt32(9112);
                             }
-                            else if (kind >= AppConstants.CharConstant07 && kind <= AppConstants.CharConstant09)
+                            else if (kind >= AppConstants.CharConstant07 && kind <= AppConstants.LastDigitChar)
                             {
                                 int code = EmbeddedResourceReader.ReadInt32(9116);
-                                Char next = AppConstants.CharConstant03;
+                                Char next = AppConstants.NoCharSentinel;
                                 digits.Append(kind);
-                                code = code * EmbeddedResourceReader.ReadInt32(9120) + (kind - AppConstants.UnsignedConstant01);
+                                code = code * EmbeddedResourceReader.ReadInt32(9120) + (kind - AppConstants.DigitCharBase);
                                 int scan = index + EmbeddedResourceReader.ReadInt32(9124);
                                 while (true)
                                 {
                                     if (scan >= length)
                                     {
-                                        next = AppConstants.CharConstant03;
+                                        next = AppConstants.NoCharSentinel;
                                         break;
                                     }
                                     next = text[scan];
                                     index += EmbeddedResourceReader.ReadInt32(9128);
-                                    if (EmbeddedResourceReader.ReadInt32(9132) < code || next < AppConstants.CharConstant07 || next > AppConstants.CharConstant09)
+                                    if (EmbeddedResourceReader.ReadInt32(9132) < code || next < AppConstants.CharConstant07 || next > AppConstants.LastDigitChar)
                                     {
                                         break;
                                     }
                                     digits.Append(next);
-                                    code = code * EmbeddedResourceReader.ReadInt32(9136) + (next - AppConstants.UnsignedConstant01);
+                                    code = code * EmbeddedResourceReader.ReadInt32(9136) + (next - AppConstants.DigitCharBase);
                                     scan += EmbeddedResourceReader.ReadInt32(9140);
                                 }
-                                if ((next <= AppConstants.CharConstant40 || next == AppConstants.CharConstant50) && EmbeddedResourceReader.ReadInt32(9144) >= code)
+                                if ((next <= AppConstants.SpaceChar || next == AppConstants.CharConstant50) && EmbeddedResourceReader.ReadInt32(9144) >= code)
                                 {
                                     buffer.Append((char)code);
                                 }
@@ -419,7 +419,7 @@ namespace App.Parsing
                                     buffer.Append(current);
                                     buffer.Append(marker);
                                     buffer.Append(digits.ToString());
-                                    if (next != AppConstants.CharConstant03)
+                                    if (next != AppConstants.NoCharSentinel)
                                     {
                                         buffer.Append(next);
                                     }
@@ -435,7 +435,7 @@ namespace App.Parsing
                         }
                         else
                         {
-                            Char next = AppConstants.CharConstant03;
+                            Char next = AppConstants.NoCharSentinel;
                             Char replacement;
                             digits.Append(marker);
                             int scan;
@@ -443,14 +443,14 @@ namespace App.Parsing
                             {
                                 if (scan >= length)
                                 {
-                                    next = AppConstants.CharConstant03;
+                                    next = AppConstants.NoCharSentinel;
                                     break;
                                 }
                                 next = text[scan];
                                 index += EmbeddedResourceReader.ReadInt32(9156);
                                 // Name chars are collected from three ranges. The named form
                                 // accepts a wider letter range than the hex check.
-                                if ((next < AppConstants.CharConstant07 || next > AppConstants.CharConstant09) && (next < AppConstants.CharConstant10 || next > AppConstants.CharConstant15) && (next < AppConstants.CharConstant16 || next > AppConstants.CharConstant30))
+                                if ((next < AppConstants.CharConstant07 || next > AppConstants.LastDigitChar) && (next < AppConstants.CharConstant10 || next > AppConstants.CharConstant15) && (next < AppConstants.CharConstant16 || next > AppConstants.CharConstant30))
                                 {
                                     break;
                                 }
@@ -458,7 +458,7 @@ namespace App.Parsing
                             }
                             string name = digits.ToString();
                             digits.Length = EmbeddedResourceReader.ReadInt32(9164);
-                            if (next <= AppConstants.CharConstant40 || next == AppConstants.CharConstant50)
+                            if (next <= AppConstants.SpaceChar || next == AppConstants.CharConstant50)
                             {
                                 // Unknown names, or names without a proper terminator, are written
                                 // back unchanged together with the char that ended them.
@@ -470,7 +470,7 @@ namespace App.Parsing
                             }
                             buffer.Append(current);
                             buffer.Append(name);
-                            if (next != AppConstants.CharConstant03)
+                            if (next != AppConstants.NoCharSentinel)
                             {
                                 buffer.Append(next);
                             }
@@ -485,7 +485,7 @@ namespace App.Parsing
             }
         }
         /// <summary>
-        /// Builds the app's folder paths, each ending in CharConstant01 so file names can be joined
+        /// Builds the app's folder paths, each ending in FolderSeparatorChar so file names can be joined
         /// directly. Order matters: each step may return early, which leaves later paths unset.
         /// </summary>
         public static bool InitializePaths()
@@ -493,30 +493,30 @@ namespace App.Parsing
             string path = System.Environment.GetFolderPath((System.Environment.SpecialFolder)EmbeddedResourceReader.ReadInt32(9172));
             // Appends the separator only when it is missing. This indexing assumes the folder path
             // is not empty.
-            if (path[path.Length - EmbeddedResourceReader.ReadInt32(9176)] != AppConstants.CharConstant01)
+            if (path[path.Length - EmbeddedResourceReader.ReadInt32(9176)] != AppConstants.FolderSeparatorChar)
             {
-                path = StringConcatenator.Concat(path, AppConstants.StringConstant01);
+                path = StringConcatenator.Concat(path, AppConstants.FolderSeparator);
             }
-            CategoryConfig.DataDirectory = StringConcat3.Concatenate(path, CategoryConfig.DataDirectoryName, AppConstants.StringConstant01);
+            CategoryConfig.DataDirectory = StringConcat3.Concatenate(path, CategoryConfig.DataDirectoryName, AppConstants.FolderSeparator);
             if (!FileOperations.EnsureDirectory(CategoryConfig.DataDirectory, EmbeddedResourceReader.ReadInt32(9180) != 0))
             {
                 return EmbeddedResourceReader.ReadInt32(9184) != 0;
             }
-            CategoryConfig.RelationQueueDirectory = StringConcat3.Concatenate(path, CategoryConfig.RelationQueueDirectoryName, AppConstants.StringConstant01);
+            CategoryConfig.RelationQueueDirectory = StringConcat3.Concatenate(path, CategoryConfig.RelationQueueDirectoryName, AppConstants.FolderSeparator);
             if (!FileOperations.EnsureDirectory(CategoryConfig.RelationQueueDirectory, EmbeddedResourceReader.ReadInt32(9188) != 0))
             {
                 return EmbeddedResourceReader.ReadInt32(9192) != 0;
             }
             path = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads).ToString();
-            if (path[path.Length - EmbeddedResourceReader.ReadInt32(9196)] != AppConstants.CharConstant01)
+            if (path[path.Length - EmbeddedResourceReader.ReadInt32(9196)] != AppConstants.FolderSeparatorChar)
             {
-                path = StringConcatenator.Concat(path, AppConstants.StringConstant01);
+                path = StringConcatenator.Concat(path, AppConstants.FolderSeparator);
             }
             CategoryConfig.DownloadsDirectory = path;
             path = ContentReader.App.Context.CacheDir.AbsolutePath;
-            if (path[path.Length - EmbeddedResourceReader.ReadInt32(9200)] != AppConstants.CharConstant01)
+            if (path[path.Length - EmbeddedResourceReader.ReadInt32(9200)] != AppConstants.FolderSeparatorChar)
             {
-                path = StringConcatenator.Concat(path, AppConstants.StringConstant01);
+                path = StringConcatenator.Concat(path, AppConstants.FolderSeparator);
             }
             CategoryConfig.CacheDirectory = path;
             // Data loading runs only after every folder path above is set, since it may rely on

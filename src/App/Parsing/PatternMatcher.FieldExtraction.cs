@@ -35,9 +35,9 @@ namespace App.Parsing
 							// constant are dropped only while the buffer is still empty, which
 							// trims leading whitespace-like characters but keeps them between
 							// words.
-							if (ch != AppConstants.CharConstant05 && ch != AppConstants.CharConstant06)
+							if (ch != AppConstants.CharConstant05 && ch != AppConstants.LineBreakChar)
 							{
-								if (ch > AppConstants.CharConstant40 || ScratchBuffer.Length != 0)
+								if (ch > AppConstants.SpaceChar || ScratchBuffer.Length != 0)
 								{
 									ScratchBuffer.Append(ch);
 								}
@@ -82,9 +82,9 @@ namespace App.Parsing
 							for (int k = EmbeddedResourceReader.ReadInt32(14380); k < block.Label.Length; k += EmbeddedResourceReader.ReadInt32(14384))
 							{
 								char ch = block.Label[k];
-								if (ch != AppConstants.CharConstant05 && ch != AppConstants.CharConstant06)
+								if (ch != AppConstants.CharConstant05 && ch != AppConstants.LineBreakChar)
 								{
-									if (ch > AppConstants.CharConstant40 || ScratchBuffer.Length != 0)
+									if (ch > AppConstants.SpaceChar || ScratchBuffer.Length != 0)
 									{
 										ScratchBuffer.Append(ch);
 									}
@@ -133,13 +133,13 @@ namespace App.Parsing
 					do
 					{
 						bool matched = EmbeddedResourceReader.ReadInt32(14428) != 0;
-						if (ch <= AppConstants.CharConstant40 || ch == AppConstants.CharConstant50)
+						if (ch <= AppConstants.SpaceChar || ch == AppConstants.CharConstant50)
 						{
 							found = EmbeddedResourceReader.ReadInt32(14432);
 							for (int k = pos + EmbeddedResourceReader.ReadInt32(14436); k < length; k += EmbeddedResourceReader.ReadInt32(14440))
 							{
 								ch = source[k];
-								if (ch > AppConstants.CharConstant40 && ch != AppConstants.CharConstant50)
+								if (ch > AppConstants.SpaceChar && ch != AppConstants.CharConstant50)
 								{
 									found = k;
 									break;
@@ -169,7 +169,7 @@ namespace App.Parsing
 							for (int k = pos + EmbeddedResourceReader.ReadInt32(14464); k < length; k += EmbeddedResourceReader.ReadInt32(14468))
 							{
 								ch = source[k];
-								if (ch > AppConstants.CharConstant40)
+								if (ch > AppConstants.SpaceChar)
 								{
 									found = k;
 									break;
@@ -184,7 +184,7 @@ namespace App.Parsing
 							{
 								for (int k = end, floor = start + EmbeddedResourceReader.ReadInt32(14476); k >= floor; k -= EmbeddedResourceReader.ReadInt32(14480))
 								{
-									if (source[k] > AppConstants.CharConstant40)
+									if (source[k] > AppConstants.SpaceChar)
 									{
 										end = k;
 										break;
@@ -206,13 +206,13 @@ namespace App.Parsing
 											break;
 										}
 										ch = source[pos];
-										if (ch <= AppConstants.CharConstant40)
+										if (ch <= AppConstants.SpaceChar)
 										{
 											found = EmbeddedResourceReader.ReadInt32(14532);
 											for (int k = pos + EmbeddedResourceReader.ReadInt32(14536); k < length; k += EmbeddedResourceReader.ReadInt32(14540))
 											{
 												ch = source[k];
-												if (ch > AppConstants.CharConstant40)
+												if (ch > AppConstants.SpaceChar)
 												{
 													found = k;
 													break;
@@ -225,11 +225,11 @@ namespace App.Parsing
 											}
 											pos = found;
 										}
-										if (ch == AppConstants.CharConstant43)
+										if (ch == AppConstants.PrimaryQuoteChar)
 										{
 											bracket = KindLeft;
 										}
-										else if (ch == AppConstants.CharConstant44)
+										else if (ch == AppConstants.AlternateQuoteChar)
 										{
 											bracket = KindRight;
 										}
@@ -245,7 +245,7 @@ namespace App.Parsing
 												found = EmbeddedResourceReader.ReadInt32(14556);
 												for (int k = pos + EmbeddedResourceReader.ReadInt32(14560); k < length; k += EmbeddedResourceReader.ReadInt32(14564))
 												{
-													if (source[k] > AppConstants.CharConstant40)
+													if (source[k] > AppConstants.SpaceChar)
 													{
 														found = k;
 														break;
@@ -262,7 +262,7 @@ namespace App.Parsing
 												for (int k = pos; k < length; k += EmbeddedResourceReader.ReadInt32(14596))
 												{
 													char next = source[k];
-													if (next == AppConstants.CharConstant55)
+													if (next == AppConstants.EscapeChar)
 													{
 														// A backslash-style escape character copies the
 														// character after it and skips both. The escapes
@@ -301,7 +301,7 @@ namespace App.Parsing
 												for (int k = pos + EmbeddedResourceReader.ReadInt32(14616); k < length; k += EmbeddedResourceReader.ReadInt32(14624))
 												{
 													ch = source[k];
-													if (ch == AppConstants.CharConstant55)
+													if (ch == AppConstants.EscapeChar)
 													{
 														k += EmbeddedResourceReader.ReadInt32(14620);
 													}
@@ -325,7 +325,7 @@ namespace App.Parsing
 												for (int k = pos; k < length; k += EmbeddedResourceReader.ReadInt32(14668))
 												{
 													ch = source[k];
-													if (ch == AppConstants.CharConstant55)
+													if (ch == AppConstants.EscapeChar)
 													{
 														if (k + EmbeddedResourceReader.ReadInt32(14648) < length)
 														{
@@ -374,7 +374,7 @@ namespace App.Parsing
 												for (int k = pos + EmbeddedResourceReader.ReadInt32(14704); k < length; k += EmbeddedResourceReader.ReadInt32(14712))
 												{
 													char next = source[k];
-													if (next == AppConstants.CharConstant55)
+													if (next == AppConstants.EscapeChar)
 													{
 														k += EmbeddedResourceReader.ReadInt32(14708);
 													}
@@ -395,7 +395,7 @@ namespace App.Parsing
 											for (int k = pos + EmbeddedResourceReader.ReadInt32(14728); k < length; k += EmbeddedResourceReader.ReadInt32(14736))
 											{
 												ch = source[k];
-												if (ch == AppConstants.CharConstant55)
+												if (ch == AppConstants.EscapeChar)
 												{
 													k += EmbeddedResourceReader.ReadInt32(14732);
 												}
@@ -415,11 +415,11 @@ namespace App.Parsing
 									}
 									else
 									{
-										if (ch == AppConstants.CharConstant43)
+										if (ch == AppConstants.PrimaryQuoteChar)
 										{
 											bracket = KindLeft;
 										}
-										else if (ch == AppConstants.CharConstant44)
+										else if (ch == AppConstants.AlternateQuoteChar)
 										{
 											bracket = KindRight;
 										}
@@ -433,7 +433,7 @@ namespace App.Parsing
 											for (int k = pos + EmbeddedResourceReader.ReadInt32(14752); k < length; k += EmbeddedResourceReader.ReadInt32(14760))
 											{
 												char next = source[k];
-												if (next == AppConstants.CharConstant55)
+												if (next == AppConstants.EscapeChar)
 												{
 													k += EmbeddedResourceReader.ReadInt32(14756);
 												}
@@ -470,7 +470,7 @@ namespace App.Parsing
 									for (int k = pos + EmbeddedResourceReader.ReadInt32(14788); k < length; k += EmbeddedResourceReader.ReadInt32(14792))
 									{
 										ch = source[k];
-										if (ch > AppConstants.CharConstant40 && ch != AppConstants.CharConstant54 && ch != AppConstants.CharConstant49)
+										if (ch > AppConstants.SpaceChar && ch != AppConstants.CharConstant54 && ch != AppConstants.CharConstant49)
 										{
 											found = k;
 											break;
@@ -525,13 +525,13 @@ namespace App.Parsing
 								while (true)
 								{
 									bool assigned = EmbeddedResourceReader.ReadInt32(14844) != 0;
-									if (ch <= AppConstants.CharConstant40 || ch == AppConstants.CharConstant49)
+									if (ch <= AppConstants.SpaceChar || ch == AppConstants.CharConstant49)
 									{
 										found = EmbeddedResourceReader.ReadInt32(14848);
 										for (int k = pos + EmbeddedResourceReader.ReadInt32(14852); k < length; k += EmbeddedResourceReader.ReadInt32(14856))
 										{
 											ch = line[k];
-											if (ch > AppConstants.CharConstant40 && ch != AppConstants.CharConstant49)
+											if (ch > AppConstants.SpaceChar && ch != AppConstants.CharConstant49)
 											{
 												found = k;
 												break;
@@ -571,7 +571,7 @@ namespace App.Parsing
 										for (int k = pos + EmbeddedResourceReader.ReadInt32(14888); k < length; k += EmbeddedResourceReader.ReadInt32(14892))
 										{
 											ch = line[k];
-											if (ch > AppConstants.CharConstant40)
+											if (ch > AppConstants.SpaceChar)
 											{
 												found = k;
 												break;
@@ -586,21 +586,21 @@ namespace App.Parsing
 										{
 											int digitStart = EmbeddedResourceReader.ReadInt32(14900);
 											int suffixStart = EmbeddedResourceReader.ReadInt32(14904);
-											char suffix = AppConstants.CharConstant03;
+											char suffix = AppConstants.NoCharSentinel;
 											found = length;
 											for (int k = pos + EmbeddedResourceReader.ReadInt32(14908); k < length; k += EmbeddedResourceReader.ReadInt32(14920))
 											{
 												ch = line[k];
-												if (ch <= AppConstants.CharConstant40 || ch == AppConstants.CharConstant49)
+												if (ch <= AppConstants.SpaceChar || ch == AppConstants.CharConstant49)
 												{
 													found = k;
 													break;
 												}
-												if (digitStart < EmbeddedResourceReader.ReadInt32(14912) && ch >= AppConstants.CharConstant07 && ch <= AppConstants.CharConstant09)
+												if (digitStart < EmbeddedResourceReader.ReadInt32(14912) && ch >= AppConstants.CharConstant07 && ch <= AppConstants.LastDigitChar)
 												{
 													digitStart = k;
 												}
-												if (suffixStart < EmbeddedResourceReader.ReadInt32(14916) && (ch < AppConstants.CharConstant07 || ch > AppConstants.CharConstant09))
+												if (suffixStart < EmbeddedResourceReader.ReadInt32(14916) && (ch < AppConstants.CharConstant07 || ch > AppConstants.LastDigitChar))
 												{
 													suffixStart = k;
 													suffix = ch;
@@ -869,11 +869,11 @@ namespace App.Parsing
 									// classes the parts are compared against. The whitespace-like
 									// class also satisfies parts of the letter class.
 									char current = text[scan];
-									if ((current >= AppConstants.CharConstant07 && current <= AppConstants.CharConstant09) || (current >= AppConstants.CharConstant33 && current <= AppConstants.CharConstant34))
+									if ((current >= AppConstants.CharConstant07 && current <= AppConstants.LastDigitChar) || (current >= AppConstants.CharConstant33 && current <= AppConstants.CharConstant34))
 									{
 										charClass = IntTable32;
 									}
-									else if (current <= AppConstants.CharConstant40 || current == AppConstants.CharConstant41 || current == AppConstants.CharConstant42)
+									else if (current <= AppConstants.SpaceChar || current == AppConstants.CharConstant41 || current == AppConstants.CharConstant42)
 									{
 										charClass = IntTable17;
 									}
@@ -970,11 +970,11 @@ namespace App.Parsing
 										break;
 									}
 									char current = text[scan];
-									if ((current >= AppConstants.CharConstant07 && current <= AppConstants.CharConstant09) || (current >= AppConstants.CharConstant33 && current <= AppConstants.CharConstant34))
+									if ((current >= AppConstants.CharConstant07 && current <= AppConstants.LastDigitChar) || (current >= AppConstants.CharConstant33 && current <= AppConstants.CharConstant34))
 									{
 										charClass = IntTable32;
 									}
-									else if (current <= AppConstants.CharConstant40 || current == AppConstants.CharConstant41 || current == AppConstants.CharConstant42)
+									else if (current <= AppConstants.SpaceChar || current == AppConstants.CharConstant41 || current == AppConstants.CharConstant42)
 									{
 										charClass = IntTable17;
 									}

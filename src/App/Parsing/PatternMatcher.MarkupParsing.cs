@@ -30,8 +30,8 @@ namespace App.Parsing
 			int tagHash = ReadInt32(15840);
 			int tagFlags = ReadInt32(15844);
 			int nodeFlags = ReadInt32(15848);
-			char ch = CharConstant03;
-			char nextCh = CharConstant03;
+			char ch = NoCharSentinel;
+			char nextCh = NoCharSentinel;
 			Block node = null;
 			Block block;
 			System.Text.StringBuilder name = new System.Text.StringBuilder();
@@ -52,19 +52,19 @@ namespace App.Parsing
 						int found = ReadInt32(15856);
 						bool unformatted = ch == CharConstant56;
 						// Characters in the CharConstant10 to CharConstant15 range are shifted by
-						// CharConstant31 as they are appended, so tag names are folded before the
+						// CaseFoldOffset as they are appended, so tag names are folded before the
 						// map lookup.
-						name.Append(ch < CharConstant10 || ch > CharConstant15 ? ch : (char)(ch + CharConstant31));
+						name.Append(ch < CharConstant10 || ch > CharConstant15 ? ch : (char)(ch + CaseFoldOffset));
 						for (int scan = pos + ReadInt32(15860); scan < end; scan += ReadInt32(15864))
 						{
 							ch = input[scan];
-							if (ch <= CharConstant40 || ch == CharConstant54 || ch == CharConstant47)
+							if (ch <= SpaceChar || ch == CharConstant54 || ch == TagCloseChar)
 							{
 								found = scan;
 								break;
 							}
 
-							name.Append(ch < CharConstant10 || ch > CharConstant15 ? ch : (char)(ch + CharConstant31));
+							name.Append(ch < CharConstant10 || ch > CharConstant15 ? ch : (char)(ch + CaseFoldOffset));
 						}
 						// The tag name runs to the end of the input, so the tag is incomplete and
 						// parsing stops, leaving the trailing text unparsed.
@@ -528,7 +528,7 @@ namespace App.Parsing
 						}
 					}
 
-					if (ch != CharConstant47)
+					if (ch != TagCloseChar)
 					{
 						bool failed = (byte)ReadInt32(16176) != 0;
 						int stop = ReadInt32(16180);
@@ -536,13 +536,13 @@ namespace App.Parsing
 						{
 							// Skip whitespace and CharConstant54 between attributes. Reaching the
 							// end of the input fails the whole tag.
-							if (ch <= CharConstant40 || ch == CharConstant54)
+							if (ch <= SpaceChar || ch == CharConstant54)
 							{
 								stop = ReadInt32(16184);
 								for (int si = pos + ReadInt32(16188); si < end; si += ReadInt32(16192))
 								{
 									ch = input[si];
-									if (ch > CharConstant40 && ch != CharConstant54)
+									if (ch > SpaceChar && ch != CharConstant54)
 									{
 										stop = si;
 										break;
@@ -554,7 +554,7 @@ namespace App.Parsing
 									break;
 								}
 								pos = stop;
-								if (ch == CharConstant47)
+								if (ch == TagCloseChar)
 								{
 									break;
 								}
@@ -563,17 +563,17 @@ namespace App.Parsing
 							stop = ReadInt32(16204);
 							if (openTag != ShortTable05)
 							{
-								name.Append(ch < CharConstant10 || ch > CharConstant15 ? ch : (char)(ch + CharConstant31));
+								name.Append(ch < CharConstant10 || ch > CharConstant15 ? ch : (char)(ch + CaseFoldOffset));
 								for (int ni = pos + ReadInt32(16208); ni < end; ni += ReadInt32(16212))
 								{
 									ch = input[ni];
-									if (ch <= CharConstant40 || ch == CharConstant54 || ch == CharConstant57 || ch == CharConstant47)
+									if (ch <= SpaceChar || ch == CharConstant54 || ch == KeyValueSeparator || ch == TagCloseChar)
 									{
 										stop = ni;
 										break;
 									}
 
-									name.Append(ch < CharConstant10 || ch > CharConstant15 ? ch : (char)(ch + CharConstant31));
+									name.Append(ch < CharConstant10 || ch > CharConstant15 ? ch : (char)(ch + CaseFoldOffset));
 								}
 								if (stop < ReadInt32(16216))
 								{
@@ -642,18 +642,18 @@ namespace App.Parsing
 								}
 							}
 
-							if (ch == CharConstant47)
+							if (ch == TagCloseChar)
 							{
 								break;
 							}
 
-							if (ch <= CharConstant40)
+							if (ch <= SpaceChar)
 							{
 								stop = ReadInt32(16260);
 								for (int wi = pos + ReadInt32(16264); wi < end; wi += ReadInt32(16268))
 								{
 									ch = input[wi];
-									if (ch > CharConstant40)
+									if (ch > SpaceChar)
 									{
 										stop = wi;
 										break;
@@ -665,19 +665,19 @@ namespace App.Parsing
 									break;
 								}
 								pos = stop;
-								if (ch == CharConstant47)
+								if (ch == TagCloseChar)
 								{
 									break;
 								}
 							}
 
-							if (ch == CharConstant57)
+							if (ch == KeyValueSeparator)
 							{
 								stop = ReadInt32(16280);
 								for (int vi = pos + ReadInt32(16284); vi < end; vi += ReadInt32(16288))
 								{
 									ch = input[vi];
-									if (ch > CharConstant40)
+									if (ch > SpaceChar)
 									{
 										stop = vi;
 										break;
@@ -689,17 +689,17 @@ namespace App.Parsing
 									break;
 								}
 								pos = stop;
-								if (ch == CharConstant47)
+								if (ch == TagCloseChar)
 								{
 									break;
 								}
 
 								sbyte quoteKind = KindNone;
-								if (ch == CharConstant43)
+								if (ch == PrimaryQuoteChar)
 								{
 									quoteKind = KindLeft;
 								}
-								else if (ch == CharConstant44)
+								else if (ch == AlternateQuoteChar)
 								{
 									quoteKind = KindRight;
 								}
@@ -725,7 +725,7 @@ namespace App.Parsing
 												valueStart = ReadInt32(16316);
 												for (int ti = pos + ReadInt32(16320); ti < stop; ti += ReadInt32(16324))
 												{
-													if (input[ti] > CharConstant40)
+													if (input[ti] > SpaceChar)
 													{
 														valueStart = ti;
 														break;
@@ -737,7 +737,7 @@ namespace App.Parsing
 												// payload.
 												for (int bi = stop - ReadInt32(16328), limit = pos + ReadInt32(16332); bi >= limit; bi -= ReadInt32(16336))
 												{
-													if (input[bi] > CharConstant40)
+													if (input[bi] > SpaceChar)
 													{
 														valueEnd = bi;
 														break;
@@ -764,12 +764,12 @@ namespace App.Parsing
 									}
 									else
 									{
-										char valueCh = CharConstant03;
+										char valueCh = NoCharSentinel;
 										stop = ReadInt32(16348);
 										for (int li = pos + ReadInt32(16352); li < end; li += ReadInt32(16356))
 										{ // skip leading spaces
 											valueCh = input[li];
-											if (valueCh > CharConstant40)
+											if (valueCh > SpaceChar)
 											{
 												stop = li;
 												break;
@@ -790,16 +790,16 @@ namespace App.Parsing
 											do
 											{
 												stop = ReadInt32(16368);
-												name.Append(valueCh < CharConstant10 || valueCh > CharConstant15 ? valueCh : (char)(valueCh + CharConstant31));
+												name.Append(valueCh < CharConstant10 || valueCh > CharConstant15 ? valueCh : (char)(valueCh + CaseFoldOffset));
 												for (int ci = pos + ReadInt32(16372); ci < end; ci += ReadInt32(16376))
 												{
 													valueCh = input[ci];
-													if (valueCh <= CharConstant40 || valueCh == ch)
+													if (valueCh <= SpaceChar || valueCh == ch)
 													{
 														stop = ci;
 														break;
 													}
-													name.Append(valueCh < CharConstant10 || valueCh > CharConstant15 ? valueCh : (char)(valueCh + CharConstant31));
+													name.Append(valueCh < CharConstant10 || valueCh > CharConstant15 ? valueCh : (char)(valueCh + CaseFoldOffset));
 												}
 												if (stop < ReadInt32(16380))
 												{
@@ -834,7 +834,7 @@ namespace App.Parsing
 												for (int di = pos + ReadInt32(16412); di < end; di += ReadInt32(16416))
 												{ // skip spaces
 													valueCh = input[di];
-													if (valueCh > CharConstant40)
+													if (valueCh > SpaceChar)
 													{
 														stop = di;
 														break;
@@ -910,16 +910,16 @@ namespace App.Parsing
 									}
 									else
 									{
-										name.Append(ch < CharConstant10 || ch > CharConstant15 ? ch : (char)(ch + CharConstant31));
+										name.Append(ch < CharConstant10 || ch > CharConstant15 ? ch : (char)(ch + CaseFoldOffset));
 										for (int ui = pos + ReadInt32(16468); ui < end; ui += ReadInt32(16472))
 										{
 											ch = input[ui];
-											if (ch <= CharConstant40 || ch == CharConstant47)
+											if (ch <= SpaceChar || ch == TagCloseChar)
 											{
 												stop = ui;
 												break;
 											}
-											name.Append(ch < CharConstant10 || ch > CharConstant15 ? ch : (char)(ch + CharConstant31));
+											name.Append(ch < CharConstant10 || ch > CharConstant15 ? ch : (char)(ch + CaseFoldOffset));
 										}
 										if (stop < ReadInt32(16476))
 										{
@@ -950,7 +950,7 @@ namespace App.Parsing
 									}
 								}
 
-								if (ch == CharConstant47)
+								if (ch == TagCloseChar)
 								{
 									break;
 								}
@@ -964,9 +964,9 @@ namespace App.Parsing
 
 					// If the loop stopped before the tag's closing character, skip ahead to it. A
 					// tag without one ends the parse.
-					if (ch != CharConstant47)
+					if (ch != TagCloseChar)
 					{
-						int close = input.IndexOf(CharConstant47, pos + ReadInt32(16504));
+						int close = input.IndexOf(TagCloseChar, pos + ReadInt32(16504));
 						if (close < ReadInt32(16508))
 						{
 							break;
@@ -1445,10 +1445,10 @@ namespace App.Parsing
 				}
 				else
 				{
-					// Look one character ahead after CharConstant48 to tell whether a tag, a close
+					// Look one character ahead after TagOpenChar to tell whether a tag, a close
 					// tag or a special section starts here. nextCh keeps its old value when the
 					// input ends.
-					if (ch == CharConstant48 && pos + ReadInt32(16820) < end)
+					if (ch == TagOpenChar && pos + ReadInt32(16820) < end)
 					{
 						nextCh = input[pos + ReadInt32(16824)];
 					}
@@ -1456,14 +1456,14 @@ namespace App.Parsing
 					if (rawTag == ShortTable125)
 					{
 						// Inside a raw section, only the matching close name followed by
-						// whitespace, CharConstant54 or CharConstant47 ends the section. A longer
+						// whitespace, CharConstant54 or TagCloseChar ends the section. A longer
 						// name that merely starts the same way is kept as text.
-						if (ch == CharConstant48 && nextCh == CharConstant54 && pos + ReadInt32(16828) + StringTable05.Length < end)
+						if (ch == TagOpenChar && nextCh == CharConstant54 && pos + ReadInt32(16828) + StringTable05.Length < end)
 						{
 							if (string.Compare(input, pos + ReadInt32(16832), StringTable05, ReadInt32(16836), StringTable05.Length, (System.StringComparison)ReadInt32(16840)) == 0)
 							{
 								char commentEnd = input[pos + ReadInt32(16844) + StringTable05.Length];
-								if (commentEnd > CharConstant40 && commentEnd != CharConstant54 && commentEnd != CharConstant47)
+								if (commentEnd > SpaceChar && commentEnd != CharConstant54 && commentEnd != TagCloseChar)
 								{
 									continue;
 								}
@@ -1482,14 +1482,14 @@ namespace App.Parsing
 					}
 					else if (rawTag == ShortTable130)
 					{
-						if (ch == CharConstant48 && nextCh == CharConstant54)
+						if (ch == TagOpenChar && nextCh == CharConstant54)
 						{
 							if (pos + ReadInt32(16860) + StringTable06.Length < end)
 							{
 								if (string.Compare(input, pos + ReadInt32(16864), StringTable06, ReadInt32(16868), StringTable06.Length, (System.StringComparison)ReadInt32(16872)) == 0)
 								{
 									char sectionEnd = input[pos + ReadInt32(16876) + StringTable06.Length];
-									if (sectionEnd > CharConstant40 && sectionEnd != CharConstant54 && sectionEnd != CharConstant47)
+									if (sectionEnd > SpaceChar && sectionEnd != CharConstant54 && sectionEnd != TagCloseChar)
 									{
 										continue;
 									}
@@ -1505,11 +1505,11 @@ namespace App.Parsing
 							}
 						}
 
-						// Inside ShortTable130 sections, CharConstant05 and CharConstant06 are
+						// Inside ShortTable130 sections, CharConstant05 and LineBreakChar are
 						// dropped, and leading whitespace is skipped until text begins.
-						if (ch != CharConstant05 && ch != CharConstant06)
+						if (ch != CharConstant05 && ch != LineBreakChar)
 						{
-							if (ch <= CharConstant40)
+							if (ch <= SpaceChar)
 							{
 								if (OutputBuffer.Length == 0)
 								{
@@ -1521,14 +1521,14 @@ namespace App.Parsing
 					}
 					else if (rawTag == ShortTable139)
 					{
-						if (ch == CharConstant48 && nextCh == CharConstant54)
+						if (ch == TagOpenChar && nextCh == CharConstant54)
 						{
 							if (pos + ReadInt32(16892) + StringTable07.Length < end)
 							{
 								if (string.Compare(input, pos + ReadInt32(16896), StringTable07, ReadInt32(16900), StringTable07.Length, (System.StringComparison)ReadInt32(16904)) == 0)
 								{
 									char declEnd = input[pos + ReadInt32(16908) + StringTable07.Length];
-									if (declEnd > CharConstant40 && declEnd != CharConstant54 && declEnd != CharConstant47)
+									if (declEnd > SpaceChar && declEnd != CharConstant54 && declEnd != TagCloseChar)
 									{
 										continue;
 									}
@@ -1548,14 +1548,14 @@ namespace App.Parsing
 					}
 					else if (rawTag == ShortTable110)
 					{
-						if (ch == CharConstant48 && nextCh == CharConstant54)
+						if (ch == TagOpenChar && nextCh == CharConstant54)
 						{
 							if (pos + ReadInt32(16924) + StringTable03.Length < end)
 							{
 								if (string.Compare(input, pos + ReadInt32(16928), StringTable03, ReadInt32(16932), StringTable03.Length, (System.StringComparison)ReadInt32(16936)) == 0)
 								{
 									char preTagEnd = input[pos + ReadInt32(16940) + StringTable03.Length];
-									if (preTagEnd <= CharConstant40 || preTagEnd == CharConstant54 || preTagEnd == CharConstant47)
+									if (preTagEnd <= SpaceChar || preTagEnd == CharConstant54 || preTagEnd == TagCloseChar)
 									{
 										inTag = (byte)ReadInt32(16944) != 0;
 										badTag = (byte)ReadInt32(16948) != 0;
@@ -1571,9 +1571,9 @@ namespace App.Parsing
 						}
 
 						// Preformatted and script content is skipped in jumps to the next
-						// CharConstant48 rather than copied character by character. The trailing
+						// TagOpenChar rather than copied character by character. The trailing
 						// subtraction undoes the loop step.
-						pos = input.IndexOf(CharConstant48, pos + ReadInt32(16956));
+						pos = input.IndexOf(TagOpenChar, pos + ReadInt32(16956));
 						if (pos < ReadInt32(16960))
 						{
 							break;
@@ -1582,12 +1582,12 @@ namespace App.Parsing
 					}
 					else if (rawTag == ShortTable118)
 					{
-						if (ch == CharConstant48 && nextCh == CharConstant54 && pos + ReadInt32(16968) + StringTable04.Length < end)
+						if (ch == TagOpenChar && nextCh == CharConstant54 && pos + ReadInt32(16968) + StringTable04.Length < end)
 						{
 							if (string.Compare(input, pos + ReadInt32(16972), StringTable04, ReadInt32(16976), StringTable04.Length, (System.StringComparison)ReadInt32(16980)) == 0)
 							{
 								char scriptEnd = input[pos + ReadInt32(16984) + StringTable04.Length];
-								if (scriptEnd <= CharConstant40 || scriptEnd == CharConstant54 || scriptEnd == CharConstant47)
+								if (scriptEnd <= SpaceChar || scriptEnd == CharConstant54 || scriptEnd == TagCloseChar)
 								{
 									inTag = (byte)ReadInt32(16988) != 0;
 									badTag = (byte)ReadInt32(16992) != 0;
@@ -1600,7 +1600,7 @@ namespace App.Parsing
 							}
 						}
 
-						pos = input.IndexOf(CharConstant48, pos + ReadInt32(17000));
+						pos = input.IndexOf(TagOpenChar, pos + ReadInt32(17000));
 						if (pos < ReadInt32(17004))
 						{
 							break;
@@ -1609,7 +1609,7 @@ namespace App.Parsing
 					}
 					else
 					{
-						if (ch == CharConstant48 && nextCh == CharConstant56)
+						if (ch == TagOpenChar && nextCh == CharConstant56)
 						{
 							if (pos + ReadInt32(17012) + StringTable01.Length < end)
 							{
@@ -1628,7 +1628,7 @@ namespace App.Parsing
 							}
 						}
 
-						if (ch == CharConstant48)
+						if (ch == TagOpenChar)
 						{
 							// A tag starts only when a letter, CharConstant54 or CharConstant56
 							// follows. Anything else is kept as plain text.
@@ -1672,7 +1672,7 @@ namespace App.Parsing
 
 								if (nextCh == CharConstant54)
 								{
-									char afterSlash = CharConstant03;
+									char afterSlash = NoCharSentinel;
 									if (pos + ReadInt32(17068) < end)
 									{
 										afterSlash = input[pos + ReadInt32(17072)];

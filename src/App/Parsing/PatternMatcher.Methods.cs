@@ -73,13 +73,13 @@ namespace App.Parsing
 					for (int k = pos; k < found; k++)
 					{
 						char ch = text[k];
-						if (ch > AppConstants.CharConstant40 || ScratchBuffer.Length != 0)
+						if (ch > AppConstants.SpaceChar || ScratchBuffer.Length != 0)
 						{
-							ScratchBuffer.Append(ch < AppConstants.CharConstant10 || ch > AppConstants.CharConstant15 ? ch : (char)(ch + AppConstants.CharConstant31));
+							ScratchBuffer.Append(ch < AppConstants.CharConstant10 || ch > AppConstants.CharConstant15 ? ch : (char)(ch + AppConstants.CaseFoldOffset));
 						}
 					}
 					int nameEnd = ScratchBuffer.Length;
-					while (nameEnd > 0 && ScratchBuffer[nameEnd - 1] <= AppConstants.CharConstant40)
+					while (nameEnd > 0 && ScratchBuffer[nameEnd - 1] <= AppConstants.SpaceChar)
 					{
 						nameEnd--;
 					}
@@ -115,7 +115,7 @@ namespace App.Parsing
 
 		private static bool IsValueEdge(char ch)
 		{
-			return ch <= AppConstants.CharConstant40 || ch == AppConstants.CharConstant43 || ch == AppConstants.CharConstant44;
+			return ch <= AppConstants.SpaceChar || ch == AppConstants.PrimaryQuoteChar || ch == AppConstants.AlternateQuoteChar;
 		}
 
 		/// <summary>
@@ -174,7 +174,7 @@ namespace App.Parsing
 
 		/// <summary>
 		/// Reads the value a page header names for the given mode: the part after the first
-		/// CharConstant57 that follows a CharConstant50, without quotes or surrounding whitespace.
+		/// KeyValueSeparator that follows a CharConstant50, without quotes or surrounding whitespace.
 		/// For FirstMode (a content type) the value ends at the next CharConstant50; otherwise (a
 		/// refresh target) it runs to the end. Null when the content has no such part.
 		/// </summary>
@@ -189,7 +189,7 @@ namespace App.Parsing
 			{
 				return null;
 			}
-			start = content.IndexOf(AppConstants.CharConstant57, start + 1);
+			start = content.IndexOf(AppConstants.KeyValueSeparator, start + 1);
 			if (start < 0)
 			{
 				return null;
@@ -225,9 +225,9 @@ namespace App.Parsing
 		}
 
 		/// <summary>
-		/// Writes the attributes of a block into an open tag: for each token, CharConstant40, the
-		/// name, CharConstant57 and the value between the token's own quote characters (a list
-		/// token's words are joined by CharConstant40). With parts, only the tokens of an enabled
+		/// Writes the attributes of a block into an open tag: for each token, SpaceChar, the
+		/// name, KeyValueSeparator and the value between the token's own quote characters (a list
+		/// token's words are joined by SpaceChar). With parts, only the tokens of an enabled
 		/// part of the same kind (Level) are written, under the part's Description when it has
 		/// one; without parts every token whose kind has a name in SByteByNameMap is written.
 		/// A token with no value is written as its name alone.
@@ -258,14 +258,14 @@ namespace App.Parsing
 				{
 					continue;
 				}
-				writer.Append(AppConstants.CharConstant40);
+				writer.Append(AppConstants.SpaceChar);
 				writer.Append(name);
 				if (token.Payload == null)
 				{
 					continue;
 				}
-				char quote = token.Mode == KindRight ? AppConstants.CharConstant44 : AppConstants.CharConstant43;
-				writer.Append(AppConstants.CharConstant57);
+				char quote = token.Mode == KindRight ? AppConstants.AlternateQuoteChar : AppConstants.PrimaryQuoteChar;
+				writer.Append(AppConstants.KeyValueSeparator);
 				writer.Append(quote);
 				string[] words = StringArrayCast.AsStringArray(token.Payload);
 				if (words != null)
@@ -274,7 +274,7 @@ namespace App.Parsing
 					{
 						if (word > 0)
 						{
-							writer.Append(AppConstants.CharConstant40);
+							writer.Append(AppConstants.SpaceChar);
 						}
 						writer.Append(words[word]);
 					}

@@ -23,14 +23,14 @@ namespace App.Parsing
                     // The character just before the title delimiter is checked for a trailing
                     // digit suffix that sets the stride for this record.
                     char last = text[pos - EmbeddedResourceReader.ReadInt32(47288)];
-                    if (last >= AppConstants.CharConstant07 && last <= AppConstants.CharConstant09)
+                    if (last >= AppConstants.CharConstant07 && last <= AppConstants.LastDigitChar)
                     {
                         // When a suffix is present, the title lookup uses a shorter length so that
                         // the suffix is excluded from the matched name.
                         int idx = Codec.FindExactRange(Titles, text, start, pos - start - EmbeddedResourceReader.ReadInt32(47292));
                         // The stride is the suffix character's offset from a fixed base character.
                         // For example, if the base is '0', a suffix of '3' gives a stride of 3.
-                        stride = last - AppConstants.UnsignedConstant01;
+                        stride = last - AppConstants.DigitCharBase;
                         // An unknown title falls back to a fixed kind instead of indexing
                         // TitleOffsets with a negative index.
                         kind = idx >= EmbeddedResourceReader.ReadInt32(47296) ? TitleOffsets[idx] : EmbeddedResourceReader.ReadInt32(47300);
@@ -171,10 +171,10 @@ namespace App.Parsing
                 {
                     pos = indexofParam(text, AppConstants.CharConstant49, start);
                     char last = text[pos - EmbeddedResourceReader.ReadInt32(47408)];
-                    if (last >= AppConstants.CharConstant07 && last <= AppConstants.CharConstant09)
+                    if (last >= AppConstants.CharConstant07 && last <= AppConstants.LastDigitChar)
                     {
                         int idx = Codec.FindExactRange(Titles, text, start, pos - start - EmbeddedResourceReader.ReadInt32(47412));
-                        stride = last - AppConstants.UnsignedConstant01;
+                        stride = last - AppConstants.DigitCharBase;
                         kind = idx >= EmbeddedResourceReader.ReadInt32(47416) ? TitleOffsets[idx] : EmbeddedResourceReader.ReadInt32(47420);
                     }
                     else
@@ -241,7 +241,7 @@ namespace App.Parsing
                 HeaderRecord header = new HeaderRecord();
                 do
                 {
-                    pos = indexofParam(text, AppConstants.CharConstant57, start);
+                    pos = indexofParam(text, AppConstants.KeyValueSeparator, start);
                     // Keys must be sorted for this binary search. A miss yields a negative index,
                     // which is replaced by a fallback kind that matches none of the branches
                     // below.

@@ -16,7 +16,7 @@ namespace App.Parsing
 				PatternMatcher.GroupTable result = new PatternMatcher.GroupTable();
 				do
 				{
-					beginTagIndex = indexofParam(xml, AppConstants.CharConstant57, beginIndex);
+					beginTagIndex = indexofParam(xml, AppConstants.KeyValueSeparator, beginIndex);
 					// The key is the text between the cursor and the next key delimiter; a
 					// negative search result means the key is not in Keys.
 					int size = Codec.BinarySearchRange(Keys, xml, beginIndex, beginTagIndex - beginIndex);
@@ -62,10 +62,10 @@ namespace App.Parsing
 					// suffix; it is cut off the lookup key and turned into a number by subtracting
 					// a base constant.
 					char chr = xml[beginTagIndex - EmbeddedResourceReader.ReadInt32(46900)];
-					if (chr >= AppConstants.CharConstant07 && chr <= AppConstants.CharConstant09)
+					if (chr >= AppConstants.CharConstant07 && chr <= AppConstants.LastDigitChar)
 					{
 						int tag = Codec.BinarySearchRange(StringKeys, xml, beginIndex, beginTagIndex - beginIndex - EmbeddedResourceReader.ReadInt32(46904));
-						item.Capacity = chr - AppConstants.UnsignedConstant01;
+						item.Capacity = chr - AppConstants.DigitCharBase;
 						item.Hash = (uint)(tag >= EmbeddedResourceReader.ReadInt32(46908) ? (int)Hashes[tag] : EmbeddedResourceReader.ReadInt32(46912));
 					}
 					else

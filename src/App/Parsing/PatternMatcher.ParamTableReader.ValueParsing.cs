@@ -71,7 +71,7 @@ namespace App.Parsing
 			}
 
 			/// <summary>
-			/// Reads the text patterns of Match: each is a Names mode name, CharConstant57 and its
+			/// Reads the text patterns of Match: each is a Names mode name, KeyValueSeparator and its
 			/// value, and patterns are split by CharConstant61. The mode bits come from NameOffsets
 			/// (IntTable18 for an unknown name). A stepped pattern (IntTable23) holds its steps as a
 			/// nested list, read by ParseSteps after unescaping it one level. A value starting with
@@ -83,7 +83,7 @@ namespace App.Parsing
 				int pos = 0;
 				do
 				{
-					pos = indexofParam(text, AppConstants.CharConstant57, start, end);
+					pos = indexofParam(text, AppConstants.KeyValueSeparator, start, end);
 					int nameIndex = Codec.BinarySearchRange(Names, text, start, pos - start);
 					PatternMatcher.CountedValue pattern = new PatternMatcher.CountedValue() { Count = nameIndex >= 0 ? NameOffsets[nameIndex] : IntTable18 };
 					start = pos + 1;
@@ -180,7 +180,7 @@ namespace App.Parsing
 			}
 
 			/// <summary>
-			/// Reads an IntTable75 record for FindIntValue: pairs of a Comments name, CharConstant57
+			/// Reads an IntTable75 record for FindIntValue: pairs of a Comments name, KeyValueSeparator
 			/// and a number, split by CharConstant51. Start is the code of the name, End the number;
 			/// a pair with an unknown name is skipped.
 			/// </summary>
@@ -189,7 +189,7 @@ namespace App.Parsing
 				int pos = 0;
 				do
 				{
-					pos = indexofParam(text, AppConstants.CharConstant57, start, end);
+					pos = indexofParam(text, AppConstants.KeyValueSeparator, start, end);
 					int nameIndex = Codec.FindExactRange(Comments, text, start, pos - start);
 					start = pos + 1;
 					pos = indexofParam(text, AppConstants.CharConstant51, start, end);
@@ -207,7 +207,7 @@ namespace App.Parsing
 
 			/// <summary>
 			/// Reads an IntTable78 record, the files a page head refers to, split by CharConstant51:
-			/// a Hints name whose code becomes Length (link or script), CharConstant57, the address
+			/// a Hints name whose code becomes Length (link or script), KeyValueSeparator, the address
 			/// and, after CharConstant49, the age in which a cached copy stays fresh (Position). A
 			/// leading CharConstant56 on the address clears IsValid, so the file is asked for
 			/// without the page as referer.
@@ -219,7 +219,7 @@ namespace App.Parsing
 				do
 				{
 					PatternMatcher.DescriptorSummary descriptor = new PatternMatcher.DescriptorSummary() { IsValid = true };
-					pos = indexofParam(text, AppConstants.CharConstant57, start, end);
+					pos = indexofParam(text, AppConstants.KeyValueSeparator, start, end);
 					int hintIndex = Codec.FindExactRange(Hints, text, start, pos - start);
 					if (hintIndex >= 0)
 					{
@@ -250,7 +250,7 @@ namespace App.Parsing
 			/// <summary>
 			/// Reads an IntTable45 record, the text fragments the renderer cuts out of labels,
 			/// segments split by CharConstant51. A segment lists its entries, split by
-			/// CharConstant49, then CharConstant57 and its alternatives, split by CharConstant53.
+			/// CharConstant49, then KeyValueSeparator and its alternatives, split by CharConstant53.
 			/// An entry is a NameKeys name (its code in Offset tells inside or outside a list),
 			/// CharConstant61 and a tag name: no tag stands for any tag (ShortTable05), an unknown
 			/// one is ShortTable04 with the name's hash. An alternative is the list of parts that
@@ -263,7 +263,7 @@ namespace App.Parsing
 				do
 				{
 					int segmentEnd = indexofParam(text, AppConstants.CharConstant51, start, end);
-					int namesStart = indexofParam(text, AppConstants.CharConstant57, start, segmentEnd);
+					int namesStart = indexofParam(text, AppConstants.KeyValueSeparator, start, segmentEnd);
 					do
 					{
 						int entryEnd = indexofParam(text, AppConstants.CharConstant49, start, namesStart);

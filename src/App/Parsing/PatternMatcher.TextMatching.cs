@@ -212,7 +212,7 @@ namespace App.Parsing
                     // StringArrayConstant02. Otherwise the text after the last separator must be
                     // found there. Any lookup failure skips the pattern without reaching the
                     // exception test.
-                    int mark = input.IndexOf(AppConstants.CharConstant58);
+                    int mark = input.IndexOf(AppConstants.UrlQueryMarker);
                     if (mark < ReadMatchInt(12888))
                     {
                         mark = input.LastIndexOf(AppConstants.CharConstant02);
@@ -410,7 +410,7 @@ namespace App.Parsing
         /// </summary>
         private int ClassifyMatchChar(char ch)
         {
-            if (ch >= AppConstants.CharConstant07 && ch <= AppConstants.CharConstant09 || ch >= AppConstants.CharConstant33 && ch <= AppConstants.CharConstant34)
+            if (ch >= AppConstants.CharConstant07 && ch <= AppConstants.LastDigitChar || ch >= AppConstants.CharConstant33 && ch <= AppConstants.CharConstant34)
             {
                 return IntTable32;
             }
@@ -427,7 +427,7 @@ namespace App.Parsing
 
         private static bool IsMatchSeparator(char ch)
         {
-            return ch <= AppConstants.CharConstant40 || ch == AppConstants.CharConstant41 || ch == AppConstants.CharConstant42;
+            return ch <= AppConstants.SpaceChar || ch == AppConstants.CharConstant41 || ch == AppConstants.CharConstant42;
         }
 
         private static bool IsMatchWordChar(char ch)

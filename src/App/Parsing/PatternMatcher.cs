@@ -35,21 +35,21 @@ internal partial class PatternMatcher
     if (value.Length == 0)
       return string.Empty;
     // The first pass only counts, so the output array can be sized before anything is written.
-    byte[] bytes = Encoding.GetEncoding(AppConstants.IntConstant57).GetBytes(value);
+    byte[] bytes = Encoding.GetEncoding(AppConstants.TextCodePage).GetBytes(value);
     int length = (int) ByteArrayLength.GetLength(bytes);
     int num1 = EmbeddedResourceReader.ReadInt32(10992);
     int num2 = EmbeddedResourceReader.ReadInt32(10996);
     for (int index = EmbeddedResourceReader.ReadInt32(11000); index < length; index += EmbeddedResourceReader.ReadInt32(11012))
     {
       char ch = (char) bytes[index];
-      if (ch == AppConstants.CharConstant40)
+      if (ch == AppConstants.SpaceChar)
         num1 += EmbeddedResourceReader.ReadInt32(11004);
       else if (!IsSafeChar(ch))
         num2 += EmbeddedResourceReader.ReadInt32(11008);
     }
     // If nothing needs changing, the bytes are returned as they are, with no second buffer.
     if (num1 == 0 && num2 == 0)
-      return Encoding.GetEncoding(AppConstants.IntConstant56).GetString(bytes);
+      return Encoding.GetEncoding(AppConstants.UrlEscapedCodePage).GetString(bytes);
     // Each escaped byte writes three bytes: a marker and two hex digits. The added size per
     // counted byte must cover the two extra bytes, or the writes below run past the end of the
     // array.
@@ -60,7 +60,7 @@ internal partial class PatternMatcher
       byte num3 = bytes[index2];
       char ch = (char) num3;
       // The safe test comes before the special-character test. If IsSafeChar ever accepts
-      // CharConstant40, that character is copied unchanged instead of replaced.
+      // SpaceChar, that character is copied unchanged instead of replaced.
       if (IsSafeChar(ch))
       {
         byte[] numArray1 = numArray;
@@ -69,7 +69,7 @@ internal partial class PatternMatcher
         int num4 = num3;
         numArray1[index3] = (byte) num4;
       }
-      else if (ch == AppConstants.CharConstant40)
+      else if (ch == AppConstants.SpaceChar)
       {
         byte[] numArray1 = numArray;
         int index3 = index1;
@@ -101,12 +101,12 @@ internal partial class PatternMatcher
         numArray4[index5] = (byte) uppercaseAsciiChar1;
       }
     }
-    return Encoding.GetEncoding(AppConstants.IntConstant56).GetString(numArray);
+    return Encoding.GetEncoding(AppConstants.UrlEscapedCodePage).GetString(numArray);
   }
 
   /// <summary>
   /// Decodes numeric and named character references and drops leading characters at or below
-  /// CharConstant40. Text that cannot be decoded is copied back unchanged. The result is built in
+  /// SpaceChar. Text that cannot be decoded is copied back unchanged. The result is built in
   /// ErrorBuffer, and ScratchBuffer holds the digits or name while they are read.
   /// </summary>
   protected internal string DecodeString(string text)
@@ -118,7 +118,7 @@ internal partial class PatternMatcher
     {
       for (int index = EmbeddedResourceReader.ReadInt32(11068); index < text.Length; index += EmbeddedResourceReader.ReadInt32(11072))
       {
-        if (text[index] > AppConstants.CharConstant40)
+        if (text[index] > AppConstants.SpaceChar)
         {
           if (index == 0)
             return text;
@@ -127,7 +127,7 @@ internal partial class PatternMatcher
       }
       return text;
     }
-    // flag turns true at the first character above CharConstant40. Until then, input characters
+    // flag turns true at the first character above SpaceChar. Until then, input characters
     // are skipped.
     bool flag = (byte) EmbeddedResourceReader.ReadInt32(11076) != 0;
     int length = text.Length;
@@ -136,7 +136,7 @@ internal partial class PatternMatcher
       char ch1 = text[index1];
       if (!flag)
       {
-        if (ch1 <= AppConstants.CharConstant40)
+        if (ch1 <= AppConstants.SpaceChar)
           continue;
         flag = (byte) EmbeddedResourceReader.ReadInt32(11084) != 0;
       }
@@ -156,7 +156,7 @@ internal partial class PatternMatcher
           if (ch3 == AppConstants.CharConstant14 || ch3 == AppConstants.CharConstant29)
           {
             int num1 = EmbeddedResourceReader.ReadInt32(11112);
-            char ch4 = AppConstants.CharConstant03;
+            char ch4 = AppConstants.NoCharSentinel;
             int index2 = index1 + EmbeddedResourceReader.ReadInt32(11116);
             while (true)
             {
@@ -164,18 +164,18 @@ internal partial class PatternMatcher
               // appended later.
               if (index2 >= length)
               {
-                ch4 = AppConstants.CharConstant03;
+                ch4 = AppConstants.NoCharSentinel;
                 break;
               }
               ch4 = text[index2];
               index1 += EmbeddedResourceReader.ReadInt32(11120);
               // Reading stops once the value passes the limit. This keeps num1 from growing
               // without bound on long digit runs.
-              if (EmbeddedResourceReader.ReadInt32(11124) < num1 || (ch4 < AppConstants.CharConstant07 || ch4 > AppConstants.CharConstant09) && ((ch4 < AppConstants.CharConstant10 || ch4 > AppConstants.CharConstant11) && (ch4 < AppConstants.CharConstant16 || ch4 > AppConstants.CharConstant19)))
+              if (EmbeddedResourceReader.ReadInt32(11124) < num1 || (ch4 < AppConstants.CharConstant07 || ch4 > AppConstants.LastDigitChar) && ((ch4 < AppConstants.CharConstant10 || ch4 > AppConstants.CharConstant11) && (ch4 < AppConstants.CharConstant16 || ch4 > AppConstants.CharConstant19)))
                 break;
               this.ScratchBuffer.Append(ch4);
-              if (ch4 >= AppConstants.CharConstant07 && ch4 <= AppConstants.CharConstant09)
-                num1 = num1 * EmbeddedResourceReader.ReadInt32(11128) + (ch4 - AppConstants.UnsignedConstant01);
+              if (ch4 >= AppConstants.CharConstant07 && ch4 <= AppConstants.LastDigitChar)
+                num1 = num1 * EmbeddedResourceReader.ReadInt32(11128) + (ch4 - AppConstants.DigitCharBase);
               else if (ch4 >= AppConstants.CharConstant10 && ch4 <= AppConstants.CharConstant11)
                 num1 = num1 * EmbeddedResourceReader.ReadInt32(11132) + (ch4 - AppConstants.UnsignedConstant03) + EmbeddedResourceReader.ReadInt32(11136);
               else
@@ -184,9 +184,9 @@ internal partial class PatternMatcher
             }
             bool decoded = false;
             // A reference is decoded only when its terminator is CharConstant50 or a character at
-            // or below CharConstant40, and its value is within the limit. Otherwise the marker,
+            // or below SpaceChar, and its value is within the limit. Otherwise the marker,
             // prefix, digits and terminator are all echoed back.
-            if (ch4 <= AppConstants.CharConstant40 || ch4 == AppConstants.CharConstant50)
+            if (ch4 <= AppConstants.SpaceChar || ch4 == AppConstants.CharConstant50)
             {
               if (EmbeddedResourceReader.ReadInt32(11152) >= num1)
               {
@@ -200,37 +200,37 @@ internal partial class PatternMatcher
               this.ErrorBuffer.Append(ch2);
               this.ErrorBuffer.Append(ch3);
               this.ErrorBuffer.Append(this.ScratchBuffer.ToString());
-              if (ch4 != AppConstants.CharConstant03)
+              if (ch4 != AppConstants.NoCharSentinel)
                 this.ErrorBuffer.Append(ch4);
             }
             // Cleared so the next reference starts with empty digits.
             this.ScratchBuffer.Length = EmbeddedResourceReader.ReadInt32(11156);
           }
-          else if (ch3 >= AppConstants.CharConstant07 && ch3 <= AppConstants.CharConstant09)
+          else if (ch3 >= AppConstants.CharConstant07 && ch3 <= AppConstants.LastDigitChar)
           {
             int num1 = EmbeddedResourceReader.ReadInt32(11160);
-            char ch4 = AppConstants.CharConstant03;
+            char ch4 = AppConstants.NoCharSentinel;
             this.ScratchBuffer.Append(ch3);
-            int num2 = num1 * EmbeddedResourceReader.ReadInt32(11164) + (ch3 - AppConstants.UnsignedConstant01);
+            int num2 = num1 * EmbeddedResourceReader.ReadInt32(11164) + (ch3 - AppConstants.DigitCharBase);
             int index2 = index1 + EmbeddedResourceReader.ReadInt32(11168);
             while (true)
             {
               if (index2 >= length)
               {
-                ch4 = AppConstants.CharConstant03;
+                ch4 = AppConstants.NoCharSentinel;
                 break;
               }
               ch4 = text[index2];
               index1 += EmbeddedResourceReader.ReadInt32(11172);
               // The same overflow guard as the hex branch.
-              if (EmbeddedResourceReader.ReadInt32(11176) < num2 || ch4 < AppConstants.CharConstant07 || ch4 > AppConstants.CharConstant09)
+              if (EmbeddedResourceReader.ReadInt32(11176) < num2 || ch4 < AppConstants.CharConstant07 || ch4 > AppConstants.LastDigitChar)
                 break;
               this.ScratchBuffer.Append(ch4);
-              num2 = num2 * EmbeddedResourceReader.ReadInt32(11180) + (ch4 - AppConstants.UnsignedConstant01);
+              num2 = num2 * EmbeddedResourceReader.ReadInt32(11180) + (ch4 - AppConstants.DigitCharBase);
               index2 += EmbeddedResourceReader.ReadInt32(11184);
             }
             bool decoded = false;
-            if (ch4 <= AppConstants.CharConstant40 || ch4 == AppConstants.CharConstant50)
+            if (ch4 <= AppConstants.SpaceChar || ch4 == AppConstants.CharConstant50)
             {
               if (EmbeddedResourceReader.ReadInt32(11188) >= num2)
               {
@@ -243,7 +243,7 @@ internal partial class PatternMatcher
               this.ErrorBuffer.Append(ch1);
               this.ErrorBuffer.Append(ch2);
               this.ErrorBuffer.Append(this.ScratchBuffer.ToString());
-              if (ch4 != AppConstants.CharConstant03)
+              if (ch4 != AppConstants.NoCharSentinel)
                 this.ErrorBuffer.Append(ch4);
             }
             this.ScratchBuffer.Length = EmbeddedResourceReader.ReadInt32(11192);
@@ -259,8 +259,8 @@ internal partial class PatternMatcher
         else
         {
           // Named form. The name collects letters and digits until the first other character.
-          char ch5 = AppConstants.CharConstant03;
-          char ch6 = AppConstants.CharConstant03;
+          char ch5 = AppConstants.NoCharSentinel;
+          char ch6 = AppConstants.NoCharSentinel;
           string str = StringHolder.Value;
           this.ScratchBuffer.Append(ch2);
           int index3 = index1 + EmbeddedResourceReader.ReadInt32(11196);
@@ -268,12 +268,12 @@ internal partial class PatternMatcher
           {
             if (index3 >= length)
             {
-              ch5 = AppConstants.CharConstant03;
+              ch5 = AppConstants.NoCharSentinel;
               break;
             }
             ch5 = text[index3];
             index1 += EmbeddedResourceReader.ReadInt32(11200);
-            if ((ch5 < AppConstants.CharConstant07 || ch5 > AppConstants.CharConstant09) && ((ch5 < AppConstants.CharConstant10 || ch5 > AppConstants.CharConstant15) && (ch5 < AppConstants.CharConstant16 || ch5 > AppConstants.CharConstant30)))
+            if ((ch5 < AppConstants.CharConstant07 || ch5 > AppConstants.LastDigitChar) && ((ch5 < AppConstants.CharConstant10 || ch5 > AppConstants.CharConstant15) && (ch5 < AppConstants.CharConstant16 || ch5 > AppConstants.CharConstant30)))
               break;
             this.ScratchBuffer.Append(ch5);
             index3 += EmbeddedResourceReader.ReadInt32(11204);
@@ -281,7 +281,7 @@ internal partial class PatternMatcher
           str = ScratchBuffer.ToString();
           // Cleared before lookup, so both the hit path and the miss path leave it empty.
           this.ScratchBuffer.Length = EmbeddedResourceReader.ReadInt32(11208);
-          if (ch5 <= AppConstants.CharConstant40 || ch5 == AppConstants.CharConstant50)
+          if (ch5 <= AppConstants.SpaceChar || ch5 == AppConstants.CharConstant50)
           {
             // A name counts only when it is followed by a valid terminator and found in
             // NamedCharacterLookup.
@@ -295,7 +295,7 @@ internal partial class PatternMatcher
           // On a miss the original text is restored, including the terminator unless input ended.
           this.ErrorBuffer.Append(ch1);
           this.ErrorBuffer.Append(str);
-          if (ch5 != AppConstants.CharConstant03)
+          if (ch5 != AppConstants.NoCharSentinel)
             this.ErrorBuffer.Append(ch5);
         }
       }
@@ -314,7 +314,7 @@ internal partial class PatternMatcher
   /// </summary>
   private static bool IsSafeChar(char c)
   {
-    return (c >= AppConstants.CharConstant16 && c <= AppConstants.CharConstant30 || (c >= AppConstants.CharConstant10 && c <= AppConstants.CharConstant15 || (c >= AppConstants.CharConstant07 && c <= AppConstants.CharConstant09 || Array.BinarySearch<char>(CharArray07, c) >= EmbeddedResourceReader.ReadInt32(11220))) ? EmbeddedResourceReader.ReadInt32(11224) : EmbeddedResourceReader.ReadInt32(11228)) != 0;
+    return (c >= AppConstants.CharConstant16 && c <= AppConstants.CharConstant30 || (c >= AppConstants.CharConstant10 && c <= AppConstants.CharConstant15 || (c >= AppConstants.CharConstant07 && c <= AppConstants.LastDigitChar || Array.BinarySearch<char>(CharArray07, c) >= EmbeddedResourceReader.ReadInt32(11220))) ? EmbeddedResourceReader.ReadInt32(11224) : EmbeddedResourceReader.ReadInt32(11228)) != 0;
   }
 
   /// <summary>

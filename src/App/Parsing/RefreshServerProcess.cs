@@ -61,7 +61,7 @@ namespace App.Parsing
 
             if (refreshserveritem != null)
             {
-                AppConstants.StringArraySetting01 = refreshserveritem.domains;
+                AppConstants.RefreshServerDomains = refreshserveritem.domains;
                 CategoryConfig.ServerListRefreshDate = refreshserveritem.refreshdate;
             }
 

@@ -34,15 +34,15 @@ namespace App.Parsing
                         bodyText.Append(AppConstants.CharConstant49);
                     }
                     bodyText.Append(DomainAttribute);
-                    bodyText.Append(AppConstants.CharConstant57);
+                    bodyText.Append(AppConstants.KeyValueSeparator);
                     bodyText.Append(entry.domain);
                     bodyText.Append(AppConstants.CharConstant50);
                     bodyText.Append(PathAttribute);
-                    bodyText.Append(AppConstants.CharConstant57);
+                    bodyText.Append(AppConstants.KeyValueSeparator);
                     bodyText.Append(entry.path);
                     bodyText.Append(AppConstants.CharConstant50);
                     bodyText.Append(entry.key);
-                    bodyText.Append(AppConstants.CharConstant57);
+                    bodyText.Append(AppConstants.KeyValueSeparator);
                     bodyText.Append(entry.value);
                     bodyText.Append(AppConstants.CharConstant50);
                     // The extra attribute is written only for entries flagged secureflg.
@@ -52,7 +52,7 @@ namespace App.Parsing
                         bodyText.Append(AppConstants.CharConstant50);
                     }
                     bodyText.Append(UpdateDateAttribute);
-                    bodyText.Append(AppConstants.CharConstant57);
+                    bodyText.Append(AppConstants.KeyValueSeparator);
                     // Uses the invariant culture so the number does not depend on the device
                     // locale.
                     bodyText.Append(entry.updatedate.ToString(CultureInfo.InvariantCulture));
@@ -170,7 +170,7 @@ namespace App.Parsing
         /// </summary>
         public static string ExtractCookieValue(string header, bool keepWhole = false)
         {
-            int start = header.IndexOf(AppConstants.StringConstant17, (StringComparison)EmbeddedResourceReader.ReadInt32(33992));
+            int start = header.IndexOf(AppConstants.UrlSchemeSeparator, (StringComparison)EmbeddedResourceReader.ReadInt32(33992));
             if (start < EmbeddedResourceReader.ReadInt32(33996))
             {
                 if (!keepWhole)
@@ -179,8 +179,8 @@ namespace App.Parsing
                 }
                 return string.Empty;
             }
-            start += AppConstants.StringConstant17.Length;
-            int end = header.IndexOf(AppConstants.CharConstant58, start);
+            start += AppConstants.UrlSchemeSeparator.Length;
+            int end = header.IndexOf(AppConstants.UrlQueryMarker, start);
             int separator = header.IndexOf(AppConstants.CharConstant54, start);
             // With no terminator, the value runs to the end of the header.
             if (end < EmbeddedResourceReader.ReadInt32(34000))
@@ -212,14 +212,14 @@ namespace App.Parsing
         /// </summary>
         public static string SplitDomainAndPath(string url, out string domain)
         {
-            int start = url.IndexOf(AppConstants.StringConstant17, (StringComparison)EmbeddedResourceReader.ReadInt32(34012));
+            int start = url.IndexOf(AppConstants.UrlSchemeSeparator, (StringComparison)EmbeddedResourceReader.ReadInt32(34012));
             domain = null;
             if (start < EmbeddedResourceReader.ReadInt32(34016))
             {
                 return null;
             }
-            start += AppConstants.StringConstant17.Length;
-            int end = url.IndexOf(AppConstants.CharConstant58, start);
+            start += AppConstants.UrlSchemeSeparator.Length;
+            int end = url.IndexOf(AppConstants.UrlQueryMarker, start);
             int separator = url.IndexOf(AppConstants.CharConstant54, start);
             int delimiter = url.IndexOf(AppConstants.CharConstant51, start);
             if (end < EmbeddedResourceReader.ReadInt32(34020))
@@ -245,7 +245,7 @@ namespace App.Parsing
             }
             // The prefix is added only when the text does not already start with the marker
             // character.
-            domain = (start >= url.Length || url[start] != AppConstants.CharConstant52) ? StringConcatenator.Concat(AppConstants.StringConstant08, url.Substring(start, delimiter - start)) : url.Substring(start, delimiter - start);
+            domain = (start >= url.Length || url[start] != AppConstants.CharConstant52) ? StringConcatenator.Concat(AppConstants.CookieDomainPrefix, url.Substring(start, delimiter - start)) : url.Substring(start, delimiter - start);
             if (end <= separator)
             {
                 return AppConstants.StringConstant07;

@@ -260,10 +260,10 @@ namespace App.Parsing
 				}
 				if (entries.TryGetValue(hosthash, out customitem))
 				{
-					// An entry is fresh while it is younger than IntSetting12 seconds. For
+					// An entry is fresh while it is younger than DnsCacheLifetime seconds. For
 					// example, with 300 and updateDate 1000, tick 1299 is fresh and tick 1300 is
 					// not.
-					if (tick - AppConstants.IntSetting12 < customitem.updateDate)
+					if (tick - AppConstants.DnsCacheLifetime < customitem.updateDate)
 					{
 						cacheLock.releaseReaderLock(scope);
 						customitem.lastUsed = tick;
@@ -275,15 +275,15 @@ namespace App.Parsing
 				// units.
 				long times = DateTime.UtcNow.Ticks;
 				System.Net.IPAddress[] addresses = null;
-				for (int retry = EmbeddedResourceReader.ReadInt32(52232); retry <= AppConstants.IntSetting13; retry += EmbeddedResourceReader.ReadInt32(52264))
+				for (int retry = EmbeddedResourceReader.ReadInt32(52232); retry <= AppConstants.DnsRetryLimit; retry += EmbeddedResourceReader.ReadInt32(52264))
 				{
 					bool abort = EmbeddedResourceReader.ReadInt32(52236) != 0;
 					try
 					{
 						IAsyncResult result = System.Net.Dns.BeginGetHostEntry(hostname, null, null);
-						// Each attempt waits at most IntSetting11 ms, so a stalled resolver cannot
+						// Each attempt waits at most DnsLookupTimeout ms, so a stalled resolver cannot
 						// hold up the caller indefinitely.
-						if (result.AsyncWaitHandle.WaitOne(AppConstants.IntSetting11, EmbeddedResourceReader.ReadInt32(52240) != 0))
+						if (result.AsyncWaitHandle.WaitOne(AppConstants.DnsLookupTimeout, EmbeddedResourceReader.ReadInt32(52240) != 0))
 						{
 							addresses = System.Net.Dns.EndGetHostEntry(result).AddressList;
 							break;
@@ -336,7 +336,7 @@ namespace App.Parsing
 					scope = cacheLock.acquireReaderLock();
 					if (entries.TryGetValue(hosthash, out customitem))
 					{
-						if (tick - AppConstants.IntSetting12 < customitem.updateDate)
+						if (tick - AppConstants.DnsCacheLifetime < customitem.updateDate)
 						{
 							cacheLock.releaseReaderLock(scope);
 							customitem.lastUsed = tick;
@@ -364,7 +364,7 @@ namespace App.Parsing
 				{
 					customitem = new CacheEntry(){ updateDate = tick, lastUsed = tick, addresses = result2 };
 					entries.Add(hosthash, customitem);
-					if (entries.Count > AppConstants.IntSetting10)
+					if (entries.Count > AppConstants.DnsCacheCapacity)
 					{
 						int batch = EmbeddedResourceReader.ReadInt32(52284);
 						ExpiryItem[] hostlists = new ExpiryItem[entries.Count];
@@ -380,7 +380,7 @@ namespace App.Parsing
 							// come first and are the ones removed.
 							Array.Sort(hostlists, new ExpiryComparer());
 						}
-						for (int i = EmbeddedResourceReader.ReadInt32(52296), l = hostlists.Length - AppConstants.IntSetting10 / EmbeddedResourceReader.ReadInt32(52300); i < l; i += EmbeddedResourceReader.ReadInt32(52304))
+						for (int i = EmbeddedResourceReader.ReadInt32(52296), l = hostlists.Length - AppConstants.DnsCacheCapacity / EmbeddedResourceReader.ReadInt32(52300); i < l; i += EmbeddedResourceReader.ReadInt32(52304))
 						{
 							entries.Remove(hostlists[i].hostHash);
 						}

@@ -81,7 +81,7 @@ namespace App.Parsing
 				Timestamp = DateTime.UtcNow.Ticks;
 			}
 			// A retry after OnResponse cleared CachedUserAgent gets another agent from the list.
-			string[] userAgents = AppConstants.StringArraySetting02;
+			string[] userAgents = AppConstants.UserAgents;
 			if (CachedUserAgent == null && userAgents != null && userAgents.Length > 0)
 			{
 				CachedUserAgent = userAgents[Codec.RandomInRange(0, userAgents.Length)];
@@ -155,7 +155,7 @@ namespace App.Parsing
 				while (partIndex + 1 < parts.Length)
 				{
 					string next = parts[partIndex + 1];
-					int valueStart = next.IndexOf(AppConstants.CharConstant57);
+					int valueStart = next.IndexOf(AppConstants.KeyValueSeparator);
 					int attributeEnd = next.IndexOf(AppConstants.CharConstant50);
 					if (valueStart >= 0 && (attributeEnd < 0 || valueStart < attributeEnd))
 					{
@@ -168,14 +168,14 @@ namespace App.Parsing
 				CookieEntry entry = new CookieEntry() { domain = defaultDomain, path = defaultPath, updatedate = now, validdate = now + LongestCookieLifetime };
 				foreach (string part in cookie.Split(AppConstants.CharConstant50))
 				{
-					int separator = part.IndexOf(AppConstants.CharConstant57);
+					int separator = part.IndexOf(AppConstants.KeyValueSeparator);
 					string key = (separator < 0 ? part : part.Substring(0, separator)).Trim();
 					string value = separator < 0 ? string.Empty : part.Substring(separator + 1).Trim();
 					int time;
 					if (key.Equals(DomainAttribute, StringComparison.OrdinalIgnoreCase) && value.Length > 0)
 					{
 						// The domain gets the leading marker SplitDomainAndPath gives a request domain.
-						entry.domain = value[0] != AppConstants.CharConstant52 ? StringConcatenator.Concat(AppConstants.StringConstant08, value) : value;
+						entry.domain = value[0] != AppConstants.CharConstant52 ? StringConcatenator.Concat(AppConstants.CookieDomainPrefix, value) : value;
 					}
 					else if (key.Equals(PathAttribute, StringComparison.OrdinalIgnoreCase) && value.Length > 0)
 					{

@@ -29,25 +29,25 @@ end = value.IndexOf(AppConstants.CharConstant49, start);
 } else if (field >= EmbeddedResourceReader.ReadInt32(34108) && field <= EmbeddedResourceReader.ReadInt32(34112)) {
 end = value.IndexOf(AppConstants.CharConstant46, start);
 } else if (field == EmbeddedResourceReader.ReadInt32(34116) || field >= EmbeddedResourceReader.ReadInt32(34120) && field <= EmbeddedResourceReader.ReadInt32(34124)) {
-end = value.IndexOf(AppConstants.CharConstant40, start);
+end = value.IndexOf(AppConstants.SpaceChar, start);
 } else if (field >= EmbeddedResourceReader.ReadInt32(34128) && field <= EmbeddedResourceReader.ReadInt32(34132)) {
 end = value.IndexOf(AppConstants.CharConstant51, start);
 }
 if (end < EmbeddedResourceReader.ReadInt32(34136)) {
 end = length;
 }
-// first and last are moved inward past characters at or below CharConstant40, so padding around a
+// first and last are moved inward past characters at or below SpaceChar, so padding around a
 // field never reaches the name lookups or integer parsing.
 first = start;
 for (int pos = first; pos < end; pos += EmbeddedResourceReader.ReadInt32(34140)) {
-if (value[pos] > AppConstants.CharConstant40) {
+if (value[pos] > AppConstants.SpaceChar) {
 first = pos;
 break;
 }
 }
 last = end - EmbeddedResourceReader.ReadInt32(34144);
 for (int pos = last; pos >= first; pos -= EmbeddedResourceReader.ReadInt32(34148)) {
-if (value[pos] > AppConstants.CharConstant40) {
+if (value[pos] > AppConstants.SpaceChar) {
 last = pos;
 break;
 }
@@ -192,10 +192,10 @@ if (includeSecure || !entry.secureflg) {
 // separators.
 if (bodyText.Length > EmbeddedResourceReader.ReadInt32(34340)) {
 bodyText.Append(AppConstants.CharConstant50);
-bodyText.Append(AppConstants.CharConstant40);
+bodyText.Append(AppConstants.SpaceChar);
 }
 bodyText.Append(entry.key);
-bodyText.Append(AppConstants.CharConstant57);
+bodyText.Append(AppConstants.KeyValueSeparator);
 bodyText.Append(entry.value);
 }
 }

@@ -27,7 +27,7 @@ namespace App.Parsing
 				// branch.
 				if (Checksum == Hash)
 				{
-					Attempts = AppConstants.IntConstant23;
+					Attempts = AppConstants.RequestCancelledCode;
 				}
 				else
 				{
@@ -65,7 +65,7 @@ namespace App.Parsing
 				}
 				if (Checksum == Hash)
 				{
-					Attempts = AppConstants.IntConstant23;
+					Attempts = AppConstants.RequestCancelledCode;
 				}
 				else
 				{
@@ -86,7 +86,7 @@ namespace App.Parsing
 			{
 				if (Checksum == Hash)
 				{
-					Attempts = AppConstants.IntConstant23;
+					Attempts = AppConstants.RequestCancelledCode;
 				}
 				else
 				{
@@ -143,7 +143,7 @@ namespace App.Parsing
 				}
 				if (Checksum == Hash)
 				{
-					Attempts = AppConstants.IntConstant23;
+					Attempts = AppConstants.RequestCancelledCode;
 				}
 				else
 				{
@@ -206,7 +206,7 @@ namespace App.Parsing
 				}
 				if (Checksum == Hash)
 				{
-					Attempts = AppConstants.IntConstant23;
+					Attempts = AppConstants.RequestCancelledCode;
 				}
 				else
 				{
@@ -241,7 +241,7 @@ namespace App.Parsing
 			{
 				if (Checksum == Hash)
 				{
-					Attempts = AppConstants.IntConstant23;
+					Attempts = AppConstants.RequestCancelledCode;
 				}
 				else
 				{

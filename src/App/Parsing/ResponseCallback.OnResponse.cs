@@ -220,20 +220,20 @@ namespace App.Parsing {
 							dataReceived = true;
 							break;
 						} catch (IOException ex) {
-							// When Checksum equals Hash, the outcome is always IntConstant23 and
+							// When Checksum equals Hash, the outcome is always RequestCancelledCode and
 							// no retry is flagged.
 							if (Checksum == Hash) {
-								Attempts = AppConstants.IntConstant23;
+								Attempts = AppConstants.RequestCancelledCode;
 							} else {
 								if ((Flags & FlagSaveToFile) == FlagSaveToFile) {
 									// This retries only while one of the file streams failed to
-									// open, up to IntSetting02 times, after a random pause.
+									// open, up to FileRetryLimit times, after a random pause.
 									// Failures once both files are open are recorded as errors.
-									if (retries < AppConstants.IntSetting02) {
+									if (retries < AppConstants.FileRetryLimit) {
 										if (fs == null || fstmp == null) {
 											retries += 1;
-											Thread.Sleep (Codec.RandomInRange (AppConstants.IntSetting03,
-												AppConstants.IntSetting04 + EmbeddedResourceReader.ReadInt32 (35008)));
+											Thread.Sleep (Codec.RandomInRange (AppConstants.FileRetryPauseMin,
+												AppConstants.FileRetryPauseMax + EmbeddedResourceReader.ReadInt32 (35008)));
 											continue;
 										}
 									}
@@ -249,7 +249,7 @@ namespace App.Parsing {
 							break;
 						} catch (Exception ex) {
 							if (Checksum == Hash) {
-								Attempts = AppConstants.IntConstant23;
+								Attempts = AppConstants.RequestCancelledCode;
 							} else {
 								updateOnError = true;
 								Attempts = AppConstants.IntConstant21;
@@ -347,7 +347,7 @@ namespace App.Parsing {
 					}
 				}
 				if (Checksum == Hash) {
-					Attempts = AppConstants.IntConstant23;
+					Attempts = AppConstants.RequestCancelledCode;
 				} else {
 					if (updateOnMemException) {
 						Attempts = (int)Android.OS.Build.VERSION.SdkInt < EmbeddedResourceReader.ReadInt32 (35124)

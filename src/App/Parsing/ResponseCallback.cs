@@ -126,7 +126,7 @@ namespace App.Parsing {
       // UrlSeparators is QuerySeparators plus one extra leading character. Keep the two arrays in
       // step if either one changes.
       char[] urlSeparators = CharArrayFactory.CreateCharArray(EmbeddedResourceReader.ReadInt32(35652));
-      urlSeparators [EmbeddedResourceReader.ReadInt32(35656)] = AppConstants.CharConstant57;
+      urlSeparators [EmbeddedResourceReader.ReadInt32(35656)] = AppConstants.KeyValueSeparator;
       urlSeparators [EmbeddedResourceReader.ReadInt32(35660)] = AppConstants.CharConstant49;
       urlSeparators [EmbeddedResourceReader.ReadInt32(35664)] = AppConstants.CharConstant50;
       UrlSeparators = urlSeparators;

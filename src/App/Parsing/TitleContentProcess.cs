@@ -106,7 +106,7 @@ namespace App.Parsing
 
             if (items == null)
             {
-                string[] domains = AppConstants.StringArraySetting01;
+                string[] domains = AppConstants.RefreshServerDomains;
 
                 // The headline servers are the domains of the refresh-server list; each job picks
                 // one of them, so the load is spread over all of them, and keeps it until its
@@ -284,7 +284,7 @@ namespace App.Parsing
 
             // The hash of site, screen and job kind blocks a second job for the same list while
             // one is outstanding.
-            CityHash.uint128 hash = CityHash.ComputeHash(string.Concat(systeimid.ToString(CultureInfo.InvariantCulture), AppConstants.StringConstant05, activityuniqueid.ToString(CultureInfo.InvariantCulture), AppConstants.StringConstant05, threadprocessid.ToString(CultureInfo.InvariantCulture)));
+            CityHash.uint128 hash = CityHash.ComputeHash(string.Concat(systeimid.ToString(CultureInfo.InvariantCulture), AppConstants.HashKeySeparator, activityuniqueid.ToString(CultureInfo.InvariantCulture), AppConstants.HashKeySeparator, threadprocessid.ToString(CultureInfo.InvariantCulture)));
 
             bool locked = _lock.acquireWriterLock();
 
