@@ -212,7 +212,7 @@ namespace DorleZa.Tests
             {
                 Tokens = new[] { new PM.BreakResult { Start = 2, End = 4 } },
                 Blocks2 = new PM.BlockRecord[1][], OverflowBlocks = new PM.BlockRecord[1][], Keys = new PM.CellKey[1],
-                DefaultName = "http://host/a", DefaultPath = "http://host/b", CountValue = 5,
+                DefaultName = "http://host/a", DefaultPath = "http://host/b", PageCodePage = 5,
                 IsFlagThree = true, IsFlagFour = true, IsFlagFive = true,
             };
             matcher.Blocks.Add(new PM.Block());
@@ -228,7 +228,7 @@ namespace DorleZa.Tests
             Assert.Null(matcher.Keys);
             Assert.Null(matcher.DefaultName);
             Assert.Null(matcher.DefaultPath);
-            Assert.Equal(0, matcher.CountValue);
+            Assert.Equal(0, matcher.PageCodePage);
             Assert.False(matcher.IsFlagThree || matcher.IsFlagFour || matcher.IsFlagFive);
         }
     }

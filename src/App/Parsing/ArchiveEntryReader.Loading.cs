@@ -16,7 +16,7 @@ namespace App.Parsing
             Offset = netBehavior;
             DefaultName = name;
             DefaultPath = name;
-            CountValue = AppConstants.TextCodePage;
+            PageCodePage = AppConstants.TextCodePage;
             Version = version;
             ContentHash = hash;
 

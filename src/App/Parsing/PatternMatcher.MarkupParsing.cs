@@ -1051,9 +1051,9 @@ namespace App.Parsing
 										if (mode == FirstMode || mode == IntTable13)
 										{
 											// The restart is skipped when the value maps to the
-											// count already in use, or when IsFlagThree is set and
-											// the value is unknown.
-											if (IntByNameMap.TryGetValue(mode == FirstMode ? Codec.NormalizeLetters(link) : link, out count) && count == CountValue ||
+											// code page already in use, or when IsFlagThree is set
+											// and the value is unknown.
+											if (IntByNameMap.TryGetValue(mode == FirstMode ? Codec.NormalizeLetters(link) : link, out count) && count == PageCodePage ||
 												IsFlagThree && count == 0)
 											{
 												link = StringHolder.Value;
@@ -1073,7 +1073,7 @@ namespace App.Parsing
 										{
 											if (count != 0)
 											{
-												CountValue = count;
+												PageCodePage = count;
 												ThreadCallRegistry.Record(IntConstant11);
 											}
 											else

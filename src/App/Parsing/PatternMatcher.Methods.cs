@@ -25,7 +25,7 @@ namespace App.Parsing
 			Keys = null;
 			DefaultName = StringHolder.Value;
 			DefaultPath = StringHolder.Value;
-			CountValue = 0;
+			PageCodePage = 0;
 			IsFlagThree = false;
 			IsFlagFour = false;
 			IsFlagFive = false;

@@ -37,7 +37,7 @@ namespace App.Parsing
 		/// <summary>
 		/// Code page the page text is read with; TryParse changes it when the page names another.
 		/// </summary>
-		protected internal int CountValue;
+		protected internal int PageCodePage;
 		protected internal bool IsFlagThree;
 		protected internal bool IsFlagFour;
 		protected internal bool IsFlagFive;
