@@ -264,14 +264,14 @@ namespace App.Parsing
 
         public static void Remove(int threadId)
         {
-            // The lookup and the removals all run under the write lock.
+            // The lookup and the removals all run under the write lock; a thread without a state
+            // leaves the other dictionaries as they are.
             var locked = _lock.acquireWriterLock();
-            if (!_states.ContainsKey(threadId))
+            if (!_states.Remove(threadId))
             {
                 _lock.releaseWriterLock(locked);
                 return;
             }
-            _states.Remove(threadId);
             _subscribers.Remove(threadId);
             _suspendedStates.Remove(threadId);
             _suspendedSubscribers.Remove(threadId);
