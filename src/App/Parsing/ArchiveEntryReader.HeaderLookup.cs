@@ -116,11 +116,11 @@ namespace App.Parsing {
 			int condition = EmbeddedResourceReader.ReadInt32 (22832);
 			// The count keys pick a rule id that selects rows regardless of their count.
 			if (index == countFewKey)
-				condition = oneRuleId;
+				condition = fewRuleId;
 			else if (index == countTwoKey)
 				condition = twoRuleId;
 			else if (index == countOneKey)
-				condition = fewRuleId;
+				condition = oneRuleId;
 			for (int i = EmbeddedResourceReader.ReadInt32 (22836); i < this.Headers.Length; i += EmbeddedResourceReader.ReadInt32 (22848)) {
 				PatternMatcher.IndexedValue entry = this.Headers [i];
 				if (entry.Offset != PatternMatcher.IntTable74)
