@@ -171,12 +171,14 @@ namespace App.Parsing
         }
 
         /// <summary>
-        /// Ranks are ignored here, so entries sort purely by their recorded Order.
+        /// Groups entries by Rank, lowest first; entries that share a rank keep their recorded
+        /// Order.
         /// </summary>
         private sealed class RankComparer : System.Collections.Generic.IComparer<RankEntry>
         {
             public int Compare(RankEntry x, RankEntry y)
             {
+                if (x.Rank != y.Rank) return x.Rank - y.Rank;
                 return x.Order - y.Order;
             }
         }
