@@ -10,9 +10,9 @@ namespace App.Parsing
     {
         /// <summary>
         /// Writes content to a temporary file beside path, then deletes path and moves the
-        /// temporary file into its place. The original file stays open until the move is done. A
-        /// retry happens only if opening a stream failed, never after the temporary file is open.
-        /// The result compares the outcome flag with a stored value.
+        /// temporary file into its place. The original file stays open until just before the
+        /// delete. A retry happens only if opening a stream failed, never after the temporary
+        /// file is open. The result compares the outcome flag with a stored value.
         /// </summary>
         public static bool SaveTextAtomic(string path, string content, bool retryOnFailure = false)
         {
@@ -43,13 +43,13 @@ namespace App.Parsing
                     // through to the storage device before the swap.
                     temp.Flush(EmbeddedResourceReader.ReadInt32(7196) != 0);
                     temp.Close();
+                    // The original is closed before the swap, so no open handle of this save
+                    // keeps the deleted target pending under its name.
+                    original.Close();
                     // File.Move throws when the destination exists, so the target has to be
                     // deleted first.
                     File.Delete(path);
                     File.Move(tempPath, path);
-                    // The original is closed only after the move, so the path stays held open
-                    // until the new content is in place.
-                    original.Close();
                     saved = EmbeddedResourceReader.ReadInt32(7200) != 0;
                 }
                 catch (UnauthorizedAccessException ex)
@@ -268,10 +268,10 @@ namespace App.Parsing
                 temp.EndWrite(result);
                 temp.Flush(EmbeddedResourceReader.ReadInt32(7336) != 0);
                 temp.Close();
+                original.Close();
                 // The existing file is deleted first, because File.Move does not overwrite.
                 File.Delete(path);
                 File.Move(tempPath, path);
-                original.Close();
             }
             catch (Exception ex)
             {
